@@ -1,0 +1,127 @@
+using DataSystem.Coin;
+using DataSystem.Gem;
+using DataSystem.User;
+using FacebookAppEvent;
+using InGame.AchievementSystem;
+using MiniGameRunner;
+using SuperUnityBuild.BuildTool;
+using UISystem.Ads;
+using VelvaLin.AdsSystem.AdsNetworks.Admobs.Ads;
+using VelvaLin.AnalyticsSystem;
+
+public static class AnalyticsSetUserProperty
+{
+	private static readonly UserProperty<string> gameConfigId = new UserProperty<string>("GameConfigId", string.Empty);
+
+	private static UserProperty<int> numberOfTimeOpenGame = new UserProperty<int>("SoLanMoGame", 0);
+
+	private static UserProperty<int> numberOfDayOpenGame = new UserProperty<int>("SoNgayMoGame", 0);
+
+	private static UserProperty<int> coin = new UserProperty<int>("Coin", 0);
+
+	private static UserProperty<int> coinConsumed = new UserProperty<int>("CoinConsumed", 0);
+
+	private static UserProperty<int> totalCoin = new UserProperty<int>("TotalCoin", 0);
+
+	private static UserProperty<int> gem = new UserProperty<int>("Gem", 0);
+
+	private static UserProperty<int> gemConsumed = new UserProperty<int>("GemConsumed", 0);
+
+	private static UserProperty<int> totalGem = new UserProperty<int>("TotalGem", 0);
+
+	private static UserProperty<int> totalRewardAdsWatched = new UserProperty<int>("TongSoAdsRewardXem", 0);
+
+	private static UserProperty<int> totalInterstitialAdsWatched = new UserProperty<int>("TongSoAdsInterstitialXem", 0);
+
+	public static void SetAll()
+	{
+		SetGameConfigId();
+		SetSoLanVaSoNgayMoGame();
+		SetCoin();
+		SetCoinConsumed();
+		SetTotalCoin();
+		SetGem();
+		SetGemConsumed();
+		SetTotalGem();
+		SetTotalRewardAdsWatched();
+		SetTotalInterstitialAdsWatched();
+	}
+
+	private static void SetGameConfigId()
+	{
+		string text = BuildTools.GetInstance<SuperUnityBuildSettings>().gameConfig.key;
+		if (string.IsNullOrEmpty(text))
+		{
+			text = BuildTools.GetInstance<SuperUnityBuildSettings>().gameConfig.packageName;
+		}
+		text = ((!string.IsNullOrEmpty(AdmobRewardAdsNetwork.placementName)) ? (text + "#" + AdmobRewardAdsNetwork.placementName) : (text + "#No_placementName_Admob"));
+		text = ((!string.IsNullOrEmpty(AdmobInterstitialAdsNetwork.placementName)) ? (text + "#" + AdmobInterstitialAdsNetwork.placementName) : (text + "#No_placementName_Admob"));
+		gameConfigId.value = text;
+	}
+
+	private static void SetSoLanVaSoNgayMoGame()
+	{
+		numberOfTimeOpenGame.value = GameDataManager.DataProcessing.GameData.DAILY.countDay;
+		numberOfDayOpenGame.value = FacebookEvents.ConvertIsoTimeToDay(GameDataManager.DataProcessing.GameData.INFO.firstTimeOpenGameAsIsoTime);
+	}
+
+	private static void SetCoin()
+	{
+		coin.value = GameDataManager.DataProcessing.CoinData.COIN.currentMoney;
+	}
+
+	private static void SetGem()
+	{
+		gem.value = GameDataManager.DataProcessing.GemData.GEM.currentMoney;
+	}
+
+	private static void SetCoinConsumed()
+	{
+		int num = GameDataManager.DataProcessing.CoinData.COIN.totalSpend + GameDataManager.DataProcessing.UserData.PLAYER.coinAtLatestLogin - GameDataManager.DataProcessing.CoinData.COIN.currentMoney;
+		if (num < 0)
+		{
+			num = 0;
+		}
+		coinConsumed.value = num;
+	}
+
+	private static void SetGemConsumed()
+	{
+		int num = GameDataManager.DataProcessing.GemData.GEM.totalSpend + GameDataManager.DataProcessing.UserData.PLAYER.gemAtLatestLogin - GameDataManager.DataProcessing.GemData.GEM.currentMoney;
+		if (num < 0)
+		{
+			num = 0;
+		}
+		gemConsumed.value = num;
+	}
+
+	private static void SetTotalCoin()
+	{
+		totalCoin.value = GameDataManager.DataProcessing.CoinData.COIN.totalEarn + GameDataManager.DataProcessing.UserData.PLAYER.coinAtLatestLogin;
+	}
+
+	private static void SetTotalGem()
+	{
+		totalGem.value = GameDataManager.DataProcessing.GemData.GEM.totalEarn + GameDataManager.DataProcessing.UserData.PLAYER.gemAtLatestLogin;
+	}
+
+	private static void SetTotalRewardAdsWatched()
+	{
+		int totalAdsWatched = GameDataManager.DataProcessing.Ads.REWARD_ADS_DATA.totalAdsWatched;
+		ProgressAchievementController instance = Singleton<ProgressAchievementController>.Instance;
+		if (instance != null)
+		{
+			ProgressAchievementController achievementController = instance;
+			if (achievementController.setAchievementCount != null)
+			{
+				totalAdsWatched += achievementController.setAchievementCount.achievement.GetFakeProcess();
+			}
+		}
+		totalRewardAdsWatched.value = totalAdsWatched;
+	}
+
+	private static void SetTotalInterstitialAdsWatched()
+	{
+		totalInterstitialAdsWatched.value = GameDataManager.DataProcessing.Ads.INTERSTITIAL_ADS_DATA.totalAdsWatched;
+	}
+}

@@ -1,0 +1,39 @@
+using VelvaLin.GameSystem.Extension;
+using UnityEngine;
+
+namespace TomatoFeeding
+{
+    public class FoodFactory : MonoBehaviour
+    {
+        #region Fields
+
+        [SerializeField] private Food foodPrefab;
+
+        #endregion
+
+        #region Properties
+
+        public static FoodFactory Instance { get; protected set; }
+
+        #endregion
+
+        #region Unity Callbacks
+
+        private void Awake()
+        {
+            Instance = this;
+        }
+
+        private void OnDestroy()
+        {
+        }
+
+        #endregion
+
+        public Food SpawnFood()
+        {
+            var food = Instantiate(foodPrefab);
+            return food;
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+using VelvaLin.WindowSystem;
+
+namespace UI
+{
+public class HapticSettingToggle : MonoBehaviour
+{
+	[SerializeField] private ToggleBeautiful toggle;
+	private bool stopSaveSetting;
+	
+	
+	void Awake()
+	{
+		this.toggle.OnValueChanged = this.ToggleOnValueChanged;
+	}
+
+
+	private void OnEnable()
+	{
+		this.stopSaveSetting = true;
+		this.toggle.Value = false;
+		this.stopSaveSetting = false;
+	}
+
+
+	private void ToggleOnValueChanged(bool isOn)
+	{
+		if (!stopSaveSetting)
+		{
+			this.stopSaveSetting = true;
+			MonoManager.Invoke(() => {
+				this.stopSaveSetting = false;
+			});
+		}
+	}
+}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+namespace LemonTrap {
+    public class TrapMoveToWard : MonoBehaviour 
+    {
+        public Transform TargetPositon { get; set; }
+
+        [SerializeField] private float speed;
+        [SerializeField] private TrapClass trapClass;
+        [SerializeField] private TrapBase trapBase;
+
+        private Transform targetObj;
+
+        private Rigidbody2D rigitbody;
+
+        // Start is called before the first frame update
+        void Start()
+        {
+            targetObj = transform;
+            rigitbody = GetComponent<Rigidbody2D>();
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+            transform.position = Vector3.MoveTowards(transform.position, TargetPositon.position, speed * Time.deltaTime);
+        }
+    }
+}

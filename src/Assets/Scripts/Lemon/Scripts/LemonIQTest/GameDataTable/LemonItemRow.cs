@@ -1,0 +1,11 @@
+namespace Lemon {
+[System.Serializable]
+public class LemonItemRow {
+    [UnityEngine.SerializeField]
+    private LemonItemEnum itemId;
+    [UnityEngine.SerializeField]
+    private int itemPrice;
+    public LemonItemEnum ItemId => default;
+    public int ItemPrice => default;
+}
+}

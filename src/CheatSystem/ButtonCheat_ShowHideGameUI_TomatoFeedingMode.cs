@@ -1,0 +1,28 @@
+using TMPro;
+using UnityEngine;
+
+namespace CheatSystem
+{
+	public class ButtonCheat_ShowHideGameUI_TomatoFeedingMode : ButtonCheatBase
+	{
+		[SerializeField] private TextMeshProUGUI textButton;
+		
+		private void OnEnable()
+		{
+			UpdateTextButton();
+		}
+
+		private void UpdateTextButton()
+		{
+			textButton.text = "Feeding Mode";
+		}
+
+		protected override void Button_OnClick()
+		{
+			Debug.Log($"---Click on ButtonCheat_ShowHideGameUI_TomatoFeedingMode---");
+
+			bool value = !CutTheRope_TomatoFeedingMode.CheatUiInGame.Instance.IsVisible;
+			CutTheRope_TomatoFeedingMode.CheatUiInGame.Instance.Cheat_Enable(value);
+		}
+	}
+}

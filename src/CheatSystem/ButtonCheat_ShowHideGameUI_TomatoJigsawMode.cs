@@ -1,0 +1,28 @@
+using TMPro;
+using UnityEngine;
+
+namespace CheatSystem
+{
+	public class ButtonCheat_ShowHideGameUI_TomatoJigsawMode : ButtonCheatBase
+	{
+		[SerializeField] private TextMeshProUGUI textButton;
+		
+		private void OnEnable()
+		{
+			UpdateTextButton();
+		}
+
+		private void UpdateTextButton()
+		{
+			textButton.text = "Jigsaw Mode";
+		}
+
+		protected override void Button_OnClick()
+		{
+			Debug.Log($"---Click on ButtonCheat_ShowHideGameUI_TomatoJigsawMode---");
+
+			bool value = !CutTheRope_TomatoJigsawMode.CheatUiInGame.Instance.IsVisible;
+			CutTheRope_TomatoJigsawMode.CheatUiInGame.Instance.Cheat_Enable(value);
+		}
+	}
+}

@@ -1,0 +1,61 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using VelvaLin.RxSystem;
+
+namespace CheatSystem
+{
+	public class CheatUiInGame : MonoBehaviour
+	{
+		[SerializeField] private GameObject root;
+		[SerializeField] private GameObject cheatContent;
+		
+		[SerializeField] private Button buttonOnOff;
+		[SerializeField] private Button buttonShowHide;
+
+		private CanvasGroup rootCanvasGroup;
+		
+		private void Awake()
+		{
+			rootCanvasGroup = GetOrAddCanvasGroup(root);
+			var cheatContentCanvasGroup = GetOrAddCanvasGroup(cheatContent);
+			
+			CheatUtility.SetFadeUI(root, 0f);
+			CheatUtility.SetFadeUI(cheatContent, 1f);
+
+			buttonOnOff.onClick.AddListener(ButtonOnOff_OnClick);
+			buttonShowHide.onClick.AddListener(ButtonShowHide_OnClick);
+		}
+
+		private void Start()
+		{
+		}
+
+		private CanvasGroup GetOrAddCanvasGroup(GameObject obj)
+		{
+			var canvasGroup = obj.GetComponent<CanvasGroup>();
+			if (canvasGroup == null)
+				canvasGroup = obj.AddComponent<CanvasGroup>();
+
+			return canvasGroup;
+		}
+
+		public void UpdateUI()
+		{
+			buttonOnOff.gameObject.SetActive(CheatDI.cheatUiInGame_IsOn);
+			rootCanvasGroup.alpha = CheatDI.cheatUiInGame_Content_IsVisible ? 1f : 0f;
+		}
+
+		private void ButtonOnOff_OnClick()
+		{
+			CheatDI.cheatUiInGame_IsOn = !CheatDI.cheatUiInGame_IsOn;
+			CheatDI.onCheatStateChanged.Publish(CheatDI.cheatUiInGame_IsOn);
+		}
+
+		private void ButtonShowHide_OnClick()
+		{
+			CheatDI.cheatUiInGame_Content_IsVisible = !CheatDI.cheatUiInGame_Content_IsVisible;
+			UpdateUI();
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using VelvaLin.AdsSystem;
+
+namespace VelvaLin.AdsSystem.Examples
+{
+    class TestBase
+    {
+        public string message = "";
+    }
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+using VelvaLin.DataTableSystem.SoTableSystem;
+
+
+namespace GameItemSystem
+{
+    [CreateAssetMenu(fileName = "GameItemTable", menuName = GAME_SYSTEM_PATH + "GameItemSystem/GameItemTable")]
+    public class GameItemTable : SoTableOneId<GameItemTable, GameItemRow, string>
+    {
+        protected override string MainPath => null;
+        protected override string GetRowId(GameItemRow row) => row.id;
+
+        public static GameItemType GetType(string id)
+        {
+            return GetById(id).type;
+        }
+
+        public static AmountType GetAmountType(string id)
+        {
+            return GetById(id).amountType;
+        }
+
+        public static bool IsSingleton(string id)
+        {
+            return GetById(id).singleton;
+        }
+
+        public static bool IsNested(string id)
+        {
+            return GetById(id).nested;
+        }
+
+        public static Sprite GetIcon(string id)
+        {
+            string address = GetById(id).address_icon;
+
+            return SpriteManager.GetSprite(address);
+        }
+
+        public static GameItemDataHandler GetDataHandler(string id)
+        {
+            string handlerName = GetById(id).dataHandler;
+
+            return GameItemDataHandler.GetDataHandler(handlerName);
+        }
+
+        public static GameItemData CreateDataInstance(string id)
+        {
+            string handlerName = GetById(id).dataHandler;
+            GameItemData data = GameItemDataHandler.CreateDataInstance(handlerName);
+
+            return data;
+        }
+
+        public static GameItemData CreateDataInstanceFromJson(string json)
+        {
+            GameItemData data = GameItemDataHandler.CreateDataInstanceFromJson(json);
+
+            return data;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using UnityEngine;
+using VelvaLin.RxSystem;
+
+namespace VelvaLin.AdsSystem
+{
+    public enum NativeAdsCellStatus
+    {
+        Failed = -1,
+        WaitToLoad = 0,
+        Loading = 1,
+        WaitToShow = 2,
+        Showing = 3,
+        ShowSuccess = 4,
+    }
+    public class NativeEvents
+    {
+        public readonly Subject<OnNativeLoadedData> OnLoaded = new Subject<OnNativeLoadedData>();
+        public readonly Subject<OnNativeLoadFailedData> OnLoadFailed = new Subject<OnNativeLoadFailedData>();
+    }
+    public class NativePhaseEvents
+    {
+        public readonly Subject<OnAfterValidateNativeData> OnAfterValidate = new Subject<OnAfterValidateNativeData>();
+        public readonly Subject<OnAfterShowNativeData> OnAfterShow = new Subject<OnAfterShowNativeData>();
+    }
+    public class NativeLayout
+    {
+        public readonly NativeElement<Texture> mainIcon = new NativeElement<Texture>();
+        public readonly NativeElement<Texture> choicesIcon = new NativeElement<Texture>();
+        public readonly NativeElement<string> textHeadline = new NativeElement<string>();
+        public readonly NativeElement<string> textBody = new NativeElement<string>();
+        public readonly NativeElement<string> textCallToAction = new NativeElement<string>();
+        public readonly NativeElement<string> textAdvertiser = new NativeElement<string>();
+        public readonly NativeElement<string> textStore = new NativeElement<string>();
+        public readonly NativeElement<string> textPrice = new NativeElement<string>();
+        public readonly NativeElement<float> starRating = new NativeElement<float>();
+        public readonly List<NativeElement<Texture>> listImage = new List<NativeElement<Texture>>();
+    }
+}

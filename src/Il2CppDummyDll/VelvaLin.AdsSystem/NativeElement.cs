@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+namespace VelvaLin.AdsSystem
+{
+    public class NativeElement<T>
+    {
+        public GameObject gameObject;
+
+        public T content { get; private set; }
+
+        private Action<T> setContentAction;
+
+        public void RegisterSetContentAction(Action<T> setContentAction)
+        {
+        }
+
+        public void SetContent(T content)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace LemonInvaders
+{
+    public class LemonEnemy : EnemyBase
+    {
+    }
+
+}

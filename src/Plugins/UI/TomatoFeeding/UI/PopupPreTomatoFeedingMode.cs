@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using UI;
+using UnityEngine;
+
+namespace TomatoFeeding.UI
+{
+    public class PopupPreTomatoFeedingMode : PopupBase
+    {
+        [SerializeField]
+        private List<ButtonMiniGameLevel> listButtonLevel;
+        
+        protected override void Awake()
+        {
+            base.Awake();
+
+            for (int i = 0; i < TomatoFeedingModeDI.LIST_LEVELS.Count; i++)
+            {
+                ButtonMiniGameLevel buttonMiniGameLevel = listButtonLevel[i];
+                int levelIndex = i;
+                
+                buttonMiniGameLevel.OnClick += () => ButtonLevel_OnClick(buttonMiniGameLevel);
+
+                bool canPlay = IsCanPlayLevel(levelIndex);
+                buttonMiniGameLevel.IsLocked = !canPlay;
+
+                buttonMiniGameLevel.textLevel.text = (levelIndex + 1).ToString();
+            }
+        }
+        
+        //-----------------------
+
+        public static PopupPreTomatoFeedingMode Get()
+        {
+            return UIManager.Ins.GetUI<PopupPreTomatoFeedingMode>(nameof(PopupPreTomatoFeedingMode));
+        }
+        
+        //--------------------Function-----------------------
+
+        private void ButtonLevel_OnClick(ButtonMiniGameLevel button)
+        {
+            UIManager.Ins.OpenUI("LoadingAnim");
+            
+            int levelSelected = listButtonLevel.IndexOf(button);
+
+            TomatoFeedingModeInfo info = TomatoFeedingModeInfo.Create(levelSelected);
+            TomatoFeedingModeDI.LEVEL_SELECTED = levelSelected;
+            
+            UIManager.Ins.HideCurrentScreen();
+            UIManager.Ins.OpenScreen(nameof(ScreenTomatoFeedingMode_3d), info);
+        }
+    }
+}

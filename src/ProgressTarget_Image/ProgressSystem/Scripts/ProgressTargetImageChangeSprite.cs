@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace VelvaLin.UI.ProgressSystem
+{
+	[AddComponentMenu("VelvaLin/UI/ProgressSystem/ProgressTargetImageChangeSprite")]
+	public class ProgressTargetImageChangeSprite : ProgressTarget
+	{
+		public TargetProgress targetProgress;
+		public Sprite emptySprite;
+		public Sprite fillSprite;
+		[SerializeField] private List<Image> listImage;
+
+		public override void UpdateTarget(Progressor progressor)
+		{
+			float value = progressor.Value;
+			float normalizedValue = 0;
+
+			bool isUseFillSprite = normalizedValue >= 1;
+
+			int totalImages = this.listImage.Count;
+
+			for (int i = 0; i < totalImages; i++)
+			{
+				Image image = this.listImage[i];
+				image.sprite = isUseFillSprite ? this.fillSprite : this.emptySprite;
+			}
+		}
+	}
+}

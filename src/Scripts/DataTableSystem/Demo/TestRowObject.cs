@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace VelvaLin.DataTableSystem.Demo
+{
+    [Serializable]
+    public class TestRow
+    {
+        public string id;
+        public EnemyType type;
+        public int powerLevel;
+        public Range range;
+        public List<string> listReward;
+        [TextArea] public string des1;
+        [TextArea] public string des2;
+    }
+
+    public enum EnemyType { Monster, Boss }
+
+    [Serializable]
+    public class Range
+    {
+        public float min;
+        public float max;
+    }
+}

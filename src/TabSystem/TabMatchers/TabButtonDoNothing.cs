@@ -1,0 +1,9 @@
+namespace VelvaLin.TabSystem
+{
+    public class TabButtonDoNothing : TabButton
+    {
+        public override void OnTabViewTransition()
+        {
+        }
+    }
+}

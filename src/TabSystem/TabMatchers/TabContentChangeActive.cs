@@ -1,0 +1,10 @@
+namespace VelvaLin.TabSystem
+{
+    public class TabContentChangeActive : TabContent
+    {
+        public override void OnTabViewTransition()
+        {
+            gameObject.SetActive(tabState == ETabState.Selected);
+        }
+    }
+}

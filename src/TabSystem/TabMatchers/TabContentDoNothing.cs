@@ -1,0 +1,9 @@
+namespace VelvaLin.TabSystem
+{
+    public class TabContentDoNothing : TabContent
+    {
+        public override void OnTabViewTransition()
+        {
+        }
+    }
+}

@@ -1,0 +1,136 @@
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace VelvaLin.UI
+{
+    public class GrayEffectUIReplaceMaterial : GrayEffectUI
+    {
+        public Material GrayMaterial
+        {
+            get { return m_grayMaterial; }
+            set { m_grayMaterial = value; }
+        }
+
+        [SerializeField]
+        [Header("Graphic")]
+        private Material m_grayMaterial;
+
+        private Dictionary<Graphic, Material> dictGraphicNormalMaterial;
+
+        private Dictionary<TextMeshProUGUI, Color> dictTextNormalColor;
+
+        protected override void ExecuteSetGray(bool isGray)
+        {
+            SetGrayForButton(isGray);
+            SetGrayForGraphic(isGray);
+            SetGrayForText(isGray);
+        }
+
+        private void SetGrayForButton(bool isGray)
+        {
+            if (m_button != null)
+            {
+                if (isGray)
+                {
+                    m_button.transition = Selectable.Transition.None;
+                    if (!m_buttonInteractableWhenGray)
+                    {
+                        m_button.interactable = false;
+                        m_button.targetGraphic.raycastTarget = false;
+                    }
+                }
+                else
+                {
+                    m_button.transition = Selectable.Transition.ColorTint;
+                    if (!m_buttonInteractableWhenGray)
+                    {
+                        m_button.interactable = true;
+                        m_button.targetGraphic.raycastTarget = true;
+                    }
+                }
+            }
+        }
+
+        private void SetGrayForGraphic(bool isGray)
+        {
+            if (m_listGraphic == null)
+                return;
+
+            if (isGray)
+            {
+                if (dictGraphicNormalMaterial == null)
+                    dictGraphicNormalMaterial = new Dictionary<Graphic, Material>();
+                else
+                    dictGraphicNormalMaterial.Clear();
+
+                foreach (var graphic in m_listGraphic)
+                {
+                    if (graphic == null) continue;
+
+                    if (!dictGraphicNormalMaterial.ContainsKey(graphic))
+                        dictGraphicNormalMaterial.Add(graphic, graphic.material);
+                    graphic.material = m_grayMaterial;
+                }
+            }
+            else
+            {
+                if (dictGraphicNormalMaterial != null)
+                {
+                    if (m_listGraphic != null)
+                    {
+                        foreach (var graphic in m_listGraphic)
+                        {
+                            if (graphic == null)
+                                continue;
+
+                            if (dictGraphicNormalMaterial.TryGetValue(graphic, out Material material))
+                            {
+                                graphic.material = material;
+                                dictGraphicNormalMaterial.Remove(graphic);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        private void SetGrayForText(bool isGray)
+        {
+            if (m_listText == null)
+                return;
+
+            if (isGray)
+            {
+                if (dictTextNormalColor == null)
+                    dictTextNormalColor = new Dictionary<TextMeshProUGUI, Color>();
+                else
+                    dictTextNormalColor.Clear();
+
+                foreach (var text in m_listText)
+                {
+                    if (text == null) continue;
+
+                    dictTextNormalColor.Add(text, text.color);
+                    text.color = m_textColorWhenGray;
+                }
+            }
+            else
+            {
+                if (dictTextNormalColor != null)
+                {
+                    foreach (var keyValuePair in dictTextNormalColor)
+                    {
+                        TextMeshProUGUI text = keyValuePair.Key;
+                        if (text == null) continue;
+
+                        text.color = keyValuePair.Value;
+                    }
+
+                    dictTextNormalColor.Clear();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace VelvaLin.AdsSystem
+{
+    public enum ShowNativeResult
+    {
+        Null = -1,
+
+        /// <summary>
+        /// Không đủ điều kiện hiển thị.
+        /// </summary>
+        NotEnoughCondition,
+
+        /// <summary>
+        /// Không có AdsService nào sẵn sàng.
+        /// </summary>
+        NoAdsServiceReady,
+
+        /// <summary>
+        /// Quá trình hiển thị thất bại.
+        /// </summary>
+        Failed,
+
+        /// <summary>
+        /// Quá trình hiển thị thành công.
+        /// </summary>
+        Success,
+    }
+}

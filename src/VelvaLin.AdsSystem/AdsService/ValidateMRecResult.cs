@@ -1,0 +1,27 @@
+namespace VelvaLin.AdsSystem
+{
+    public enum ValidateMRecResult
+    {
+        Null = -1,
+
+        /// <summary>
+        /// Đang xử lí.
+        /// </summary>
+        Pending,
+
+        /// <summary>
+        /// Không đủ điều kiện hiển thị.
+        /// </summary>
+        NotEnoughCondition,
+
+        /// <summary>
+        /// Không có AdsService nào sẵn sàng.
+        /// </summary>
+        NoAdsServiceReady,
+
+        /// <summary>
+        /// Quá trình Validate thành công.
+        /// </summary>
+        Success
+    }
+}

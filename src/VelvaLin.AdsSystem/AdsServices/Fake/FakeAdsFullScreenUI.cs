@@ -1,0 +1,55 @@
+namespace VelvaLin.AdsSystem.AdsServices.Fake
+{
+    using System;
+    using UnityEngine;
+    using UnityEngine.UI;
+
+    /// <summary>
+    /// The component about <see cref="FakeAdsFullScreenUI"/>
+    /// </summary>
+    public class FakeAdsFullScreenUI : MonoBehaviour
+    {
+        #region Inspector
+
+        [SerializeField] private Button buttonSkip;
+        [SerializeField] private Button buttonFinish;
+        [SerializeField] private Button buttonFail;
+        [SerializeField] private Text  textTitleAds;
+
+        #endregion
+
+        public Action skip;
+        public Action finish;
+        public Action fail;
+
+        private void Awake()
+        {
+            this.buttonSkip.onClick.AddListener(this.ButtonSkip_OnClick);
+            this.buttonFinish.onClick.AddListener(this.ButtonFinish_OnClick);
+            this.buttonFail.onClick.AddListener(this.ButtonFail_OnClick);
+        }
+
+        #region Button_Method
+
+        private void ButtonSkip_OnClick()
+        {
+        }
+
+        private void ButtonFinish_OnClick()
+        {
+        }
+
+        private void ButtonFail_OnClick()
+        {
+        }
+        #endregion
+
+        public void Open(string title)
+        {
+        }
+
+        public void Close()
+        {
+        }
+    }
+}

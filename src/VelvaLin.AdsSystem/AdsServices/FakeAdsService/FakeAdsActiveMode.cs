@@ -1,0 +1,9 @@
+namespace VelvaLin.AdsSystem.AdsServices.Fake
+{
+    public enum FakeAdsActiveMode
+    {
+        Off,
+        On,
+        OnlyOnEditor
+    }
+}

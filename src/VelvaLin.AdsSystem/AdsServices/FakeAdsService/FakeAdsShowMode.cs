@@ -1,0 +1,8 @@
+namespace VelvaLin.AdsSystem.AdsServices.Fake
+{
+    public enum FakeAdsShowMode
+    {
+        Normal,
+        Silent
+    }
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+
+namespace VelvaLin.AdsSystem
+{
+    public class RewardedAdsService_NotSupport : RewardedAdsService
+    {
+        public override List<AdsPlacement> GetListPlacement()
+        {
+            return new List<AdsPlacement>();
+        }
+
+        public override bool AddPlacement(string placementName, string placementKey)
+        {
+            return false;
+        }
+
+        public override bool RemovePlacement(string placementName)
+        {
+            return false;
+        }
+
+        public override void ClearListPlacement()
+        {
+        }
+
+        public override bool IsReady(string placementName)
+        {
+            return false;
+        }
+
+        public override void Load(string placementName)
+        {
+        }
+
+        public override WaitToken<ShowRewardedResult> Show(string placementName,
+            Dictionary<object, object> parameters)
+        {
+            return new WaitToken<ShowRewardedResult>(new ShowRewardedResult(placementName,"NotSupport", 0));
+        }
+    }
+}

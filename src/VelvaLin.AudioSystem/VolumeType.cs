@@ -1,0 +1,9 @@
+namespace VelvaLin.AudioSystem
+{
+    public enum VolumeType
+    {
+        Music,
+        SFX,
+        UI
+    }
+}

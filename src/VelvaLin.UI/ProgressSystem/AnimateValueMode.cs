@@ -1,0 +1,9 @@
+namespace VelvaLin.UI.ProgressSystem
+{
+    public enum AnimateValueMode
+    {
+        Instant,
+        Smooth,
+        Custom
+    }
+}

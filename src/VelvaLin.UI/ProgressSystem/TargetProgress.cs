@@ -1,0 +1,10 @@
+namespace VelvaLin.UI.ProgressSystem
+{
+    public enum TargetProgress
+    {
+        Progress,
+        AnimateProgress,
+        InverseProgress,
+        InverseAnimateProgress
+    }
+}

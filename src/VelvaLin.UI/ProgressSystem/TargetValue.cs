@@ -1,0 +1,10 @@
+namespace VelvaLin.UI.ProgressSystem
+{
+    public enum TargetValue
+    {
+        Value,
+        AnimateValue,
+        InverseValue,
+        InverseAnimateValue
+    }
+}

@@ -1,0 +1,14 @@
+namespace VelvaLin.UI.ProgressSystem
+{
+    public enum TargetVariable
+    {
+        MinValue,
+        MaxValue,
+        Value,
+        AnimateValue,
+        Progress,
+        AnimateProgress,
+        InverseProgress,
+        InverseAnimateProgress
+    }
+}

@@ -1,0 +1,8 @@
+namespace VelvaLin.UserEventHistorySystem
+{
+    public struct OnUEHChangedData
+    {
+        public string eventName;
+        public string eventParameter;
+    }
+}

@@ -1,0 +1,8 @@
+namespace VelvaLin.UserEventHistorySystem
+{
+    public class UEHSearchData
+    {
+        public string name;
+        public string parameter;
+    }
+}

@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace VelvaLin.AdsSystem
+{
+    public abstract class MRecAdsService : SubAdsService
+    {
+        public List<string> GetListPlacementName()
+        {
+            var listName = from p in GetListPlacement() select p.PlacementName;
+            return listName.ToList();
+        }
+
+        public bool IsAnyReady()
+        {
+            foreach (var placement in GetListPlacement())
+            {
+                var adsReady = placement.IsReady();
+
+                if (adsReady)
+                    return true;
+            }
+
+            return false;
+        }
+
+        public override void LoadAllPlacementNotReady()
+        {
+        }
+
+        #region MRecService abstract
+
+        /// <summary>
+        /// Trả về list <c>AdsPlacement</c> hiện tại. Phụ thuộc vào android/ios
+        /// </summary>
+        /// <returns></returns>
+        public abstract List<AdsPlacement> GetListPlacement();
+        /// <summary>
+        /// Tạo mới <c>AdsPlacement</c> và trả về bool biểu thị create thành công hay không
+        /// </summary>
+        /// <param name="placementName"></param>
+        /// <param name="placementKey"></param>
+        /// <returns></returns>
+        public abstract bool AddPlacement(string placementName, string placementKey);
+        /// <summary>
+        /// Xóa <c>AdsPlacement</c> và trả về bool biểu thị remove thành công hay không
+        /// </summary>
+        /// <param name="placementName"></param>
+        public abstract bool RemovePlacement(string placementName);
+        /// <summary>
+        /// Xóa tất cả <c>AdsPlacement</c>
+        /// </summary>
+        public abstract void ClearListPlacement();
+
+        public abstract bool IsReady(string placementName);
+        public abstract WaitToken<ShowMRecResult> Show(string placementName, MRecPosition position, MRecSize size, Dictionary<object, object> parameters);
+        public abstract void Hide(string placementName);
+
+        public virtual void HideAll() { }
+        #endregion
+    }
+}

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+
+namespace VelvaLin.AdsSystem
+{
+    public class MRecAdsService_NotSupport : MRecAdsService
+    {
+        public override List<AdsPlacement> GetListPlacement()
+        {
+            return new List<AdsPlacement>();
+        }
+
+        public override bool AddPlacement(string placementName, string placementKey)
+        {
+            return false;
+        }
+
+        public override bool RemovePlacement(string placementName)
+        {
+            return false;
+        }
+
+        public override void ClearListPlacement()
+        {
+        }
+
+        public override bool IsReady(string placementName)
+        {
+            return false;
+        }
+
+        public override WaitToken<ShowMRecResult> Show(string placementName, MRecPosition position, MRecSize size, Dictionary<object, object> parameters)
+        {
+            WaitToken<ShowMRecResult> showTokenInterNotReady = new WaitToken<ShowMRecResult>();
+            var result = ShowMRecResult.FailResult(ShowAdsFailedCause.MRecAdsService_NotSupport);
+            showTokenInterNotReady.Complete(result);
+            return showTokenInterNotReady;
+        }
+
+        public override void Hide(string placementName)
+        {
+        }
+    }
+}

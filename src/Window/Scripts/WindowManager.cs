@@ -1,0 +1,273 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace VelvaLin.WindowSystem
+{
+    public class WindowManager : MonoBehaviour
+    {
+        private const string rootFolderResource = "Window";
+        private static readonly Dictionary<string, Window> dictWindowInstance = new Dictionary<string, Window>();
+
+        private static WindowManager instance;
+        private static bool isInitialized = false;
+        private static Action onSceneLoadedActionOnce;
+
+        public static WindowManager Instance
+        {
+            get
+            {
+                CreateInstanceIfNot();
+
+                if (!isInitialized)
+                {
+                    isInitialized = true;
+                    instance.InitIfNot();
+                }
+
+                return instance;
+            }
+        }
+
+        private void Awake()
+        {
+            SceneManager.sceneLoaded += OnSceneLoaded;
+        }
+
+        private static void CreateInstanceIfNot()
+        {
+            if (instance != null)
+            {
+                return;
+            }
+
+            var windowManagerPrefab = Resources.Load<WindowManager>("WindowManager");
+            instance = Instantiate(windowManagerPrefab);
+            DontDestroyOnLoad(instance);
+        }
+        
+        private void InitIfNot()
+        {
+            var allWindow = Resources.LoadAll<Window>("Window");
+
+            foreach (var window in allWindow)
+            {
+                RegisterWindow(window.name, window);
+            }
+        }
+
+        private void OnDestroy()
+        {
+            onSceneLoadedActionOnce = null;
+            SceneManager.sceneLoaded -= OnSceneLoaded;
+        }
+
+        private void OnSceneLoaded(Scene scene, LoadSceneMode loadSceneMode)
+        {
+            if (onSceneLoadedActionOnce != null)
+            {
+                onSceneLoadedActionOnce?.Invoke();
+                onSceneLoadedActionOnce = null;
+            }
+        }
+
+        public static bool IsHasWindowInstance(string windowName)
+        {
+            return dictWindowInstance.ContainsKey(windowName);
+        }
+
+        private static Window GetWindow_Core(string windowName, bool instantiateIfNotExist)
+        {
+            if (string.IsNullOrEmpty(windowName))
+            {
+                Debug.LogError($"WindowManager $GetWindow windowName can not be null or emttty", null);
+                return null;
+            }
+
+            if (dictWindowInstance.TryGetValue(windowName, out var window))
+            {
+                if (window == null)
+                {
+                    dictWindowInstance.Remove(windowName);
+                }
+                else
+                {
+                    return window;
+                }
+            }
+
+            if (window == null)
+            {
+                if (instantiateIfNotExist)
+                {
+                    var windowLoaded = Resources.Load<Window>($"Window/{windowName}");
+
+                    if (windowLoaded != null)
+                    {
+                        window = Instantiate(windowLoaded);
+                        dictWindowInstance[windowName] = window;
+                        return window;
+                    }
+                }
+
+                Debug.LogError($"WindowManager $ Can not found window {windowName}", null);
+                return null;
+            }
+
+            return window;
+        }
+
+        public static Window GetWindow(string windowName)
+        {
+            var window = GetWindow_Core(windowName, instantiateIfNotExist: true);
+            return window;
+        }
+
+        public static Window OpenWindow(string windowName)
+        {
+            var window = GetWindow_Core(windowName, instantiateIfNotExist: true);
+
+            if (window != null)
+            {
+                window.OpenWindow();
+            }
+
+            return window;
+        }
+
+        public static void CloseWindow(string windowName)
+        {
+            var window = GetWindow_Core(windowName, instantiateIfNotExist: false);
+
+            if (window != null)
+            {
+                window.CloseWindow();
+            }
+        }
+
+        public static Window OpenWindowImmediate(string windowName)
+        {
+            var window = GetWindow_Core(windowName, instantiateIfNotExist: true);
+
+            if (window != null)
+            {
+                window.OpenWindowImmediate();
+            }
+
+            return window;
+        }
+
+        public static void CloseWindowImmediate(string windowName)
+        {
+            var window = GetWindow_Core(windowName, instantiateIfNotExist: false);
+
+            if (window != null)
+            {
+                window.CloseWindowImmediate();
+            }
+        }
+
+        public static bool RegisterWindow(string windowName, Window window)
+        {
+            if (dictWindowInstance.TryGetValue(windowName, out var currentWindow))
+            {
+                if (currentWindow == null)
+                {
+                    dictWindowInstance.Remove(windowName);
+                }
+                else
+                {
+                    return false;
+                }
+            }
+
+            dictWindowInstance.Add(windowName, window);
+            return true;
+        }
+
+        public static void OpenWindowWhenSceneLoaded(string windowName, float delay = 0f, bool delayIgnoreTimeScale = true)
+        {
+            onSceneLoadedActionOnce += () =>
+            {
+                Instance.StartCoroutine(DelayAndOpen());
+            };
+
+            IEnumerator DelayAndOpen()
+            {
+                if (delay > 0)
+                {
+                    if (delayIgnoreTimeScale)
+                        yield return new WaitForSecondsRealtime(delay);
+                    else
+                        yield return new WaitForSeconds(delay);
+                }
+
+                OpenWindow(windowName);
+            }
+        }
+
+        public static void OpenWindowImmediateWhenSceneLoaded(string windowName, float delay = 0f, bool delayIgnoreTimeScale = true)
+        {
+            onSceneLoadedActionOnce += () =>
+            {
+                Instance.StartCoroutine(DelayAndOpenImmediate());
+            };
+
+            IEnumerator DelayAndOpenImmediate()
+            {
+                if (delay > 0)
+                {
+                    if (delayIgnoreTimeScale)
+                        yield return new WaitForSecondsRealtime(delay);
+                    else
+                        yield return new WaitForSeconds(delay);
+                }
+
+                OpenWindowImmediate(windowName);
+            }
+        }
+
+        public static int CountWindowOpen()
+        {
+            return dictWindowInstance.Count(p => p.Value.currentState == WindowState.Opening
+                                                 || p.Value.currentState == WindowState.Opened
+                                                 || p.Value.currentState == WindowState.Closing);
+        }
+
+        public static int CountWindowOpen(string ignoreWindow)
+        {
+            return dictWindowInstance.Count(p => p.Key != ignoreWindow
+                                                 && (p.Value.currentState == WindowState.Opening
+                                                     || p.Value.currentState == WindowState.Opened
+                                                     || p.Value.currentState == WindowState.Closing));
+        }
+
+        public static void PreLoadWindow(string windowName)
+        {
+            if (windowName == null)
+            {
+                Debug.LogError("$WindowManager PreLoadWindow 'windowName' can not be null");
+                return;
+            }
+
+            if (dictWindowInstance.ContainsKey(windowName))
+            {
+                return;
+            }
+
+            var window = Resources.Load<Window>($"Window/{windowName}");
+
+            if (window != null)
+            {
+                dictWindowInstance[windowName] = window;
+            }
+            else
+            {
+                Debug.LogError($"$WindowManager PreLoadWindow can not found window '{windowName}'");
+            }
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using DG.Tweening;
+using EventDispatcher;
+using TMPro;
+using UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace TomatoFeeding
+{
+    public class MissionItem : MonoBehaviour
+    {
+        [SerializeField] private string itemId;
+
+        [SerializeField] private Image imageIcon;
+        [SerializeField] private TextMeshProUGUI textAmount;
+        [SerializeField] private DraggableUI draggableUI;
+        [SerializeField] private DOTweenAnimation scaleAnim;
+        
+        public string ItemId => itemId;
+        public DraggableUI DraggableUI => draggableUI;
+
+        private void Awake()
+        {
+            int price = TomatoMissionItemTable.GetPrice(itemId);
+            textAmount.text = price.ToString();
+        }
+        
+        private void Start()
+        {
+            EventDispatcher.EventDispatcher.AddListener<string>(EventConstant.GameItemChanged, OnGameItemChanged);
+            UpdateAmount();
+        }
+        
+        private void OnGameItemChanged(string itemId)
+        {
+            if (itemId != this.itemId)
+                return;
+            
+            UpdateAmount();
+        }
+
+        private void UpdateAmount()
+        {
+            int amount = TomatoGameData.GetGameItem(itemId);
+            textAmount.text = amount.ToString();
+        }
+        
+        public void ActiveAnimScale(bool active)
+        {
+            if(active)
+                scaleAnim.DOPlay();
+            else
+                scaleAnim.DOPause();
+        }
+    }
+}
