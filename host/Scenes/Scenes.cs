@@ -1,0 +1,17 @@
+using UnityEngine.SceneManagement;
+
+namespace Host
+{
+    /// <summary>Every scene the host can load, each built in code by its builder.</summary>
+    public static class Scenes
+    {
+        public static string First;
+        static bool registered;
+
+        public static void RegisterAll()
+        {
+            if (registered) return;
+            registered = true;
+        }
+    }
+}
