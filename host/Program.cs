@@ -39,6 +39,7 @@ namespace Host
             UnityEngine.Random.InitState(seed);
             Scenes.RegisterAll();
             if ((scene ?? Scenes.First) is string first) SceneManager.LoadNow(first);
+            Engine.Step();
         }
     }
 }

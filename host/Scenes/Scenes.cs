@@ -12,6 +12,11 @@ namespace Host
         {
             if (registered) return;
             registered = true;
+            SceneManager.Register(TestFsmSystem2Scene.Name, TestFsmSystem2Scene.Build);
+            SceneManager.Register(TestPoolSystemScene.Name, TestPoolSystemScene.Build);
+            SceneManager.Register(TestProgressorScene.Name, TestProgressorScene.Build);
+            SceneManager.Register(TestTabsScene.Name, TestTabsScene.Build);
+            SceneManager.Register(TestGroupButtonScene.Name, TestGroupButtonScene.Build);
         }
     }
 }

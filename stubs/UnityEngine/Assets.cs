@@ -9,6 +9,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(System.Type type)
         {
             var so = (ScriptableObject)Engine.CreateInstance(type);
+            Engine.InitSerialized(so);
             so.name = "";
             Engine.Call(so, "Awake");
             Engine.Call(so, "OnEnable");

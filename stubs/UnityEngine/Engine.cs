@@ -21,8 +21,6 @@ namespace UnityEngine
         static int deferDepth;
         /// <summary>Set while the host builds prefabs: new root objects are assets (outside any scene, never updated).</summary>
         public static bool BuildingAsset;
-        /// <summary>Called once a frame after Update (Physics2D and other per-frame services hook here).</summary>
-        public static event Action BeforeUpdate;
 
         // ---- objects ----
         internal static void AddRoot(GameObject go) => roots.Add(go);
@@ -193,7 +191,7 @@ namespace UnityEngine
             foreach (var b in behaviours.ToArray())
                 if (b.enabledNow && !b.started && !b.destroyed) { b.started = true; Call(b, "Start"); }
             foreach (var b in behaviours.ToArray()) if (b.enabledNow && !b.destroyed) Call(b, "FixedUpdate");
-            BeforeUpdate?.Invoke();
+            Physics2D.Simulate(Time.deltaTime);
             foreach (var b in behaviours.ToArray()) if (b.enabledNow && b.started && !b.destroyed) Call(b, "Update");
             foreach (var i in invokes.Where(i => i.at <= Time.time).ToList())
             {
@@ -285,6 +283,27 @@ namespace UnityEngine
                 t.children.Add(cg.transform);
             }
             return go;
+        }
+
+        /// <summary>Gives null serialized fields of a game type the values Unity's serializer gives them ("" strings, empty lists, new [Serializable] objects).</summary>
+        internal static void InitSerialized(object o, int depth = 0)
+        {
+            if (depth > 7 || IsStubType(o.GetType())) return;
+            for (var t = o.GetType(); t != null && t != typeof(Object) && t != typeof(object) && !IsStubType(t); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!IsSerialized(f, false) || f.GetValue(o) != null) continue;
+                    var ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(o, "");
+                    else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+                    else if (!ft.IsValueType && !typeof(Object).IsAssignableFrom(ft) && !ft.IsAbstract && (ft.IsSerializable || IsStubType(ft)) && ft.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        var v = Activator.CreateInstance(ft);
+                        InitSerialized(v, depth + 1);
+                        f.SetValue(o, v);
+                    }
+                }
         }
 
         internal static object CreateInstance(Type type)

@@ -48,6 +48,7 @@ namespace UnityEngine
         {
             if (typeof(Transform).IsAssignableFrom(type)) return transform is RectTransform || type == typeof(Transform) ? transform : Engine.UpgradeToRect(this);
             var c = (Component)Activator.CreateInstance(type, true);
+            Engine.InitSerialized(c);
             Engine.Attach(this, c);
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })

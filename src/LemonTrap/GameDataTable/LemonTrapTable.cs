@@ -1,6 +1,4 @@
-using Common.UI;
 using VelvaLin.DataTableSystem.SoTableSystem;
-using VelvaLin.MathSystem;
 using UnityEngine;
 
 namespace LemonTrap.GameDataTable

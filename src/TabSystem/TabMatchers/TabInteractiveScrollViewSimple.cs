@@ -34,7 +34,7 @@ namespace VelvaLin.TabSystem
             if (indexStandOnByScrollRectPos == indexCurrentStandOn)
             {
                 // just snap to close nearest
-                if (scrollRect.velocity.x > 0)
+                if (scrollRect.velocity.x < 0)
                 {
                     if (indexStandOnByScrollRectPos + 1 < tabView.ContainerTabs.transform.childCount)
                     {
@@ -55,7 +55,7 @@ namespace VelvaLin.TabSystem
                         OpenTabKeepCurrentVelocity(indexStandOnByScrollRectPos);
                     }
                 }
-                else if (scrollRect.velocity.x < 0)
+                else if (scrollRect.velocity.x > 0)
                 {
                     if (indexStandOnByScrollRectPos - 1 >= 0)
                     {
@@ -92,7 +92,7 @@ namespace VelvaLin.TabSystem
                         if (tabCheck.LockNavigation || !tabCheck.Container.gameObject.activeInHierarchy)
                         {
                             // just move one step and stop
-                            OpenTabKeepCurrentVelocity(indexCurrentStandOn + 1);
+                            OpenTabKeepCurrentVelocity(index - 1);
                             return;
                         }
                     }
@@ -102,12 +102,12 @@ namespace VelvaLin.TabSystem
                 else
                 {
                     int startCheckIndex = indexCurrentStandOn - 1 >= 0 ? indexCurrentStandOn - 1 : 0; 
-                    for (int index = indexStandOnByScrollRectPos; index <= startCheckIndex; index++)
+                    for (int index = startCheckIndex; index >= indexStandOnByScrollRectPos; index--)
                     {
                         var tabCheck = tabView.GetTab(index);
                         if (tabCheck.LockNavigation || !tabCheck.Container.gameObject.activeInHierarchy)
                         {
-                            OpenTabKeepCurrentVelocity(indexCurrentStandOn - 1);
+                            OpenTabKeepCurrentVelocity(index + 1);
                             return;
                         }
                     }

@@ -28,7 +28,7 @@ namespace VelvaLin.TabSystem
         private void InitListNormalDot()
         {
             listNormalDot = new List<RectTransform>();
-            for (int index = 0; index < tabView.ContainerTabs.transform.childCount - 1; index++)
+            for (int index = 0; index < tabView.ContainerTabs.transform.childCount; index++)
             {
                 GameObject goNormalDot = Instantiate(normalDotPrefab, normalDotContainer.transform);
                 RectTransform rectTransformNormalDot = goNormalDot.GetComponent<RectTransform>();

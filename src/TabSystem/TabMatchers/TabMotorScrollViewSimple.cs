@@ -22,7 +22,7 @@ namespace VelvaLin.TabSystem
             int lastIndex = tabView.ContainerTabs.transform.childCount - 1;
             float targetPos = lastIndex > 0 ? (float) indexCurrent / lastIndex : 0f;
             DOTween.To(() => scrollRect.horizontalNormalizedPosition, x => scrollRect.horizontalNormalizedPosition = x, targetPos, duration)
-                .SetAutoKill();
+                .SetAutoKill().OnComplete(() => scrollRect.StopMovement());
         }
     }
 }

@@ -4,6 +4,8 @@ namespace VelvaLin.UI.ProgressSystem
     {
         Instant,
         Smooth,
-        Custom
+        Custom,
+        Linear,
+        Interpolate
     }
 }

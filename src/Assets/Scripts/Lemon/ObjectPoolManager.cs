@@ -14,27 +14,40 @@ namespace Lemon
 
         private void Awake()
         {
-            
+            myTransform = transform;
+            dicObjects = new Dictionary<string, GameObject>();
+            pool = new Dictionary<string, List<GameObject>>();
+            foreach (GameObject obj in objects)
+            {
+                dicObjects[obj.name] = obj;
+                pool[obj.name] = new List<GameObject>();
+            }
         }
 
         private GameObject NewObject(string name)
         {
-            return null;
+            GameObject obj = Instantiate(dicObjects[name], myTransform);
+            obj.name = name;
+            pool[name].Add(obj);
+            return obj;
         }
 
         public GameObject GetObject(string name)
         {
-            return null;
+            GameObject obj = pool[name].Find(o => o != null && !o.activeSelf) ?? NewObject(name);
+            obj.SetActive(true);
+            return obj;
         }
 
         public T GetObject<T>(string name) where T : class
         {
-            return null;
+            return GetObject(name).GetComponent<T>();
         }
 
         public void Release(GameObject gameObject)
         {
-            
+            gameObject.SetActive(false);
+            gameObject.transform.SetParent(myTransform);
         }
     }
 }

@@ -1,6 +1,5 @@
 using DataSystem;
 using VelvaLin.SaveGameSystem;
-using VelvaLin.SaveGameSystem.DI;
 
 namespace LemonTrap
 {

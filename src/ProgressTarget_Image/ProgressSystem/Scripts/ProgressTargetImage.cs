@@ -12,7 +12,7 @@ namespace VelvaLin.UI.ProgressSystem
 		public override void UpdateTarget(Progressor progressor)
 		{
 			float value = progressor.Value;
-			float normalizedValue = 0;
+			float normalizedValue = TargetProgressUtil.GetTargetProgress(progressor, this.targetProgress);
 
 			float amount =
 				Mathf.Lerp(this.min, this.max, normalizedValue) /
@@ -23,7 +23,7 @@ namespace VelvaLin.UI.ProgressSystem
 
 		protected override void Reset()
 		{
-			this.targetProgress = TargetProgress.Value;
+			this.targetProgress = TargetProgress.Progress;
 			this.min = 0;
 			this.max = 100;
 		}

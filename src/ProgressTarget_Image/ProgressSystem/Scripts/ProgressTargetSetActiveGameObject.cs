@@ -12,7 +12,7 @@ namespace VelvaLin.UI.ProgressSystem
 		public override void UpdateTarget(Progressor progressor)
 		{
 			float value = progressor.Value;
-			float normalizedValue = 0;
+			float normalizedValue = TargetProgressUtil.GetTargetProgress(progressor, this.targetProgress);
 
 			bool isActive = normalizedValue >= 1;
 

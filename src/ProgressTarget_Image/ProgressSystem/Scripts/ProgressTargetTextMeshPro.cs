@@ -14,7 +14,7 @@ namespace VelvaLin.UI.ProgressSystem
 		public override void UpdateTarget(Progressor progressor)
 		{
 			float value = progressor.Value;
-			float normalizedValue = 0;
+			float normalizedValue = TargetProgressUtil.GetTargetProgress(progressor, this.targetVariable);
 
 			float amount =
 				Mathf.Lerp(this.min, this.max, normalizedValue) /

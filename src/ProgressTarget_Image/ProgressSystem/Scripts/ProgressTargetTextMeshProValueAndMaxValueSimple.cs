@@ -13,8 +13,8 @@ namespace VelvaLin.UI.ProgressSystem
 
 		public override void UpdateTarget(Progressor progressor)
 		{
-			float value = 0;
-			float maxValue = 0;
+			float value = this.targetValue == TargetValue.Value ? progressor.Value : progressor.AnimateValue;
+			float maxValue = progressor.MaxValue;
 
 			string text = string.Format(this.textFormat, value, maxValue);
 			this.textMeshPro.text = text;

@@ -13,7 +13,7 @@ namespace VelvaLin.UI.ProgressSystem
 		public override void UpdateTarget(Progressor progressor)
 		{
 			float value = progressor.Value;
-			float normalizedValue = 0;
+			float normalizedValue = TargetProgressUtil.GetTargetProgress(progressor, this.targetProgress);
 
 			Vector3 anchoredPosition =
 				Vector3.Lerp(this.anchoredPositionA, this.anchoredPositionB, normalizedValue);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using VelvaLin.DataTableSystem.SoTableSystem;
 
 namespace VelvaLin.DataTableSystem.Demo
 {
@@ -23,5 +24,12 @@ namespace VelvaLin.DataTableSystem.Demo
     {
         public float min;
         public float max;
+    }
+
+    public class TestRowObject : SoTableOneId<TestRowObject, TestRow, string>
+    {
+        protected override string MainPath => "DataTable/TestRowObject";
+
+        protected override string GetRowId(TestRow row) => row.id;
     }
 }

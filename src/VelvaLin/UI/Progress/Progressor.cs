@@ -348,6 +348,13 @@ namespace VelvaLin.UI.ProgressSystem
             {
                 switch (animateValueMode)
                 {
+                    case AnimateValueMode.Instant:
+                        if (animateValue != value)
+                        {
+                            SetAnimateValueInternal(value, updateProgressTarget: true, notify: true);
+                        }
+                        break;
+
                     case AnimateValueMode.Linear:
                         if (animateValue != value)
                         {

@@ -24,7 +24,7 @@ namespace VelvaLin.GroupButtonSystem
             switch (state)
             {
                 case UnityEngine.UI.Selectable.SelectionState.Normal:
-                    this.TransitionToNormal();
+                    this.UpdateState();
                     break;
 
                 case UnityEngine.UI.Selectable.SelectionState.Highlighted:
@@ -136,11 +136,13 @@ namespace VelvaLin.GroupButtonSystem
         public void TransitionToNormal()
         {
             this.ResetAllTrigger();
+            this.m_state = ELState.UnSelected;
         }
 
         public void TransitionToSelected()
         {
             this.ResetAllTrigger();
+            this.m_state = ELState.Selected;
         }
 
         public void TransitionToDisabled()

@@ -66,7 +66,8 @@ namespace VelvaLin.GroupButtonSystem {
         }
         public void Select(ElementButton elementButton) {
             var isSelected = elementButton.m_state == ElementButton.ELState.Selected;
-            if (this.m_clickAgainToUnSelect && isSelected) this.UnSelect(elementButton);
+            if (this.m_selectMode == SelectMode.Single) this.UnSelectAll(elementButton);
+            if (this.m_clickAgainToUnSelect && isSelected) this.UnSelect_NoFireEvent(elementButton);
             else elementButton.TransitionToSelected();
 
             if (m_event != null) m_event.Invoke(elementButton, !isSelected);
@@ -86,7 +87,7 @@ namespace VelvaLin.GroupButtonSystem {
         }
 
         public void UnSelectAll() {
-            this.GetAllButton().ForEach(it => it.TransitionToNormal());
+            this.GetAllButton().ForEach(it => this.UnSelect(it));
         }
 
         public void Select_NoFireEvent(int index) {
@@ -94,6 +95,7 @@ namespace VelvaLin.GroupButtonSystem {
         }
         public void Select_NoFireEvent(ElementButton elementButton) {
             var isSelected = elementButton.m_state == ElementButton.ELState.Selected;
+            if (this.m_selectMode == SelectMode.Single) this.UnSelectAll_NoFireEvent(elementButton);
             if (this.m_clickAgainToUnSelect && isSelected)
                 this.UnSelect_NoFireEvent(elementButton);
             else elementButton.TransitionToSelected();

@@ -11,16 +11,16 @@ namespace VelvaLin.UI.ProgressSystem.Example
 
 		private void Awake()
 		{
-			this.progressor.OnValueUpdated.AddListener((v) =>
+			this.progressor.onValueChanged.AddListener((v) =>
 			{
 			});
 		}
 
 		private void Update()
 		{
-			this.progressor.SetMinValue(this.minValue);
-			this.progressor.SetMaxValue(this.maxValue);
-			this.progressor.SetValue(this.value);
+			this.progressor.MinValue = this.minValue;
+			this.progressor.MaxValue = this.maxValue;
+			this.progressor.Value = this.value;
 		}
 
 		[ContextMenu(nameof(LogSafeArea))]
