@@ -38,12 +38,16 @@ namespace Host
                 switch (c)
                 {
                     case TMPro.TMP_Text tmp: s.Add($"\"{Escape(tmp.text)}\""); break;
+                    case Text text: s.Add($"\"{Escape(text.text)}\""); break;
+                    case RawImage raw: s.Add($"image {(raw.texture != null ? raw.texture.name : "none")}"); break;
                     case Image image:
                         s.Add($"image {(image.sprite != null ? image.sprite.name : "none")}");
                         if (image.fillAmount < 1f) s.Add($"fill {F(image.fillAmount)}");
                         if (image.color.a < 1f) s.Add($"alpha {F(image.color.a)}");
                         break;
                     case SpriteRenderer sr: s.Add($"sprite {(sr.sprite != null ? sr.sprite.name : "none")}"); break;
+                    case Spine.Unity.SkeletonAnimation sa: s.Add($"spine {sa.Skeleton.SkinName}/{sa.AnimationName}"); break;
+                    case Spine.Unity.SkeletonGraphic sg: s.Add($"spine {sg.Skeleton.SkinName}/{sg.AnimationState.GetCurrent(0)?.AnimationName}"); break;
                     case Toggle toggle: s.Add(toggle.isOn ? "on" : "off"); break;
                     case Slider slider: s.Add($"slider {F(slider.value)}"); break;
                     case CanvasGroup group:

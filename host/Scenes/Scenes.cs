@@ -5,18 +5,25 @@ namespace Host
     /// <summary>Every scene the host can load, each built in code by its builder.</summary>
     public static class Scenes
     {
-        public static string First;
+        public static string First = HomeScene.Name;
         static bool registered;
 
         public static void RegisterAll()
         {
             if (registered) return;
             registered = true;
+            SceneManager.Register(HomeScene.Name, HomeScene.Build);
             SceneManager.Register(TestFsmSystem2Scene.Name, TestFsmSystem2Scene.Build);
             SceneManager.Register(TestPoolSystemScene.Name, TestPoolSystemScene.Build);
             SceneManager.Register(TestProgressorScene.Name, TestProgressorScene.Build);
             SceneManager.Register(TestTabsScene.Name, TestTabsScene.Build);
             SceneManager.Register(TestGroupButtonScene.Name, TestGroupButtonScene.Build);
+            SceneManager.Register(TestAudioSystemScene.Name, TestAudioSystemScene.Build);
+            SceneManager.Register(TestWindowSystemScene.Name, TestWindowSystemScene.Build);
+            SceneManager.Register(TestMoneyDisplayerScene.Name, TestMoneyDisplayerScene.Build);
+            SceneManager.Register(TestGameItemSystemScene.Name, TestGameItemSystemScene.Build);
+            SceneManager.Register(GdprScene.Name, GdprScene.Build);
+            SceneManager.Register(TestEmissionAndFlyEffectScene.Name, TestEmissionAndFlyEffectScene.Build);
         }
     }
 }

@@ -1,3 +1,4 @@
+using DataSystem.Money;
 using DG.Tweening;
 using Il2CppDummyDll;
 using MoneyDisplayerSystem;
@@ -33,10 +34,14 @@ public class AddCoinButton : MonoBehaviour
 	[Token(Token = "0x6000076")]
 	private void Start()
 	{
+		buttonAddCoint.onClick.AddListener(ButtonAddCoin_OnClick);
+		coinText.text = "+" + MoneyFormat.Format(coinBonus);
 	}
 
 	[Token(Token = "0x6000077")]
 	public void ButtonAddCoin_OnClick()
 	{
+		MoneyDI.PlusMoney(MoneyType.Coin, coinBonus, whereCoin, nameof(AddCoinButton));
+		coinDisplayer.DisplayFromCurrentValue();
 	}
 }

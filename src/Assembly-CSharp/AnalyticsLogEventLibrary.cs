@@ -2,17 +2,14 @@ using System.Collections.Generic;
 using System.Linq;
 using AppsFlyerSDK;
 using DataSystem.Constants;
+using DataSystem.OpenGame;
 using FacebookAppEvent;
 using FirebaseCustom.Analytics;
 using FirebaseCustom.Analytics.AnalyticsParameterNames;
-using MiniGameRunner;
 using SuperUnityBuild.BuildTool;
-using UISystem.Ads;
 using UnityEngine;
 using VelvaLin.AdsSystem;
 using VelvaLin.AnalyticsSystem;
-using VelvaLin.LogSystem;
-using VelvaLin.RewardProviderSystem;
 using VelvaLin.TabSystem;
 
 public static class AnalyticsLogEventLibrary
@@ -233,14 +230,14 @@ public static class AnalyticsLogEventLibrary
 		string content = eventName + ": ";
 		Dictionary<string, object> dictionary = new Dictionary<string, object>();
 		dictionary.Add(ParameterName.game_config_id, text);
-		dictionary.Add(ParameterName.so_lan_va_so_ngay_mo_game, GameDataManager.DataProcessing.GameData.DAILY.countDay + "_" + GameDataManager.DataProcessing.GameData.DAILY.countDayOpenApp);
+		dictionary.Add(ParameterName.so_lan_va_so_ngay_mo_game, OpenGameDI.NumberOfTimeOpenGame + "_" + OpenGameDI.NumberOfDayOpenGame);
 		foreach (ParameterObject item in listParameter)
 		{
 			dictionary.Add(item.name, item.value);
 			content = content + "    - " + item.name + ": " + item.value;
 		}
 		Debug.Log("Analytics: " + content);
-		Analytics.SendAnalyticEvent(eventName, dictionary);
+		AnalyticsApi.instance.logEvent(eventName, dictionary);
 	}
 
 	private static void LogEvent(string eventName, Dictionary<string, object> dictParameter, bool setAllUserProperty = true)

@@ -11,7 +11,7 @@ public class AnalyticsLogMoneyOnChanged : MonoBehaviour
 
 	private void Start()
 	{
-		onMoneyTransactionDisposable = Singleton<EventDispatcher>.Instance.AddListener<MoneyTransactionData>(EventName.TransactionComplete, OnMoneyTransaction);
+		onMoneyTransactionDisposable = MoneyDI.onTransaction.Subscribe(OnMoneyTransaction);
 	}
 
 	private void OnDestroy()
@@ -21,7 +21,7 @@ public class AnalyticsLogMoneyOnChanged : MonoBehaviour
 
 	private void OnMoneyTransaction(MoneyTransactionData data)
 	{
-		if (data.to == MoneyTransactionData.Destination.OUTSIDE)
+		if (data.result != MoneyTransactionResult.Success || data.to == MoneyTransactionData.Destination.OUTSIDE)
 		{
 			return;
 		}

@@ -1,13 +1,12 @@
-using DataSystem.Coin;
-using DataSystem.Gem;
-using DataSystem.User;
+using DataSystem.Money;
+using DataSystem.OpenGame;
 using FacebookAppEvent;
 using InGame.AchievementSystem;
 using MiniGameRunner;
 using SuperUnityBuild.BuildTool;
-using UISystem.Ads;
 using VelvaLin.AdsSystem.AdsNetworks.Admobs.Ads;
 using VelvaLin.AnalyticsSystem;
+using VelvaLin.UserEventHistorySystem;
 
 public static class AnalyticsSetUserProperty
 {
@@ -61,23 +60,23 @@ public static class AnalyticsSetUserProperty
 
 	private static void SetSoLanVaSoNgayMoGame()
 	{
-		numberOfTimeOpenGame.value = GameDataManager.DataProcessing.GameData.DAILY.countDay;
-		numberOfDayOpenGame.value = FacebookEvents.ConvertIsoTimeToDay(GameDataManager.DataProcessing.GameData.INFO.firstTimeOpenGameAsIsoTime);
+		numberOfTimeOpenGame.value = OpenGameDI.NumberOfTimeOpenGame;
+		numberOfDayOpenGame.value = OpenGameDI.NumberOfDayOpenGame;
 	}
 
 	private static void SetCoin()
 	{
-		coin.value = GameDataManager.DataProcessing.CoinData.COIN.currentMoney;
+		coin.value = (int)MoneyDI.Coin.Amount;
 	}
 
 	private static void SetGem()
 	{
-		gem.value = GameDataManager.DataProcessing.GemData.GEM.currentMoney;
+		gem.value = (int)MoneyDI.Gem.Amount;
 	}
 
 	private static void SetCoinConsumed()
 	{
-		int num = GameDataManager.DataProcessing.CoinData.COIN.totalSpend + GameDataManager.DataProcessing.UserData.PLAYER.coinAtLatestLogin - GameDataManager.DataProcessing.CoinData.COIN.currentMoney;
+		int num = (int)UEHistory.GetTotalAmount("money_minus", MoneyDI.Coin.Id);
 		if (num < 0)
 		{
 			num = 0;
@@ -87,7 +86,7 @@ public static class AnalyticsSetUserProperty
 
 	private static void SetGemConsumed()
 	{
-		int num = GameDataManager.DataProcessing.GemData.GEM.totalSpend + GameDataManager.DataProcessing.UserData.PLAYER.gemAtLatestLogin - GameDataManager.DataProcessing.GemData.GEM.currentMoney;
+		int num = (int)UEHistory.GetTotalAmount("money_minus", MoneyDI.Gem.Id);
 		if (num < 0)
 		{
 			num = 0;
@@ -97,17 +96,17 @@ public static class AnalyticsSetUserProperty
 
 	private static void SetTotalCoin()
 	{
-		totalCoin.value = GameDataManager.DataProcessing.CoinData.COIN.totalEarn + GameDataManager.DataProcessing.UserData.PLAYER.coinAtLatestLogin;
+		totalCoin.value = (int)UEHistory.GetTotalAmount("money_plus", MoneyDI.Coin.Id);
 	}
 
 	private static void SetTotalGem()
 	{
-		totalGem.value = GameDataManager.DataProcessing.GemData.GEM.totalEarn + GameDataManager.DataProcessing.UserData.PLAYER.gemAtLatestLogin;
+		totalGem.value = (int)UEHistory.GetTotalAmount("money_plus", MoneyDI.Gem.Id);
 	}
 
 	private static void SetTotalRewardAdsWatched()
 	{
-		int totalAdsWatched = GameDataManager.DataProcessing.Ads.REWARD_ADS_DATA.totalAdsWatched;
+		int totalAdsWatched = (int)UEHistory.GetTotalAmount("ads_watched", "rewarded");
 		ProgressAchievementController instance = Singleton<ProgressAchievementController>.Instance;
 		if (instance != null)
 		{
@@ -122,6 +121,6 @@ public static class AnalyticsSetUserProperty
 
 	private static void SetTotalInterstitialAdsWatched()
 	{
-		totalInterstitialAdsWatched.value = GameDataManager.DataProcessing.Ads.INTERSTITIAL_ADS_DATA.totalAdsWatched;
+		totalInterstitialAdsWatched.value = (int)UEHistory.GetTotalAmount("ads_watched", "interstitial");
 	}
 }

@@ -22,5 +22,11 @@ public class LaserMaterialOffset : MonoBehaviour
 	[Token(Token = "0x6000074")]
 	private void Update()
 	{
+		if (!use)
+		{
+			return;
+		}
+		laserTextureOffset -= Time.deltaTime * offsetSpeed;
+		laser.material.mainTextureOffset = new Vector2(laserTextureOffset, 0f);
 	}
 }

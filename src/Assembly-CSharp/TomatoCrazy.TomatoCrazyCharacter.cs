@@ -69,6 +69,14 @@ namespace TomatoCrazy {
 		}
 
 		// Methods
+		/// <summary>Ready for the level: its HP is the level's boss HP, idle.</summary>
+		public void Init(int level) {
+			maxHp = TomatoCrazyLevelTable.GetById(level).BossHp;
+			currentHp = maxHp;
+			canTakeDamage = true;
+			ChangeAnim(ANIM_NAME_idle, true);
+		}
+
 		public void StopSpeak() {
 		}
 
@@ -106,6 +114,7 @@ namespace TomatoCrazy {
 		}
 
 		private void ChangeAnim(string animationName, bool loop = false) {
+			skeletonAnimation.AnimationState.SetAnimation(0, animationName, loop);
 		}
 
 		private bool ChangeAnim_If_CurrentAnimMatch(string animationNameWantChange, string animationNameToMatch, bool loop = false) {

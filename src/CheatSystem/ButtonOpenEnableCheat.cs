@@ -26,7 +26,7 @@ namespace CheatSystem
 
 				if (clickedButtonEnableCheat == 6)
 				{
-					WindowsManager.OpenWindow<PopupEnableCheat>();
+					WindowManager.OpenWindow<PopupEnableCheat>();
 				}
 			}
 		
@@ -35,10 +35,10 @@ namespace CheatSystem
 
 		private void Update()
 		{
-			bool activePopupEnableCheat = WindowsManager.IsOpen<PopupEnableCheat>();
+			bool activePopupEnableCheat = WindowManager.IsOpen<PopupEnableCheat>();
 			if (Input.GetKeyDown(KeyCode.F2) && activePopupEnableCheat == false)
 			{
-				WindowsManager.OpenWindow<PopupEnableCheat>();
+				WindowManager.OpenWindow<PopupEnableCheat>();
 			}
 		}
 	}

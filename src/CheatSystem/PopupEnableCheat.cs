@@ -43,7 +43,7 @@ namespace CheatSystem
 		{
 			if (CheatDI.cheatEnabled == true)
 			{
-				WindowsManager.OpenWindow<PopupCheatManager>();
+				WindowManager.OpenWindow<PopupCheatManager>();
 			}
 		}
 	}

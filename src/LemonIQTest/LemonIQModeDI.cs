@@ -1,4 +1,3 @@
-using VelvaLin.GameFramework.Core;
 using VelvaLin.SaveGameSystem;
 
 namespace LemonIQTest
@@ -16,7 +15,7 @@ namespace LemonIQTest
         public static int GetCurrentDifficult()
         {
             int correctAnswer = GetCurrentCorrentAnswer();
-            return GameDI.Resource.GetLemonIQResourceById("Level", out LemonIQResource lemonIQResource)
+            return UnityEngine.Resources.Load<LemonIQResource>("DataTable/LemonIQResource") is LemonIQResource lemonIQResource
                 ? lemonIQResource.QuestMaxPoint[correctAnswer]
                 : 0;
         }

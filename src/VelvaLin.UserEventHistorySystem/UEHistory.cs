@@ -165,7 +165,7 @@ namespace VelvaLin.UserEventHistorySystem
 
             float amount = 0;
             foreach (var item in listSearchData)
-                amount = amount + GetAmountOfDate(date, item.eventName, item.eventParameter);
+                amount = amount + GetAmountOfDate(date, item.name, item.parameter);
 
             return amount;
         }
@@ -212,7 +212,7 @@ namespace VelvaLin.UserEventHistorySystem
 
             float amount = 0;
             foreach (var item in listKeyToSearch)
-                amount = amount + GetAmountInDateRange(fromDate, toDate, item.eventName, item.eventParameter);
+                amount = amount + GetAmountInDateRange(fromDate, toDate, item.name, item.parameter);
 
             return amount;
         }
@@ -255,7 +255,7 @@ namespace VelvaLin.UserEventHistorySystem
 
             float amount = 0;
             foreach (var item in listSearchData)
-                amount = amount + GetTotalAmount(item.eventName, item.eventParameter);
+                amount = amount + GetTotalAmount(item.name, item.parameter);
 
             return amount;
         }

@@ -11,6 +11,19 @@ namespace VelvaLin.WindowSystem
         public bool fireEvent;
         public Dictionary<object, object> parameters;
 
+        public float CloseDuration { get => duration; set => duration = value; }
+        public bool IgnoreTimeScale { get; set; }
+        public float Delay { get => delay; set => delay = value; }
+        public bool FireEvent { get => fireEvent; set => fireEvent = value; }
+        public Dictionary<object, object> Parameters { get => parameters; set => parameters = value; }
+
+        public void AddParameter(object key, object value)
+        {
+            if (parameters == null)
+                parameters = new Dictionary<object, object>();
+            parameters[key] = value;
+        }
+
         public CloseOption Clone()
         {
             CloseOption item = new CloseOption();
@@ -38,6 +51,19 @@ namespace VelvaLin.WindowSystem
         public float delay;
         public bool fireEvent;
         public Dictionary<object, object> parameters;
+
+        public float OpenDuration { get => duration; set => duration = value; }
+        public bool IgnoreTimeScale { get; set; }
+        public float Delay { get => delay; set => delay = value; }
+        public bool FireEvent { get => fireEvent; set => fireEvent = value; }
+        public Dictionary<object, object> Parameters { get => parameters; set => parameters = value; }
+
+        public void AddParameter(object key, object value)
+        {
+            if (parameters == null)
+                parameters = new Dictionary<object, object>();
+            parameters[key] = value;
+        }
 
         public OpenOption Clone()
         {

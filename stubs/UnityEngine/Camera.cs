@@ -11,6 +11,19 @@ namespace UnityEngine
         public Vector3 GetPoint(float distance) => origin + direction * distance;
     }
 
+    public struct Plane
+    {
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Plane(Vector3 inNormal, Vector3 inPoint) { normal = inNormal.normalized; distance = -Vector3.Dot(normal, inPoint); }
+        public bool Raycast(Ray ray, out float enter)
+        {
+            float d = Vector3.Dot(ray.direction, normal), n = -Vector3.Dot(ray.origin, normal) - distance;
+            enter = Mathf.Abs(d) < 1e-6f ? 0f : n / d;
+            return Mathf.Abs(d) >= 1e-6f && enter > 0f;
+        }
+    }
+
     public sealed class Camera : Behaviour
     {
         public bool orthographic = true;

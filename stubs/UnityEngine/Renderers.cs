@@ -32,6 +32,16 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
+        AnimatorStateInfo state;
+        public void Play(string stateName, int layer, float normalizedTime) => state = new AnimatorStateInfo(stateName, normalizedTime);
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => state;
+    }
+    public struct AnimatorStateInfo
+    {
+        readonly string name;
+        public AnimatorStateInfo(string name, float normalizedTime) { this.name = name; this.normalizedTime = normalizedTime; }
+        public float normalizedTime { get; }
+        public bool IsName(string name) => this.name == name;
     }
     public sealed class Rigidbody : Component
     {

@@ -221,7 +221,7 @@ namespace TomatoFeeding
                     {
                         FoodSound();
                         
-                        UIManager.Ins.Open<FoodBlenderPopup>().Init(OnUseMissionItem, currentLevel, currentMissionType == MissionType.MAGIC);
+                        VelvaLin.WindowSystem.WindowManager.OpenWindow<FoodBlenderPopup>().Init(OnUseMissionItem, currentLevel, currentMissionType == MissionType.MAGIC);
                     }
                     else
                     {
@@ -237,7 +237,7 @@ namespace TomatoFeeding
                         }
                         else
                         {
-                            UIManager.Ins.Open<MissionItemPopup>().Init(OnUseMissionItem, currentLevel);
+                            VelvaLin.WindowSystem.WindowManager.OpenWindow<MissionItemPopup>().Init(OnUseMissionItem, currentLevel);
                         }
                     }
                 }
@@ -359,7 +359,7 @@ namespace TomatoFeeding
 
                 AudioControl.Ins.Play("sfx_ui_game_failed");
                 
-                UIManager.Ins.Open<PopupLoseTomatoFeedingMode>()
+                VelvaLin.WindowSystem.WindowManager.OpenWindow<PopupLoseTomatoFeedingMode>()
                     .SetLevel(currentLevel)
                     .SetPoint(currentPoint)
                     .SetReplayCb(PopupLose_ClickReplay)
@@ -400,7 +400,7 @@ namespace TomatoFeeding
                 yield return jumpScare.FadeInAsync(Color.white);
                 
 
-                UIManager.Ins.Open<PopupWinTomatoFeedingMode>()
+                VelvaLin.WindowSystem.WindowManager.OpenWindow<PopupWinTomatoFeedingMode>()
                     .SetCoin(COIN_PER_RIGHT_FOOD)
                     .SetNextCb(PopupWin_ClickNext)
                     .SetHomeCb(PopupWin_ClickHome);
@@ -507,13 +507,13 @@ namespace TomatoFeeding
             {
                 wt.Clear();
 
-                StartGameOnButton(() => SceneManager.Ins.BackToMainScene(SceneManager.HOME_SCENE_NAME));
+                StartGameOnButton(() => SceneManager.Ins.BackToMainScene(ConstantKey.SCENE.Home));
             }
         }
         
         private void ButtonShop_OnClick()
         {
-            UIManager.Ins.Open<ShopPopup>().Init();
+            VelvaLin.WindowSystem.WindowManager.OpenWindow<ShopPopup>().Init();
         }
 
         private void PopupLose_ClickReplay()
@@ -560,7 +560,7 @@ namespace TomatoFeeding
             {
                 wt.Clear();
                 
-                StartGameOnButton(() => SceneManager.Ins.BackToMainScene(SceneManager.HOME_SCENE_NAME));
+                StartGameOnButton(() => SceneManager.Ins.BackToMainScene(ConstantKey.SCENE.Home));
                 
                 MelberiaEvent.FinishGame(SceneManager.Ins.CurrentSceneName, "", (float) currentPoint / requestPoint, false);
             }
@@ -590,7 +590,7 @@ namespace TomatoFeeding
             {
                 wt.Clear();
                 
-                StartGameOnButton(() => SceneManager.Ins.BackToMainScene(SceneManager.HOME_SCENE_NAME));
+                StartGameOnButton(() => SceneManager.Ins.BackToMainScene(ConstantKey.SCENE.Home));
             }
         }
         
@@ -768,7 +768,7 @@ namespace TomatoFeeding
 
         private void ReplayGame()
         {
-            this.Call(() => SceneManager.Ins.ReplayScene(SceneManager.TOMATO_FEEDING_MODE_SCENE, SceneAction.Clear), 0.25f);
+            this.Call(() => SceneManager.Ins.ReplayScene(ConstantKey.SCENE.MiniGame, SceneAction.Clear), 0.25f);
         }
 
         private void PlayNextLevel()
@@ -790,13 +790,13 @@ namespace TomatoFeeding
                 
                 void ShowMayday()
                 {
-                    var mayday = UIManager.Ins.Open<MaydayPopup>()
+                    var mayday = VelvaLin.WindowSystem.WindowManager.OpenWindow<MaydayPopup>()
                         .SetTitle(LevelManager.Ins.HaveModeGroup(ItemUsage.TomatoMaydayLevel) ? "popup.mayday.level.special.mission" : "popup.mayday.level.special")
                         .Dim(false);
 
                     mayday.OnCompleted(() =>
                     {
-                        SceneManager.Ins.BackToMainScene(SceneManager.HOME_SCENE_NAME);
+                        SceneManager.Ins.BackToMainScene(ConstantKey.SCENE.Home);
                     });
                 }
                 

@@ -8,26 +8,26 @@ namespace GameItemSystem
     public class GameItemTable : SoTableOneId<GameItemTable, GameItemRow, string>
     {
         protected override string MainPath => null;
-        protected override string GetRowId(GameItemRow row) => row.id;
+        protected override string GetRowId(GameItemRow row) => row.Id;
 
         public static GameItemType GetType(string id)
         {
-            return GetById(id).type;
+            return GetById(id).Type;
         }
 
         public static AmountType GetAmountType(string id)
         {
-            return GetById(id).amountType;
+            return GetById(id).AmountType;
         }
 
         public static bool IsSingleton(string id)
         {
-            return GetById(id).singleton;
+            return GetById(id).IsSingleton;
         }
 
         public static bool IsNested(string id)
         {
-            return GetById(id).nested;
+            return GetById(id).IsNested;
         }
 
         public static Sprite GetIcon(string id)
@@ -39,15 +39,16 @@ namespace GameItemSystem
 
         public static GameItemDataHandler GetDataHandler(string id)
         {
-            string handlerName = GetById(id).dataHandler;
+            string handlerName = GetById(id).DataHandlerClass;
 
             return GameItemDataHandler.GetDataHandler(handlerName);
         }
 
         public static GameItemData CreateDataInstance(string id)
         {
-            string handlerName = GetById(id).dataHandler;
+            string handlerName = GetById(id).DataHandlerClass;
             GameItemData data = GameItemDataHandler.CreateDataInstance(handlerName);
+            data.id = id;
 
             return data;
         }

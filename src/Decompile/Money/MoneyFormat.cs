@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 namespace DataSystem.Money
@@ -6,9 +7,14 @@ namespace DataSystem.Money
 	public static class MoneyFormat
 	{
 		// Token: 0x06001101 RID: 4353 RVA: 0x000799864 Offset: 0x799864 VA: 0x799864
+		/// <summary>The amount with thousands separators; from a million up, short with a suffix (1.5M, 2B).</summary>
 		public static string Format(decimal amount)
 		{
-			return null;
+			if (amount >= 1000000000m)
+				return (decimal.Floor(amount / 100000000m) / 10m).ToString("0.#", CultureInfo.InvariantCulture) + "B";
+			if (amount >= 1000000m)
+				return (decimal.Floor(amount / 100000m) / 10m).ToString("0.#", CultureInfo.InvariantCulture) + "M";
+			return decimal.Round(amount).ToString("#,0", CultureInfo.InvariantCulture);
 		}
 	}
 }

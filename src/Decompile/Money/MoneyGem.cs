@@ -1,4 +1,5 @@
 using VelvaLin.RxSystem;
+using VelvaLin.UserEventHistorySystem;
 
 namespace DataSystem.Money
 {
@@ -11,7 +12,7 @@ namespace DataSystem.Money
 		{
 			get
 			{
-				return null;
+				return "gem";
 			}
 		}
 
@@ -21,23 +22,29 @@ namespace DataSystem.Money
 		{
 			get
 			{
-				return default(MoneyType);
+				return MoneyType.Gem;
 			}
 		}
 
 		// Token: 0x06001106 RID: 4358 RVA: 0x00079AF54 Offset: 0x79AF54 VA: 0x79AF54 Slot: 11
 		protected override void UEHistory_PlusMoney(decimal amount)
 		{
+			UEHistory.PlusAmountToday("money_plus", Id, (float)amount);
 		}
 
 		// Token: 0x06001107 RID: 4359 RVA: 0x00079B008 Offset: 0x79B008 VA: 0x79B008 Slot: 12
 		protected override void UEHistory_MinusMoney(decimal amount)
 		{
+			UEHistory.PlusAmountToday("money_minus", Id, (float)amount);
 		}
 
 		// Token: 0x06001108 RID: 4360 RVA: 0x000799454 Offset: 0x799454 VA: 0x799454
 		public void NotifyTransactionData(MoneyTransactionData transactionInfo, bool notifyWhenSuccess = false)
 		{
+			if (transactionInfo.result == MoneyTransactionResult.Success && !notifyWhenSuccess)
+				return;
+
+			onTransactionInternal?.Send(transactionInfo);
 		}
 
 		// Token: 0x06001102 RID: 4354 RVA: 0x00079AF04 Offset: 0x79AF04 VA: 0x79AF04

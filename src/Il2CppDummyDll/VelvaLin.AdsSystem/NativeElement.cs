@@ -13,10 +13,13 @@ namespace VelvaLin.AdsSystem
 
         public void RegisterSetContentAction(Action<T> setContentAction)
         {
+            this.setContentAction = setContentAction;
         }
 
         public void SetContent(T content)
         {
+            this.content = content;
+            setContentAction?.Invoke(content);
         }
     }
 }

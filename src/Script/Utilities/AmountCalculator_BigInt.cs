@@ -20,7 +20,7 @@ namespace GameItemSystem
             switch (inputType)
             {
                 case AmountType.Int:
-                case AmountType.Long: return new BigInteger((long)input);
+                case AmountType.Long: return new BigInteger(System.Convert.ToInt64(input));
                 case AmountType.Decimal: return new BigInteger((decimal)input);
                 case AmountType.BigInt: return (BigInteger)input;
             }
@@ -43,7 +43,7 @@ namespace GameItemSystem
         {
             return a * multiplier;
         }
-        public static BigInteger Divide(BigInteger a, long divisor, RoundType roundType = RoundType.Default) => a / divisor;
+        public static BigInteger Divide(BigInteger a, long divisor, RoundType roundType = RoundType.Default) => DivideRounded(a, divisor, roundType);
         public static BigInteger Divide(BigInteger a, decimal divisor, RoundType roundType = RoundType.Default)
         {
             BigInteger denominator;

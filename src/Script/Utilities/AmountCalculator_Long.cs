@@ -21,7 +21,7 @@ namespace GameItemSystem
             switch (inputType)
             {
                 case AmountType.Int:
-                case AmountType.Long: return (long)input;
+                case AmountType.Long: return Convert.ToInt64(input);
                 case AmountType.Decimal: return (long)(decimal)input;
                 case AmountType.BigInt: return (long)(BigInteger)input;
             }

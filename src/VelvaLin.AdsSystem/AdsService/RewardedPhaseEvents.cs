@@ -16,5 +16,11 @@ namespace VelvaLin.AdsSystem
         /// Sự kiện sau khi Show quảng cáo.
         /// </summary>
         public readonly Subject<OnAfterShowRewardedData> OnAfterShow = new Subject<OnAfterShowRewardedData>();
+
+        /// <summary>A placement passed validation and will show.</summary>
+        public void StartShow(string placementName) => OnAfterValidate.Send(new OnAfterValidateRewardedData { validateResult = ValidateRewardedResult.Success, adsPlacementNameWillShow = placementName });
+
+        /// <summary>The placement was handed to its service to show.</summary>
+        public void EndShow(string placementName) => OnAfterShow.Send(new OnAfterShowRewardedData { adsPlacementNameShowed = placementName });
     }
 }

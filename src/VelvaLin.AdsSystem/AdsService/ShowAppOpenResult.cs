@@ -1,32 +1,11 @@
 namespace VelvaLin.AdsSystem
 {
-    public enum ShowAppOpenResult
+    /// <summary>How an app-open ad ended.</summary>
+    public struct ShowAppOpenResult
     {
-        Null = -1,
+        public static readonly ShowAppOpenResult NotReady = new ShowAppOpenResult { cause = ShowAdsFailedCause.AdsIsNotReady };
 
-        /// <summary>
-        /// Đang xử lí.
-        /// </summary>
-        Pending,
-
-        /// <summary>
-        /// Không đủ điều kiện hiển thị.
-        /// </summary>
-        NotEnoughCondition,
-
-        /// <summary>
-        /// Không có AdsService nào sẵn sàng.
-        /// </summary>
-        NoAdsServiceReady,
-
-        /// <summary>
-        /// Quá trình hiển thị thất bại.
-        /// </summary>
-        Failed,
-
-        /// <summary>
-        /// Quá trình hiển thị thành công.
-        /// </summary>
-        Success
+        public ShowAdsResult result;
+        public ShowAdsFailedCause cause;
     }
 }

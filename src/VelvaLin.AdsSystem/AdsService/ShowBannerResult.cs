@@ -27,6 +27,11 @@ namespace VelvaLin.AdsSystem
         /// <summary>
         /// Quá trình hiển thị thành công.
         /// </summary>
-        Success
+        Success,
+
+        PlacementNotFound,
+        NotReady = NoAdsServiceReady,
+        BannerAdsShowed = Success,
+        BannerAdsShowFailed = Failed
     }
 }

@@ -1,32 +1,21 @@
 namespace VelvaLin.AdsSystem
 {
-    public enum ShowMRecResult
+    /// <summary>How an MRec show ended, with the placement it used.</summary>
+    public class ShowMRecResult
     {
-        Null = -1,
+        public ShowAdsResult Result;
+        public ShowAdsFailedCause Cause;
+        public AdsPlacement UsingPlacement;
+        public string Message;
 
-        /// <summary>
-        /// Đang xử lí.
-        /// </summary>
-        Pending,
+        public ShowMRecResult(ShowAdsResult result, ShowAdsFailedCause cause, AdsPlacement usingPlacement = null, string message = null)
+        {
+            Result = result;
+            Cause = cause;
+            UsingPlacement = usingPlacement;
+            Message = message;
+        }
 
-        /// <summary>
-        /// Không đủ điều kiện hiển thị.
-        /// </summary>
-        NotEnoughCondition,
-
-        /// <summary>
-        /// Không có AdsService nào sẵn sàng.
-        /// </summary>
-        NoAdsServiceReady,
-
-        /// <summary>
-        /// Quá trình hiển thị thất bại.
-        /// </summary>
-        Failed,
-
-        /// <summary>
-        /// Quá trình hiển thị thành công.
-        /// </summary>
-        Success
+        public static ShowMRecResult FailResult(ShowAdsFailedCause cause) => new ShowMRecResult(ShowAdsResult.Failed, cause);
     }
 }

@@ -1,27 +1,12 @@
 namespace VelvaLin.AdsSystem
 {
-    public enum ShowNativeResult
+    public class ShowNativeResult
     {
-        Null = -1,
+        public bool isSuccess;
 
-        /// <summary>
-        /// Không đủ điều kiện hiển thị.
-        /// </summary>
-        NotEnoughCondition,
-
-        /// <summary>
-        /// Không có AdsService nào sẵn sàng.
-        /// </summary>
-        NoAdsServiceReady,
-
-        /// <summary>
-        /// Quá trình hiển thị thất bại.
-        /// </summary>
-        Failed,
-
-        /// <summary>
-        /// Quá trình hiển thị thành công.
-        /// </summary>
-        Success,
+        public ShowNativeResult(bool isSuccess)
+        {
+            this.isSuccess = isSuccess;
+        }
     }
 }

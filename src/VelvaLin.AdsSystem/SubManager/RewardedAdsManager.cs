@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using VelvaLin.AdsSystem.Utils;
-using VelvaLin.LogSystem;
 using Debug = UnityEngine.Debug;
 
 namespace VelvaLin.AdsSystem
 {
     [Serializable]
-    public class RewardedAdsManager : SubAdsManager
+    public partial class RewardedAdsManager : SubAdsManager
     {
         public AdsSelector adsSelector;
         public List<AdsCondition> listCondition;
@@ -17,13 +15,13 @@ namespace VelvaLin.AdsSystem
         public float LastRealTimeEndShow { get; private set; }
         public float LastRealTimeEndShowSuccess { get; private set; }
 
-        public readonly RewardedPhaseEvents PhaseEvents;
-        public readonly RewardedEvents Events;
+        public readonly RewardedPhaseEvents PhaseEvents = new RewardedPhaseEvents();
+        public readonly RewardedEvents Events = new RewardedEvents();
 
         public override void LoadAllPlacementNotReady()
         {
             var listService = adsSelector.listService;
-            ALog.Log($"RewardedAdsManager LoadAllPlacementNotReady listService.Count {listService.Count}");
+            AdsDebug.Log($"RewardedAdsManager LoadAllPlacementNotReady listService.Count {listService.Count}");
             for (int indexService = listService.Count - 1; indexService >= 0; indexService--)
             {
                 var rewardedAdsService = listService[indexService] as RewardedAdsService;
@@ -73,7 +71,7 @@ namespace VelvaLin.AdsSystem
                 
                 if (rewardedAdsService.IsReady(placementName))
                 {
-                    ALog.Log($"[RewardedAdsManager] {placementName} is ready, select {rewardedAdsService.name}");
+                    AdsDebug.Log($"[RewardedAdsManager] {placementName} is ready, select {rewardedAdsService.name}");
                     return new AdsReadyData(rewardedAdsService, placementName);
                 }
             }

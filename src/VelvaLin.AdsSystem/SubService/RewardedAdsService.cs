@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VelvaLin.AdsSystem.Utils;
 
 namespace VelvaLin.AdsSystem
 {
     [Serializable]
     public abstract class RewardedAdsService : SubAdsService
     {
-        public abstract List<AdsPlacement> GetListPlacement();
+        public abstract override List<AdsPlacement> GetListPlacement();
 
         public List<string> GetListPlacementName()
         {
@@ -19,7 +18,7 @@ namespace VelvaLin.AdsSystem
         public abstract bool RemovePlacement(string placementName);
         public abstract void ClearListPlacement();
 
-        public abstract bool IsReady(string placementName);
+        public abstract override bool IsReady(string placementName);
 
         public bool IsAnyReady()
         {
@@ -43,7 +42,7 @@ namespace VelvaLin.AdsSystem
             }
         }
 
-        public abstract void Load(string placementName);
+        public abstract override void Load(string placementName);
 
         public abstract WaitToken<ShowRewardedResult> Show(string placementName,
             Dictionary<object, object> parameters);

@@ -23,7 +23,10 @@ namespace VelvaLin.FirebaseSystem
         /// <summary>
         /// Khởi tạo thất bại.
         /// </summary>
-        InitFailed
+        InitFailed,
+
+        Completed = InitSuccess,
+        Failed = InitFailed,
     }
 
 }

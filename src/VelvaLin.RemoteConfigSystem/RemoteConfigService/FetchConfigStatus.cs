@@ -23,6 +23,11 @@ namespace VelvaLin.RemoteConfigSystem
         /// <summary>
         /// Fetch config thất bại.
         /// </summary>
-        FetchFailed
+        FetchFailed,
+
+        Fail_Timeout,
+
+        Success = FetchSuccess,
+        Fail = FetchFailed,
     }
 }

@@ -24,5 +24,9 @@ namespace VelvaLin.RemoteConfigSystem
         /// Khởi tạo thất bại.
         /// </summary>
         InitFailed,
+
+        Initializing = Initing,
+        Completed = InitSuccess,
+        Failed = InitFailed,
     }
 }

@@ -16,7 +16,7 @@ namespace VelvaLin.RemoteConfigSystem
 		private static RemoteConfigManager Instance;
 		
 		private static readonly WaitToken<InitStatus> wtInit = new WaitToken<InitStatus>();
-		private static readonly WaitToken<FetchConfigStatus> wtFetchConfig = new WaitToken<FetchConfigStatus>();
+		private static WaitToken<FetchConfigStatus> wtFetchConfig = new WaitToken<FetchConfigStatus>();
 		private static readonly Dictionary<string, object> defaultConfig = new Dictionary<string, object>();
 		private static readonly Dictionary<string, object> finalConfig = new Dictionary<string, object>();
 
@@ -80,6 +80,7 @@ namespace VelvaLin.RemoteConfigSystem
 			if (CheckServiceNull()) return null;
 			
 			FetchConfigStatus = FetchConfigStatus.Fetching;
+			if (wtFetchConfig.isDone) wtFetchConfig = new WaitToken<FetchConfigStatus>();
 			var wtServiceFetchConfig = Instance.remoteConfigService.FetchConfig();
 			wtServiceFetchConfig.AddEventListener(wt =>
 			{

@@ -10,6 +10,12 @@ namespace VelvaLin.WindowSystem
         public ActionType actionType;
         public bool fireEvent;
         public float delay;
+        public FirstActionType firstActionType;
+        public float duration;
+
+        public FirstActionType FirstActionType => firstActionType;
+        public float Delay => delay;
+        public float Duration => duration;
 
         public enum WhenType
         {
@@ -25,5 +31,13 @@ namespace VelvaLin.WindowSystem
             Close,
             CloseImmediate
         }
+    }
+
+    public enum FirstActionType
+    {
+        NONE,
+        OPEN_WITH_DELAY,
+        OPEN_WITH_DURATION,
+        OPEN_IMMEDIATE
     }
 }

@@ -2,10 +2,15 @@ namespace VelvaLin.WindowSystem
 {
     public enum WindowState
     {
-        Null = -1,
+        Null,
         Opening,
         Opened,
         Closing,
         Closed,
+        NONE = Null,
+        OPENING = Opening,
+        OPENED = Opened,
+        CLOSING = Closing,
+        CLOSED = Closed,
     }
 }

@@ -6,9 +6,21 @@ namespace VelvaLin.WindowSystem
 {
     public class WindowEventData
     {
-        public Window window { get; private set; }
+        public Window window { get; internal set; }
 
         public Dictionary<object, object> parameters { get; private set; }
+
+        public WindowOperateMode operateMode { get; private set; }
+
+        public WindowEventData()
+        {
+        }
+
+        public WindowEventData(Dictionary<object, object> parameters, WindowOperateMode operateMode)
+        {
+            this.parameters = parameters;
+            this.operateMode = operateMode;
+        }
 
         public static WindowEventData CloneEventData(WindowEventData eventData, Window newWindow)
         {
@@ -20,5 +32,10 @@ namespace VelvaLin.WindowSystem
 
             return clone;
         }
+    }
+
+    public enum WindowOperateMode
+    {
+        SILENT
     }
 }

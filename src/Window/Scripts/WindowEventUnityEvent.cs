@@ -18,5 +18,15 @@ namespace VelvaLin.WindowSystem
         public WindowUnityEvent OnClose => onClose;
 
         public WindowUnityEvent OnClosed => onClosed;
+
+        public WindowUnityEvent OnOpenCallback => onOpen;
+        public WindowUnityEvent OnOpenedCallback => onOpened;
+        public WindowUnityEvent OnCloseCallback => onClose;
+        public WindowUnityEvent OnClosedCallback => onClosed;
+    }
+
+    [Serializable]
+    public class WindowUnityEvent : UnityEvent<WindowEventData>
+    {
     }
 }

@@ -76,7 +76,7 @@ namespace VelvaLin.WindowSystem
 
         public static bool IsHasWindowInstance(string windowName)
         {
-            return dictWindowInstance.ContainsKey(windowName);
+            return dictWindowInstance.TryGetValue(windowName, out var window) && window != null;
         }
 
         private static Window GetWindow_Core(string windowName, bool instantiateIfNotExist)
@@ -92,6 +92,12 @@ namespace VelvaLin.WindowSystem
                 if (window == null)
                 {
                     dictWindowInstance.Remove(windowName);
+                }
+                else if (!window.gameObject.scene.IsValid())
+                {
+                    window = Instantiate(window);
+                    dictWindowInstance[windowName] = window;
+                    return window;
                 }
                 else
                 {
@@ -168,6 +174,40 @@ namespace VelvaLin.WindowSystem
             {
                 window.CloseWindowImmediate();
             }
+        }
+
+        /// <summary>The popup on the window of that name: the component whose class has the window's name.</summary>
+        public static Component Get(string windowName)
+        {
+            return GetWindow(windowName).GetComponent(windowName);
+        }
+
+        public static T OpenWindow<T>() where T : Component
+        {
+            return OpenWindow(typeof(T).Name).GetComponent<T>();
+        }
+
+        public static bool IsOpen<T>() where T : Component
+        {
+            return dictWindowInstance.TryGetValue(typeof(T).Name, out var window) && window != null && window.IsShowing;
+        }
+
+        private readonly List<Window> windowStack = new List<Window>();
+
+        /// <summary>Opens the window on top of the others; it remembers the window it covers (GetPoper).</summary>
+        public void PushWindow(Window window)
+        {
+            windowStack.Remove(window);
+            window.SetPoper(windowStack.Count > 0 ? windowStack[windowStack.Count - 1] : null);
+            windowStack.Add(window);
+            window.OpenWindow();
+        }
+
+        /// <summary>Closes a pushed window and takes it off the stack.</summary>
+        public void PushBackWindow(Window window)
+        {
+            windowStack.Remove(window);
+            window.CloseWindow();
         }
 
         public static bool RegisterWindow(string windowName, Window window)

@@ -25,7 +25,13 @@ namespace UnityEngine.UI
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
     }
 
-    public class RawImage : Graphic { }
+    public class RawImage : Graphic
+    {
+        public Texture texture { get; set; }
+    }
 
-    public class Text : Graphic { }
+    public class Text : Graphic
+    {
+        public string text { get; set; }
+    }
 }

@@ -6,13 +6,9 @@ using Unity.Notifications.Android;
 using UnityEngine;
 using VelvaLin.AdsSystem.AdsHelper;
 using VelvaLin.AdsSystem.AdsServices.AppLovin;
-using VelvaLin.AdsSystem.AdsServices.GoogleMobileAds;
 using VelvaLin.AnalyticsSystem;
 using VelvaLin.AnalyticsSystem.AnalyticsHelper;
 using VelvaLin.AnalyticsSystem.Configs;
-using VelvaLin.Audio;
-using VelvaLin.CloudSystem;
-using VelvaLin.CurrencySystem;
 using VelvaLin.Database;
 using VelvaLin.NotificationSystem;
 using VelvaLin.NotificationSystem.Configs;
@@ -22,16 +18,14 @@ using VelvaLin.SaveGameSystem;
 using VelvaLin.Utility;
 using VelvaLin.Utils;
 using GoogleMobileAds.Ump.Api;
-using UnityEngine.Networking;
 using VelvaLin.AdsSystem.AdsHelper.OpenAppAds;
 using Firebase.RemoteConfig;
-using VelvaLin.AnalyticsSystem.FirebaseAnalytics;
 using Firebase.Analytics;
 using System;
-using VelvaLin.Analytics.AnalyticsHelper;
 using GoogleMobileAds.Ump;
 using VelvaLin.SceneTransitionerSystem;
-using VelvaLin.AnalyticsSystem.DebugAnalytics;
+using VelvaLin.AdsSystem;
+using DataSystem.OpenGame;
 
 public class BootGame : MonoBehaviour
 {
@@ -52,6 +46,7 @@ public class BootGame : MonoBehaviour
         Device.dpiScale = 160f / (Screen.dpi != 0f ? Screen.dpi : 160f);
         Application.targetFrameRate = 60;
         SaveGame.Init();
+        OpenGameDI.IncreaseNumberOfTimeOpenGame();
     }
 
     void Start()
@@ -63,7 +58,7 @@ public class BootGame : MonoBehaviour
     {
         yield return Init();
         yield return ShowUI();
-        yield return ActiveListObjectAfterAskATT();
+        yield return progressorRunningFakeCr;
         yield return InitAndWaitSdk();
 
         StopRunProgressFake();

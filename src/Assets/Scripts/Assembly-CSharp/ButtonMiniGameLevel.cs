@@ -18,6 +18,8 @@ public class ButtonMiniGameLevel : MonoBehaviour
 
 
 	public Action onClick;
+	public Action OnClick { get => onClick; set => onClick = value; }
+	public bool IsLocked { get => isLocked; set => SetLocked(value); }
 	
 	
 	void Awake()
@@ -35,7 +37,7 @@ public class ButtonMiniGameLevel : MonoBehaviour
 	public void SetLocked(bool isLocked)
 	{
 		this.isLocked = isLocked;
-		this.grayEffect.Enable(isLocked);
+		this.grayEffect.SetGray(isLocked);
 		this.lockMark.SetActive(isLocked);
 	}
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using UnityEngine.EventSystems;
+using DG.Tweening;
 
 namespace UI
 {
@@ -13,6 +14,7 @@ namespace UI
 		
 		private Vector3 localOriginalPos;
 		private Camera cameraOfCanvas;
+		[SerializeField] private Vector3 dragTutorialOffset;
 		
 
 		void Start()
@@ -55,6 +57,13 @@ namespace UI
 			}
 		}
 		
+		public Tween DragTutorialTemplate => transform.DOLocalMove(localOriginalPos + dragTutorialOffset, 0.5f).SetLoops(2, LoopType.Yoyo);
+
+		public void RestorePosition()
+		{
+			transform.localPosition = this.localOriginalPos;
+		}
+
 		private void EndDrag()
 		{
 			IsDragging = false;

@@ -17,7 +17,10 @@ public class MultipleClockHorizontal : MonoBehaviour
 	[SerializeField] private RectTransform arrow;
 	[SerializeField] private float arrowMoveSpeed;
 	[SerializeField] private bool isRunning;
-	private float arrowMoveDirection;
+	private float arrowMoveDirection = 1;
+	private int multiCount;
+	[System.NonSerialized] public float multi = 1;
+	[System.NonSerialized] public int cAutoCount = -1;
 
 
 	// Use this for initialization
@@ -37,11 +40,11 @@ public class MultipleClockHorizontal : MonoBehaviour
 	private void UpdateArrowMove() {
 		if (this.isRunning) {
 			this.arrow.anchoredPosition += Vector2.right * this.arrowMoveDirection * this.arrowMoveSpeed * Time.deltaTime;
-			if (this.arrowMoveSpeed > 0 && arrow.anchoredPosition.x >= this.arrowArea.rect.width * 0.5f) {
+			if (this.arrowMoveDirection > 0 && arrow.anchoredPosition.x >= this.arrowArea.rect.width * 0.5f) {
 				this.arrow.anchoredPosition = new Vector2(this.arrowArea.rect.width * 0.5f, 0);
 				this.arrowMoveDirection = -1;
 			}
-			else if (this.arrowMoveSpeed < 0 && arrow.anchoredPosition.x <= -this.arrowArea.rect.width * 0.5f) {
+			else if (this.arrowMoveDirection < 0 && arrow.anchoredPosition.x <= -this.arrowArea.rect.width * 0.5f) {
 				this.arrow.anchoredPosition = new Vector2(-this.arrowArea.rect.width * 0.5f, 0);
 				this.arrowMoveDirection = 1;
 			}
@@ -59,9 +62,9 @@ public class MultipleClockHorizontal : MonoBehaviour
 		List<int> listValueIdx = new List<int>();
 
 		listValueIdx.Add(0);
-		while (listValueIdx.Count <= (int) (this.listBlock.Count * 0.5f))
+		while (listValueIdx.Count < this.listBlock.Count)
 		{
-			int v = Random.Range(1, 4);
+			int v = Random.Range(1, this.listBlock.Count);
 			if (!listValueIdx.Contains(v))
 				listValueIdx.Add(v);
 		}
@@ -80,6 +83,24 @@ public class MultipleClockHorizontal : MonoBehaviour
 		}
 	}
 
+	/// <summary>Starts over: no multiplier won yet (multi 1), up to multiCount can be taken one after another; the arrow sweeps.</summary>
+	public void Initialize(int multiCount)
+	{
+		this.multiCount = multiCount;
+		this.multi = 1;
+		this.cAutoCount = -1;
+		this.RunClock();
+	}
+
+	/// <summary>Takes the next multiplier: the given one, or when null the one under the arrow.</summary>
+	public void ChangeMultiple(float? newMulti)
+	{
+		if (this.cAutoCount + 1 >= this.multiCount)
+			return;
+		this.cAutoCount++;
+		this.multi = newMulti ?? this.GetMulti();
+	}
+
 	public void RunClock()
 	{
 		this.isRunning = true;
@@ -92,7 +113,7 @@ public class MultipleClockHorizontal : MonoBehaviour
 
 	public float GetMulti()
 	{
-		return arrowMoveDirection * arrowMoveSpeed > 0 ? listBlock.Max(m => m.multi) : listBlock.Min(m => m.multi);
+		return listBlock.OrderBy(m => Mathf.Abs(m.block.position.x - arrow.position.x)).First().multi;
 	}
 
 	[System.Serializable]

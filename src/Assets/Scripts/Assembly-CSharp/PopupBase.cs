@@ -15,6 +15,10 @@ namespace UI
 
 		protected virtual void Awake()
 		{
+			window.OnOpenEvent += OnWindowOpen;
+			window.OnOpenedEvent += OnWindowOpened;
+			window.OnCloseEvent += OnWindowClose;
+			window.OnClosedEvent += OnWindowClosed;
 		}
 
 		protected virtual void OnWindowOpen(VelvaLin.WindowSystem.WindowEventData eventData)

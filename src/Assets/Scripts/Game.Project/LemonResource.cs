@@ -2,7 +2,6 @@ using LemonIQTest;
 using LemonInvaders;
 using LemonTrap;
 using UnityEngine;
-using VelvaLin.ResourceSystem;
 
 namespace Lemon
 {
@@ -23,7 +22,7 @@ namespace Lemon
 		[SerializeField]
 		private LemonItemTable lemonItemTable;
 
-		public static LemonResource Instance => instance ?? (instance = ResourceManager.LoadFromResource<LemonResource>("DataTable/LemonResource"));
+		public static LemonResource Instance => instance ?? (instance = Resources.Load<LemonResource>("DataTable/LemonResource"));
 
 		public LemonIQResource LemonIQTest => lemonIQTest;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using com.csutil;
 using MoneyDisplayerSystem;
 using TMPro;
 using TomatoCrazy.UI;
@@ -11,9 +10,11 @@ using UnityEngine.UI;
 using VelvaLin;
 using VelvaLin.AdsSystem;
 using VelvaLin.AudioSystem;
+using VelvaLin.SaveGameSystem;
+using DataSystem;
+using Lemon;
 using VelvaLin.FsmSystem;
 using VelvaLin.UI.ProgressSystem;
-using VelvaLin.UI.StoreSystem;
 
 namespace TomatoCrazy
 {
@@ -68,19 +69,19 @@ namespace TomatoCrazy
         private bool canDoColorBulletAmount;
         #endregion
 
-        private Camera CurrentCamera => CameraManager.Instance.CurrentCamera;
+        private Camera CurrentCamera => Camera.main;
 
         #region Methods
         private void Awake()
         {
             mainGraph.EnableAutoBuildMermaidCode();
+            AddListeners();
             ConvertBossSpawnPointToWorldPoint();
         }
 
         private void Start()
         {
-            LevelStore store = TomatoCrazyLevelConfig.Instance.levelStore;
-            int maxLevel = store.GetStoreItemsCount(modeName);
+            int maxLevel = TomatoCrazyModeDI.MAX_LEVEL;
             currentLevel = Mathf.Clamp(currentLevel, 1, maxLevel);
             tomatoCharacter.Init(currentLevel);
             gun.Init(currentLevel);
@@ -131,6 +132,7 @@ namespace TomatoCrazy
                 Name = "Finish PrePlaying",
                 Description = "Use this if you have played PrePlaying State",
             };
+            finishPrePlayingState.onTransitionAbleCheck.AddListener(() => TomatoCrazyThreatGenerator.ActiveThreats.Count > 0);
 
             // Playing State
             var playingState = new State()
@@ -157,10 +159,7 @@ namespace TomatoCrazy
             {
                 bool canPlay = false;
                 var progressData = progressorBossHpBar.Data as NumberProgressableData<int>;
-                progressData.ProgressableFieldData.onFinishProgress.AddListener(() =>
-                {
-                    canPlay = true;
-                });
+                canPlay = progressData.Data.currentValue <= 0;
 
                 return canPlay;
             });
@@ -261,6 +260,7 @@ namespace TomatoCrazy
                     {
                         new HandleLink(stopPlayingState.Name, preWinState.Name),
                         new HandleLink(playNextStreakState.Name, preWinState.Name),
+                        new HandleLink(pauseInLobbyState.Name, preLoseState.Name),
                     },
                 },
                 new StateHandle()
@@ -327,7 +327,7 @@ namespace TomatoCrazy
             int bossThreatIndex = threatGenerator.bossThreat.ThreatIndex;
             TomatoCrazyThreatWrapper bossPrefab = threatGenerator.bossThreatPrefab;
             Vector3 bossSpawnPosition = ConvertBossSpawnPointToWorldPoint();
-            bossPrefab.CloneAsync(bossSpawnPosition, CameraManager.Instance.CurrentCamera.transform);
+            bossPrefab.CloneAsync(bossSpawnPosition, CurrentCamera.transform);
 
             // Init Progress Bar
             var progressData = progressorBossHpBar.Data as NumberProgressableData<int>;
@@ -413,8 +413,8 @@ namespace TomatoCrazy
         private Vector3 ConvertBossSpawnPointToWorldPoint()
         {
             var from = bossSpawnPoint.position;
-            var to = CameraManager.Instance.CurrentCamera.transform.position;
-            Vector3 retval = TransformA.ConvertPoint(from, to);
+            var to = CurrentCamera.transform.position;
+            Vector3 retval = from - to;
             return retval;
         }
 
@@ -439,11 +439,11 @@ namespace TomatoCrazy
                 textTimeout.gameObject.SetActive(true);
                 if (!timeOutStarted)
                 {
-                    AudioModule.Instance.PlaySFX(timeOutSfx);
+                    AudioManager.Instance.PlaySfx(timeOutSfx);
                     timeOutStarted = true;
                 }
 
-                Tween.Instance.DelayCall(1, () =>
+                MonoManager.Invoke(1, () =>
                 {
                     textTimeout.gameObject.SetActive(false);
                 });
@@ -474,8 +474,8 @@ namespace TomatoCrazy
         #region Listener
         private void ButtonBack_OnClick()
         {
-            DataHandler.SaveGame();
-            SceneManager.UnloadSceneAsync((int)Game.SceneIndex.TOMATO_CRAZY_MODE);
+            SaveGame.Save();
+            SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home);
         }
 
         // POPUP LOSE
@@ -507,8 +507,9 @@ namespace TomatoCrazy
         // BUTTON ADD TIME BY ADS
         private void ButtonAddPlayingTimeByAds_OnClick()
         {
-            AdsModule.Instance.ShowRewarded("add_time_mini_game", delegate
+            AdsManager.Rewarded.Show(modeName, "add_time_mini_game").Done(result =>
             {
+                if (!result.Success) return;
                 buttonAddPlayingTimeByAds.gameObject.SetActive(false);
                 remainingPlayingTime += playingTimeAddByAds;
             });
@@ -517,8 +518,9 @@ namespace TomatoCrazy
         // BUTTON ADD BULLET BY ADS
         private void ButtonAddBulletByAds_OnClick()
         {
-            AdsModule.Instance.ShowRewarded("add_bullet_mini_game", delegate
+            AdsManager.Rewarded.Show(modeName, "add_bullet_mini_game").Done(result =>
             {
+                if (!result.Success) return;
                 buttonAddBulletByAds.gameObject.SetActive(false);
                 gun.AddBullet(bulletsAddByAds);
             });
@@ -529,7 +531,6 @@ namespace TomatoCrazy
         private void ReplayGame()
         {
             Playing_OnStateExit();
-            PrePlaying_OnStateEnter();
             mainGraph.ChangeState("Play In Lobby");
             popupLose.gameObject.SetActive(false);
             buttonAddPlayingTimeByAds.gameObject.SetActive(true);
@@ -541,7 +542,6 @@ namespace TomatoCrazy
         {
             Playing_OnStateExit();
             currentLevel += 1;
-            PrePlaying_OnStateEnter();
             mainGraph.ChangeState("Play In Lobby");
             popupWin.gameObject.SetActive(false);
             buttonAddPlayingTimeByAds.gameObject.SetActive(true);
@@ -582,7 +582,7 @@ namespace TomatoCrazy
             // Show interstitial ads
             bool interstitialClosed = false;
             ShowInterstitialResult interstitialResult = default(ShowInterstitialResult);
-            AdsModule.Instance.ShowInterstitial("gunner_lose_finish", (result) =>
+            AdsManager.Interstitial.Show(null, modeName, "gunner_lose_finish").SetOnFinishWork((result) =>
                 {
                     interstitialResult = result.Result;
                     interstitialClosed = true;
@@ -615,9 +615,11 @@ namespace TomatoCrazy
             gun.StopPlay();
 
             // Sfx
-            AudioModule.Instance.PlaySFX(winSfx);
+            AudioManager.Instance.PlaySfx(winSfx);
             int numberCharacterDead = TomatoCrazyThreatGenerator.ActiveThreats.Count;
-            int totalCoinReward = (int)(coinReward_Win * ((float)numberCharacterDead / 10));
+            int totalCoinReward = coinReward_Win * numberCharacterDead;
+            TrackingDI.IncreaseMiniGameNumberWin(MiniGameId.TomatoCrazy);
+            coinDisplayer.Add(totalCoinReward);
             yield return new WaitForSeconds(0.5f);
 
             gun.gameObject.SetActive(false);

@@ -10,8 +10,7 @@ using DG.Tweening;
 using TMPro;
 using VelvaLin.AudioSystem;
 using VelvaLin.AdsSystem;
-using VelvaLin.SceneSystem;
-using VelvaLin.TrackingSystem;
+using VelvaLin.SceneTransitionerSystem;
 
 namespace LemonIQTest.UI
 {
@@ -93,6 +92,8 @@ namespace LemonIQTest.UI
         void Awake()
         {
             instance = this;
+            winPopup.next = losePopup.replay = ReplayGame;
+            winPopup.home = losePopup.home = BackToHome;
             StartCoroutine(DelayAwake());
         }
         IEnumerator DelayAwake()
@@ -109,13 +110,13 @@ namespace LemonIQTest.UI
             AngryCount = 0;
             if (currentCategory is QB_1 or QB_2 or QB_3 or QB_4)
             {
-                ascBgMusic = SoundManager.PlayBGM(LemonIQManagerAsset.instance.bgMusic);
+                ascBgMusic = AudioManager.PlayMusic(this.musicBG);
                 StartCoroutine(StartIntroduce());
             }
             else
             {
-                yield return SceneController.instance.WaitBackgroundActive();
-                ascBgMusic = SoundManager.PlayBGM(this.musicBG);
+                yield return SceneTransitioner.WaitHideLoading();
+                ascBgMusic = AudioManager.PlayMusic(this.musicBG);
                 CreatListIDQuestion();
                 StartQuestion();
             }
@@ -123,11 +124,11 @@ namespace LemonIQTest.UI
 
         IEnumerator StartIntroduce()
         {
-            yield return SceneControllerLoading.instance.WaitHideLoading();
+            yield return SceneTransitioner.WaitHideLoading();
             lemonPurpleSpineAnim.transform.parent.gameObject.SetActive(true);
-            ascBgMusic = SoundManager.PlayBGM(this.musicBG);
+            ascBgMusic = AudioManager.PlayMusic(this.musicBG);
             ascBgMusic.Stop();
-            SoundManager.PlaySFX(soundWelCome);
+            AudioManager.Instance.PlaySfx(soundWelCome);
             yield return TimeManager.WaitForSeconds(5);
             introduceText.gameObject.SetActive(false);
             lemonPurpleSpineAnim.transform.parent.gameObject.SetActive(false);
@@ -234,15 +235,15 @@ namespace LemonIQTest.UI
             {
 				bgWhenHitKnife.gameObject.SetActive(false);
 				knifeButton.enabled = false;
-                SoundManager.PlaySFX(soundCorrectTeacher);
-                SoundManager.PlaySFX(soundCorrect);
+                AudioManager.Instance.PlaySfx(soundCorrectTeacher);
+                AudioManager.Instance.PlaySfx(soundCorrect);
                 lemonSpineAnim.SetLaughState();
                 bgWhenHitKnife.gameObject.SetActive(false);
             }
             else
             {
-                SoundManager.PlaySFX(soundWrongTeacher);
-                SoundManager.PlaySFX(soundWrong);
+                AudioManager.Instance.PlaySfx(soundWrongTeacher);
+                AudioManager.Instance.PlaySfx(soundWrong);
                 lemonSpineAnim.SetWrongAnswer();
                 currentWrongCount++;
                 AngryCount += 1;
@@ -262,7 +263,7 @@ namespace LemonIQTest.UI
                     TakeMyKnife();
                 }
             }
-            SoundManager.PlaySFX(soundHitKnife);
+            AudioManager.Instance.PlaySfx(soundHitKnife);
             if (result)
             {
                 PointCount += 1;
@@ -272,6 +273,7 @@ namespace LemonIQTest.UI
                 OnWin();
                 return true;
             }
+            StartCoroutine(DelayStartQuestion());
             return false;
         }
 
@@ -295,7 +297,7 @@ namespace LemonIQTest.UI
 
             if (winPopup)
             {
-                winPopup.gameObject.SetActive(true);
+                winPopup.Window.OpenWindow();
             }
         }
         public  void UnHideJumpButton()
@@ -308,7 +310,7 @@ namespace LemonIQTest.UI
 
             if (losePopup)
             {
-                losePopup.gameObject.SetActive(true);
+                losePopup.Window.OpenWindow();
             }
         }
 
@@ -317,7 +319,7 @@ namespace LemonIQTest.UI
             yield return new WaitForSeconds(2);
             lemonSpineAnim.gameObject.SetActive(true);
             knifeButton.gameObject.SetActive(true);
-            Lemon.EventDispatcher.EventTriggered(result == "win" ? EventDispatcherType.PopupWin : EventDispatcherType.PopupLose);
+            (result == "win" ? winPopup.Window : losePopup.Window).OpenWindow();
         }
         private void ReplayGame()
         {
@@ -328,7 +330,7 @@ namespace LemonIQTest.UI
         }
         private void BackToHome()
         {
-            SceneController.LoadScene("LIGMenu", true, 0.5f);
+            SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home);
         }
 
         private void TakeMyKnife()

@@ -11,10 +11,10 @@ namespace VelvaLin.AudioSystem
         [SerializeField] private AudioDatabase audioDatabase;
         [SerializeField] private AudioMixer audioMixer;
 
-        private static AudioManager Instance;
+        public static AudioManager Instance;
 
-        static float minDb;
-        static float maxDb;
+        static float minDb = -80f;
+        static float maxDb = 0f;
         static float zeroDb;
 
         #region SetVolume
@@ -93,7 +93,7 @@ namespace VelvaLin.AudioSystem
         #region Update
 
         private void Update() {
-
+            AudioSourceControllerPool.Update();
         }
 
         #endregion
@@ -165,6 +165,67 @@ namespace VelvaLin.AudioSystem
         }
 
         #endregion
+
+        #region PlayInPool, PlaySfx, PlayMusic & StopAllSounds
+
+        [System.NonSerialized] private Transform poolFolder;
+        private static AudioSourceController music;
+
+        /// <summary>The AudioManager's child that holds the pooled sources (kept across scenes with it).</summary>
+        public static Transform PoolFolder {
+            get {
+                if (Instance.poolFolder == null) {
+                    Instance.poolFolder = new GameObject("Pool").transform;
+                    Instance.poolFolder.SetParent(Instance.transform);
+                }
+                return Instance.poolFolder;
+            }
+        }
+
+        /// <summary>Plays the asset on its mixer group from a pooled source: an idle one reused, else a new one up to the pool's maximum.</summary>
+        public static AudioSourceController PlayInPool(AudioAsset audioAsset) {
+            if (!ValidateAudioAsset(audioAsset))
+                return null;
+
+            AudioSourceController controller = AudioSourceControllerPool.GetFromPool();
+            AudioSystemUtility.ResetAudioSource(controller.AudioSource);
+            controller.OutputAudioMixerGroup = GetAudioMixerGroup(audioAsset);
+            controller.AudioClip = audioAsset.AudioClip;
+            controller.Play();
+            return controller;
+        }
+
+        public AudioSourceController PlaySfx(AudioAsset audioAsset) => PlayInPool(audioAsset);
+
+        /// <summary>Plays the asset as the one looping music, stopping the music played before.</summary>
+        public static AudioSourceController PlayMusic(AudioAsset audioAsset) {
+            if (music != null)
+                music.Stop();
+            music = PlayInPool(audioAsset);
+            music.Loop = true;
+            return music;
+        }
+
+        public void StopAllSounds() {
+            foreach (AudioSourceController controller in PoolFolder.GetComponentsInChildren<AudioSourceController>())
+                controller.Stop();
+        }
+
+        #endregion
+
+        #region On/Off
+
+        /// <summary>The player's on/off switches, as saved (SetOnOff).</summary>
+        public static bool MusicOn => AudioSettingDI.GetVolume(VolumeType.Music) > 0;
+        public static bool SfxOn => AudioSettingDI.GetVolume(VolumeType.SFX) > 0;
+        public static bool UIOn => AudioSettingDI.GetVolume(VolumeType.UI) > 0;
+
+        public static float GetVol(VolumeType volumeType) => GetVolume(volumeType);
+
+        /// <summary>Full volume when on, silent when off; saved.</summary>
+        public static void SetOnOff(VolumeType volumeType, bool isOn) => SetVolumeAndSave(volumeType, isOn ? 1 : 0);
+
+        #endregion
     }
 
     public static class AudioSettingDI {
@@ -174,6 +235,6 @@ namespace VelvaLin.AudioSystem
             AudioSettingNode.SetNodeValue(VolumeTypeUtility.ToKeyInSaveGame(volumeType), volume);
         
         public static float GetVolume(VolumeType volumeType) =>
-            AudioSettingNode.GetNodeValue_float(VolumeTypeUtility.ToKeyInSaveGame(volumeType), -1);
+            AudioSettingNode.GetNodeValue_float(VolumeTypeUtility.ToKeyInSaveGame(volumeType), 1);
     }
 }

@@ -9,7 +9,9 @@ namespace VelvaLin.AudioSystem
         BackgroundSFX,
         CharacterSFX,
         NPCSFX,
-        UISFX
+        UISFX,
+        SFX,
+        UI
     }
 
     public static class VolumeTypeUtility
@@ -21,7 +23,9 @@ namespace VelvaLin.AudioSystem
             { VolumeType.BackgroundSFX, "BackgroundSFXVolume" },
             { VolumeType.CharacterSFX, "CharacterSFXVolume" },
             { VolumeType.NPCSFX, "NPCSFXVolume" },
-            { VolumeType.UISFX, "UISFXVolume" }
+            { VolumeType.UISFX, "UISFXVolume" },
+            { VolumeType.SFX, "SFXVolume" },
+            { VolumeType.UI, "UIVolume" }
         };
 
         private static Dictionary<VolumeType, string> dictKeyInSaveGame = new Dictionary<VolumeType, string>()
@@ -31,7 +35,9 @@ namespace VelvaLin.AudioSystem
             { VolumeType.BackgroundSFX, "backgroundSFX" },
             { VolumeType.CharacterSFX, "characterSFX" },
             { VolumeType.NPCSFX, "npcSFX" },
-            { VolumeType.UISFX, "uiSFX" }
+            { VolumeType.UISFX, "uiSFX" },
+            { VolumeType.SFX, "sfx" },
+            { VolumeType.UI, "ui" }
         };
 
         public static string ToFloatFieldInAudioMixer(VolumeType volumeType) => dictFloatFieldInAudioMixerGroup[volumeType];

@@ -26,7 +26,7 @@ namespace LemonTrap
 		{
 			get
 			{
-				return null;
+				return lemonTrapTable;
 			}
 		}
 
@@ -36,7 +36,7 @@ namespace LemonTrap
 		{
 			get
 			{
-				return null;
+				return introduceText;
 			}
 		}
 
@@ -46,14 +46,14 @@ namespace LemonTrap
 		{
 			get
 			{
-				return null;
+				return trapPrefab;
 			}
 		}
 
 		// Token: 0x06001119 RID: 4377 RVA: 0x0007908AC Offset: 0x7908AC VA: 0x7908AC
 		public List<GameObject> TrapListCurrentDifficult()
 		{
-			return null;
+			return new List<GameObject>(trapPrefab).GetRange(0, Mathf.Min(trapPrefab.Length, LemonTrapDI.GetCurrentDifficult() + 1));
 		}
 	}
 }

@@ -21,13 +21,19 @@ namespace LemonTrap
 		{
 			get
 			{
-				return null;
+				return player;
 			}
 		}
 
 		// Token: 0x0600112A RID: 4394 RVA: 0x000706530 Offset: 0x706530 VA: 0x706530
 		private void OnTriggerEnter2D(Collider2D collision)
 		{
+			if (collision.GetComponentInParent<TrapBase>() == null)
+			{
+				return;
+			}
+			soundHitKnife.Play();
+			player.PlayerHitTrap();
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections;
+using Lemon;
 using UnityEngine;
 
 namespace LemonTrap
@@ -69,41 +70,74 @@ namespace LemonTrap
 		{
 			get
 			{
-				return false;
+				return isTouching;
 			}
 		}
 
 		// Token: 0x0600112D RID: 4397 RVA: 0x00070694C Offset: 0x70694C VA: 0x70694C
 		private void Awake()
 		{
+			myTransform = transform.root;
+			moveSpeed = moveSpeedMax;
+			_xy = new Plane(Vector3.forward, new Vector3(0f, 0f, myTransform.position.z));
+			_targetPosition = myTransform.position;
 		}
 
 		// Token: 0x0600112E RID: 4398 RVA: 0x0007069F0 Offset: 0x7069F0 VA: 0x7069F0
 		protected void OnEnable()
 		{
+			StartCoroutine(DelayGetRangeMove());
 		}
 
 		// Token: 0x0600112F RID: 4399 RVA: 0x000706A1C Offset: 0x706A1C VA: 0x706A1C
 		private IEnumerator DelayGetRangeMove()
 		{
-			return null;
+			yield return new WaitUntil(() => LemonManager.instance != null);
+			_cam = Camera.main;
+			LemonManager.instance.RangeMoveX = RangeMoveX;
+			LemonManager.instance.RangeMoveY = RangeMoveY;
 		}
 
 		// Token: 0x06001130 RID: 4400 RVA: 0x000706A94 Offset: 0x706A94 VA: 0x706A94
 		private void Update()
 		{
+			if (_cam == null)
+			{
+				return;
+			}
+			if (Input.GetMouseButtonDown(0))
+			{
+				isTouching = true;
+				_oldMousePosition = GetWorldPositionOnPlane(GetMousePosition());
+				followTutorial.SetActive(false);
+			}
+			else if (Input.GetMouseButtonUp(0))
+			{
+				isTouching = false;
+			}
+			if (isTouching)
+			{
+				Vector3 mousePosition = GetWorldPositionOnPlane(GetMousePosition());
+				_targetPosition += mousePosition - _oldMousePosition;
+				_targetPosition.x = Mathf.Clamp(_targetPosition.x, -RangeMoveX, RangeMoveX);
+				_targetPosition.y = Mathf.Clamp(_targetPosition.y, -RangeMoveY, RangeMoveY);
+				_oldMousePosition = mousePosition;
+			}
+			myTransform.position = Vector3.MoveTowards(myTransform.position, _targetPosition, moveSpeed * Time.deltaTime);
 		}
 
 		// Token: 0x06001131 RID: 4401 RVA: 0x000706D1C Offset: 0x706D1C VA: 0x706D1C
 		private Vector3 GetMousePosition()
 		{
-			return default(Vector3);
+			return Input.touchCount > _touchIndex ? (Vector3)Input.GetTouch(_touchIndex).position : Input.mousePosition;
 		}
 
 		// Token: 0x06001132 RID: 4402 RVA: 0x000706D70 Offset: 0x706D70 VA: 0x706D70
 		public Vector3 GetWorldPositionOnPlane(Vector3 screenPosition)
 		{
-			return default(Vector3);
+			_ray = _cam.ScreenPointToRay(screenPosition);
+			_xy.Raycast(_ray, out _distance);
+			return _ray.GetPoint(_distance);
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using DataSystem;
 using UnityEngine;
 using VelvaLin.AdsSystem;
 
@@ -7,7 +8,7 @@ namespace AdsSystem.AdsConditions
     {
         public override bool CanShow()
         {
-            return GameRules.Instance.GetMiniGameWinCount() >= Mathf.Max(PlayerPrefs.GetInt(AdsConstants.KEY_ADS_MIN_WIN_MINI_GAME, 2), 2);
+            return TrackingDI.GetTotalMiniGameNumberWin() >= Mathf.Max(PlayerPrefs.GetInt(AdsConstants.KEY_ADS_MIN_WIN_MINI_GAME, 2), 2);
         }
     }
 }

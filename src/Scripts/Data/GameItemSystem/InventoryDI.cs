@@ -47,8 +47,8 @@ namespace GameItemSystem
                 {
                     GameItemTable.instance.ForEach((row) =>
                     {
-                        if (row.singleton)
-                            node.SetNode(row.id);
+                        if (row.IsSingleton)
+                            node.SetNode(row.Id);
                     });
                 }
 
@@ -66,8 +66,8 @@ namespace GameItemSystem
                 {
                     GameItemTable.instance.ForEach((row) =>
                     {
-                        if (row.singleton == false)
-                            node.SetNode(row.id);
+                        if (row.IsSingleton == false)
+                            node.SetNode(row.Id);
                     });
                 }
 
@@ -82,7 +82,7 @@ namespace GameItemSystem
             SGNode idNode;
             
             if (GameItemTable.IsSingleton(data.id))
-                idNode = SingletonNode.GetNode(data.id);
+                idNode = SingletonNode;
             else
             {
                 if (data.linkedPermanentData is null)
@@ -118,7 +118,7 @@ namespace GameItemSystem
         public static GameItemData Add(string id, long amount)
         {
             GameItemData existedData = NonSingleton.GetTotalAmountLong(id) > 0
-                ? NonSingletonNode.GetNode(id).Get<GameItemData>()
+                ? NonSingletonNode.GetNode(id, id).Get<GameItemData>()
                 : null;
 
             GameItemData newData = GameItemTable.CreateDataInstance(id);
@@ -134,7 +134,7 @@ namespace GameItemSystem
         public static GameItemData Add(string id, decimal amount)
         {
             GameItemData existedData = NonSingleton.GetTotalAmountDecimal(id) > 0
-                ? NonSingletonNode.GetNode(id).Get<GameItemData>()
+                ? NonSingletonNode.GetNode(id, id).Get<GameItemData>()
                 : null;
 
             GameItemData newData = GameItemTable.CreateDataInstance(id);
@@ -150,7 +150,7 @@ namespace GameItemSystem
         public static GameItemData Add(string id, BigInteger amount)
         {
             GameItemData existedData = NonSingleton.GetTotalAmountBigInt(id) > BigInteger.Zero
-                ? NonSingletonNode.GetNode(id).Get<GameItemData>()
+                ? NonSingletonNode.GetNode(id, id).Get<GameItemData>()
                 : null;
 
             GameItemData newData = GameItemTable.CreateDataInstance(id);
@@ -177,7 +177,7 @@ namespace GameItemSystem
             {
                 GameItemData existedData = GameItemTable.IsSingleton(id) == false
                     && NonSingleton.GetTotalAmountLong(id) > 0
-                    ? NonSingletonNode.GetNode(id).Get<GameItemData>()
+                    ? NonSingletonNode.GetNode(id, id).Get<GameItemData>()
                     : null;
 
                 GameItemData newData = GameItemTable.CreateDataInstance(id);

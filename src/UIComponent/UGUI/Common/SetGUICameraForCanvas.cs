@@ -22,7 +22,11 @@ namespace VelvaLin.UI
 
         private bool CheckAndSet()
         {
-            return false;
+            if (GUICamera.Instance == null)
+                return false;
+
+            GetComponent<Canvas>().worldCamera = GUICamera.Instance.Camera;
+            return true;
         }
 
         private IEnumerator WaitGUICameraInstanceToSet()

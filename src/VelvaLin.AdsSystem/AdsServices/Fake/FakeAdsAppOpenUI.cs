@@ -25,24 +25,27 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
 
         private void Start()
         {
+            this.textAppName.text = Application.productName;
         }
 
         private void ButtonSuccess_OnClick()
         {
+            this.success?.Invoke();
         }
 
         private void ButtonFailed_OnClick()
         {
+            this.failed?.Invoke();
         }
 
         public void Open()
         {
-
+            this.gameObject.SetActive(true);
         }
 
         public void Close()
         {
-
+            this.gameObject.SetActive(false);
         }
     }
 }

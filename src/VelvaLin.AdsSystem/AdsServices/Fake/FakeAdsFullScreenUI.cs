@@ -33,23 +33,32 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
 
         private void ButtonSkip_OnClick()
         {
+            this.Close();
+            this.skip?.Invoke();
         }
 
         private void ButtonFinish_OnClick()
         {
+            this.Close();
+            this.finish?.Invoke();
         }
 
         private void ButtonFail_OnClick()
         {
+            this.Close();
+            this.fail?.Invoke();
         }
         #endregion
 
         public void Open(string title)
         {
+            this.textTitleAds.text = title;
+            this.gameObject.SetActive(true);
         }
 
         public void Close()
         {
+            this.gameObject.SetActive(false);
         }
     }
 }

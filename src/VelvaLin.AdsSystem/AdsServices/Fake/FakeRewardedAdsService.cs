@@ -18,10 +18,10 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
         /// <inheritdoc cref="AdsService.GetListPlacement"/>
         public override List<AdsPlacement> GetListPlacement()
         {
-            return null;
+            return this.listRewardedPlacement;
         }
 
-        private FakeAdsService CastedAdsService => null;
+        private FakeAdsService CastedAdsService => this.AdsServiceProvider as FakeAdsService;
 
         #endregion
 
@@ -30,31 +30,39 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
         /// <inheritdoc cref="AdsService.AddPlacement"/>
         public override bool AddPlacement(string placementName, string placementKey)
         {
-            return default;
+            this.listRewardedPlacement.Add(new AdsPlacement(placementName, placementKey));
+            return true;
         }
 
         /// <inheritdoc cref="AdsService.RemovePlacement"/>
         public override bool RemovePlacement(string placementName)
         {
-            return default;
+            return this.listRewardedPlacement.RemoveAll(p => p.placementName == placementName) > 0;
         }
 
         /// <inheritdoc cref="AdsService.ClearListPlacement"/>
-        public override void ClearListPlacement() { }
+        public override void ClearListPlacement() => this.listRewardedPlacement.Clear();
 
         /// <inheritdoc cref="AdsService.IsReady"/>
         public override bool IsReady(string placementName)
         {
-            return default;
+            return this.CastedAdsService.IsLoaded(this, placementName);
         }
 
         /// <inheritdoc cref="AdsService.Load"/>
-        public override void Load(string placementName) { }
+        public override void Load(string placementName) => this.CastedAdsService.Load(this, placementName, this.CastedAdsService.delayShowAds);
 
         /// <inheritdoc cref="RewardedAdsService.Show(string, Dictionary{object, object})"/>
         public override WaitToken<ShowRewardedResult> Show(string placementName, Dictionary<object, object> parameters)
         {
-            return default;
+            if (this.IsReady(placementName) == false)
+            {
+                return this.WaitForPendingToken(new ShowRewardedResult(RewardedShowResult.NoAdsServiceReady, placementName));
+            }
+
+            this.CastedAdsService.Consume(this, placementName);
+            return this.CastedAdsService.ShowFullScreen("Rewarded Ad", new ShowRewardedResult(RewardedShowResult.Finished, placementName),
+                new ShowRewardedResult(RewardedShowResult.Skipped, placementName), new ShowRewardedResult(RewardedShowResult.Failed, placementName));
         }
         #endregion
     }

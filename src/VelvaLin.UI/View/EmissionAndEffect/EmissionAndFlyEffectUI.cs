@@ -1,4 +1,3 @@
-using AdsSystem.MaxSystem.Scripts;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,6 +6,7 @@ using VelvaLin.AudioSystem;
 using Utils = VelvaLin.SaveGameSystem.Utils;
 using Random = UnityEngine.Random;
 using DG.Tweening;
+using GameItemSystem;
 using TMPro;
 
 namespace VelvaLin.UI
@@ -46,6 +46,25 @@ namespace VelvaLin.UI
         [SerializeField]
         private float cellFlyFinishedSfxRestTime = 0.1f;
         private float lastTimePlayCellFlyFinishedSfx = -1;
+        private RectTransform destFlyPoint = null;
+
+        /// <summary>How many cells one emission sends.</summary>
+        public int EmissionCount => defaultMaxCell;
+
+        /// <summary>Sets where the cells added by IAddCell fly to.</summary>
+        public void Init(RectTransform destFlyPoint)
+        {
+            this.destFlyPoint = destFlyPoint;
+        }
+
+        /// <summary>Cells worth the game item's amount (JSON of a GameItemData; 1 when it has none), shown by the given effect, flown from this effect to the point set by Init.</summary>
+        public void IAddCell(GameItemEmissionAndFlyEffectUI gameItemEffect, string gameItemData, Action<long> onCellFinished, Action onFinished)
+        {
+            GameItemData data = JsonUtility.FromJson<GameItemData>(gameItemData);
+            long cellValue = data.IsAmountUndefined() ? 1 : data.AmountLong;
+            gameItemEffect.Play(data.id, transform, destFlyPoint, cellValue, 1, onCellFinished, onFinished);
+        }
+
         protected void Reset()
         {
             cellContainer = this.GetComponent<RectTransform>();
@@ -161,7 +180,7 @@ namespace VelvaLin.UI
                         {
                             if (lastTimePlayCellFlyFinishedSfx == -1 || (Time.time - lastTimePlayCellFlyFinishedSfx) >= cellFlyFinishedSfxRestTime)
                             {
-                                AudioSystem.AudioSystem.Instance.PlayOneShot(cellFlyFinishedSfx);
+                                cellFlyFinishedSfx.Play();
                                 lastTimePlayCellFlyFinishedSfx = Time.time;
                             }
                         }
@@ -206,7 +225,10 @@ namespace VelvaLin.UI
                 long tempValue = 0;
                 long remainValue = totalCellValue;
                 int cellCount = 0;
-                int time = (int)Utils.Time.ConvertToSecondsSince1970(DateTime.Now);
+                int time = (int)SaveGameSystem.Utils.Time.ConvertToSecondsSince1970(DateTime.Now);
+
+                if (emissionSfx != null)
+                    emissionSfx.Play();
 
                 while (remainValue > 0)
                 {

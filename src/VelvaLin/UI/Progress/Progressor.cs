@@ -16,6 +16,7 @@ namespace VelvaLin.UI.ProgressSystem
         [SerializeField] private float animateValueSpeed;
         [SerializeField] private bool wholeNumbers;
         [SerializeField] private List<ProgressTarget> listProgressTarget;
+        [SerializeField] private ProgressableData data;
 
         public ProgressorUnityEvent onValueChanged;
         public ProgressorUnityEvent onProgressChanged;
@@ -23,6 +24,15 @@ namespace VelvaLin.UI.ProgressSystem
         public ProgressorUnityEvent onAnimateProgressChanged;
 
         private Coroutine crAnimateValueMachine;
+
+        public ProgressableData Data => data;
+
+        /// <summary>Shows the data's current value out of its max value.</summary>
+        public void Renew()
+        {
+            MaxValue = data.MaxValue;
+            Value = data.CurrentValue;
+        }
 
         private void Start()
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace VelvaLin.WindowSystem
 {
@@ -24,5 +25,31 @@ namespace VelvaLin.WindowSystem
         /// Sự kiện window đã Close xong.
         /// </summary>
         public Action<WindowEventData> OnClosed = delegate { };
+
+        public List<Action<WindowEventData>> Listener_OnOpen = new List<Action<WindowEventData>>();
+        public List<Action<WindowEventData>> Listener_OnOpened = new List<Action<WindowEventData>>();
+        public List<Action<WindowEventData>> Listener_OnClose = new List<Action<WindowEventData>>();
+        public List<Action<WindowEventData>> Listener_OnClosed = new List<Action<WindowEventData>>();
+
+        /// <summary>Calls the listeners of the event once, then forgets them.</summary>
+        public void FireEvents(OnceEventType eventType, WindowEventData eventData)
+        {
+            var listeners = eventType == OnceEventType.OnOpen ? Listener_OnOpen
+                : eventType == OnceEventType.OnOpened ? Listener_OnOpened
+                : eventType == OnceEventType.OnClose ? Listener_OnClose
+                : Listener_OnClosed;
+            var run = listeners.ToArray();
+            listeners.Clear();
+            foreach (var listener in run)
+                listener(eventData);
+        }
+    }
+
+    public enum OnceEventType
+    {
+        OnOpen,
+        OnOpened,
+        OnClose,
+        OnClosed
     }
 }

@@ -174,6 +174,8 @@ namespace VelvaLin.WindowSystem
 
 		protected void FireEvent_OnOpen(WindowEventData eventData)
 		{
+			eventData.window = this;
+			OnOpenEvent?.Invoke(eventData);
 			if (this.windowEvents.OnOpenCallback != null)
 			{ 
 				this.windowEvents.OnOpenCallback.Invoke(eventData);
@@ -187,6 +189,8 @@ namespace VelvaLin.WindowSystem
 		
 		protected void FireEvent_OnOpened(WindowEventData eventData)
 		{
+			eventData.window = this;
+			OnOpenedEvent?.Invoke(eventData);
 			if (this.windowEvents.OnOpenedCallback != null)
 			{
 				this.windowEvents.OnOpenedCallback.Invoke(eventData);
@@ -200,6 +204,8 @@ namespace VelvaLin.WindowSystem
 		
 		protected void FireEvent_OnClose(WindowEventData eventData)
 		{
+			eventData.window = this;
+			OnCloseEvent?.Invoke(eventData);
 			if (this.windowEvents.OnCloseCallback != null) 
 			{ 
 				this.windowEvents.OnCloseCallback.Invoke(eventData);
@@ -213,6 +219,8 @@ namespace VelvaLin.WindowSystem
 		
 		protected void FireEvent_OnClosed(WindowEventData eventData)
 		{
+			eventData.window = this;
+			OnClosedEvent?.Invoke(eventData);
 			if (this.windowEvents.OnClosedCallback != null) 
 			{ 
 				this.windowEvents.OnClosedCallback.Invoke(eventData);
@@ -237,6 +245,7 @@ namespace VelvaLin.WindowSystem
 				windowState = WindowState.OPENING;
 				
 				if (wtWindowClose != null) wtWindowClose.TerminateToken();
+				if (wtWindowClosed != null) wtWindowClosed.TerminateToken();
 				if (wtWindowOpen != null) wtWindowOpen.TerminateToken();
 				wtWindowOpen = new WaitToken(this);
 				
@@ -247,6 +256,7 @@ namespace VelvaLin.WindowSystem
 					RunWindowAnim_OpenImmediate(option.Parameters);
 
 					windowState = WindowState.OPENED;
+					easingTweenerOpenWindow.CompleteAnimation();
 
 					if(option.FireEvent)
 						FireEvent_OnOpened(new WindowEventData(option.Parameters, WindowOperateMode.SILENT));
@@ -264,6 +274,7 @@ namespace VelvaLin.WindowSystem
 						if (!wtWindowOpen.IsTokenTerminated)
 						{
 							windowState = WindowState.OPENED;
+							easingTweenerOpenWindow.CompleteAnimation();
 						}
 					};
 					
@@ -300,6 +311,7 @@ namespace VelvaLin.WindowSystem
 				windowState = WindowState.CLOSING;
 				
 				if (wtWindowOpen != null) wtWindowOpen.TerminateToken();
+				if (wtWindowOpened != null) wtWindowOpened.TerminateToken();
 				if (wtWindowClose != null) wtWindowClose.TerminateToken();
 				wtWindowClose = new WaitToken(this);
 				
@@ -312,6 +324,7 @@ namespace VelvaLin.WindowSystem
 					}
 
 					windowState = WindowState.CLOSED;
+					easingTweenerCloseWindow.CompleteAnimation();
 
 					if(option.FireEvent)
 						FireEvent_OnClosed(new WindowEventData(option.Parameters, WindowOperateMode.SILENT));
@@ -328,6 +341,7 @@ namespace VelvaLin.WindowSystem
 							{
 								gameObject.SetActive(false);
 							}
+							easingTweenerCloseWindow.CompleteAnimation();
 						}
 					};
 					
@@ -343,7 +357,7 @@ namespace VelvaLin.WindowSystem
 						if (option.FireEvent)
 						{
 							if (wtWindowClosed != null) wtWindowClosed.TerminateToken();
-							wtWindowClosed = new WaitToken(this);
+							wtWindowClosed = new WaitToken();
 							wtWindowClosed.StartCoroutineDelayBySeconds(option.CloseDuration, () =>
 							{
 								FireEvent_OnClosed(new WindowEventData(option.Parameters, WindowOperateMode.SILENT));

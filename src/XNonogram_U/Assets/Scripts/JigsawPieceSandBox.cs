@@ -39,6 +39,13 @@ namespace TomatoJigsaw
         {
             float sizeX = CalculatePieceContainerSizeX(pieceContainer.childCount);
             SetPieceContainerSize(sizeX);
+            LayoutPieces();
+        }
+        private void LayoutPieces()
+        {
+            float slot = pieceContainer.sizeDelta.x / pieceContainer.childCount;
+            for (int i = 0; i < pieceContainer.childCount; i++)
+                pieceContainer.GetChild(i).localPosition = new Vector3(paddingLeft - rectTransform.rect.width / 2 + i * (slot + spacing) + slot / 2, 0, 0);
         }
         private void SetPieceContainerSize(float sizeX)
         {
@@ -75,6 +82,11 @@ namespace TomatoJigsaw
         {
             if (scrollRect is null) return;
             scrollRect.StopMovement();
+        }
+        public void Reset()
+        {
+            StopScrolling();
+            pieceContainer.anchoredPosition = Vector2.zero;
         }
         public void SetSizeX(float sizeX)
         {

@@ -1,4 +1,3 @@
-using EasyMobile;
 
 namespace AnalyticsSystem
 {

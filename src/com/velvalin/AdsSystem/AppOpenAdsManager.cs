@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using VelvaLin.Analysis;
 using VelvaLin.FsmSystem;
-using VelvaLin.FsmSystem.Extra;
 using UnityEngine;
 
 namespace VelvaLin.AdsSystem
@@ -15,8 +13,8 @@ namespace VelvaLin.AdsSystem
         
         public List<AdsCondition> listCondition;
 
-        public readonly AppOpenPhaseEvents PhaseEvents;
-        public readonly AppOpenEvents Events;
+        public readonly AppOpenPhaseEvents PhaseEvents = new AppOpenPhaseEvents();
+        public readonly AppOpenEvents Events = new AppOpenEvents();
 
         public float LastRealTimeStartShow { get; private set; }
         public float LastRealTimeEndShow { get; private set; }
@@ -24,36 +22,55 @@ namespace VelvaLin.AdsSystem
 
         public override void LoadAllPlacementNotReady()
         {
+            adsSelector.listService.ForEach(service => service.LoadAllPlacementNotReady());
         }
 
         public bool IsEnoughConditionShow()
         {
-            return false;
+            return listCondition == null || listCondition.TrueForAll(condition => condition.CanShow());
         }
 
         protected AdsReadyData SelectAdsReadyOrLoadIfNot(string placementName)
         {
-            return null;
+            return adsSelector.SelectAdsReadyOrLoadIfNot(placementName);
         }
 
         public WaitToken<ShowAppOpenResult> Show(
             string placementName, Dictionary<object, object> parameters)
         {
-            return null;
+            if (IsEnoughConditionShow() == false)
+                return new WaitToken<ShowAppOpenResult>(new ShowAppOpenResult { cause = ShowAdsFailedCause.CannotSatisfyEnoughCondition });
+
+            var adsReadyData = SelectAdsReadyOrLoadIfNot(placementName);
+            if (adsReadyData == null)
+                return new WaitToken<ShowAppOpenResult>(ShowAppOpenResult.NotReady);
+
+            IsShowing = true;
+            LastRealTimeStartShow = Time.realtimeSinceStartup;
+            var waitToken = ((AppOpenAdsService)adsReadyData.service).Show(adsReadyData.id, parameters);
+            waitToken.Done(result =>
+            {
+                IsShowing = false;
+                LastRealTimeEndShow = Time.realtimeSinceStartup;
+                if (result.result == ShowAdsResult.Success)
+                    LastRealTimeEndShowSuccess = LastRealTimeEndShow;
+            });
+            return waitToken;
         }
 
         public bool IsReady(string placementName)
         {
-            return false;
+            return adsSelector.listService.Exists(service => service.HasPlacement(placementName) && service.IsReady(placementName));
         }
 
         public bool IsAnyReady()
         {
-            return false;
+            return adsSelector.listService.Exists(service => ((AppOpenAdsService)service).IsAnyReady());
         }
 
         public void Load(string placementName)
         {
+            adsSelector.listService.FindLast(service => service.HasPlacement(placementName))?.Load(placementName);
         }
 
         public WaitToken<ShowAppOpenResult> Show(string placementName, string where, string reason)
@@ -68,7 +85,7 @@ namespace VelvaLin.AdsSystem
 
         public WaitToken<ShowAppOpenResult> Show(Dictionary<object, object> parameters)
         {
-            return Show(Adm.AppOpen.GetDefaultPlacementName(), parameters);
+            return Show(AdsPlacement.defaultName, parameters);
         }
 
         public WaitToken<ShowAppOpenResult> Show(string where, string reason)
@@ -78,7 +95,7 @@ namespace VelvaLin.AdsSystem
 
         public WaitToken<ShowAppOpenResult> Show()
         {
-            return Show(Adm.AppOpen.GetDefaultPlacementName(), (Dictionary<object, object>) null);
+            return Show(AdsPlacement.defaultName, (Dictionary<object, object>) null);
         }
     }
 }

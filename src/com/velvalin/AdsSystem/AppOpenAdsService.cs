@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace VelvaLin.AdsSystem
@@ -7,11 +8,11 @@ namespace VelvaLin.AdsSystem
     [Serializable]
     public abstract class AppOpenAdsService : SubAdsService
     {
-        public abstract List<AdsPlacement> GetListPlacement();
+        public abstract override List<AdsPlacement> GetListPlacement();
         
         public List<string> GetListPlacementName()
         {
-            return null;
+            return GetListPlacement().Select(p => p.placementName).ToList();
         }
         
         public abstract bool AddPlacement(string placementName, string placementKey);
@@ -20,18 +21,23 @@ namespace VelvaLin.AdsSystem
 
         public abstract void ClearListPlacement();
 
-        public abstract bool IsReady(string placementName);
+        public abstract override bool IsReady(string placementName);
 
         public bool IsAnyReady()
         {
-            return false;
+            return GetListPlacement().Exists(p => IsReady(p.placementName));
         }
 
         public override void LoadAllPlacementNotReady()
         {
+            foreach (var placement in GetListPlacement())
+            {
+                if (IsReady(placement.placementName) == false && IsLoad(placement.placementName) == false)
+                    Load(placement.placementName);
+            }
         }
 
-        public abstract void Load(string placementName);
+        public abstract override void Load(string placementName);
 
         public abstract WaitToken<ShowAppOpenResult> Show(
             string placementName, Dictionary<object, object> parameters);

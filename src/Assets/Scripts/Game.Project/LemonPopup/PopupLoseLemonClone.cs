@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Cysharp.Threading.Tasks;
 using Firebase.Analytics;
-using Game;
 using Spine.Unity;
 using UI;
 using UnityEngine;
@@ -43,18 +41,34 @@ namespace Lemon
 
 		protected override void Awake()
 		{
+			base.Awake();
+			buttonReplay.onClick.AddListener(ButtonReplay_OnClick);
+			buttonHome.onClick.AddListener(ButtonHome_OnClick);
+			buttonAdsRevive.onClick.AddListener(ButtonAdsRevive_OnClick);
+			buttonNothanks.onClick.AddListener(ButtonNoRevive_OnClick);
 		}
 
 		private void ButtonNoRevive_OnClick()
 		{
+			panelAdsRevive.SetActive(false);
+			panelChangeScene.SetActive(true);
 		}
 
 		private void ButtonAdsRevive_OnClick()
 		{
+			AdsManager.Rewarded.Show(whereString ?? lemonGameType.ToString(), "revive").SetOnFinishWork(wt =>
+			{
+				if (wt.Content.Success)
+				{
+					ButtonReplay_OnClick();
+				}
+			});
 		}
 
 		protected override void OnWindowOpen(WindowEventData eventData)
 		{
+			base.OnWindowOpen(eventData);
+			StartCoroutine(OpenTimeline());
 		}
 
 		private IEnumerator OpenTimeline()
@@ -67,14 +81,19 @@ namespace Lemon
 
 		private void ButtonReplay_OnClick()
 		{
+			window.CloseWindow();
+			replay?.Invoke();
 		}
 
 		private void ButtonHome_OnClick()
 		{
+			window.CloseWindow();
+			home?.Invoke();
 		}
 
 		public void SetWhere(string item)
 		{
+			whereString = item;
 		}
 	}
 }

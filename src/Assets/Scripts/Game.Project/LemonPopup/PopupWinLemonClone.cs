@@ -1,8 +1,7 @@
 using System;
 using System.Collections;
-using Cysharp.Threading.Tasks;
+using DataSystem.Money;
 using Firebase.Analytics;
-using Game;
 using TMPro;
 using UI;
 using UnityEngine;
@@ -59,20 +58,42 @@ namespace Lemon
 
 		private string whereString;
 
+		private readonly float[] multiRewardValues = { 3f, 5f, 7f, 9f };
+
 		protected override void Awake()
 		{
+			base.Awake();
+			buttonNext.onClick.AddListener(ButtonNext_OnClick);
+			buttonHome.onClick.AddListener(ButtonHome_OnClick);
+			buttonMultiRewardByAds.onClick.AddListener(ButtonMultiRewardByAds_OnClick);
+			buttonNoThanks.onClick.AddListener(ButtonNoThanks_OnCLick);
 		}
 
 		private void ButtonNoThanks_OnCLick()
 		{
+			noThanksCheck = true;
 		}
 
 		private void Update()
 		{
+			if (noThanksCheck && panelAds.activeSelf)
+			{
+				panelAds.SetActive(false);
+				panelChangeScene.SetActive(true);
+			}
 		}
 
 		protected override void OnWindowOpen(WindowEventData eventData)
 		{
+			base.OnWindowOpen(eventData);
+			noThanksCheck = false;
+			AudioManager.Instance.PlaySfx(soundWin);
+			AudioManager.Instance.PlaySfx(soundCoin);
+			MoneyDI.PlusMoney(MoneyType.Coin, coinRewardBase, whereString, "win");
+			textCoinReward.SetText("+" + coinRewardBase);
+			multipleClock.Initialize(multiRewardValues.Length);
+			buttonMultiRewardByAds.gameObject.SetActive(true);
+			StartCoroutine(OpenTimeline());
 		}
 
 		private IEnumerator OpenTimeline()
@@ -85,18 +106,36 @@ namespace Lemon
 
 		private void ButtonNext_OnClick()
 		{
+			window.CloseWindow();
+			next?.Invoke();
 		}
 
 		private void ButtonHome_OnClick()
 		{
+			window.CloseWindow();
+			home?.Invoke();
 		}
 
 		private void ButtonMultiRewardByAds_OnClick()
 		{
+			float multi = multiRewardValues[multipleClock.cAutoCount + 1];
+			AdsManager.Rewarded.Show(whereString, nameof(ButtonMultiRewardByAds_OnClick)).SetOnFinishWork(wt =>
+			{
+				if (!wt.Content.Success)
+				{
+					return;
+				}
+				AudioManager.Instance.PlaySfx(soundCoin);
+				MoneyDI.PlusMoney(MoneyType.Coin, (int)(coinRewardBase * multi) - (int)(coinRewardBase * multipleClock.multi), whereString, "multi_reward_ads");
+				multipleClock.ChangeMultiple(multi);
+				textCoinReward.SetText("+" + (int)(coinRewardBase * multi));
+				buttonMultiRewardByAds.gameObject.SetActive(multipleClock.cAutoCount < multiRewardValues.Length - 1);
+			});
 		}
 
 		public void SetWhere(string item)
 		{
+			whereString = item;
 		}
 	}
 }

@@ -17,6 +17,7 @@ namespace LemonTrap {
         void Start()
         {
             targetObj = transform;
+            TargetPositon = Lemon.LemonManager.instance.playerBase.transform;
             rigitbody = GetComponent<Rigidbody2D>();
         }
 

@@ -37,12 +37,14 @@ namespace LemonTrap
                 }
 
                 warningObject.SetActive(true);
+                soundWarning.Play();
                 warningObject.transform.DOScale(0f, warningTime).OnComplete(() =>
                 {
                     warningObject.SetActive(false);
 
                     trapBodyObject.SetActive(true);
-                    
+                    soundActive.Play();
+                    TrapStart();
                 });
 
                 $"---> AWAKE Done <---".Log();
@@ -63,18 +65,19 @@ namespace LemonTrap
 
         public virtual void TrapStart()
         {
-            
+            Invoke(nameof(OnComplete), warningTime);
 
 
         }
 
         public virtual void OnComplete()
         {
-            
+            DestroyTrap();
         }
 
         public virtual void DestroyTrap()
         {
+            Destroy(Instantiate(destroyEF, transform.position, Quaternion.identity), 1f);
             Destroy(gameObject);
         }
 

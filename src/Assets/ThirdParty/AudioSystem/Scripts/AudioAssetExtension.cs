@@ -10,7 +10,7 @@ namespace VelvaLin.AudioSystem
 
         public static void PlayOnAudioSource(this AudioAsset audioAsset, UnityEngine.AudioSource audioSource)
         {
-            AudioManager.PlayOnAudioSource(audioAsset, audioSource);
+            AudioManager.PlayOnAudioSource(audioSource, audioAsset);
         }
     }
 }

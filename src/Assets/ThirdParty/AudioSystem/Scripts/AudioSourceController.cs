@@ -21,6 +21,10 @@ namespace VelvaLin.AudioSystem
                 {
                     UnPause();
                 }
+                else if(!audioSource.isPlaying)
+                {
+                    Stop();
+                }
             }
         }
 
@@ -98,6 +102,20 @@ namespace VelvaLin.AudioSystem
             {
                 audioSource.outputAudioMixerGroup = value;
             }
+        }
+
+        /// <summary>A new source of its own at the position, playing the clip on the group.</summary>
+        public static AudioSourceController CreateAudioSource(AudioMixerGroup audioMixerGroup, AudioClip audioClip, float volume, Vector3 position)
+        {
+            GameObject go = new GameObject("AudioSource " + audioClip.name);
+            go.transform.position = position;
+            AudioSourceController controller = go.AddComponent<AudioSourceController>();
+            SetAudioSource(controller, go.AddComponent<AudioSource>());
+            controller.OutputAudioMixerGroup = audioMixerGroup;
+            controller.AudioClip = audioClip;
+            controller.audioSource.volume = volume;
+            controller.Play();
+            return controller;
         }
 
         internal static void SetAudioSource(AudioSourceController controller, AudioSource audioSource)

@@ -38,6 +38,7 @@ namespace VelvaLin.AudioSystem
                     GameObject newAudioSourceController = GameObject.Instantiate(audioSourceControllerPrefab, Vector3.zero, Quaternion.identity, AudioManager.PoolFolder);
                     res = newAudioSourceController.GetComponent<AudioSourceController>();
                     AudioSystemUtility.ResetAudioSource(res.AudioSource);
+                    listAudioSourceController.Add(res);
                 }
             }
 

@@ -11,6 +11,12 @@ namespace VelvaLin.AudioSystem
         /// </summary>
         public static void ResetAudioSource(AudioSource audioSource)
         {
+            audioSource.clip = null;
+            audioSource.outputAudioMixerGroup = null;
+            audioSource.volume = 1;
+            audioSource.pitch = 1;
+            audioSource.loop = false;
+            audioSource.mute = false;
         }
     }
 }

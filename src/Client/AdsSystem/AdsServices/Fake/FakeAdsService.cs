@@ -1,12 +1,14 @@
+using System.Collections.Generic;
 using UnityEngine;
 using VelvaLin.AdsSystem.AdsAgents.Fake;
-using VelvaLin.AdsSystem.AdsServices.Fake.UIs;
 
 namespace VelvaLin.AdsSystem.AdsServices.Fake
 {
     public class FakeAdsService : AdsService
     {
         public const string id = "fake";
+
+        public override string ServiceId => id;
 
         [Header("Basic")]
         [SerializeField]
@@ -67,12 +69,57 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
         private FakeAdsAppOpenUI fakeAdsAppOpenUI;
         public FakeAdsAppOpenUI FakeAdsAppOpenUI { get => this.fakeAdsAppOpenUI; }
 
+        private readonly HashSet<AdsPlacement> loadedPlacements = new HashSet<AdsPlacement>();
+
+        /// <summary>Active when on, or in the editor when only on editor; the fake UIs are the ones under this object.</summary>
         protected override WaitToken<bool> ExecuteInitialize ( )
         {
-            return null;
+            this.fakeAdsFullScreenUI = this.GetComponentInChildren<FakeAdsFullScreenUI>(true);
+            this.fakeAdsBannerUI = this.GetComponentInChildren<FakeAdsBannerUI>(true);
+            this.fakeAdsAppOpenUI = this.GetComponentInChildren<FakeAdsAppOpenUI>(true);
+            bool active = this.activeMode == FakeAdsActiveMode.On || ( this.activeMode == FakeAdsActiveMode.OnlyOnEditor && Application.isEditor );
+            return new WaitToken<bool>(active);
         }
 
-        public bool IsReady ( ) => false;
+        public bool IsReady ( ) => this.Initialized;
+
+        internal bool IsLoaded ( SubAdsService service, string placementName ) => this.loadedPlacements.Contains(service.GetPlacement(placementName));
+
+        /// <summary>A fake ad loads for the delay, then is ready until shown.</summary>
+        internal void Load ( SubAdsService service, string placementName, float delay )
+        {
+            AdsPlacement placement = service.GetPlacement(placementName);
+            if ( placement == null || this.loadedPlacements.Contains(placement) || service.IsLoad(placementName) )
+            {
+                return;
+            }
+
+            service.SetLoading(placementName, true);
+            HelperCoroutine.Wait(delay, () =>
+            {
+                service.SetLoading(placementName, false);
+                this.loadedPlacements.Add(placement);
+            });
+        }
+
+        internal void Consume ( SubAdsService service, string placementName ) => this.loadedPlacements.Remove(service.GetPlacement(placementName));
+
+        /// <summary>Shows the fake full-screen ad: its Finish, Skip and Fail buttons complete the token; in silent mode it completes as finished at once, with no UI.</summary>
+        internal WaitToken<T> ShowFullScreen<T> ( string title, T finished, T skipped, T failed )
+        {
+            WaitToken<T> waitToken = new WaitToken<T>();
+            if ( this.showMode == FakeAdsShowMode.Silent )
+            {
+                waitToken.SetResult(finished);
+                return waitToken;
+            }
+
+            this.fakeAdsFullScreenUI.finish = () => waitToken.SetResult(finished);
+            this.fakeAdsFullScreenUI.skip = () => waitToken.SetResult(skipped);
+            this.fakeAdsFullScreenUI.fail = () => waitToken.SetResult(failed);
+            this.fakeAdsFullScreenUI.Open(title);
+            return waitToken;
+        }
 
         public bool HasFakeAdsBannerUiInstance => this.fakeAdsBannerUI != null;
     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using VelvaLin.WSystem;
 
 namespace VelvaLin.AdsSystem
 {
@@ -18,7 +17,7 @@ namespace VelvaLin.AdsSystem
         private static WaitToken wtWaitHasInstance;
         private static WaitToken wtWaitInitialized;
 
-        public static readonly AdsManagerEvents Events;
+        public static readonly AdsManagerEvents Events = new AdsManagerEvents();
 
         [SerializeField]
         [Header("Appodeal")]

@@ -3,7 +3,7 @@ using System;
 namespace VelvaLin.AdsSystem
 {
     [Serializable]
-    public class AdsPlacement
+    public partial class AdsPlacement
     {
         public static readonly string defaultName;
 

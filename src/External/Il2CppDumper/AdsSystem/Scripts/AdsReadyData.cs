@@ -1,6 +1,6 @@
 namespace VelvaLin.AdsSystem
 {
-    public class AdsReadyData
+    public partial class AdsReadyData
     {
         public AdsService adsService;
         public string placementName;

@@ -31,14 +31,14 @@ namespace TomatoFeeding.UI
 
         public static PopupPreTomatoFeedingMode Get()
         {
-            return UIManager.Ins.GetUI<PopupPreTomatoFeedingMode>(nameof(PopupPreTomatoFeedingMode));
+            return VelvaLin.WindowSystem.WindowManager.Get(nameof(PopupPreTomatoFeedingMode)) as PopupPreTomatoFeedingMode;
         }
         
         //--------------------Function-----------------------
 
         private void ButtonLevel_OnClick(ButtonMiniGameLevel button)
         {
-            UIManager.Ins.OpenUI("LoadingAnim");
+            VelvaLin.WindowSystem.WindowManager.OpenWindow("LoadingAnim");
             
             int levelSelected = listButtonLevel.IndexOf(button);
 

@@ -12,7 +12,7 @@ namespace DataSystem.Ads
         /// </summary>
         public static bool IsRemovedAdsForever()
         {
-            return (bool)SG.root["adRemoval"].data;
+            return (bool)SG.root["adRemoval"];
         }
 
         public static void SetRemovedAdsForeverStatus(bool status)

@@ -7,11 +7,11 @@ namespace VelvaLin.AdsSystem
 {
     /// <inheritdoc />
     [Serializable]
-    public class BannerAdsManager : SubAdsManager
+    public partial class BannerAdsManager : SubAdsManager
     {
         public static float LastRealTimeStartShowSuccess { get; private set; }
-        public readonly BannerPhaseEvents PhaseEvents;
-        public readonly BannerEvents Events;
+        public readonly BannerPhaseEvents PhaseEvents = new BannerPhaseEvents();
+        public readonly BannerEvents Events = new BannerEvents();
 
         /// <summary>
         /// Allow show multiple placement at a time
@@ -113,7 +113,7 @@ namespace VelvaLin.AdsSystem
 
             SystemLock.RunWhenIsFree("BannerAdsShow", () =>
             {
-                OnAfterShowBannerData onAfterShowBannerData = null;
+                Action<OnAfterShowBannerData> onAfterShowBannerData = null;
                 onAfterShowBannerData = eventData =>
                 {
                     OnAfterShowBanner -= onAfterShowBannerData;
@@ -140,7 +140,7 @@ namespace VelvaLin.AdsSystem
                 AdsReadyData adsReadyData = SelectBannerReadyOrLoadIfNot(placementName);
                 if (adsReadyData.isSuccess)
                 {
-                    BannerAdsService.Show(placementName, position, size, parameters);
+                    BannerAdsService.Show(adsReadyData.placementName, position, size, parameters).Done(result => NotifyAfterShowBanner(adsReadyData.placementName, result, parameters));
                 }
                 else
                 {

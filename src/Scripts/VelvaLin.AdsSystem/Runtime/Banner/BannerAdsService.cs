@@ -25,7 +25,7 @@ namespace VelvaLin.AdsSystem
         /// Gets the list placement.
         /// </summary>
         /// <returns>The list placement.</returns>
-        public abstract List<AdsPlacement> GetListPlacement();
+        public abstract override List<AdsPlacement> GetListPlacement();
 
         /// <summary>
         /// Adds the placement.
@@ -52,7 +52,7 @@ namespace VelvaLin.AdsSystem
         /// </summary>
         /// <returns><c>true</c> if is ready the specified placementName; otherwise, <c>false</c>.</returns>
         /// <param name="placementName">Placement name.</param>
-        public abstract bool IsReady(string placementName);
+        public abstract override bool IsReady(string placementName);
 
         /// <summary>
         /// Determines whether is any ready.
@@ -148,6 +148,7 @@ namespace VelvaLin.AdsSystem
 
         public virtual void HideAll()
         {
+            GetListPlacement().ForEach(p => Hide(p.placementName));
         }
 
         #endregion

@@ -11,18 +11,15 @@ using VelvaLin;
 using VelvaLin.AdsSystem;
 using VelvaLin.AudioSystem;
 using VelvaLin.FsmSystem;
-using VelvaLin.PrefabInstance;
-using VelvaLin.Services;
 using VelvaLin.TabSystem;
 using VelvaLin.TimerSystem;
 using System.Numerics;
 using Firebase.Analytics;
 using MoneyDisplayerSystem;
-using VelvaLin.Services.AppLovinServicePart;
-using VelvaLin.Services.AppsflyerServicePart;
-using VelvaLin.Services.FirebaseServicePart;
-using VelvaLin.Signal;
+using DataSystem;
+using DataSystem.Money;
 using TomatoJigsaw.UI;
+using Lemon;
 using Color = UnityEngine.Color;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
@@ -46,6 +43,7 @@ namespace TomatoJigsaw
 		[Header("Lobby UI")] 
 		[SerializeField] private TextMeshProUGUI textLevel;
 		[SerializeField] private Button buttonBack;
+		[SerializeField] private Button buttonPlay;
 		[SerializeField] private MoneyDisplayer coinDisplayer;
 
 		[Header("Playing UI")] 
@@ -69,6 +67,7 @@ namespace TomatoJigsaw
 		[Header("Audio")] 
 		[SerializeField] private AudioAsset bgMusic;
 		[SerializeField] private AudioAsset winSfx;
+		[SerializeField] private AudioAsset audioFlipCard;
 		
 		private const string modeName = "tomato_jigsaw_mode";
 		private const string STATE_NAME_playing = "playing";
@@ -77,10 +76,11 @@ namespace TomatoJigsaw
 		private AudioSourceController ascBgMusic;
 		
 		public JigsawBoard JigsawBoard => jigsawController.JigsawBoard;
-		private Camera CurrentCamera => FullViewManager.Instance.CurrentCamera;
+		private Camera CurrentCamera => Camera.main;
 
 		private void Awake()
 		{
+			currentLevel = Player.Level.GetCurrentModeData(modeName).CurrentLevel;
 			UpdateMoveCounter();
 			UpdateJigsawSandboxTransform();
 			jigsawController.OnPutPieceInGrid_WithNewPosInGrid += JigsawController_OnPutPieceInGrid_WithNewPosInGrid;
@@ -89,6 +89,7 @@ namespace TomatoJigsaw
 		private void Start()
 		{
 			buttonBack.onClick.AddListener(ButtonBack_OnClick);
+			buttonPlay.onClick.AddListener(ButtonPlay_OnClick);
 			buttonAddMove.onClick.AddListener(ButtonAddMove_OnClick);
 			
 			popupLose.ClickReplay += PopupLose_ClickReplay;
@@ -147,7 +148,7 @@ namespace TomatoJigsaw
 			playingUI.SetActive(false);
 			loseUI.SetActive(false);
 			
-			coinDisplayer.SetValue(Player.Level.GameCoin);
+			coinDisplayer.SetValue(MoneyDI.GetAmount(MoneyType.Coin));
 		}
 
 		private void Lobby_OnStateExit()
@@ -158,6 +159,8 @@ namespace TomatoJigsaw
 		
 		private void PrePlaying_OnStateEnter()
 		{
+			jigsawController.CreatePuzzle(currentLevel);
+			textLevel.text = $"Level {currentLevel}";
 			jigsawSandbox.Reset();
 			currentNumberMove = maxNumberMove;
 			UpdateMoveCounter();
@@ -206,23 +209,25 @@ namespace TomatoJigsaw
 			
 			sequence.OnComplete(() =>
 			{
+				MoneyDI.PlusMoney(MoneyType.Coin, coinReward_Win, modeName, "win");
+				TrackingDI.IncreaseMiniGameNumberWin(MiniGameId.TomatoJigsaw);
 				mainGraph.ChangeState(FsmStateUtils.LOBBY);
 				popupWin.Show();
 				popupWin.SetTextRewardCoin($"{coinReward_Win}");
 				
-				FirebaseService.Instance.AddParameter("level", $"level_{currentLevel}").LogEvent("tomato_jigsaw_mode_win");
-				AppsFlyerService.Instance.LogTutorialCompletionEvent(new Dictionary<string, string>
+				AnalyticsLogEventLibrary.WinTomato_Jigsaw(currentLevel);
+				AppsFlyer.sendEvent("af_tutorial_completion", new Dictionary<string, string>
 				{
 					{ "level", $"\"{currentLevel}\"" }
 				});
 				
-				AudioService.Instance.PlaySFX(winSfx);
+				AudioManager.Instance.PlaySfx(winSfx);
 			});
 		}
 		
 		private void Lose_OnStateEnter()
 		{
-			FirebaseService.Instance.AddParameter("level", $"level_{currentLevel}").LogEvent("tomato_jigsaw_mode_lose");
+			AnalyticsLogEventLibrary.LoseTomato_Jigsaw(currentLevel);
 			
 			JumpScare();
 			
@@ -231,7 +236,7 @@ namespace TomatoJigsaw
 			void JumpScare()
 			{
 				DOTween.CompleteAll();
-				VelvaLin.AudioSystem.AudioService.Instance.StopAllSounds();
+				VelvaLin.AudioSystem.AudioManager.Instance.StopAllSounds();
 				if(jumpScare is not null)
 					jumpScare.gameObject.SetActive(true);
 				textOutOfMove.gameObject.SetActive(true);
@@ -243,7 +248,7 @@ namespace TomatoJigsaw
 					mainGraph.ChangeState(FsmStateUtils.LOBBY);
 					loseUI.SetActive(true);
 
-					popupLose.Window.SetText(currentLevel);
+					popupLose.Show(currentLevel);
 				});
 			}
 		}
@@ -273,7 +278,7 @@ namespace TomatoJigsaw
 			if (currentNumberMove <= 0)
 				mainGraph.ChangeState(FsmStateUtils.PRE_LOSE);
 			else
-				AudioService.Instance.PlaySFX(ConfigSessionResource.Instance.audioFlipCard);
+				AudioManager.Instance.PlaySfx(audioFlipCard);
 		}
 
 		#endregion
@@ -284,10 +289,15 @@ namespace TomatoJigsaw
 		{
 			FirebaseAnalytics.LogEvent("tomato_jigsaw_mode_exit_game");
 			
-			SceneService
-				.TryChangeScene(Constant.scene_home);
+			SceneManagement
+				.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home);
 		}
 		
+
+		private void ButtonPlay_OnClick()
+		{
+			mainGraph.ChangeState(FsmStateUtils.PRE_PLAYING);
+		}
 
 		private void ButtonAddMove_OnClick()
 		{
@@ -301,7 +311,7 @@ namespace TomatoJigsaw
 				}
 			};
 			
-			AdsService
+			AdsManager
 				.ShowRewardedWithLoading(adWaitToken);
 		}
 		
@@ -313,7 +323,7 @@ namespace TomatoJigsaw
 			FirebaseAnalytics.LogEvent("k_jigsaw_mode_replay_game");
 			
 			var watchAdsToWinToken = new WaitToken<ShowInterstitialResult>();
-			AdsService.ShowInterstitialWithLoading(watchAdsToWinToken);
+			AdsManager.ShowInterstitialWithLoading(watchAdsToWinToken);
 			watchAdsToWinToken.OnComplete += (wt) => ReplayGame();
 		}
 
@@ -322,7 +332,7 @@ namespace TomatoJigsaw
 			FirebaseAnalytics.LogEvent("tomato_jigsaw_mode_exit_game");
 			
 			var watchAdsToWinToken = new WaitToken<ShowInterstitialResult>();
-			AdsService.ShowInterstitialWithLoading(watchAdsToWinToken);
+			AdsManager.ShowInterstitialWithLoading(watchAdsToWinToken);
 			watchAdsToWinToken.OnComplete += (wt) => BackToHome();
 		}
 
@@ -331,7 +341,7 @@ namespace TomatoJigsaw
 			FirebaseAnalytics.LogEvent("tomato_jigsaw_mode_play_next_level");
 			
 			var watchAdsToWinToken = new WaitToken<ShowInterstitialResult>();
-			AdsService.ShowInterstitialWithLoading(watchAdsToWinToken);
+			AdsManager.ShowInterstitialWithLoading(watchAdsToWinToken);
 			watchAdsToWinToken.OnComplete += (wt) => PlayNextLevel();
 		}
 		
@@ -340,24 +350,24 @@ namespace TomatoJigsaw
 			FirebaseAnalytics.LogEvent("tomato_jigsaw_mode_exit_game");
 			
 			var watchAdsToWinToken = new WaitToken<ShowInterstitialResult>();
-			AdsService.ShowInterstitialWithLoading(watchAdsToWinToken);
+			AdsManager.ShowInterstitialWithLoading(watchAdsToWinToken);
 			watchAdsToWinToken.OnComplete += (wt) => BackToHome();
 		}
 		
 		private void ReplayGame()
 		{
-			AlertService.Instance.CloseCurrent();
+			popupLose.Window.CloseWindow();
 			
 			mainGraph.ChangeState(FsmStateUtils.PRE_PLAYING);
 		}
 		
 		private void PlayNextLevel()
 		{
-			AlertService.Instance.CloseCurrent();
-			
-			mainGraph.ChangeState(FsmStateUtils.PRE_PLAYING);
+			popupWin.Window.CloseWindow();
 			
 			currentLevel++;
+			
+			mainGraph.ChangeState(FsmStateUtils.PRE_PLAYING);
 			
 			var jsMode = Player.Level.GetCurrentModeData("tomato_jigsaw_mode");
 
@@ -372,8 +382,8 @@ namespace TomatoJigsaw
 		{
 			Player.Level.SetCurrentLevel("tomato_jigsaw_mode", currentLevel);
 			
-			SceneService
-				.TryChangeScene(Constant.scene_home);
+			SceneManagement
+				.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home);
 		}
 		
 		#endregion

@@ -11,6 +11,32 @@ namespace VelvaLin.WindowSystem
         public bool UseWindowSorting => useWindowSorting;
         [SerializeField] private int windowSortingLayerId;
         public int WindowSortingLayerId => windowSortingLayerId;
+
+        [SerializeField] private bool windowExclusiveLayer;
+        [SerializeField] private SortingOptionFlags screenSpaceOverlaySortingOptionFlags;
+        [SerializeField] private SortingOptionFlags worldSpaceSortingOptionFlags;
+        [SerializeField] private SortingOptionFlags nestedWorldSpaceSortingOptionFlags;
+        [SerializeField] private float worldSpaceZPositionOffset;
+
+        public bool WindowExclusiveLayer => windowExclusiveLayer;
+        public SortingOptionFlags ScreenSpaceOverlaySortingOptionFlags => screenSpaceOverlaySortingOptionFlags;
+        public SortingOptionFlags WorldSpaceSortingOptionFlags => worldSpaceSortingOptionFlags;
+        public SortingOptionFlags NestedWorldSpaceSortingOptionFlags => nestedWorldSpaceSortingOptionFlags;
+
+        public float GetWorldSpaceZPositionOffset()
+        {
+            return worldSpaceZPositionOffset;
+        }
+    }
+
+    [Flags]
+    public enum SortingOptionFlags
+    {
+        DoNotUseThisValue = 0,
+        SetAsLastSibling = 1,
+        SyncOrderInLayer = 2,
+        SyncAboveOrderInLayer = 4,
+        SyncBelowOrderInLayer = 8
     }
 
     [CreateAssetMenu(fileName = "Window Sorting Database", menuName = "VelvaLin/Window System/Window Sorting Database")]

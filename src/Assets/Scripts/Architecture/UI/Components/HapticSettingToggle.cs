@@ -18,7 +18,7 @@ public class HapticSettingToggle : MonoBehaviour
 	private void OnEnable()
 	{
 		this.stopSaveSetting = true;
-		this.toggle.Value = false;
+		this.toggle.Value = DataSystem.Setting.SettingDI.Haptic;
 		this.stopSaveSetting = false;
 	}
 
@@ -27,6 +27,7 @@ public class HapticSettingToggle : MonoBehaviour
 	{
 		if (!stopSaveSetting)
 		{
+			DataSystem.Setting.SettingDI.Haptic = isOn;
 			this.stopSaveSetting = true;
 			MonoManager.Invoke(() => {
 				this.stopSaveSetting = false;

@@ -22,7 +22,7 @@ public class PopupSelectLemonsMiniGame : PopupBase
 
 	public static PopupSelectLemonsMiniGame Get()
 	{
-		return UIManagement.Get(nameof(PopupSelectLemonsMiniGame)) as PopupSelectLemonsMiniGame;
+		return WindowManager.Get(nameof(PopupSelectLemonsMiniGame)) as PopupSelectLemonsMiniGame;
 	}
 	
 	

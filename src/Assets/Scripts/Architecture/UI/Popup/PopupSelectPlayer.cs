@@ -12,8 +12,9 @@ public class PopupSelectPlayer : PopupBase
 	[SerializeField] private Button buttonCharacterLemon;
 	[SerializeField] private Button buttonBack;
 	
-	private void Awake()
+	protected override void Awake()
 	{
+		base.Awake();
 		this.buttonBack.onClick.AddListener(ButtonBack_OnClick);
 		this.buttonCharacterTomato.onClick.AddListener(ButtonCharacterTomato_OnClick);
 		this.buttonCharacterLemon.onClick.AddListener(ButtonCharacterLemon_OnClick);
@@ -22,7 +23,7 @@ public class PopupSelectPlayer : PopupBase
 
 	public static PopupSelectPlayer Get()
 	{
-		return UIManagement.Get(nameof(PopupSelectPlayer)) as PopupSelectPlayer;
+		return WindowManager.Get(nameof(PopupSelectPlayer)) as PopupSelectPlayer;
 	}
 
 	
@@ -57,7 +58,7 @@ public class PopupSelectPlayer : PopupBase
 		
 		IEnumerator IE_ShowAnim()
 		{
-			while (idx < 18) {
+			while (idx < 18 && windowToOpen != null) {
 				var index = (int) idx;
 				var group = windowToOpen.targetCloseWindow.transform.GetChild(index);
 				windowToOpen.direction = new Vector2(-(((index % 3) == 0) ? 1 : ((index % 3) == 1 ? -0.1f : 1)), 0);

@@ -22,7 +22,7 @@ public class PopupSelectTomatoMiniGame : PopupBase
 
 	public static PopupSelectTomatoMiniGame Get()
 	{
-		return UIManagement.Get(nameof(PopupSelectTomatoMiniGame)) as PopupSelectTomatoMiniGame;
+		return WindowManager.Get(nameof(PopupSelectTomatoMiniGame)) as PopupSelectTomatoMiniGame;
 	}
 	
 	

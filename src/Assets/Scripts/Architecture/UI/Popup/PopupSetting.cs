@@ -22,7 +22,7 @@ public class PopupSetting : MonoBehaviour
 	
 	public static PopupSetting Get()
 	{
-		return UIManagement.Get(nameof(PopupSetting)) as PopupSetting;
+		return WindowManager.Get(nameof(PopupSetting)) as PopupSetting;
 	}
 }
 }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using VelvaLin.AdsSystem.AdsAgents.Fake;
 using VelvaLin.AdsSystem.AdsAgents.Fake.Analytics;
-using VelvaLin.AdsSystem.AdsServices.Fake.UIs;
-using VelvaLin.FsmSystem.Structs;
 
 namespace VelvaLin.AdsSystem.AdsServices.Fake
 {
@@ -55,9 +53,9 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
             this.listAppOpenPlacement.Clear();
         }
 
-        public override bool IsReady(string placementName) => false;
+        public override bool IsReady(string placementName) => this.CastedAdsService.IsLoaded(this, placementName);
 
-        public override void Load(string placementName) { }
+        public override void Load(string placementName) => this.CastedAdsService.Load(this, placementName, this.CastedAdsService.delayShowAds);
 
         public override WaitToken<ShowAppOpenResult> Show(string placementName, Dictionary<object, object> parameters)
         {
@@ -69,23 +67,32 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
             }
 
             FakeAdsService service = this.CastedAdsService;
+            service.Consume(this, placementName);
+            if ( service.ShowMode == FakeAdsShowMode.Silent )
+            {
+                return this.WaitForPendingToken(new ShowAppOpenResult { result = ShowAdsResult.Success });
+            }
+
             FakeAdsAppOpenUI appOpenUI = service.FakeAdsAppOpenUI;
-            appOpenUI.Show();
+            appOpenUI.Open();
 
             WaitToken<ShowAppOpenResult> waitToken = new WaitToken<ShowAppOpenResult>();
             CoroutineHandler.Instance.DelayExecute(this.CastedAdsService.delayShowAds, () =>
             {
                 ShowAppOpenResult showResult = default;
-                appOpenUI.ContinueGame
-                         .Clear()
-                         .Bind(() =>
+                appOpenUI.success = () =>
                          {
                              showResult.result = ShowAdsResult.Success;
-                             appOpenUI.Hide();
+                             appOpenUI.Close();
                              FakeAnalyticsAgent.OnClosed();
 
                              waitToken.SetResult(showResult);
-                         });
+                         };
+                appOpenUI.failed = () =>
+                         {
+                             appOpenUI.Close();
+                             waitToken.SetResult(showResult);
+                         };
 
                 FakeAnalyticsAgent.OnImpression();
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using VelvaLin.AdsSystem.AdsAgents.Fake;
 using VelvaLin.AdsSystem.AdsAgents.Fake.Analytics;
-using VelvaLin.AdsSystem.AdsServices.Fake.UIs;
 
 namespace VelvaLin.AdsSystem.AdsServices.Fake
 {
@@ -14,6 +13,8 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
         private List<AdsPlacement> listBannerPlacement;
 
         private bool willShow;
+
+        private string showingPlacementName;
 
         private FakeAdsService CastedAdsService => this.AdsServiceProvider as FakeAdsService;
 
@@ -56,11 +57,13 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
             this.listBannerPlacement.Clear();
         }
 
-        public override bool IsReady(string placementName) => false;
+        public override bool IsReady(string placementName) => this.CastedAdsService.IsLoaded(this, placementName);
 
-        public override bool IsShowing(string placementName) => false;
+        public override void Load(string placementName) => this.CastedAdsService.Load(this, placementName, this.CastedAdsService.delayShowBanner);
 
-        public override bool IsShowingOrWillShow(string placementName) => false;
+        public override bool IsShowing(string placementName) => this.showingPlacementName == placementName;
+
+        public override bool IsShowingOrWillShow(string placementName) => this.willShow || this.IsShowing(placementName);
 
         public override WaitToken<ShowBannerResult> Show(string placementName, BannerPosition position, BannerSize size, Dictionary<object, object> parameters)
         {
@@ -92,7 +95,8 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
             {
                 this.willShow = false;
 
-                ShowBannerResult showResult = default;
+                ShowBannerResult showResult = ShowBannerResult.Success;
+                this.showingPlacementName = placementName;
                 FakeAnalyticsAgent.OnImpression(AdsCache.AdsUnits.BANNER);
 
                 waitToken.SetResult(showResult);
@@ -112,7 +116,8 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
             this.willShow = false;
             FakeAdsService service = this.CastedAdsService;
             FakeAdsBannerUI bannerUI = service.FakeAdsBannerUI;
-            bannerUI.HideUI();
+            bannerUI.Close();
+            this.showingPlacementName = null;
 
             FakeAnalyticsAgent.OnClosed(AdsCache.AdsUnits.BANNER);
         }

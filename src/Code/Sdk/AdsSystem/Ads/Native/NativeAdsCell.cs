@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 
 namespace VelvaLin.AdsSystem
 {
-    public abstract class NativeAdsCell : AdsCell
+    public abstract partial class NativeAdsCell : AdsCell
     {
         public NativeAdsCellStatus AdsStatus { get; private set; }
 

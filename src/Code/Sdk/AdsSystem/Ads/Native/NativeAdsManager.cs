@@ -4,7 +4,7 @@ using UnityEngine;
 namespace VelvaLin.AdsSystem
 {
     [System.Serializable]
-    public class NativeAdsManager : SubAdsManager
+    public partial class NativeAdsManager : SubAdsManager
     {
         public AdsSelector adsSelector;
 
@@ -160,7 +160,7 @@ namespace VelvaLin.AdsSystem
             {
                 var onAfterShowNativeData = new OnAfterShowNativeData();
 
-                var waitToken = AdsService.Show(adsReadyData.placementName, layout, parameters);
+                var waitToken = AdsService.Show(adsReadyData.placementName, layout, parameters) ?? new WaitToken<ShowNativeResult>(FailResult);
 
                 waitToken.SetOnFinishWork(tw =>
                 {
@@ -207,7 +207,7 @@ namespace VelvaLin.AdsSystem
 
         public WaitToken<ShowNativeResult> Show(string placementName, NativeLayout layout, string where, string reason)
         {
-            var parameters = AdsHelper.BuildParameters(where, reason);
+            var parameters = Utils.MakeParameter(where, reason);
 
             var waitToken = Show(placementName, layout, parameters);
 
@@ -216,7 +216,7 @@ namespace VelvaLin.AdsSystem
 
         public WaitToken<ShowNativeResult> Show(string placementName, NativeLayout layout)
         {
-            var parameters = AdsHelper.BuildParameters();
+            var parameters = Utils.MakeParameter();
 
             var waitToken = Show(placementName, layout, parameters);
 
@@ -232,7 +232,7 @@ namespace VelvaLin.AdsSystem
 
         public WaitToken<ShowNativeResult> Show(NativeLayout layout, string where, string reason)
         {
-            var parameters = AdsHelper.BuildParameters(where, reason);
+            var parameters = Utils.MakeParameter(where, reason);
 
             var waitToken = Show(AdsDefine.AllPlacementName, layout, parameters);
 
@@ -241,7 +241,7 @@ namespace VelvaLin.AdsSystem
 
         public WaitToken<ShowNativeResult> Show(NativeLayout layout)
         {
-            var parameters = AdsHelper.BuildParameters();
+            var parameters = Utils.MakeParameter();
 
             var waitToken = Show(AdsDefine.AllPlacementName, layout, parameters);
 

@@ -11,7 +11,7 @@ namespace VelvaLin.AdsSystem
             return GetListPlacement().Select(p => p.placementName).ToList();
         }
 
-        public abstract List<AdsPlacement> GetListPlacement();
+        public abstract override List<AdsPlacement> GetListPlacement();
 
         public bool IsAnyReady()
         {
@@ -24,7 +24,7 @@ namespace VelvaLin.AdsSystem
 
         public abstract void ClearListPlacement();
 
-        public abstract bool IsReady(string placementName);
+        public abstract override bool IsReady(string placementName);
 
         public override void LoadAllPlacementNotReady()
         {
@@ -39,7 +39,7 @@ namespace VelvaLin.AdsSystem
             }
         }
 
-        public abstract void Load(string placementName);
+        public abstract override void Load(string placementName);
 
         public abstract WaitToken<ShowNativeResult> Show(string placementName, NativeLayout layout, Dictionary<object, object> parameters);
     }

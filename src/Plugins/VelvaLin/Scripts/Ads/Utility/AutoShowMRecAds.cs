@@ -26,12 +26,12 @@ namespace AdsSystem.Utility
 
         private void OnEnable()
         {
-            window.OnClose += Window_OnClose;
+            window.OnCloseEvent += Window_OnClose;
         }
 
         private void OnDisable()
         {
-            window.OnClose -= Window_OnClose;
+            window.OnCloseEvent -= Window_OnClose;
         }
 
         private void OnDestroy()
@@ -49,18 +49,18 @@ namespace AdsSystem.Utility
                 // Nếu đang ở cửa sổ và cờ isShowing đang tắt
                 if (canShowMRec)
                 {
-                    if (BannerAds.Instance.IsDisplayed)
+                    if (AdsManager.Banner.IsAnyShowing())
                     {
-                        BannerAds.Instance.Hide();
+                        AdsManager.Banner.HideAll();
                     }
                     // Hiển thị MRec
                     ShowMRec();
                 }
                 else
                 {
-                    if (BannerAds.Instance.IsDisplayed)
+                    if (AdsManager.Banner.IsAnyShowing())
                     {
-                        BannerAds.Instance.Hide();
+                        AdsManager.Banner.HideAll();
                     }
                 }
                 return;
@@ -73,12 +73,14 @@ namespace AdsSystem.Utility
             HideMRec();
             if (needShowBannerWhenEndShowMRec)
             {
-                BannerAds.Instance.Show();
+                AdsManager.Banner.Show();
             }
         }
 
         private void Window_OnClose(WindowEventData data)
         {
+            if (isShowing)
+                HideMRec();
         }
 
         private void SceneTransitioner_OnTransitionStart(string sceneName)
@@ -92,13 +94,13 @@ namespace AdsSystem.Utility
 
         private void ShowMRec()
         {
-            MRecAds.Instance.Show(position);
+            AdsManager.MRec.Show(position);
             isShowing = true;
         }
 
         private void HideMRec()
         {
-            MRecAds.Instance.Hide(position);
+            AdsManager.MRec.HideAll();
             isShowing = false;
         }
     }

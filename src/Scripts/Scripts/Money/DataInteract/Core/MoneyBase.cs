@@ -6,6 +6,7 @@ namespace DataSystem.Money
     public enum MoneyType
     {
         Coin,
+        Gem,
     }
 
     public enum MoneyTransactionType
@@ -30,6 +31,17 @@ namespace DataSystem.Money
         public string where { get { return parameters != null && parameters.TryGetValue("where", out var walletWhere) ? (string)walletWhere : ""; } set { if (parameters == null) parameters = new Dictionary<object, object>(); parameters["where"] = value; } }
         public string reason { get { return parameters != null && parameters.TryGetValue("reason", out var walletReason) ? (string)walletReason : ""; } set { if (parameters == null) parameters = new Dictionary<object, object>(); parameters["reason"] = value; } }
         public Dictionary<object, object> parameters;
+
+        // As the analytics read a transaction: earned money comes from OUTSIDE to the PLAYER, spent money leaves the player for the game (NONE).
+        [System.Flags]
+        public enum Destination { NONE = 0, PLAYER = 1, OUTSIDE = 2, SHOP_ITEM = 4 }
+        public MoneyType type => moneyType;
+        public decimal count => amount;
+        public string objectGo => where;
+        public string tag => reason;
+        public Destination from => transactionType == MoneyTransactionType.Plus ? Destination.OUTSIDE : Destination.PLAYER;
+        public Destination to => transactionType == MoneyTransactionType.Plus ? Destination.PLAYER : Destination.NONE;
+        public bool HasFlag(Destination destination) => (to & destination) != 0;
     }
 
     public static class ParametersWhereReason

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using VelvaLin.RxSystem;
+using VelvaLin.SaveGameSystem;
 
 namespace DataSystem.Money
 {
@@ -25,7 +26,7 @@ namespace DataSystem.Money
 
         public abstract MoneyType MoneyType { get; }
 
-        public override decimal Amount { get; protected set; }
+        public override decimal Amount { get { return SG.GetNode("money").Get(Id, 0m); } protected set { SG.GetNode("money").Set(Id, value); } }
 
         #endregion // Properties
 

@@ -1,6 +1,7 @@
 using VelvaLin.SaveGameSystem;
 using VelvaLin.RxSystem;
 using UnityEngine;
+using VelvaLin.UserEventHistorySystem;
 
 namespace DataSystem.Money
 {
@@ -15,12 +16,12 @@ namespace DataSystem.Money
 
         protected override void UEHistory_PlusMoney(decimal amount)
         {
-            
+            UEHistory.PlusAmountToday("money_plus", Id, (float)amount);
         }
 
         protected override void UEHistory_MinusMoney(decimal amount)
         {
-            
+            UEHistory.PlusAmountToday("money_minus", Id, (float)amount);
         }
 
         public void NotifyTransactionData(MoneyTransactionData transactionInfo, bool notifyWhenSuccess = false)

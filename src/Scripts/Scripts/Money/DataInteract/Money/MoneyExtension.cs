@@ -8,6 +8,7 @@ namespace DataSystem.Money
         private static Dictionary<string, MoneyType> dictStringToType = new Dictionary<string, MoneyType>()
         {
             { "coin", MoneyType.Coin },
+            { "gem", MoneyType.Gem },
         };
 
         public static MoneyType FromString(string moneyType)
@@ -20,7 +21,7 @@ namespace DataSystem.Money
 
         public static string GetTextIcon(this MoneyType moneyType)
         {
-            return "";
+            return $"<sprite name={moneyType.ToString().ToLower()}>";
         }
 
         private static string StringFormat(string format, params object[] args)
@@ -40,12 +41,12 @@ namespace DataSystem.Money
         
         public static string ToStringWithIcon(MoneyType moneyType, decimal amount, bool thousandsSeparator = true)
         {
-            return "";
+            return moneyType.GetTextIcon() + ToString(moneyType, amount, thousandsSeparator);
         }
 
         public static string ToStringWithIconReverse(MoneyType moneyType, decimal amount, bool thousandsSeparator = true)
         {
-            return "";
+            return ToString(moneyType, amount, thousandsSeparator) + moneyType.GetTextIcon();
         }
     }
 }

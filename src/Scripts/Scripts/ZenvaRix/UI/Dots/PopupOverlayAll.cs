@@ -22,10 +22,10 @@ namespace UI
                 DontDestroyOnLoad(gameObject);
         }
         
-        private void OnDisable()
+        private void OnDestroy()
         {
             // Reset
-            instance = null;
+            if (instance == this) instance = null;
         }
 
         private static PopupOverlayAll instance;

@@ -5,7 +5,7 @@ using System.Linq;
 namespace VelvaLin.AdsSystem
 {
     [Serializable]
-    public class MRecAdsManager : SubAdsManager
+    public partial class MRecAdsManager : SubAdsManager
     {
         public bool allowMultiple;
         public MRecPosition defaultPosition;

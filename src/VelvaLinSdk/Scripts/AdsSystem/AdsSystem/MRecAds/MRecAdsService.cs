@@ -27,6 +27,11 @@ namespace VelvaLin.AdsSystem
 
         public override void LoadAllPlacementNotReady()
         {
+            foreach (var placement in GetListPlacement())
+            {
+                if (!IsReady(placement.PlacementName) && !IsLoad(placement.PlacementName))
+                    Load(placement.PlacementName);
+            }
         }
 
         #region MRecService abstract
@@ -35,7 +40,7 @@ namespace VelvaLin.AdsSystem
         /// Trả về list <c>AdsPlacement</c> hiện tại. Phụ thuộc vào android/ios
         /// </summary>
         /// <returns></returns>
-        public abstract List<AdsPlacement> GetListPlacement();
+        public abstract override List<AdsPlacement> GetListPlacement();
         /// <summary>
         /// Tạo mới <c>AdsPlacement</c> và trả về bool biểu thị create thành công hay không
         /// </summary>
@@ -53,11 +58,11 @@ namespace VelvaLin.AdsSystem
         /// </summary>
         public abstract void ClearListPlacement();
 
-        public abstract bool IsReady(string placementName);
+        public abstract override bool IsReady(string placementName);
         public abstract WaitToken<ShowMRecResult> Show(string placementName, MRecPosition position, MRecSize size, Dictionary<object, object> parameters);
         public abstract void Hide(string placementName);
 
-        public virtual void HideAll() { }
+        public virtual void HideAll() { GetListPlacement().ForEach(p => Hide(p.PlacementName)); }
         #endregion
     }
 }

@@ -28,6 +28,10 @@ namespace VelvaLin.AdsSystem
             return false;
         }
 
+        public override void Load(string placementName)
+        {
+        }
+
         public override WaitToken<ShowMRecResult> Show(string placementName, MRecPosition position, MRecSize size, Dictionary<object, object> parameters)
         {
             WaitToken<ShowMRecResult> showTokenInterNotReady = new WaitToken<ShowMRecResult>();

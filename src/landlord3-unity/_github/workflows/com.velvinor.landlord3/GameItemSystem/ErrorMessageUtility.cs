@@ -4,17 +4,17 @@ namespace GameItemSystem
     {
         public static string AmountTypeIsUndefined()
         {
-            return null;
+            return "The amount type is undefined.";
         }
 
         public static string NotSupportAmountType(AmountType amountType)
         {
-            return null;
+            return $"The amount type {amountType} is not supported.";
         }
 
         public static string NotSupportRoundType(RoundType roundType)
         {
-            return null;
+            return $"The round type {roundType} is not supported.";
         }
     }
 }

@@ -18,83 +18,157 @@ namespace GameItemSystem
 		private bool allowCallOnItemNodeChanged;
 
 		// amount type
-		public AmountType AmountTypeToHandle => default;
+		public AmountType AmountTypeToHandle => amountTypeToHandle;
 
 		// id
-		public string IdToHandle => default;
+		public string IdToHandle => idToHandle;
+
+		// one shared handler per class name, for the table's lookups
+		private static readonly Dictionary<string, GameItemDataHandler> handlers = new Dictionary<string, GameItemDataHandler>();
 
 		public static void SetInfoToHandle(GameItemDataHandler dataHandler,
 			AmountType amountType,
-			String id) { }
+			String id)
+		{
+			dataHandler.amountTypeToHandle = amountType;
+			dataHandler.idToHandle = id;
+			dataHandler.allowCallOnItemNodeChanged = true;
+		}
+
+		/// <summary>The shared handler of the class named (GameItemDataHandler when the name is empty).</summary>
+		public static GameItemDataHandler GetDataHandler(string handlerName)
+		{
+			if (string.IsNullOrEmpty(handlerName))
+				handlerName = typeof(GameItemDataHandler).FullName;
+
+			if (!handlers.TryGetValue(handlerName, out GameItemDataHandler handler))
+			{
+				handler = (GameItemDataHandler)Activator.CreateInstance(typeof(GameItemDataHandler).Assembly.GetType(handlerName));
+				handlers.Add(handlerName, handler);
+			}
+			return handler;
+		}
+
+		public static GameItemData CreateDataInstance(string handlerName) => GetDataHandler(handlerName).CreateDataInstance();
+
+		/// <summary>The item written in the JSON, made by the handler of its id.</summary>
+		public static GameItemData CreateDataInstanceFromJson(string json)
+		{
+			string id = JsonUtility.FromJson<GameItemData>(json).id;
+			GameItemData data = GameItemTable.GetDataHandler(id).ExportJsonToData(json);
+			data.id = id;
+			return data;
+		}
 
 		private void ExportAmountDataToNode(GameItemData data,
-			SGNode amountNode) { }
+			SGNode amountNode) { amountNode.Cache(data.amount); }
 
 		private void ExportAmountNodeToData(SGNode amountNode,
-			GameItemData data) { }
+			GameItemData data) { data.amount = amountNode.Get<GameItemAmount>() ?? new GameItemAmount(); }
 
 		private void ExportAmountDataToJsonObj(GameItemData data,
-			SGJsonNode amountJsonObj) { }
+			SGJsonNode amountJsonObj) { ExportAmountDataToNode(data, amountJsonObj); }
 
 		private void ExportAmountJsonObjToData(SGJsonNode amountJsonObj,
-			GameItemData data) { }
+			GameItemData data) { ExportAmountNodeToData(amountJsonObj, data); }
 
-		public void SetAmountNode(SGNode amountNode, long value) { }
+		// reads the node's amount into an item, changes it, and writes it back
+		private GameItemData ChangeAmountNode(SGNode amountNode, Action<GameItemData> change)
+		{
+			GameItemData data = CreateDataInstance();
+			ExportAmountNodeToData(amountNode, data);
+			change?.Invoke(data);
+			ExportAmountDataToNode(data, amountNode);
+			return data;
+		}
 
-		public void SetAmountNode(SGNode amountNode, decimal value) { }
+		public void SetAmountNode(SGNode amountNode, long value) { ChangeAmountNode(amountNode, d => d.SetAmount(value)); }
 
-		public void SetAmountNode(SGNode amountNode, BigInteger value) { }
+		public void SetAmountNode(SGNode amountNode, decimal value) { ChangeAmountNode(amountNode, d => d.SetAmount(value)); }
 
-		public void PlusAmountNode(SGNode amountNode, GameItemData data) { }
+		public void SetAmountNode(SGNode amountNode, BigInteger value) { ChangeAmountNode(amountNode, d => d.SetAmount(value)); }
 
-		public void PlusAmountNode(SGNode amountNode, long value) { }
+		public void PlusAmountNode(SGNode amountNode, GameItemData data) { ChangeAmountNode(amountNode, d => d.SetExistedData(data)); }
 
-		public void PlusAmountNode(SGNode amountNode, decimal value) { }
+		public void PlusAmountNode(SGNode amountNode, long value) { ChangeAmountNode(amountNode, d => d.PlusAmount(value)); }
 
-		public void PlusAmountNode(SGNode amountNode, BigInteger value) { }
+		public void PlusAmountNode(SGNode amountNode, decimal value) { ChangeAmountNode(amountNode, d => d.PlusAmount(value)); }
 
-		public void MinusAmountNode(SGNode amountNode, long value) { }
+		public void PlusAmountNode(SGNode amountNode, BigInteger value) { ChangeAmountNode(amountNode, d => d.PlusAmount(value)); }
 
-		public void MinusAmountNode(SGNode amountNode, decimal value) { }
+		public void MinusAmountNode(SGNode amountNode, long value) { ChangeAmountNode(amountNode, d => d.MinusAmount(value)); }
 
-		public void MinusAmountNode(SGNode amountNode, BigInteger value) { }
+		public void MinusAmountNode(SGNode amountNode, decimal value) { ChangeAmountNode(amountNode, d => d.MinusAmount(value)); }
+
+		public void MinusAmountNode(SGNode amountNode, BigInteger value) { ChangeAmountNode(amountNode, d => d.MinusAmount(value)); }
 
 		public bool IsAmountNodeGreaterOrEqual(SGNode amountNode, long amount)
 		{
-			return default;
+			return ChangeAmountNode(amountNode, null).AmountBigInt >= amount;
 		}
 
 		public bool IsAmountNodeGreaterOrEqual(SGNode amountNode,
 			decimal amount)
 		{
-			return default;
+			return ChangeAmountNode(amountNode, null).AmountDecimal >= amount;
 		}
 
 		public bool IsAmountNodeGreaterOrEqual(SGNode amountNode,
 			BigInteger amount)
 		{
-			return default;
+			return ChangeAmountNode(amountNode, null).AmountBigInt >= amount;
 		}
 
 		public void ExportDataToNode(GameItemData data, SGNode itemNode,
 			ExportAmountDataToNodeMode exportAmountDataToNodeMode)
 		{
+			itemNode.Set("id", data.id);
+			itemNode.Set("nftId", data.nftId);
+
+			SGNode amountNode = itemNode.GetNode("amount");
+			if (exportAmountDataToNodeMode == ExportAmountDataToNodeMode.Plus)
+				PlusAmountNode(amountNode, data);
+			else
+				ExportAmountDataToNode(data, amountNode);
+
+			ExecuteExportDataToNode(data, itemNode);
+
+			if (allowCallOnItemNodeChanged)
+				OnItemNodeChanged(itemNode);
 		}
 
-		public void ExportNodeToData(SGNode itemNode, GameItemData data) { }
+		public void ExportNodeToData(SGNode itemNode, GameItemData data)
+		{
+			data.id = itemNode.Get<string>("id", data.id);
+			data.nftId = itemNode.Get<string>("nftId", null);
+			ExportAmountNodeToData(itemNode.GetNode("amount"), data);
+			ExecuteExportNodeToData(itemNode, data);
+		}
 
-		public void ExportDataToJsonObj(GameItemData data, SGJsonNode jsonObj) { }
+		public void ExportDataToJsonObj(GameItemData data, SGJsonNode jsonObj)
+		{
+			jsonObj.Set("id", data.id);
+			jsonObj.Set("nftId", data.nftId);
+			ExportAmountDataToJsonObj(data, jsonObj.GetJsonNode("amount"));
+			ExecuteExportDataToJsonObj(data, jsonObj);
+		}
 
-		public void ExportJsonObjToData(SGJsonNode jsonObj, GameItemData data) { }
+		public void ExportJsonObjToData(SGJsonNode jsonObj, GameItemData data)
+		{
+			data.id = jsonObj.Get<string>("id", data.id);
+			data.nftId = jsonObj.Get<string>("nftId", null);
+			ExportAmountJsonObjToData(jsonObj.GetJsonNode("amount"), data);
+			ExecuteExportJsonObjToData(jsonObj, data);
+		}
 
 		public List<GameItemData> Unpack(GameItemData data)
 		{
-			return default;
+			return ExecuteUnpack(data) ?? new List<GameItemData>();
 		}
 
 		public virtual GameItemData CreateDataInstance()
 		{
-			return default;
+			return new GameItemData { id = idToHandle };
 		}
 
 		protected virtual void ExecuteExportDataToNode(GameItemData data,
@@ -119,7 +193,12 @@ namespace GameItemSystem
 
 		protected virtual List<GameItemData> ExecuteUnpack(GameItemData data)
 		{
-			return default;
+			string unpackId = GameItemTable.GetById(data.id).unpackId;
+
+			if (unpackId.IsEmpty())
+				return null;
+
+			return VelvaLin.UtilitySystem.StringUtility.Split(unpackId).ConvertAll(GameItemTable.CreateDataInstance);
 		}
 
 		protected virtual void OnItemNodeChanged(VelvaLin.SaveGameSystem
@@ -129,24 +208,35 @@ namespace GameItemSystem
 
 		public GameItemData ExportJsonObjToData(SGJsonNode jsonObj)
 		{
-			return default;
+			GameItemData data = CreateDataInstance();
+			ExportJsonObjToData(jsonObj, data);
+			return data;
 		}
 
-		public void ExportJsonToData(String json, GameItemData data) { }
+		public void ExportJsonToData(String json, GameItemData data) { JsonUtility.FromJsonOverwrite(json, data); }
 
 		public GameItemData ExportJsonToData(string json)
 		{
-			return default;
+			GameItemData data = CreateDataInstance();
+			ExportJsonToData(json, data);
+			return data;
 		}
 
 		public List<GameItemData> Unpack(List<GameItemData> listData)
 		{
-			return default;
+			List<GameItemData> result = new List<GameItemData>();
+			foreach (GameItemData data in listData)
+				result.AddRange(Unpack(data));
+			return result;
 		}
 
+		/// <summary>The data and everything it unpacks into, down to items that unpack no further.</summary>
 		public List<GameItemData> UnpackComplete(GameItemData data)
 		{
-			return default;
+			List<GameItemData> result = new List<GameItemData> { data };
+			foreach (GameItemData item in Unpack(data))
+				result.AddRange(GameItemTable.GetDataHandler(item.id).UnpackComplete(item));
+			return result;
 		}
 	}
 }

@@ -43,6 +43,9 @@ namespace GameItemSystem
 		[SerializeField]
 		private string dataHandlerClass;
 
+		// the ids of the items it unpacks into, separated by commas
+		public string unpackId;
+
 		// default namespace
         private const string defaultNameSpace = "GameItemSystem";
 
@@ -61,29 +64,35 @@ namespace GameItemSystem
 		private const string defaultParentLinkIcon = "Database/Game Item/Icon";
 
 		// item identifier
-		public string Id => default;
+		public string Id => id;
 
 		// item type
-        public GameItemType Type => default;
+        public GameItemType Type => type;
 
 		// item amount type
-		public AmountType AmountType => default;
+		public AmountType AmountType => amountType;
 
 		// whether it is a singleton object
-		public bool IsSingleton => default;
+		public bool IsSingleton => isSingleton;
 
 		// whether it is a nested node
-		public bool IsNested => default;
+		public bool IsNested => isNested;
 
 		// the key name for saving to persistSGNode or shopSGNode
-		public string KeyName => default;
+		public string KeyName => keyName;
+
+		// the icon's address
+		public string address_icon => (string.IsNullOrEmpty(parentLinkIcon) ? defaultParentLinkIcon : parentLinkIcon) + "/" + linkIcon;
+
+		// the full class name for GameItemDataHandler
+		public string DataHandlerClass => dataHandlerClass;
 
 		// icon cache
 		[NonSerialized]
 		private Sprite iconCached;
 
 		// the icon link
-		public Sprite Icon => null;
+		public Sprite Icon => iconCached != null ? iconCached : iconCached = SpriteManager.GetSprite(address_icon);
 
 		// data handler
 		[NonSerialized]
@@ -91,9 +100,23 @@ namespace GameItemSystem
 
 		private void GenerateDataHandler()
 		{
+			if (defaultDataHandlerClassType == null)
+				defaultDataHandlerClassType = assembly.GetType(defaultDataHandlerClassName);
+
+			Type handlerType = string.IsNullOrEmpty(dataHandlerClass) ? defaultDataHandlerClassType : assembly.GetType(dataHandlerClass);
+			dataHandler = (GameItemDataHandler)Activator.CreateInstance(handlerType);
+			GameItemDataHandler.SetInfoToHandle(dataHandler, amountType, id);
 		}
 
 		// data handler
-		public GameItemDataHandler DataHandler => default;
+		public GameItemDataHandler DataHandler
+		{
+			get
+			{
+				if (dataHandler == null)
+					GenerateDataHandler();
+				return dataHandler;
+			}
+		}
 	}
 }

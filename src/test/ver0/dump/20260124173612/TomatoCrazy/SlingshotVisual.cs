@@ -32,30 +32,46 @@ namespace TomatoCrazy
 		[SerializeField]
 		private LineRenderer rubberBandRight;
 
+		public Transform bulletHolder;
+
+		private Vector3 padRestPosition;
+
 		// Properties
 		public Transform Pad
 		{
-			get { return default(Transform); }
+			get { return pad; }
 		}
 
 		public Vector3 PadPosition
 		{
-			get { return default(Vector3); }
+			get { return pad.position; }
 
-			set { }
+			set { pad.position = value; }
 		}
 
 		// Methods
 		private void Start()
 		{
+			padRestPosition = pad.localPosition;
+			SetPadKinematic(true);
 		}
 
 		private void LateUpdate()
 		{
+			if (bulletHolder != null)
+				PadPosition = bulletHolder.position;
+			else
+				pad.localPosition = padRestPosition;
+
+			rubberBandLeft.SetPosition(0, bodyLeftAnchorPoint.position);
+			rubberBandLeft.SetPosition(1, padLeftAnchorPoint.position);
+			rubberBandRight.SetPosition(0, bodyRightAnchorPoint.position);
+			rubberBandRight.SetPosition(1, padRightAnchorPoint.position);
 		}
 
 		public void SetPadKinematic(bool value)
 		{
+			padRigidbody.isKinematic = value;
 		}
 	}
 }

@@ -5,7 +5,7 @@ public class LemonItemRow {
     private LemonItemEnum itemId;
     [UnityEngine.SerializeField]
     private int itemPrice;
-    public LemonItemEnum ItemId => default;
-    public int ItemPrice => default;
+    public LemonItemEnum ItemId => itemId;
+    public int ItemPrice => itemPrice;
 }
 }

@@ -1,7 +1,7 @@
 namespace Lemon {
 [UnityEngine.CreateAssetMenu]
 public class LemonItemTable : VelvaLin.DataTableSystem.SoTableSystem.SoTableOneId<LemonItemTable, LemonItemRow, LemonItemEnum> {
-    protected override string MainPath => default;
-    protected override LemonItemEnum GetRowId(LemonItemRow row) { return default; }
+    protected override string MainPath => null;
+    protected override LemonItemEnum GetRowId(LemonItemRow row) { return row.ItemId; }
 }
 }

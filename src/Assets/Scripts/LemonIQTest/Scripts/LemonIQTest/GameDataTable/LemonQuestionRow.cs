@@ -35,22 +35,23 @@ public class LemonQuestionRow {
     private int coinsReward;
     [UnityEngine.NonReorderable]
     private UnityEngine.Sprite iconCached;
-    public int QuestionID => default;
-    public QuestionCategorys QuestionCategory => default;
-    public QuestionTypes QuestionType => default;
-    public int QuestionTime => default;
-    public string QuestionContent => default;
-    public string QuestionContent2 => default;
-    public string Answer1 => default;
-    public string Answer2 => default;
-    public string Answer3 => default;
-    public string Answer4 => default;
-    public int AnswerCorrect => default;
-    public int CoinsReward => default;
-    public QuestionBranch QuestionBranch => default;
-    public string Answer5 => default;
-    public string Answer6 => default;
-    public UnityEngine.Sprite Icon => default;
-    public QuestionDifficulty QuestionDifficulty => default;
+    public int QuestionID => questionId;
+    public QuestionCategorys QuestionCategory => questionCategory;
+    public QuestionTypes QuestionType => questionType;
+    public int QuestionTime => questionTime;
+    public string QuestionContent => questionContent;
+    public string QuestionContent2 => questionContent2;
+    public string Answer1 => answer1;
+    public string Answer2 => answer2;
+    public string Answer3 => answer3;
+    public string Answer4 => answer4;
+    public int AnswerCorrect => answerCorrect;
+    public int CoinsReward => coinsReward;
+    public QuestionBranch QuestionBranch => questionBranch;
+    public string Answer5 => answer5;
+    public string Answer6 => answer6;
+    public UnityEngine.Sprite Icon => iconCached;
+    public QuestionDifficulty QuestionDifficulty => questionDifficulty;
+    public int Id => questionId;
 }
 }

@@ -1,27 +1,36 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using VelvaLin.RxSystem;
 
 namespace VelvaLin.AdsSystem
 {
-    public enum NativeAdsCellStatus
+    public struct NativeAdsCellStatus
     {
-        Failed = -1,
-        WaitToLoad = 0,
-        Loading = 1,
-        WaitToShow = 2,
-        Showing = 3,
-        ShowSuccess = 4,
+        public bool isLoaded;
+        public int? errorCode;
+        public string errorMessage;
+
+        public NativeAdsCellStatus(bool isLoaded, int? errorCode = null, string errorMessage = null)
+        {
+            this.isLoaded = isLoaded;
+            this.errorCode = errorCode;
+            this.errorMessage = errorMessage;
+        }
     }
     public class NativeEvents
     {
         public readonly Subject<OnNativeLoadedData> OnLoaded = new Subject<OnNativeLoadedData>();
         public readonly Subject<OnNativeLoadFailedData> OnLoadFailed = new Subject<OnNativeLoadFailedData>();
+        public Action<string, Dictionary<object, object>> OnBeforeShowNative;
+        public Action<string, Dictionary<object, object>, string> OnFailedShowNative;
     }
     public class NativePhaseEvents
     {
         public readonly Subject<OnAfterValidateNativeData> OnAfterValidate = new Subject<OnAfterValidateNativeData>();
         public readonly Subject<OnAfterShowNativeData> OnAfterShow = new Subject<OnAfterShowNativeData>();
+        public Action<NativeAdsManager, AdsReadyData, Dictionary<object, object>> OnBeforeShowNative;
+        public Action<NativeAdsManager, AdsReadyData, Dictionary<object, object>, string> OnFailedShowNative;
     }
     public class NativeLayout
     {

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Firebase.Analytics;
 using VelvaLin.AudioSystem;
-using VelvaLin.EventSystem;
 using UnityEngine;
 
 namespace TomatoCrazy
@@ -83,7 +82,7 @@ namespace TomatoCrazy
             HitWall hitWall = hit.collider.GetComponent<HitWall>();
             flyDirection = Vector2.Reflect(flyDirection, hit.normal);
             hitWall.PlayAnim();
-            AudioController.PlayFx(hitSfx);
+            hitSfx.Play();
             currentNumberBounceWall++;
         }
 

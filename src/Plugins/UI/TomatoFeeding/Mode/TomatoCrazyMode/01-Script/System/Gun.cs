@@ -1,5 +1,4 @@
 using VelvaLin.AudioSystem;
-using VelvaLin.EventSystem;
 using UnityEngine;
 
 namespace TomatoCrazy
@@ -43,6 +42,10 @@ namespace TomatoCrazy
         private float lastTimeFire;
         
         private Camera CurrentCamera => Camera.main;
+
+        public int TotalBullets => currentBulletAmount;
+
+        public bool InputDisabled { get; set; }
         
         //-----------------
 
@@ -53,6 +56,9 @@ namespace TomatoCrazy
 
         private void Update()
         {
+            if (InputDisabled)
+                return;
+
             if (Input.GetMouseButtonDown(0))
             {
                 OnTouchDown();
@@ -153,7 +159,7 @@ namespace TomatoCrazy
 
             if (angle > 89.5f || angle <= 1f)
             {
-                Bullet bulletToRemove = bulletHolder.GetComponentInChildren<Bullet>();
+                Bullet bulletToRemove = bulletHolder.GetComponentInChildren<Bullet>(true);
                 Destroy(bulletToRemove.gameObject);
                 bulletHolder.gameObject.SetActive(false);
                 isTouchDownValid = false;
@@ -166,11 +172,41 @@ namespace TomatoCrazy
             bulletHolding.transform.SetParent(null);
             bulletHolder.gameObject.SetActive(false);
             
-            AudioController.PlayFx(bulletHolding.hitSfx);
+            bulletHolding.hitSfx.Play();
             currentBulletAmount--;
             isTouchDownValid = false;
             
-            GameEvents.Ins.EventPlayFx(fireSfx);
+            fireSfx.Play();
+        }
+
+        /// <summary>The bullets of the level, from the level table.</summary>
+        public void Init(int level)
+        {
+            maxBulletAmount = TomatoCrazyLevelTable.GetById(level).BulletAmount;
+            currentBulletAmount = maxBulletAmount;
+        }
+
+        /// <summary>A new round: all the bullets, ready to fire.</summary>
+        public void StartPlay()
+        {
+            currentBulletAmount = maxBulletAmount;
+            canFire = true;
+        }
+
+        /// <summary>Ends the round: no more firing, the held and flying bullets are removed.</summary>
+        public void StopPlay()
+        {
+            canFire = false;
+            isTouchDownValid = false;
+            slingshotVisual.bulletHolder = null;
+            foreach (var bullet in FindObjectsOfType<Bullet>())
+                bullet.DestroySelfSilentImmediate();
+            bulletHolder.gameObject.SetActive(false);
+        }
+
+        public void AddBullet(int amount)
+        {
+            currentBulletAmount += amount;
         }
     }
 }

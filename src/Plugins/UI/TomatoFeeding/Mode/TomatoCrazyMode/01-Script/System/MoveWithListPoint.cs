@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using System.Collections.Generic;
-using UnityTutorial;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
@@ -42,8 +41,8 @@ namespace TomatoCrazy
             Random,
         }
 
-        private Camera CameraForScreenSpace => CameraSingleton.Ins.uiCamera;
-        private Camera CameraForWorldSpace => CameraSingleton.Ins.worldCamera;
+        private Camera CameraForScreenSpace => VelvaLin.UI.GUICamera.Instance.Camera;
+        private Camera CameraForWorldSpace => Camera.main;
 
         //---------
 
@@ -83,7 +82,7 @@ namespace TomatoCrazy
             if (IsReachTargetPoint())
                 GenerateNewTargetPoint();
 
-            Vector3 dir = transform.position.DirectionTo(targetPointWorldPos);
+            Vector3 dir = (targetPointWorldPos - transform.position).normalized;
             Vector3 deltaMove = dir * (moveSpeed * Time.deltaTime);
             transform.position = transform.position + deltaMove;
         }

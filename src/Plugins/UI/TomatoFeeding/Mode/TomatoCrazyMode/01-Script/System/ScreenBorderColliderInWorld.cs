@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityTutorial;
 
 namespace TomatoCrazy
 {
@@ -23,7 +22,7 @@ namespace TomatoCrazy
         private void Start()
         {
             //Tính khoảng cách từ góc trái dưới màn hình đến góc trên bên phải màn hình
-            Camera cam = CameraSingleton.Ins.worldCamera;
+            Camera cam = Camera.main;
             Vector3 viewPortPoint = new Vector3(1, 1, 0);
             var cameraRightTopPointInWorld = cam.ViewportToWorldPoint(viewPortPoint);
             var cameraLeftBottomPointWorld = cam.transform.position * 2 - cameraRightTopPointInWorld;

@@ -1,5 +1,4 @@
 using VelvaLin.SaveGameSystem;
-using VelvaLin.UISystem;
 using UnityEngine;
 
 namespace TomatoCrazy

@@ -7,5 +7,6 @@ namespace VelvaLin.AdsSystem
         public ShowBannerResult showResult;
         public string adsServiceIdShowed;
         public string adsPlacementNameShowed;
+        public bool isShowSuccess;
     }
 }

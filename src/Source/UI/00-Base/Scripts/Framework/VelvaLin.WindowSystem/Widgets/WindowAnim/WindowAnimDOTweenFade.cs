@@ -11,7 +11,10 @@ namespace VelvaLin.WindowSystem
 
         Tween currentTween;
 
-    private void Reset () {}
+    private void Reset ()
+    {
+        canvasGroup = GetComponent<CanvasGroup>();
+    }
 
     public override void Open (
         Window window,
@@ -19,9 +22,21 @@ namespace VelvaLin.WindowSystem
         bool ignoreTimeScale,
         Dictionary<object,object> parameters,
         System.Action onFinished)
-    { }
+    {
+        currentTween?.Kill();
+        canvasGroup.alpha = 0f;
+        currentTween = canvasGroup.DOFade(1f, duration)
+            .SetLink(gameObject)
+            .SetUpdate(ignoreTimeScale)
+            .OnKill(() => currentTween = null)
+            .OnComplete(() => onFinished?.Invoke());
+    }
 
-    public override void OpenImmediate (Window window, Dictionary<object,object> parameters) {}
+    public override void OpenImmediate (Window window, Dictionary<object,object> parameters)
+    {
+        currentTween?.Kill();
+        canvasGroup.alpha = 1f;
+    }
 
     public override void Close (
         Window window,
@@ -29,8 +44,19 @@ namespace VelvaLin.WindowSystem
         bool ignoreTimeScale,
         Dictionary<object,object> parameters,
         System.Action onFinished)
-    { }
+    {
+        currentTween?.Kill();
+        currentTween = canvasGroup.DOFade(0f, duration)
+            .SetLink(gameObject)
+            .SetUpdate(ignoreTimeScale)
+            .OnKill(() => currentTween = null)
+            .OnComplete(() => onFinished?.Invoke());
+    }
 
-    public override void CloseImmediate (Window window, Dictionary<object,object> parameters) {}
+    public override void CloseImmediate (Window window, Dictionary<object,object> parameters)
+    {
+        currentTween?.Kill();
+        canvasGroup.alpha = 0f;
+    }
     }
 }

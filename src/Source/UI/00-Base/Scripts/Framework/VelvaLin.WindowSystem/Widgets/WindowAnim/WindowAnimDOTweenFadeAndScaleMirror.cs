@@ -14,7 +14,11 @@ namespace VelvaLin.WindowSystem
 
         Tween currentTween;
 
-    private void Reset () {}
+    private void Reset ()
+    {
+        canvasGroup = GetComponent<CanvasGroup>();
+        content = GetComponent<RectTransform>();
+    }
 
     public override void Open (
         Window window,
@@ -22,9 +26,25 @@ namespace VelvaLin.WindowSystem
         bool ignoreTimeScale,
         Dictionary<object,object> parameters,
         System.Action onFinished)
-    { }
+    {
+        currentTween?.Kill();
+        canvasGroup.alpha = 0f;
+        content.localScale = new Vector3(minScale, minScale, 1f);
+        currentTween = DOTween.Sequence()
+            .SetLink(gameObject)
+            .SetUpdate(ignoreTimeScale)
+            .Append(canvasGroup.DOFade(1f, duration))
+            .Join(content.DOScale(new Vector3(normalScale, normalScale, 1f), duration).SetEase(Ease.Linear))
+            .OnKill(() => currentTween = null)
+            .OnComplete(() => onFinished?.Invoke());
+    }
 
-    public override void OpenImmediate (Window window, Dictionary<object,object> parameters) {}
+    public override void OpenImmediate (Window window, Dictionary<object,object> parameters)
+    {
+        currentTween?.Kill();
+        canvasGroup.alpha = 1f;
+        content.localScale = new Vector3(normalScale, normalScale, 1f);
+    }
 
     public override void Close (
         Window window,
@@ -32,8 +52,22 @@ namespace VelvaLin.WindowSystem
         bool ignoreTimeScale,
         Dictionary<object,object> parameters,
         System.Action onFinished)
-    { }
+    {
+        currentTween?.Kill();
+        currentTween = DOTween.Sequence()
+            .SetLink(gameObject)
+            .SetUpdate(ignoreTimeScale)
+            .Append(canvasGroup.DOFade(0f, duration))
+            .Join(content.DOScale(new Vector3(minScale, minScale, 1f), duration).SetEase(Ease.Linear))
+            .OnKill(() => currentTween = null)
+            .OnComplete(() => onFinished?.Invoke());
+    }
 
-    public override void CloseImmediate (Window window, Dictionary<object,object> parameters) {}
+    public override void CloseImmediate (Window window, Dictionary<object,object> parameters)
+    {
+        currentTween?.Kill();
+        canvasGroup.alpha = 0f;
+        content.localScale = new Vector3(minScale, minScale, 1f);
+    }
     }
 }

@@ -1,0 +1,4 @@
+public static class StringExtension
+{
+    public static bool IsEmpty(this string text) => string.IsNullOrEmpty(text);
+}

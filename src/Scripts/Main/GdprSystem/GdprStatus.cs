@@ -1,0 +1,8 @@
+namespace GdprSystem
+{
+    public enum GdprStatus
+    {
+        None,
+        Accepted
+    }
+}

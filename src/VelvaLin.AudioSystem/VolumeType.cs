@@ -1,9 +1,0 @@
-namespace VelvaLin.AudioSystem
-{
-    public enum VolumeType
-    {
-        Music,
-        SFX,
-        UI
-    }
-}

@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using DataSystem.Money;
+using GameItemSystem;
+using Host;
+using TMPro;
+using UnityEngine;
+using VelvaLin.SaveGameSystem;
+using VelvaLin.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class EmissionTests
+    {
+        static Vector3 At(string name) => Player.Find(name).transform.localPosition;
+
+        static List<Transform> Cells() => Player.Find("GameItemEmissionAndFlyEffectUI").transform.Cast<Transform>().ToList();
+
+        // job 3: the demo's button emits its cells around the source; each flies to the destination and lands there
+        [Fact]
+        public void TestEmissionAndFlyEffect_button_emits_cells_from_the_source_that_all_land_on_the_destination()
+        {
+            Play.Scene(TestEmissionAndFlyEffectScene.Build);
+            var player = new Player();
+            player.Run("click ButtonCollect");
+            player.Run("wait 0.1");
+            var cells = Cells();
+            Assert.Equal(Object.FindObjectOfType<EmissionAndFlyEffectUI>().EmissionCount, cells.Count);
+            Assert.All(cells, c => Assert.InRange(Vector3.Distance(c.localPosition, At("EmissionAndFlyEffectUI")), 0f, 200.01f));
+            player.Run("wait 1");
+            Assert.All(cells, c => Assert.True(Vector3.Distance(c.localPosition, At("DestFlyPoint")) > 1f));
+            player.Run("wait 0.6");
+            Assert.All(cells, c => Assert.Equal(0f, Vector3.Distance(c.localPosition, At("DestFlyPoint")), 2));
+            player.Run("wait 1");
+            Assert.Empty(Cells());
+        }
+
+        // the amount sent is split into cells whose values, reported once per landing cell, add up to it
+        [Fact]
+        public void Cells_values_add_up_to_the_amount_sent()
+        {
+            Play.Scene(TestEmissionAndFlyEffectScene.Build);
+            var emission = Object.FindObjectOfType<EmissionAndFlyEffectUI>();
+            var effect = Object.FindObjectOfType<GameItemEmissionAndFlyEffectUI>();
+            var item = new GameItemData { id = "coin" };
+            item.SetAmount(250L);
+            var landed = new List<long>();
+            emission.IAddCell(effect, JsonUtility.ToJson(item), landed.Add, null);
+            effect.Play(emission.transform, Player.Find("DestFlyPoint").transform, 1000, 10, landed.Add);
+            Play.Frames(2);
+            int sent = Cells().Count;
+            Assert.True(sent > 10);
+            Play.Frames(60);
+            Assert.Empty(landed);
+            Play.Frames(60);
+            Assert.Equal(sent, landed.Count);
+            Assert.Equal(1250, landed.Sum());
+        }
+
+        // MoneyDisplayer.Add with showEffect: coins fly from the emission point and the text counts by each landing coin to the new amount
+        [Fact]
+        public void MoneyDisplayer_counts_the_coins_as_they_land()
+        {
+            string previous = Application.persistentDataPath;
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "emis-" + System.Guid.NewGuid().ToString("N"));
+            try
+            {
+                SaveGame.Init();
+                Play.Scene(() =>
+                {
+                    var canvas = TestEmissionAndFlyEffectScene.CameraCanvas();
+                    Build.Rect("Chest", canvas, 200, 200, 0, -300);
+                    Build.Set(MoneySetup.CoinDisplay(canvas), "emissionAndFlyEffect", TestEmissionAndFlyEffectScene.Effect(canvas));
+                });
+                var text = Player.Find("TextCoin").GetComponent<TextMeshProUGUI>();
+                string before = text.text;
+                Player.Find("CoinDisplayer").GetComponent<MoneyDisplayerSystem.MoneyDisplayer>().Add(1234, (RectTransform)Player.Find("Chest").transform, showEffect: true);
+                Assert.Equal(1234m, MoneyDI.GetAmount(MoneyType.Coin));
+                Play.Frames(60);
+                Assert.Equal(before, text.text);
+                Play.Frames(60);
+                Assert.Equal("1,234", text.text);
+                Assert.All(Cells(), c => Assert.Equal(0f, Vector3.Distance(c.position, text.transform.position), 2));
+            }
+            finally
+            {
+                Application.persistentDataPath = previous;
+                SaveGame.Init();
+            }
+        }
+    }
+}
