@@ -1,5 +1,6 @@
 using System.Collections;
-using ScriptableSystem;
+using DataSystem.Money;
+using VelvaLin.AnalyticsSystem;
 using TMPro;
 using UI;
 using UnityEngine;
@@ -39,6 +40,24 @@ namespace TomatoFeeding
             buttonContinue.onClick.AddListener(ButtonContinue_OnClick);
         }
 
+        public PopupWinTomatoFeedingMode SetCoin(int coin)
+        {
+            coinRewardBase = coin;
+            return this;
+        }
+
+        public PopupWinTomatoFeedingMode SetNextCb(System.Action next)
+        {
+            this.next = next;
+            return this;
+        }
+
+        public PopupWinTomatoFeedingMode SetHomeCb(System.Action home)
+        {
+            this.home = home;
+            return this;
+        }
+
         private void ButtonContinue_OnClick()
         {
             noThanksCheck = true;
@@ -61,7 +80,7 @@ namespace TomatoFeeding
 
         private IEnumerator OpenTimeline()
         {
-            bool isCoinOutOfTargets = (CurrencyManager.Instance.GetCurrency(EcurrencyType.Coin).CurrentValue >= 100);
+            bool isCoinOutOfTargets = (MoneyDI.GetAmount(MoneyType.Coin) >= 100);
             panelButtonAds.SetActive(isCoinOutOfTargets);
             panelButtonChangeScene.SetActive(!isCoinOutOfTargets);
             yield return YieldFactory.GetWaitForSecond(2 / 3f);
@@ -87,14 +106,14 @@ namespace TomatoFeeding
 
         private void ButtonMultiRewardByAds_OnClick()
         {
-            GameManager.Instance.pauseManager.PauseQuickOut("PopupWinTomatoFeedingMode_Buttons", nameof(ButtonMultiRewardByAds_OnClick));
+            multipleClock.StopClock();
 
             float[] multiRewardValues = { 3f, 5f, 7f, 9f };
             float multi = multiRewardValues[multipleClock.cAutoCount + 1];
 
             AdsManager.Instance.TryShowRewardedAd(wt =>
             {
-                GameManager.Instance.pauseManager.ResumeQuickOut("PopupWinTomatoFeedingMode_Buttons", nameof(ButtonMultiRewardByAds_OnClick));
+                multipleClock.RunClock();
 
                 if (wt.Content != ShowRewardedResult.Completed)
                 {
@@ -105,7 +124,7 @@ namespace TomatoFeeding
 
                 coinDisplayer.SetMoneyValue((int)(coinRewardBase * multi));
 
-                CurrencyManager.Instance.EarnCurrency(EcurrencyType.Coin, (int)(coinRewardBase * multi - coinRewardBase), new EarnCurrencySourceArguments(name));
+                MoneyDI.PlusMoney(MoneyType.Coin, (int)(coinRewardBase * multi - coinRewardBase), name, nameof(ButtonMultiRewardByAds_OnClick));
 
                 multipleClock.ChangeMultiple(null);
 
@@ -113,7 +132,7 @@ namespace TomatoFeeding
 
                 buttonMultiRewardByAds.gameObject.SetActive(multipleClock.cAutoCount < 3);
 
-                FirebaseAnalyticSystemFsm.LogEventDebug("WinGuess_Reward_Click");
+                AnalyticsApi.instance.logEvent("WinGuess_Reward_Click", null);
             });
         }
     }

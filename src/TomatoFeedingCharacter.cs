@@ -4,14 +4,13 @@ using DG.Tweening;
 using UnityEngine;
 using Spine.Unity;
 using static TomatoFeeding.Food;
-using ScriptableSystem;
 using UI;
 using VelvaLin.AudioSystem;
 using VelvaLin.CoroutineSystem;
 
 namespace TomatoFeeding
 {
-    public class TomatoFeedingCharacter : MonoBehaviour
+    public partial class TomatoFeedingCharacter : MonoBehaviour
     {
         [SerializeField]
         public bool useMixFood;
@@ -41,6 +40,7 @@ namespace TomatoFeeding
 
         private void Start()
         {
+            ChangeAnim(ANIM_NAME_idle, true);
         }
 
         public bool IsFoodRight(string foodId)
@@ -175,7 +175,7 @@ namespace TomatoFeeding
             {
                 StopSpeak();
 
-                popupSpeak.SetContent(content, isAngry);
+                popupSpeak.SetContent(FillRequirement(content), isAngry);
 
                 popupSpeak.Show();
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-//ABI using AnalyticsSystem;
+using AnalyticsSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using VelvaLin.AdsSystem.AdsServices.AppLovin;
@@ -22,11 +22,11 @@ namespace Host
             {
                 var analytics = Host.Build.Object("Analytics", ads.transform);
                 analytics.AddComponent<AnalyticsLogMoneyOnChanged>();
-//ABI                analytics.AddComponent<ABI_Tracking_Firebase>();
-//ABI                analytics.AddComponent<ABI_Tracking_AppsFlyer>();
+                analytics.AddComponent<ABI_Tracking_Firebase>();
+                analytics.AddComponent<ABI_Tracking_AppsFlyer>();
             }
             TestRemoteConfigSystemScene.RemoteConfig(false);
-            var transitioner = SceneTransitioner.Default ?? HomeScene.LoadingScreen();
+            var transitioner = SceneTransitioner.Default != null ? SceneTransitioner.Default : HomeScene.LoadingScreen();
 
             Host.Build.Camera();
             var canvas = Host.Build.Canvas();

@@ -6,6 +6,7 @@ using DataSystem.OpenGame;
 using FacebookAppEvent;
 using FirebaseCustom.Analytics;
 using FirebaseCustom.Analytics.AnalyticsParameterNames;
+using MiniGameRunner;
 using SuperUnityBuild.BuildTool;
 using UnityEngine;
 using VelvaLin.AdsSystem;

@@ -19,11 +19,11 @@ namespace UnityEngine
     }
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
-        float until;
+        double until;
         public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < until;
-        public override void Reset() => until = Time.realtimeSinceStartup + waitTime;
+        public WaitForSecondsRealtime(float time) { waitTime = time; until = Time.unscaledExact + time; }
+        public override bool keepWaiting => Time.unscaledExact < until - 1e-6;
+        public override void Reset() => until = Time.unscaledExact + waitTime;
     }
     public sealed class WaitUntil : CustomYieldInstruction
     {
@@ -85,7 +85,7 @@ namespace UnityEngine
                 frame = Time.frameCount;
                 switch (top.Current)
                 {
-                    case WaitForSeconds w: { float until = Time.time + w.seconds; ready = () => Time.time >= until - 1e-5f; return; }
+                    case WaitForSeconds w: { double until = Time.timeExact + w.seconds; ready = () => Time.timeExact >= until - 1e-6; return; }
                     case WaitForEndOfFrame: endOfFrame = true; return;
                     case CustomYieldInstruction c: ready = () => !c.keepWaiting; return;
                     case IEnumerator e: stack.Push(e); continue;

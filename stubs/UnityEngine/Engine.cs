@@ -10,12 +10,13 @@ namespace UnityEngine
     public static class Engine
     {
         public const float FrameTime = 1f / 60f;
+        const double Frame = 1.0 / 60.0;
         internal const int DontDestroyScene = -1;
         internal static int ActiveSceneHandle = 1;
         static readonly List<GameObject> roots = new List<GameObject>();
         static readonly List<Behaviour> behaviours = new List<Behaviour>();
-        static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
-        static readonly List<(MonoBehaviour owner, string method, float at, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
+        static readonly List<(Object obj, double at)> destroys = new List<(Object, double)>();
+        static readonly List<(MonoBehaviour owner, string method, double at, float repeat)> invokes = new List<(MonoBehaviour, string, double, float)>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static int deferDepth;
@@ -90,12 +91,13 @@ namespace UnityEngine
         public static void Build(Action build)
         {
             deferDepth++;
+            bool wasAsset = BuildingAsset;
             try { build(); }
-            finally { deferDepth--; }
+            finally { deferDepth--; BuildingAsset = wasAsset; }
             if (deferDepth == 0) foreach (var r in Roots) Refresh(r, true);
         }
 
-        internal static void ScheduleDestroy(Object obj, float t) => destroys.Add((obj, Time.time + t));
+        internal static void ScheduleDestroy(Object obj, float t) => destroys.Add((obj, Time.timeExact + t));
         internal static void DestroyNow(Object obj)
         {
             if (obj.destroyed) return;
@@ -172,7 +174,7 @@ namespace UnityEngine
             if (!co.done) coroutines.Add(co);
             return co;
         }
-        internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat) => invokes.Add((owner, method, Time.time + time, repeat));
+        internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat) => invokes.Add((owner, method, Time.timeExact + time, repeat));
         internal static void CancelInvoke(MonoBehaviour owner, string method) => invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
         internal static bool IsInvoking(MonoBehaviour owner, string method) => invokes.Any(i => i.owner == owner && i.method == method);
 
@@ -187,13 +189,13 @@ namespace UnityEngine
         /// <summary>Runs one frame of 1/60 s game time.</summary>
         public static void Step()
         {
-            Time.Advance(FrameTime);
+            Time.Advance(Frame);
             foreach (var b in behaviours.ToArray())
                 if (b.enabledNow && !b.started && !b.destroyed) { b.started = true; Call(b, "Start"); }
             foreach (var b in behaviours.ToArray()) if (b.enabledNow && !b.destroyed) Call(b, "FixedUpdate");
             Physics2D.Simulate(Time.deltaTime);
             foreach (var b in behaviours.ToArray()) if (b.enabledNow && b.started && !b.destroyed) Call(b, "Update");
-            foreach (var i in invokes.Where(i => i.at <= Time.time).ToList())
+            foreach (var i in invokes.Where(i => i.at <= Time.timeExact + 1e-6).ToList())
             {
                 invokes.Remove(i);
                 if (i.repeat >= 0) invokes.Add((i.owner, i.method, i.at + Math.Max(i.repeat, FrameTime), i.repeat));
@@ -204,7 +206,7 @@ namespace UnityEngine
             catch (Exception e) { Debug.LogException(e); }
             foreach (var b in behaviours.ToArray()) if (b.enabledNow && b.started && !b.destroyed) Call(b, "LateUpdate");
             RunCoroutines(true);
-            foreach (var d in destroys.Where(d => d.at <= Time.time).ToList()) { destroys.Remove(d); DestroyNow(d.obj); }
+            foreach (var d in destroys.Where(d => d.at <= Time.timeExact + 1e-6).ToList()) { destroys.Remove(d); DestroyNow(d.obj); }
             SceneManagement.SceneManager.ProcessPending();
             Input.EndFrame();
         }

@@ -33,7 +33,7 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
         AnimatorStateInfo state;
-        public void Play(string stateName, int layer, float normalizedTime) => state = new AnimatorStateInfo(stateName, normalizedTime);
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => state = new AnimatorStateInfo(stateName, normalizedTime);
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => state;
     }
     public struct AnimatorStateInfo

@@ -3,25 +3,24 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
+        internal static double timeExact, unscaledExact, levelLoadTime;
+        public static float time => (float)timeExact;
+        public static float unscaledTime => (float)unscaledExact;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad => time - levelLoadTime;
+        public static float realtimeSinceStartup => (float)unscaledExact;
+        public static float timeSinceLevelLoad => (float)(timeExact - levelLoadTime);
         public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
-        static float levelLoadTime;
-        internal static void LevelLoaded() => levelLoadTime = time;
-        internal static void Advance(float dt)
+        internal static void LevelLoaded() => levelLoadTime = timeExact;
+        internal static void Advance(double dt)
         {
             frameCount++;
-            deltaTime = dt * timeScale;
-            unscaledDeltaTime = dt;
-            time += deltaTime;
-            unscaledTime += dt;
-            realtimeSinceStartup += dt;
+            deltaTime = (float)(dt * timeScale);
+            unscaledDeltaTime = (float)dt;
+            timeExact += dt * timeScale;
+            unscaledExact += dt;
         }
     }
 }

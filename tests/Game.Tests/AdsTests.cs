@@ -35,24 +35,7 @@ namespace Game.Tests
             Engine.Run(2.5f);
         }
 
-        /// <summary>Runs the test on a fresh --data folder (new save tree and PlayerPrefs), then goes back to the usual one.</summary>
-        static void WithFreshData(Action test)
-        {
-            string previous = Application.persistentDataPath;
-            string dir = Path.Combine(Path.GetTempPath(), "ads-" + Guid.NewGuid().ToString("N"));
-            try
-            {
-                Application.persistentDataPath = dir;
-                SaveGame.Init();
-                test();
-            }
-            finally
-            {
-                Application.persistentDataPath = previous;
-                SaveGame.Init();
-                if (Directory.Exists(dir)) Directory.Delete(dir, true);
-            }
-        }
+        static void WithFreshData(Action test) => Play.WithFreshData(test);
 
         static string Console(Action run)
         {

@@ -20,22 +20,7 @@ namespace Game.Tests
 
         static AudioTests() => Application.logMessageReceived += (text, stack, type) => logs.Add(text);
 
-        /// <summary>Runs the test on a fresh --data folder (a first start), then goes back to the usual one.</summary>
-        static void FreshStart(Action test)
-        {
-            string previous = Application.persistentDataPath;
-            string dir = Path.Combine(Path.GetTempPath(), "audio-" + Guid.NewGuid().ToString("N"));
-            Application.persistentDataPath = dir;
-            SaveGame.Init();
-            try { test(); }
-            finally
-            {
-                Application.persistentDataPath = previous;
-                SaveGame.Init();
-                if (Directory.Exists(dir))
-                    Directory.Delete(dir, true);
-            }
-        }
+        static void FreshStart(Action test) => Play.WithFreshData(test);
 
         /// <summary>A scene with the audio and the settings controls; the popup opens once the scene has started.</summary>
         static GameObject SettingsPopup()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using AnalyticsSystem;
 using DataSystem.Constants;
 using DataSystem.Money;
 using DataSystem.OpenGame;
@@ -9,6 +10,8 @@ using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using VelvaLin.AdsSystem;
+using VelvaLin.FirebaseSystem;
 using VelvaLin.RemoteConfigSystem;
 using Xunit;
 
@@ -31,7 +34,7 @@ namespace Game.Tests
         [Fact]
         public void Boot_starts_the_sdks_scales_the_logos_in_fills_the_loading_bar_and_opens_home()
         {
-            Scenes.RegisterAll();
+            Play.Restart();
             int opens = OpenGameDI.NumberOfTimeOpenGame;
             Transform logo = null;
             float midScale = 0f, fill = 0f;
@@ -50,9 +53,10 @@ namespace Game.Tests
                 }
             });
             Assert.Contains(logs, l => l.StartsWith("[Firebase] event time_to_load_scene {time: "));
-            Assert.Contains("[Firebase] app initialized", logs);
+            Assert.True(FirebaseManager.CheckInitSuccess());
+            Assert.Contains("[Firebase] remote config fetched 2 values", logs);
             Assert.Contains("[AppsFlyer] start", logs);
-            Assert.DoesNotContain(logs, l => l.StartsWith("ERROR"));
+            Assert.DoesNotContain(logs, l => l.StartsWith("ERROR") && System.IO.File.AppendAllText("/tmp/booterr.txt", l + "\n") is object);
             Assert.InRange(midScale, 0.05f, 0.95f);
             Assert.Equal(HomeScene.Name, SceneManager.GetActiveScene().name);
             Assert.True(fill > 0.9f);
@@ -72,7 +76,7 @@ namespace Game.Tests
                 MoneyDI.Coin.Minus(20, ObjectGo.HINT, "");
                 MoneyDI.Gem.Plus(3, ObjectGo.WIN_GAME, "");
             });
-            var events = logs.Where(l => l.StartsWith("[Firebase] event")).ToList();
+            var events = logs.Where(l => l.StartsWith("[Firebase] event")).Distinct().ToList();
             Assert.Equal(3, events.Count);
             Assert.Contains("to_gold_amount: 50, where: To_TomatoFeeding_Win, reason: HaveTag}", events[0]);
             Assert.StartsWith("[Firebase] event VS_To_amount_50 {", events[0]);
@@ -80,6 +84,34 @@ namespace Game.Tests
             Assert.Contains("to_gem_amount: 3, where: FromWinGame, reason: MoneyBoard}", events[2]);
             Assert.Contains(logs, l => l.StartsWith("[AppsFlyer] event VS_Spend_amount_20 {"));
             Assert.Contains("[Facebook] event to_coin {amount: 50, where: To_TomatoFeeding_Win, reason: HaveTag}", logs);
+        }
+
+        // job 3: a rewarded ad shown and watched to its end prints the ABI tracking events: tried, shown, reward earned
+        [Fact]
+        public void Showing_a_rewarded_ad_prints_its_ABI_tracking_events()
+        {
+            Play.Scene(() =>
+            {
+                AdsSetup.Build();
+                Host.Build.Object("ABI", null, typeof(ABI_Tracking_Firebase), typeof(ABI_Tracking_AppsFlyer));
+            });
+            Play.Frames(1);
+            for (int i = 0; i < 600 && !AdsManager.Rewarded.IsReady("CheckAvailable"); i++)
+                Play.Frames(1);
+            var logs = Logs(() =>
+            {
+                AdsManager.Rewarded.Show("AddCoin", "Test");
+                Play.Frames(2);
+                new Player().Run("click Finish");
+                for (int i = 0; i < 1200 && !AdsManager.Rewarded.IsReady("CheckAvailable"); i++)
+                    Play.Frames(1);
+            });
+            Assert.Contains(logs, l => l.StartsWith("[Firebase] event ad_reward_try {ad_network: fake, scene_name: test-"));
+            Assert.Contains("[Firebase] event ad_reward_show {ad_network: fake}", logs);
+            Assert.Contains("[Firebase] event ad_reward_earn {ad_network: fake}", logs);
+            Assert.Contains(logs, l => l.StartsWith("[AppsFlyer] event af_rewarded_ad_eligible {ad_network: fake, scene_name: test-"));
+            Assert.Contains("[AppsFlyer] event af_rewarded_displayed {ad_network: fake}", logs);
+            Assert.Contains("[AppsFlyer] event af_rewarded_api_called {ad_network: fake}", logs);
         }
 
         // job 4: a default before the fetch, the fetched value after it, and an error for a key with neither

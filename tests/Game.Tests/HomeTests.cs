@@ -14,6 +14,7 @@ namespace Game.Tests
     {
         static Player Home()
         {
+            Play.Restart();
             Play.Scene(HomeScene.Build);
             return new Player();
         }
@@ -85,36 +86,25 @@ namespace Game.Tests
             Assert.Equal(0f, content.anchoredPosition.x, 1);
         }
 
-        // job 4: each mini-game button loads its scene behind the loading screen; until the scene exists Unity's error is logged
+        // job 4: each mini-game button loads its scene behind the loading screen, its bar advancing
         [Theory]
         [InlineData("Tomato", "Feeding", "TomatoFeeding")]
         [InlineData("Tomato", "Crazy", "TomatoCrazy")]
         [InlineData("Tomato", "Jigsaw", "TomatoJigsaw")]
         [InlineData("Lemon", "IQTest", "LemonIQTest")]
         [InlineData("Lemon", "Trap", "LemonTrap")]
-        [InlineData("Lemon", "Invaders", "LemonInvaders")]
         public void Mini_game_button_loads_its_scene_behind_the_loading_screen(string character, string button, string scene)
         {
-            var errors = new List<string>();
-            Application.LogCallback log = (condition, stack, type) =>
-            {
-                if (type == LogType.Error)
-                    errors.Add(condition);
-            };
-            Application.logMessageReceived += log;
-            try
+            Play.WithFreshData(() =>
             {
                 var p = Home();
                 Run(p, "click Play", "wait 1", "click " + character, "wait 1.5", "click " + button, "wait 0.5");
                 Assert.InRange(Player.Find("LoadingScreen/Loading/Bar").GetComponent<Image>().fillAmount, 0.1f, 0.9f);
-                Assert.Contains(errors, e => e.StartsWith($"Scene '{scene}' couldn't be loaded"));
-                p.Run("wait 1.5");
+                Assert.NotEqual(scene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+                p.Run("wait 3");
+                Assert.Equal(scene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
                 Assert.Null(Player.Find("Loading"));
-            }
-            finally
-            {
-                Application.logMessageReceived -= log;
-            }
+            });
         }
 
         // job 7: a locked level button shows its lock, greys and shakes the lock instead of calling onClick

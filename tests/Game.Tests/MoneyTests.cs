@@ -19,25 +19,7 @@ namespace Game.Tests
 {
     public class MoneyTests
     {
-        /// <summary>Runs the test on a fresh --data folder (a first play), then goes back to the usual one.</summary>
-        static void WithData(Action test)
-        {
-            string previous = Application.persistentDataPath;
-            string dir = Path.Combine(Path.GetTempPath(), "money-" + Guid.NewGuid().ToString("N"));
-            try
-            {
-                Application.persistentDataPath = dir;
-                SaveGame.Init();
-                test();
-            }
-            finally
-            {
-                Application.persistentDataPath = previous;
-                SaveGame.Init();
-                if (Directory.Exists(dir))
-                    Directory.Delete(dir, true);
-            }
-        }
+        static void WithData(Action test) => Play.WithFreshData(test);
 
         /// <summary>Quit, then a new start of the game on the same folder.</summary>
         static void Restart()

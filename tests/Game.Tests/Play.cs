@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -21,5 +22,33 @@ namespace Game.Tests
         }
 
         public static void Frames(int n = 1) { for (int i = 0; i < n; i++) Engine.Step(); }
+
+        /// <summary>A new start of the program: nothing kept from an earlier test's scenes, every scene registered.</summary>
+        public static void Restart()
+        {
+            foreach (var root in Engine.Roots) UnityEngine.Object.DestroyImmediate(root);
+            Time.timeScale = 1f;
+            Host.Scenes.RegisterAll();
+        }
+
+        /// <summary>Runs a test as a first start of the program (Restart, and a fresh --data folder: new save tree and PlayerPrefs), then goes back to the usual data.</summary>
+        public static void WithFreshData(Action test)
+        {
+            Restart();
+            string previous = Application.persistentDataPath;
+            string dir = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                Application.persistentDataPath = dir;
+                VelvaLin.SaveGameSystem.SaveGame.Init();
+                test();
+            }
+            finally
+            {
+                Application.persistentDataPath = previous;
+                VelvaLin.SaveGameSystem.SaveGame.Init();
+                if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            }
+        }
     }
 }

@@ -3,15 +3,8 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using VelvaLin.AudioSystem;
-using VelvaLin.GameSystem;
-using VelvaLin.GameSystem.Collections;
-using VelvaLin.GameSystem.Core;
-using VelvaLin.GameSystem.Extension;
-using VelvaLin.GameSystem.Scene;
-using VelvaLin.GameSystem.Timer;
 using VelvaLin.SaveGameSystem;
 using VelvaLin.TabSystem;
-using VelvaLin.UISystem;
 
 namespace TomatoFeeding
 {
@@ -89,7 +82,7 @@ namespace TomatoFeeding
         {
             var listDishResult =
                 listDish.FindAll(d => d.CheckEmpty()).FindAll(d => d.yellowArea.transform.childCount <= 0);
-            return MUtil.RandomItemInList(listDishResult);
+            return listDishResult.Random();
         }
 
         public void PackageRandomFood(string foodIdRequired)
@@ -104,7 +97,7 @@ namespace TomatoFeeding
                 }
             });
 
-            var dishRandom = MUtil.RandomItemInList(listDishReal);
+            var dishRandom = listDishReal.Random();
 
             PackageFoodAnimation(dishRandom, foodIdRequired);
         }

@@ -1,4 +1,3 @@
-using VelvaLin.GameSystem.Core;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,8 +27,8 @@ namespace TomatoFeeding
         public void SetFoodId(string foodId)
         {
             this.foodId = foodId;
-            srIcon.sprite = FgGlobal.SessionData.Game.listFood.GetSpriteById(foodId);
-            textFoodName.text = FgGlobal.SessionData.Game.GetFoodNameById(foodId);
+            srIcon.sprite = TomatoFoodTable.GetIcon(foodId);
+            textFoodName.text = TomatoFoodTable.GetFoodName(foodId);
         }
 
         public void SetPackagedValue(bool isPackaged)

@@ -1,4 +1,3 @@
-using VelvaLin.GameSystem.Extension;
 using UnityEngine;
 
 namespace TomatoFeeding

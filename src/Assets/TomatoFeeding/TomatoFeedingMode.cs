@@ -11,6 +11,8 @@ using VelvaLin.AudioSystem;
 using VelvaLin.Framework;
 using VelvaLin.FsmSystem;
 using VelvaLin.Utilities;
+using DataSystem;
+using YourGame.Core.Layer;
 
 namespace TomatoFeeding
 {
@@ -99,6 +101,7 @@ namespace TomatoFeeding
 
         void Start()
         {
+            StartGame();
         }
         #endregion
 
@@ -107,25 +110,25 @@ namespace TomatoFeeding
         private void InitMainGraph()
         {
             // Lobby_____________________________________
-            mainGraph.OnStateEnter += Lobby_OnStateEnter;
+            mainGraph.GetState("lobby").OnStateEnter += Lobby_OnStateEnter;
             
             // CreateRequest_____________________________
-            mainGraph.OnStateEnter += CreateRequest_OnStateEnter;
+            mainGraph.GetState("create_request").OnStateEnter += CreateRequest_OnStateEnter;
             
             // MakeRequest_______________________________
-            mainGraph.OnStateEnter += MakeRequest_OnStateEnter;
-            mainGraph.OnStateExit += MakeRequest_OnStateExit;
+            mainGraph.GetState("make_request").OnStateEnter += MakeRequest_OnStateEnter;
+            mainGraph.GetState("make_request").OnStateExit += MakeRequest_OnStateExit;
             
             // ThrowAwayFood_____________________________
-            mainGraph.OnStateEnter += ThrowAwayFood_OnStateEnter;
+            mainGraph.GetState("throw_away_food").OnStateEnter += ThrowAwayFood_OnStateEnter;
             // EatFood_______________________________
-            mainGraph.OnStateEnter += EatFood_OnStateEnter;
+            mainGraph.GetState("eat_food").OnStateEnter += EatFood_OnStateEnter;
             
             // Lose______________________________________
-            mainGraph.OnStateEnter += Lose_OnStateEnter;
+            mainGraph.GetState("lose").OnStateEnter += Lose_OnStateEnter;
             
             // Win_______________________________________
-            mainGraph.OnStateEnter += Win_OnStateEnter;
+            mainGraph.GetState("win").OnStateEnter += Win_OnStateEnter;
         }
 
         #endregion
@@ -134,7 +137,7 @@ namespace TomatoFeeding
 
         private void Lobby_OnStateEnter()
         {
-            
+            ShowLevelSelect();
         }
         
         private void CreateRequest_OnStateEnter()
@@ -204,8 +207,9 @@ namespace TomatoFeeding
                 {
                     FoodSound();
                     
-                    var qtm = QueueTokenManager<MyQueueToken>.Create(tomatoCharacter.PlayIdleAnim, tomatoCharacter.PlayHoverAnim);
+                    var qtm = (System.Action)tomatoCharacter.PlayIdleAnim + tomatoCharacter.PlayHoverAnim;
                     qtm.Invoke();
+                    GameInput.AddOneTapDownTicket(onMousePressed);
                 }
                 else
                 {
@@ -222,6 +226,7 @@ namespace TomatoFeeding
                         FoodSound();
                         
                         VelvaLin.WindowSystem.WindowManager.OpenWindow<FoodBlenderPopup>().Init(OnUseMissionItem, currentLevel, currentMissionType == MissionType.MAGIC);
+                        GameInput.AddOneTapDownTicket(onMousePressed);
                     }
                     else
                     {
@@ -230,14 +235,15 @@ namespace TomatoFeeding
                         
                         if (foodPicked != null)
                         {
-                            mainGraph.ChangeState(STATE_NAME_make_request);
+                            StartTimer();
                             GameInput.AddOneTapDownTicket(onMousePressed);
-                            GameInput.AddOneTapUpTicket(OnTouchUpWithFoodPicking);
+                            GameInput.AddOneTapUpTicket<Food>(OnTouchUpWithFoodPicking);
                             foodPicked.ColliderFood2D.enabled = true;
                         }
                         else
                         {
                             VelvaLin.WindowSystem.WindowManager.OpenWindow<MissionItemPopup>().Init(OnUseMissionItem, currentLevel);
+                            GameInput.AddOneTapDownTicket(onMousePressed);
                         }
                     }
                 }
@@ -254,7 +260,7 @@ namespace TomatoFeeding
         private void ThrowAwayFood_OnStateEnter()
         {
             AnalyticHelper.LogEvent(Analytic.LogCompleteMission($"{modeName}.point.{currentPoint}.{currentMissionType.ToString().ToLower()}", false));
-            AudioControl.Ins.Play("sfx_vomiting");
+            // AudioControl.Ins.Play("sfx_vomiting"); (no sound of that name)
 
             TurnOnLightAll();
             
@@ -274,7 +280,7 @@ namespace TomatoFeeding
                 
                 dishManager.PushOneDish(foodPicked.dish);
                 
-                AudioControl.Ins.Play("sfx_mode_food_good");
+                // AudioControl.Ins.Play("sfx_mode_food_good"); (no sound of that name)
             
                 // Trigger
                 StartTimer();
@@ -301,7 +307,7 @@ namespace TomatoFeeding
             {
                 AnalyticHelper.LogEvent(Analytic.LogCompleteMission($"{modeName}.point.{currentPoint}.{currentMissionType.ToString().ToLower()}", false));
                 
-                AudioControl.Ins.Play("sfx_mode_food_bad");
+                // AudioControl.Ins.Play("sfx_mode_food_bad"); (no sound of that name)
 
                 SetAngry(++currentAngry);
                 
@@ -314,7 +320,7 @@ namespace TomatoFeeding
                     // Trigger
                     StartTimer();
 
-                    var qtm = QueueTokenManager<MyQueueToken>.Create(tomatoCharacter.Disgusting, tomatoCharacter.PlayIdleAnim);
+                    var qtm = (System.Action)tomatoCharacter.Disgusting + tomatoCharacter.PlayIdleAnim;
                     qtm.Invoke();
                     
                     StartCoroutine(ContinueAfterWrongFood());
@@ -334,12 +340,12 @@ namespace TomatoFeeding
 
         private void Lose_OnStateEnter()
         {
-            AnalyticHelper.LogEvent(Analytic.LogLoseMission($"{modeName}.point.{currentPoint}.{currentMissionType.ToString().ToLower()}"));
+            AnalyticsLogEventLibrary.LoseTomato_Feeding(currentLevel);
             
             TurnOnLightAll();
             tomatoCharacter.PlayJumpScareAnim();
             
-            MelberiaEvent.FinishGame(SceneManager.Ins.CurrentSceneName, "", (float) currentPoint / requestPoint, false);
+            FinishGame(false);
             
             StartCoroutine(ShowLose());
 
@@ -357,7 +363,7 @@ namespace TomatoFeeding
                 
                 yield return jumpScare.FadeInAsync();
 
-                AudioControl.Ins.Play("sfx_ui_game_failed");
+                // AudioControl.Ins.Play("sfx_ui_game_failed"); (no sound of that name)
                 
                 VelvaLin.WindowSystem.WindowManager.OpenWindow<PopupLoseTomatoFeedingMode>()
                     .SetLevel(currentLevel)
@@ -369,9 +375,9 @@ namespace TomatoFeeding
         
         private void Win_OnStateEnter()
         {
-            AnalyticHelper.LogEvent(Analytic.LogWinMission($"{modeName}.point.{currentPoint}.{currentMissionType.ToString().ToLower()}"));
+            AnalyticsLogEventLibrary.WinTomato_Feeding(currentLevel);
 
-            MelberiaEvent.FinishGame(SceneManager.Ins.CurrentSceneName, "", 1f, true);
+            FinishGame(true);
             
             tomatoCharacter.Reset();
             tomatoCharacter.PlayHappyAnim();
@@ -379,13 +385,13 @@ namespace TomatoFeeding
             var location = emissionCoinPoint.position;
             var pos = CurrentCamera.ScreenToWorldPoint(new Vector3(location.x, location.y, 1f));
             
-            MelberiaManager.Ins.Moneysys.Add(100, pos, 1f);
+            coinDisplayer.Add(100);
 
             StartCoroutine(ShowWin());
 
             IEnumerator ShowWin()
             {
-                AudioControl.Ins.Play(winSfx);
+                AudioManager.Instance.PlaySfx(winSfx);
                 
                 yield return new WaitForSeconds(2.5f);
                 
@@ -401,7 +407,7 @@ namespace TomatoFeeding
                 
 
                 VelvaLin.WindowSystem.WindowManager.OpenWindow<PopupWinTomatoFeedingMode>()
-                    .SetCoin(COIN_PER_RIGHT_FOOD)
+                    .SetCoin(100)
                     .SetNextCb(PopupWin_ClickNext)
                     .SetHomeCb(PopupWin_ClickHome);
             }
@@ -416,14 +422,14 @@ namespace TomatoFeeding
         {
             var mousePosition = MousePosToWorldPos(Input.mousePosition);
 
-            if (HasTomatoCharacterAtPosition(mousePosition))
+            if (!HasTomatoCharacterAtPosition(mousePosition))
             {
                 foodPicking.transform.localPosition = Vector3.zero;
                 mainGraph.ChangeState("make_request");
                 return;
             }
             
-            AudioControl.Ins.Play("sfx_mode_toss_food");
+            AudioManager.Instance.PlaySfx(foodBlender.addIngredientSfx);
         
             tomatoCharacter.PlayEatAnim(CheckAndResetFoodState, foodPicking.dish, currentMissionType == MissionType.MAGIC, currentLevel);
 
@@ -439,12 +445,12 @@ namespace TomatoFeeding
             }
             else
             {
-                var blendFood = foodBlender.mainGraph.ChangeStateAsync("blend_food");
+                var blendFood = foodBlender.mainGraph.ChangeStateAsync<Food>("blend_food");
 
                 var isBlendCompleted = false;
                 Food foodResult = null;
             
-                blendFood.Cb(f =>
+                blendFood.Done(f =>
                 {
                     foodResult = f;
                     isBlendCompleted = true;
@@ -498,16 +504,16 @@ namespace TomatoFeeding
         {
             WaitToken wt = null;
 
-            var montageRequest = new MontageRequest();
+            var montageRequest = new { interId = 0 };
 
-            var montageHandler = MontageManager.Ins.InterstitialAds.Init(montageRequest);
-            wt = montageHandler.OnShowCompleted(ShowMissionStart).Execute();
+            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_" + montageRequest.interId);
+            (wt = montageHandler).RunOnComplete(_ => ShowMissionStart());
 
             void ShowMissionStart()
             {
                 wt.Clear();
 
-                StartGameOnButton(() => SceneManager.Ins.BackToMainScene(ConstantKey.SCENE.Home));
+                StartGameOnButton(() => SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home));
             }
         }
         
@@ -520,16 +526,16 @@ namespace TomatoFeeding
         {
             WaitToken wt = null;
             
-            var montageRequest = new MontageRequest
+            var montageRequest = new
             {
                 interId = 12
             };
 
-            var montageHandler = MontageManager.Ins.InterstitialAds.Init(montageRequest);
+            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_" + montageRequest.interId);
             
-            montageHandler.OnCloseCb(() => wt.Clear());
+            wt = montageHandler;
             
-            wt = montageHandler.OnShowCompleted(StartReplay).Execute();
+            montageHandler.Done(_ => StartReplay());
 
             void StartReplay()
             {
@@ -537,7 +543,7 @@ namespace TomatoFeeding
 
                 StartGameOnButton(() => jumpScare.FadeOutAsync(.5f), ReplayGame);
                 
-                MelberiaEvent.FinishGame(SceneManager.Ins.CurrentSceneName, "", (float) currentPoint / requestPoint, false);
+                FinishGame(false);
             }
         }
         
@@ -545,24 +551,24 @@ namespace TomatoFeeding
         {
             WaitToken wt = null;
             
-            var montageRequest = new MontageRequest
+            var montageRequest = new
             {
                 interId = 12
             };
 
-            var montageHandler = MontageManager.Ins.InterstitialAds.Init(montageRequest);
+            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_" + montageRequest.interId);
             
-            montageHandler.OnCloseCb(() => wt.Clear());
+            wt = montageHandler;
             
-            wt = montageHandler.OnShowCompleted(StartGoHome).Execute();
+            montageHandler.Done(_ => StartGoHome());
             
             void StartGoHome()
             {
                 wt.Clear();
                 
-                StartGameOnButton(() => SceneManager.Ins.BackToMainScene(ConstantKey.SCENE.Home));
+                StartGameOnButton(() => SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home));
                 
-                MelberiaEvent.FinishGame(SceneManager.Ins.CurrentSceneName, "", (float) currentPoint / requestPoint, false);
+                FinishGame(false);
             }
         }
         
@@ -575,22 +581,22 @@ namespace TomatoFeeding
         {
             WaitToken wt = null;
             
-            var montageRequest = new MontageRequest
+            var montageRequest = new
             {
                 interId = 12
             };
 
-            var montageHandler = MontageManager.Ins.InterstitialAds.Init(montageRequest);
+            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_" + montageRequest.interId);
             
-            montageHandler.OnCloseCb(() => wt.Clear());
+            wt = montageHandler;
             
-            wt = montageHandler.OnShowCompleted(StartGoHome).Execute();
+            montageHandler.Done(_ => StartGoHome());
             
             void StartGoHome()
             {
                 wt.Clear();
                 
-                StartGameOnButton(() => SceneManager.Ins.BackToMainScene(ConstantKey.SCENE.Home));
+                StartGameOnButton(() => SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home));
             }
         }
         
@@ -600,14 +606,14 @@ namespace TomatoFeeding
 
         private void UseFlashLight(string itemId)
         {
-            MelberiaManager.Ins.MissionItemSys.UseHint(ItemUsage.Fesst,DesignModeType.Tomato,1,0);
+            AnalyticHelper.LogEvent(Analytic.LogUseHint(itemId));
             missionItemManager.UseItem(itemId);
             tomatoCharacter.MonsterTell().AppendDelayCb(0.5f, 4f, tomatoCharacter.PlayFoodCorrectedAnim);
             
             for (var index = 0; index < foodPicker.foodDatas.Length; index++)
             {
                 var foodData = foodPicker.foodDatas[index];
-                if (foodData.identity == foodPicked.identity)
+                if (foodData.food.mission == MissionType.NONE && foodData.food.gameObject.activeSelf)
                 {
                     foodData.food.Hover(true);
                     break;
@@ -622,7 +628,7 @@ namespace TomatoFeeding
         
         private void UseScissor(string itemId)
         {
-            MelberiaManager.Ins.MissionItemSys.UseHint(ItemUsage.Fesst,DesignModeType.Tomato,1,0);
+            AnalyticHelper.LogEvent(Analytic.LogUseHint(itemId));
             
             missionItemManager.UseItem(itemId);
             tomatoCharacter.MonsterTell().Cb(tomatoCharacter.PlayFoodCorrectedAnim);
@@ -631,7 +637,7 @@ namespace TomatoFeeding
             {
                 var foodData = foodPicker.foodDatas[index];
                 
-                if (foodData.food.ident == foodPicked.ident)
+                if (foodData.food.mission != MissionType.NONE && foodData.food.gameObject.activeSelf)
                 {
                     foodData.food.gameObject.SetActive(false);
                     break;
@@ -641,7 +647,7 @@ namespace TomatoFeeding
         
         private void UseSpecialFood(string itemId)
         {
-            MelberiaManager.Ins.MissionItemSys.UseHint(ItemUsage.Special,DesignModeType.Tomato,1,0);
+            AnalyticHelper.LogEvent(Analytic.LogUseHint(itemId));
             missionItemManager.UseItem(itemId);
 
             missionItemManager.TurnOn();
@@ -650,7 +656,7 @@ namespace TomatoFeeding
             {
                 var foodData = foodPicker.foodDatas[index];
                 
-                if (foodData.food.ident == foodPicked.ident)
+                if (foodData.food.mission != MissionType.NONE && foodData.food.gameObject.activeSelf)
                 {
                     foodData.food.gameObject.SetActive(false);
                     break;
@@ -768,35 +774,35 @@ namespace TomatoFeeding
 
         private void ReplayGame()
         {
-            this.Call(() => SceneManager.Ins.ReplayScene(ConstantKey.SCENE.MiniGame, SceneAction.Clear), 0.25f);
+            MonoManager.Invoke(0.25f, () => ReplayScene(ConstantKey.SCENE.MiniGame));
         }
 
         private void PlayNextLevel()
         {
             WaitToken wt = null;
             
-            var montageRequest = new MontageRequest();
+            var montageRequest = new { interId = 0 };
 
-            var montageHandler = MontageManager.Ins.InterstitialAds.Init(montageRequest);
-            montageHandler.OnCloseCb(() => wt.Clear());
-            wt = montageHandler.OnShowCompleted(StartNextPoint).Execute();
+            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_" + montageRequest.interId);
+            wt = montageHandler;
+            montageHandler.Done(_ => StartNextPoint());
             
             void StartNextPoint()
             {
                 wt.Clear();
                 
                 
-                var config = AssetsManager.Ins.Get<TomatoConfig>("Assets/Configs/Variants/TomatoConfig.asset");
+                var config = TomatoConfig.Load();
                 
                 void ShowMayday()
                 {
                     var mayday = VelvaLin.WindowSystem.WindowManager.OpenWindow<MaydayPopup>()
-                        .SetTitle(LevelManager.Ins.HaveModeGroup(ItemUsage.TomatoMaydayLevel) ? "popup.mayday.level.special.mission" : "popup.mayday.level.special")
+                        .SetTitle(currentMissionType == MissionType.MAGIC ? "popup.mayday.level.special.mission" : "popup.mayday.level.special")
                         .Dim(false);
 
                     mayday.OnCompleted(() =>
                     {
-                        SceneManager.Ins.BackToMainScene(ConstantKey.SCENE.Home);
+                        SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home);
                     });
                 }
                 
@@ -821,13 +827,13 @@ namespace TomatoFeeding
 
                 StartGameOnButton(ClearBalls, () =>
                 {
-                    AudioControl.Ins.Stop();
+                    AudioManager.Instance.StopAllSounds();
                 
                     textLevel.SetText($"Lv.{currentLevel}");
                     
                     tomatoCharacter.Restore();
                     
-                    mainGraph.ChangeState("make_request");
+                    StartLevel();
                 });
             }
         }

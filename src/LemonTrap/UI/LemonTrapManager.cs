@@ -3,12 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using Lemon;
 using LemonTrap.GameDataTable;
-using TabSystem.VelvaLinTabSystem.Runtime.Android;
+using DataSystem.Money;
 using UnityEngine;
 using UnityEngine.UI;
 using VelvaLin.AdsSystem;
 using VelvaLin.SaveGameSystem;
-using VelvaLinAdsSystem.Runtime.Unity;
+using VelvaLin.AudioSystem;
 using Image = UnityEngine.UI.Image;
 using Button = UnityEngine.UI.Button;
 using Random = UnityEngine.Random;
@@ -21,7 +21,11 @@ namespace LemonTrap.UI
         [SerializeField] private Button helpButton;
         [SerializeField] private PlayerMove playerMove;
         [SerializeField] private Image overlayRed;
-        private List<GameObject> allTrapLive;
+        private List<GameObject> allTrapLive => trapsSpawned.FindAll(trap => trap != null);
+        private readonly List<GameObject> trapsSpawned = new List<GameObject>();
+        private LemonTrapTable levelConfig => LemonTrapTable.Instance;
+        [SerializeField] private ThemeGame themeCurrent;
+        [SerializeField] private GameObject buttonReplay, screenWin, screenWinIncentify, screenLose, screenLoseIncentify, screenHomeIncentify;
         public SpriteRenderer bg;
         private int currentTime;
         
@@ -73,15 +77,17 @@ namespace LemonTrap.UI
             Debug.Log(String.Join("__",levelConfig.trapLevels));
             Debug.Log("level config 3: " + levelConfig.trapLevels[0] + ", level config 6: "+levelConfig.trapLevels[1]+ ", level config 9: "+levelConfig.trapLevels[2]);
             var trapIdCurrent = levelConfig.trapLevels[0];
-            if (gameSession.Level.CurrentValue >= 9) 
+            if (LemonTrapDI.GetCurrentWave() >= 9) 
                 trapIdCurrent = levelConfig.trapLevels[2];
-            else if (gameSession.Level.CurrentValue >= 6)
+            else if (LemonTrapDI.GetCurrentWave() >= 6)
                 trapIdCurrent = levelConfig.trapLevels[1];
             
             trapConfigCurrent = LemonTrapTable.Instance.GetTable(new int[] { trapIdCurrent })[0];
+            maxTime = Mathf.RoundToInt(Random.Range(trapConfigCurrent.TimeFrom, trapConfigCurrent.TimeTo));
+            PlayerPrefs.SetInt("WinLemonTrap", 0);
             base.StartGame();
-            GameWrapper.StartCoroutineEx(TimeCount());
-            GameWrapper.StartCoroutineEx(TrapInstantiate());
+            StartCoroutine(TimeCount());
+            StartCoroutine(TrapInstantiate());
         }
 
         private IEnumerator TimeCount()
@@ -90,14 +96,17 @@ namespace LemonTrap.UI
             {
                 CurrentTime += 1;
 
-                if (gameSession.GameState.CurrentValue != GameState.Play)
+                if (LemonGameState != LemonState.PLAY)
                 {
-                    yield return new WaitUntil(() => gameSession.GameState.CurrentValue == GameState.Play);
+                    yield return new WaitUntil(() => LemonGameState == LemonState.PLAY);
                     CurrentTime = 0;
                 }
+                timeText.text = (maxTime + 1 - CurrentTime).ToString();
                 yield return new WaitForSecondsRealtime(1f);
                 Debug.Log(CurrentTime);
             }
+            if (LemonGameState == LemonState.PLAY)
+                OnWin();
         }
 
         private IEnumerator TrapInstantiate()
@@ -108,13 +117,13 @@ namespace LemonTrap.UI
                 yield return new WaitForSecondsRealtime(delay);
                 if (allTrapLive == null || allTrapLive.Count <= 1)
                 {
-                    if (gameSession.GameState.CurrentValue == GameState.Play &&
-                        !gameSession.PlayWin.CurrentValue)
+                    if (LemonGameState == LemonState.PLAY &&
+                        CurrentTime <= maxTime)
                     {
                         while (true)
                         {
-                            if (gameSession.GameState.CurrentValue != GameState.Play ||
-                                gameSession.PlayWin.CurrentValue)
+                            if (LemonGameState != LemonState.PLAY ||
+                                CurrentTime > maxTime)
                             {
                                 yield break;
                             }
@@ -138,8 +147,8 @@ namespace LemonTrap.UI
 
                             if (rand < trapConfigCurrent.TrapKnife)
                             {
-                                GameWrapper.spawnerTrap.SpawnTrap(PoolItemType.TrapKnife1Item);
-                                SoundManager.PlayOneShot("3/KitaArrow");
+                                SpawnTrap(PoolItemType.TrapKnife1Item);
+                                AudioManager.Instance.PlaySfx(Resources.Load<AudioAsset>("3/KitaArrow"));
                                 break;
                             }
 
@@ -147,8 +156,8 @@ namespace LemonTrap.UI
 
                             if (rand < trapConfigCurrent.TrapMeteorite)
                             {
-                                GameWrapper.spawnerTrap.SpawnTrap(PoolItemType.Trap_meteorite_itemItem, 0);
-                                SoundManager.PlayOneShot("3/KitaThunder");
+                                SpawnTrap(PoolItemType.Trap_meteorite_itemItem);
+                                AudioManager.Instance.PlaySfx(Resources.Load<AudioAsset>("3/KitaThunder"));
                                 break;
                             }
 
@@ -156,7 +165,7 @@ namespace LemonTrap.UI
 
                             if (rand < trapConfigCurrent.TrapSaw)
                             {
-                                GameWrapper.spawnerTrap.SpawnTrap(PoolItemType.TrapRawItem);
+                                SpawnTrap(PoolItemType.TrapRawItem);
                                 break;
                             }
 
@@ -164,7 +173,7 @@ namespace LemonTrap.UI
 
                             if (rand < trapConfigCurrent.TrapFire)
                             {
-                                GameWrapper.spawnerTrap.SpawnTrap(PoolItemType.TrapFireItem);
+                                SpawnTrap(PoolItemType.TrapFireItem);
                                 break;
                             }
 
@@ -172,7 +181,7 @@ namespace LemonTrap.UI
 
                             if (rand < trapConfigCurrent.TrapLaser)
                             {
-                                GameWrapper.spawnerTrap.SpawnTrap(PoolItemType.TrapLaserItem);
+                                SpawnTrap(PoolItemType.TrapLaserItem);
                                 break;
                             }
 
@@ -181,8 +190,8 @@ namespace LemonTrap.UI
                     }
                     else
                     {
-                        yield return new WaitUntil(() => gameSession.GameState.CurrentValue == GameState.Play &&
-                                                         !gameSession.PlayWin.CurrentValue);
+                        yield return new WaitUntil(() => LemonGameState == LemonState.PLAY &&
+                                                         CurrentTime <= maxTime);
                     }
                 }
                 else
@@ -192,9 +201,15 @@ namespace LemonTrap.UI
             }
         }
 
+        /// <summary>Spawns a trap from its pool and counts it live.</summary>
+        private void SpawnTrap(PoolItemType poolItemType)
+        {
+            trapsSpawned.Add(PoolExtensions.FindPool(poolItemType.ToString()).Spawn(null, false));
+        }
+
         public void SetColorBg()
         {
-            switch (GameWrapper.spawnerTrap.themeCurrent)
+            switch (themeCurrent)
             {
                 case ThemeGame.Wind:
                     bg.color = Color.blue;
@@ -234,15 +249,16 @@ namespace LemonTrap.UI
             screenHomeIncentify.GetComponent<CanvasGroup>().interactable = false;
             
             StartCoroutine(DelayReStart());
-            AdsAgent.ShowLemonStoreInterstitial(IsWinSaved());
+            PlayerPrefs.SetInt("WinLemonTrap", 1);
+            AdsManager.Interstitial.Show(null, "LemonTrap", IsWinSaved() ? "win" : "lose");
         }
 
         public override void OnLose()
         {
             base.OnLose();
             
-            SoundManager.SetReverbPreset("LoseSound");
-            SoundManager.PlayOneShot("TRAP/End");
+            AudioManager.Instance.StopAllSounds();
+            AudioManager.Instance.PlaySfx(Resources.Load<AudioAsset>("TRAP/End"));
             
             buttonReplay.SetActive(false);
             
@@ -261,7 +277,18 @@ namespace LemonTrap.UI
             screenHomeIncentify.GetComponent<CanvasGroup>().interactable = false;
             
             StartCoroutine(DelayReStart());
-            AdsAgent.ShowLemonStoreInterstitial(OnRewardedAdFinished);
+            AdsManager.Interstitial.Show(null, "LemonTrap", "lose");
+        }
+
+        /// <summary>The traps left burst one after another.</summary>
+        private IEnumerator START_WIN()
+        {
+            foreach (var trap in allTrapLive)
+            {
+                if (trap != null)
+                    trap.GetComponent<TrapBase>().DestroyTrap();
+                yield return new WaitForSeconds(0.1f);
+            }
         }
 
         private IEnumerator DelayReStart()
@@ -273,14 +300,14 @@ namespace LemonTrap.UI
         public override void BackToHome()
         {
             bool isWin = PlayerPrefs.GetInt("WinLemonTrap") == 1;
-            UIManager.instance.HomeShow();
+            base.BackToHome();
             gameObject.SetActive(false);
             
-            UIManager.instance.homeScreen.coin.InGameUpdateMoney(1, gameSession.costCoinInGame.Value);
-            gameSession.costCoinInGame.Value = 0;
+            MoneyDI.PlusMoney(MoneyType.Coin, rewardBonus, "LemonTrap", "in_game");
+            rewardBonus = 0;
             
             if(isWin)
-                gameSession.Level.Value = gameSession.Level.CurrentValue + 1;
+                LemonTrapDI.UpWaveData();
         }
         
         private bool IsWinSaved()
@@ -292,11 +319,11 @@ namespace LemonTrap.UI
         {
             if (wt.GetResult.Success)
             {
-                OnWin();
+                OnContinuePlayGame();
             }
             else
             {
-                TabSystemAndroid.FinishGame(0);
+                BackToHome();
             }
         }
     }

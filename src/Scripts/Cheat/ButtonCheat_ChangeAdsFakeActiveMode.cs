@@ -1,7 +1,7 @@
 using TMPro;
 using UnityEngine;
 using VelvaLin.AdsSystem.AdsServices.Fake;
-using VelvaLin.AdsSystem.CoreServices;
+using DataSystem.Ads;
 
 
 namespace CheatSystem
@@ -13,7 +13,7 @@ namespace CheatSystem
 
         private void OnEnable()
         {
-            FakeAdsActiveMode activeMode = FakeAdsService.instance.activeMode;
+            FakeAdsActiveMode activeMode = FakeAdsService.instance.ActiveMode;
 
             UpdateTextButton(activeMode);
         }
@@ -21,22 +21,25 @@ namespace CheatSystem
 
         private void UpdateTextButton(FakeAdsActiveMode activeMode)
         {
-            textButton.text = $"Change Fake Ads Active Mode (Now '{activeMode.ToString()[..^4]}')";
+            textButton.text = $"Change Fake Ads Active Mode (Now '{activeMode.ToString()}')";
         }
         //--------------------------------------------------------------------------------------\\
 
         protected override void Button_OnClick()
         {
-            FakeAdsActiveMode currentAdsMode = FakeAdsService.instance.activeMode;
+            FakeAdsActiveMode currentAdsMode = FakeAdsService.instance.ActiveMode;
             FakeAdsActiveMode nextAdsMode;
 
             switch (currentAdsMode)
             {
-                case FakeAdsActiveMode.Active:
-                    nextAdsMode = FakeAdsActiveMode.Deactive;
+                case FakeAdsActiveMode.Off:
+                    nextAdsMode = FakeAdsActiveMode.On;
                     break;
-                case FakeAdsActiveMode.Deactive:
-                    nextAdsMode = FakeAdsActiveMode.Active;
+                case FakeAdsActiveMode.On:
+                    nextAdsMode = FakeAdsActiveMode.OnlyOnEditor;
+                    break;
+                case FakeAdsActiveMode.OnlyOnEditor:
+                    nextAdsMode = FakeAdsActiveMode.Off;
                     break;
 
                 //throws

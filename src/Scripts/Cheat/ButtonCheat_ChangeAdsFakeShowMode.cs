@@ -1,7 +1,7 @@
 using TMPro;
 using UnityEngine;
 using VelvaLin.AdsSystem.AdsServices.Fake;
-using VelvaLin.AdsSystem.CoreServices;
+using DataSystem.Ads;
 
 
 namespace CheatSystem
@@ -13,7 +13,7 @@ namespace CheatSystem
 
         private void OnEnable()
         {
-            FakeAdsShowMode showMode = FakeAdsService.instance.showMode;
+            FakeAdsShowMode showMode = FakeAdsService.instance.ShowMode;
 
             UpdateTextButton(showMode);
         }
@@ -21,25 +21,22 @@ namespace CheatSystem
 
         private void UpdateTextButton(FakeAdsShowMode showMode)
         {
-            textButton.text = $"Change Fake Ads Show Mode (Now '{showMode.ToString()[..^4]}')";
+            textButton.text = $"Change Fake Ads Show Mode (Now '{showMode.ToString()}')";
         }
         //--------------------------------------------------------------------------------------\\
 
         protected override void Button_OnClick()
         {
-            FakeAdsShowMode currentAdsMode = FakeAdsService.instance.showMode;
+            FakeAdsShowMode currentAdsMode = FakeAdsService.instance.ShowMode;
             FakeAdsShowMode nextAdsMode;
 
             switch (currentAdsMode)
             {
-                case FakeAdsShowMode.Reward:
-                    nextAdsMode = FakeAdsShowMode.Cancel;
+                case FakeAdsShowMode.Normal:
+                    nextAdsMode = FakeAdsShowMode.Silent;
                     break;
-                case FakeAdsShowMode.Cancel:
-                    nextAdsMode = FakeAdsShowMode.Skip;
-                    break;
-                case FakeAdsShowMode.Skip:
-                    nextAdsMode = FakeAdsShowMode.Reward;
+                case FakeAdsShowMode.Silent:
+                    nextAdsMode = FakeAdsShowMode.Normal;
                     break;
 
                 //throws

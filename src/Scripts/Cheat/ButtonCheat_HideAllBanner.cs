@@ -1,4 +1,4 @@
-using VelvaLin.AdsSystem.AdsServices.Admob;
+using VelvaLin.AdsSystem;
 
 namespace CheatSystem
 {
@@ -6,7 +6,7 @@ namespace CheatSystem
     {
         protected override void Button_OnClick()
         {
-            AdmobBannerService.instance.DestroyAllBanner();
+            AdsManager.Banner.HideAll();
         }
     }
 }

@@ -1,6 +1,6 @@
 using TMPro;
 using UnityEngine;
-using PropertySystem.Table;
+using TomatoCrazy;
 
 
 namespace CheatSystem
@@ -18,7 +18,7 @@ namespace CheatSystem
 
         private void UpdateTextButton()
         {
-            if (TDO.Table_10_Game.IsShowUI_TomatoCrazyMode)
+            if (TomatoCrazyMode.IsShowUI)
                 textButton.text = "Hide Game UI (TomatoCrazyMode)";
             else
                 textButton.text = "Show Game UI (TomatoCrazyMode)";
@@ -27,7 +27,7 @@ namespace CheatSystem
 
         protected override void Button_OnClick()
         {
-            TDO.Table_10_Game.IsShowUI_TomatoCrazyMode = TDO.Table_10_Game.IsShowUI_TomatoCrazyMode == false;
+            TomatoCrazyMode.IsShowUI = TomatoCrazyMode.IsShowUI == false;
 
             UpdateTextButton();
         }

@@ -23,7 +23,7 @@ namespace CheatSystem
 
         protected override void Button_OnClick()
         {
-            Money.Earn(moneyType, amount, new WithdrawCredit() { sender = TransferSender.Cheat });
+            MoneyDI.PlusMoney(moneyType, amount, "cheat", nameof(ButtonCheat_AddMoney));
         }
         //--------------------------------------------------------------------------------------\\
     }

@@ -106,6 +106,7 @@ namespace VelvaLin.AdsSystem
                 HelperCoroutine.Wait(0f, () =>
                 {
                     var waitAdsToken = ((RewardedAdsService)adsReadyData.service).Show(adsReadyData.id, parameters);
+                    AdsManager.TrackRewarded(adsReadyData, waitAdsToken);
                     PhaseEvents.EndShow(placementName);
                     waitAdsToken.SetOnResolveSkipProcessCoroutine(waitToken.ResolveSkipProcessCoroutine);
                     waitAdsToken.SetOnResolveRunImmediate(waitToken.ResolveRunImmediateCoroutine);

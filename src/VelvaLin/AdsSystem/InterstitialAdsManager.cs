@@ -34,6 +34,7 @@ namespace VelvaLin.AdsSystem
 
             IsShowing = true;
             WaitToken<ShowInterstitialResult> waitToken = ((InterstitialAdsService)adsReadyData.service).Show(adsReadyData.id, parameters);
+            AdsManager.TrackInterstitial(adsReadyData, waitToken);
             waitToken.Done(result => IsShowing = false);
             return waitToken;
         }

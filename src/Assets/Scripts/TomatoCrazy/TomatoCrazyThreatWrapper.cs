@@ -26,7 +26,7 @@ namespace TomatoCrazy
             if (bullet == null)
                 return;
 
-            hpData.Data.currentValue = Mathf.Max(0, hpData.Data.currentValue - Mathf.CeilToInt(bullet.damage));
+            hpData.Data.currentValue = Mathf.Max(0, hpData.Data.currentValue - Mathf.RoundToInt(bullet.damage));
         }
 
         private void OnDestroy()

@@ -11,6 +11,7 @@ using TMPro;
 using VelvaLin.AudioSystem;
 using VelvaLin.AdsSystem;
 using VelvaLin.SceneTransitionerSystem;
+using DataSystem;
 
 namespace LemonIQTest.UI
 {
@@ -290,6 +291,7 @@ namespace LemonIQTest.UI
 
         public void OnWin()
         {
+            TrackingDI.IncreaseMiniGameNumberWin(MiniGameId.LemonIQTest);
             knifeButton.gameObject.SetActive(false);
             lemonDieSpineAnim.SetState2();
             lemonSpineAnim.SetDieState();
@@ -306,6 +308,7 @@ namespace LemonIQTest.UI
         }
         public void OnLose()
         {
+            TrackingDI.IncreaseMiniGameNumberLose(MiniGameId.LemonIQTest);
             knifeButton.gameObject.SetActive(false);
 
             if (losePopup)
@@ -326,6 +329,7 @@ namespace LemonIQTest.UI
             PointCount = 0;
             AngryCount = 0;
             currentWrongCount = 0;
+            bgWhenHitKnife.gameObject.SetActive(false);
             StartQuestion();
         }
         private void BackToHome()

@@ -41,7 +41,7 @@ namespace LemonTrap
 		// Token: 0x0600111D RID: 4381 RVA: 0x000705FE8 Offset: 0x705FE8 VA: 0x705FE8 Slot: 5
 		public virtual void PlayerHitTrap()
 		{
-			if (IsIgnoreTrapDrop || !collider.enabled)
+			if (IsIgnoreTrapDrop || !collider.enabled || LemonManager.instance.LemonGameState != LemonState.PLAY)
 			{
 				return;
 			}

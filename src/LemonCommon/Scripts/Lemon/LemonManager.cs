@@ -1,11 +1,18 @@
+using System;
 using System.Collections;
+using DataSystem;
+using DG.Tweening;
 using TMPro;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using VelvaLin.AudioSystem;
+using VelvaLin.SceneTransitionerSystem;
 
 namespace Lemon
 {
+    /// <summary>The shared round of the Lemon mini-games: points and angry marks (the health slider), intro text, music, back button,
+    /// and the win and lose popups, which a derived manager's StartGame, OnWin and OnLose build on.</summary>
     public abstract class LemonManager : MonoBehaviour
     {
         public static LemonManager instance;
@@ -33,9 +40,9 @@ namespace Lemon
         public TextMeshProUGUI timeText;
 
         private LemonState lemonState;
-        private int pointTargets;
+        private int pointTargets = 10;
         private int pointCount;
-        protected int angryMax;
+        protected int angryMax = 3;
         private int angryCount;
         private string introduceString;
         protected AudioSourceController ascBgMusic;
@@ -47,101 +54,160 @@ namespace Lemon
 
         public int PointCount
         {
-            get { return 0; }
-            protected set { }
+            get { return pointCount; }
+            protected set { pointCount = value; pointCountText.text = string.Concat(value, "/", pointTargets); }
         }
 
         public int AngryCount
         {
-            get { return 0; }
-            protected set { }
+            get { return angryCount; }
+            protected set { angryCount = value; angryCountText.text = string.Concat(value, "/", angryMax); healthSlider.value = angryMax - value; }
         }
 
         public string IntroduceString
         {
-            get { return null; }
-            set { }
+            get { return introduceString; }
+            set { introduceString = value; }
         }
 
         public int PointTargets
         {
-            get { return 0; }
-            set { }
+            get { return pointTargets; }
+            set { pointTargets = value; }
         }
 
         public LemonState LemonGameState
         {
-            get { return default(LemonState); }
-            set { }
+            get { return lemonState; }
+            set { lemonState = value; }
         }
 
         public TextMeshProUGUI IntroduceText
         {
-            get { return null; }
+            get { return introduceText; }
         }
 
         public void DoTextScale(TextMeshProUGUI text, string content)
         {
+            text.text = content;
+            text.transform.localScale = Vector3.one * 2;
+            text.transform.DOKill();
+            text.transform.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutBounce);
         }
 
         public void Awake()
         {
+            instance = this;
+            StartCoroutine(DelayAwake());
         }
 
         public virtual void Start()
         {
+            winPopup.SetWhere(lemonGameType.ToString());
+            losePopup.SetWhere(lemonGameType.ToString());
+            winPopup.next = ReplayGame;
+            winPopup.home = BackToHome;
+            losePopup.replay = OnContinuePlayGame;
+            losePopup.home = BackToHome;
         }
 
         protected virtual void OnEnable()
         {
+            backHomeButton.onClick.AddListener(BackToHome);
         }
 
         protected virtual void OnDisable()
         {
+            backHomeButton.onClick.RemoveListener(BackToHome);
+            ascBgMusic?.Stop();
         }
 
+        /// <summary>Resets the counters and the health slider, starts the music once the loading screen is gone, shows the intro text if there is one, then starts the game.</summary>
         public virtual IEnumerator DelayAwake()
         {
-            return null;
+            yield return new WaitForEndOfFrame();
+            LemonGameState = LemonState.NONE;
+            healthSlider.maxValue = angryMax;
+            PointCount = 0;
+            AngryCount = 0;
+            IntroduceString ??= introduceText.text;
+            yield return SceneTransitioner.WaitHideLoading();
+            ascBgMusic = AudioManager.PlayMusic(musicBG);
+            if (!string.IsNullOrEmpty(IntroduceString))
+            {
+                yield return StartIntroduce();
+            }
+            yield return DelayStartGame();
         }
 
         public virtual IEnumerator StartIntroduce()
         {
-            return null;
+            introduceText.gameObject.SetActive(true);
+            DoTextScale(introduceText, IntroduceString);
+            yield return new WaitForSeconds(2f);
+            introduceText.gameObject.SetActive(false);
         }
 
         public virtual IEnumerator DelayStartGame()
         {
-            return null;
+            yield return null;
+            StartGame();
         }
 
         public virtual void StartGame()
         {
+            LemonGameState = LemonState.PLAY;
         }
 
+        /// <summary>A point scored (true) or an angry mark taken (false, one health less); true when that reaches its target.</summary>
         public virtual bool OnPointChange(bool result)
         {
-            return false;
+            if (result)
+            {
+                PointCount += 1;
+                return PointCount >= pointTargets;
+            }
+            AngryCount += 1;
+            return AngryCount >= angryMax;
         }
 
         public virtual void OnWin()
         {
+            LemonGameState = LemonState.WIN;
+            TrackingDI.IncreaseMiniGameNumberWin(Enum.Parse<MiniGameId>("Lemon" + lemonGameType));
+            winPopup.Window.OpenWindow();
         }
 
         public virtual void OnLose()
         {
+            LemonGameState = LemonState.LOSE;
+            TrackingDI.IncreaseMiniGameNumberLose(Enum.Parse<MiniGameId>("Lemon" + lemonGameType));
+            losePopup.Window.OpenWindow();
         }
 
         protected virtual void OnContinuePlayGame()
         {
+            ReplayGame();
         }
 
+        /// <summary>Plays the mini-game again: its scene reloads behind the loading screen.</summary>
         private void ReplayGame()
         {
+            SceneManagement.LoadSceneAndLoadingScreen(SceneManager.GetActiveScene().name);
         }
 
         public virtual void BackToHome()
         {
+            SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home);
+        }
+
+        /// <summary>Destroys the round's enemies: the scene's objects tagged "Enemy".</summary>
+        protected void DestroyAllEnemy()
+        {
+            foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
+            {
+                Destroy(enemy);
+            }
         }
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using GoogleMobileAds.Api;
+using GameItemSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
@@ -38,9 +38,9 @@ namespace TomatoFeeding
 
         public void UpdateUI()
         {
-            TomatoMissionInAppInfo info = TomatoMissionInAppInfo.Get(Id);
-            ImageIcon.sprite = info.Icon;
-            textPrice.text = info.Price;
+            TomatoMissionItemRow info = TomatoMissionItemTable.GetById(Id);
+            ImageIcon.sprite = GameItemTable.GetIcon(Id);
+            textPrice.text = info.Price.ToString();
         }
 
         private void ButtonBuy_OnClick()

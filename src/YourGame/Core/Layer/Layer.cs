@@ -4,5 +4,7 @@ namespace YourGame.Core.Layer
     public static class Layer
     {
         public const string UI = "UI";
+        public const string TOMATO_CHARACTER = "TomatoCharacter";
+        public const string FOOD = "Food";
     }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace TomatoFeeding
 {
-    public class FoodPicker : MonoBehaviour
+    public partial class FoodPicker : MonoBehaviour
     {
         public System.Action<Food> onTouchUpWithFoodPicking;
 

@@ -1,5 +1,5 @@
 using DG.Tweening;
-using EventDispatcher;
+using GameItemSystem;
 using TMPro;
 using UI;
 using UnityEngine;
@@ -27,7 +27,7 @@ namespace TomatoFeeding
         
         private void Start()
         {
-            EventDispatcher.EventDispatcher.AddListener<string>(EventConstant.GameItemChanged, OnGameItemChanged);
+            InventoryDI.OnGameItemChanged.Subscribe(OnGameItemChanged);
             UpdateAmount();
         }
         
@@ -41,7 +41,7 @@ namespace TomatoFeeding
 
         private void UpdateAmount()
         {
-            int amount = TomatoGameData.GetGameItem(itemId);
+            int amount = (int)InventoryDI.GetAmount(itemId);
             textAmount.text = amount.ToString();
         }
         

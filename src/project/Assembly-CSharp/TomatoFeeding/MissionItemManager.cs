@@ -4,14 +4,11 @@ using System.Collections.Generic;
 using UI;
 using UnityEngine;
 using TomatoFeeding;
-using CoreGame;
-using BelleLia.CoreGame;
-using EventDispatcher;
 using UnityEngine.EventSystems;
 
 namespace TomatoFeeding
 {
-    public class MissionItemManager : MonoBehaviour
+    public partial class MissionItemManager : MonoBehaviour
     {
         [SerializeField] private List<MissionItem> listMissionItem;
 
@@ -63,7 +60,7 @@ namespace TomatoFeeding
             if (dishManager.CurrentDish == null)
                 return;
             
-            DishConfig currentDishConfig = GameConfig.Instance.Dish.Of(dishManager.CurrentDish.DishId);
+            Dish currentDishConfig = dishManager.CurrentDish;
             if (currentDishConfig == null)
                 return;
             if (currentDishConfig.TutorialIndex > 0)

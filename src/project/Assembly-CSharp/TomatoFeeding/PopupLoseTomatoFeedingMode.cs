@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using TMPro;
 using UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,9 +13,43 @@ namespace TomatoFeeding
     {
         [SerializeField] private Button buttonReplay;
         [SerializeField] private Button buttonHome;
+        [SerializeField] private TextMeshProUGUI textLevel;
+        [SerializeField] private TextMeshProUGUI textPoint;
+        [SerializeField] private Animator timeline;
 
         public Action replay;
         public Action home;
+
+        private Animator Timeline => timeline;
+
+        public PopupLoseTomatoFeedingMode SetLevel(int level)
+        {
+            textLevel.text = "Lv." + level;
+            return this;
+        }
+
+        public PopupLoseTomatoFeedingMode SetPoint(int point)
+        {
+            textPoint.text = point.ToString();
+            return this;
+        }
+
+        public PopupLoseTomatoFeedingMode SetReplayCb(Action replay)
+        {
+            this.replay = replay;
+            return this;
+        }
+
+        public PopupLoseTomatoFeedingMode SetHomeCb(Action home)
+        {
+            this.home = home;
+            return this;
+        }
+
+        private bool IsTimelineFinished()
+        {
+            return Timeline.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1f;
+        }
         
         protected override void Awake()
         {

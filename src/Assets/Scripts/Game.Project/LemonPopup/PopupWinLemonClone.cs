@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using DataSystem.Constants;
 using DataSystem.Money;
 using Firebase.Analytics;
 using TMPro;
@@ -89,7 +90,7 @@ namespace Lemon
 			noThanksCheck = false;
 			AudioManager.Instance.PlaySfx(soundWin);
 			AudioManager.Instance.PlaySfx(soundCoin);
-			MoneyDI.PlusMoney(MoneyType.Coin, coinRewardBase, whereString, "win");
+			MoneyDI.PlusMoney(MoneyType.Coin, coinRewardBase, ObjectGo.WIN_GAME, nameof(OnWindowOpen));
 			textCoinReward.SetText("+" + coinRewardBase);
 			multipleClock.Initialize(multiRewardValues.Length);
 			buttonMultiRewardByAds.gameObject.SetActive(true);
@@ -126,7 +127,7 @@ namespace Lemon
 					return;
 				}
 				AudioManager.Instance.PlaySfx(soundCoin);
-				MoneyDI.PlusMoney(MoneyType.Coin, (int)(coinRewardBase * multi) - (int)(coinRewardBase * multipleClock.multi), whereString, "multi_reward_ads");
+				MoneyDI.PlusMoney(MoneyType.Coin, (int)(coinRewardBase * multi) - (int)(coinRewardBase * multipleClock.multi), ObjectGo.WIN_GAME, nameof(ButtonMultiRewardByAds_OnClick));
 				multipleClock.ChangeMultiple(multi);
 				textCoinReward.SetText("+" + (int)(coinRewardBase * multi));
 				buttonMultiRewardByAds.gameObject.SetActive(multipleClock.cAutoCount < multiRewardValues.Length - 1);

@@ -211,7 +211,7 @@ public class QuestionUI : UnityEngine.MonoBehaviour {
     }
     public void AnswerButton_OnClick(int id)
     {
-        if (ShowingAnswer || currentRow == null)
+        if (ShowingAnswer)
         {
             return;
         }

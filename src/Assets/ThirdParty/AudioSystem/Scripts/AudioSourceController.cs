@@ -13,6 +13,8 @@ namespace VelvaLin.AudioSystem
         public AudioSource AudioSource { get { return audioSource; } }
         public bool InUse { get { return state != State.Stop; } }
 
+        private void OnDestroy() => AudioSourceControllerPool.RemoveFromPool(this);
+
         private void Update()
         {
             if(state == State.Playing)

@@ -10,6 +10,9 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
 
         public override string ServiceId => id;
 
+        /// <summary>The fake service the ads manager initialised last.</summary>
+        public static FakeAdsService instance { get; private set; }
+
         [Header("Basic")]
         [SerializeField]
         private FakeAdsActiveMode activeMode;
@@ -77,13 +80,16 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
             this.fakeAdsFullScreenUI = this.GetComponentInChildren<FakeAdsFullScreenUI>(true);
             this.fakeAdsBannerUI = this.GetComponentInChildren<FakeAdsBannerUI>(true);
             this.fakeAdsAppOpenUI = this.GetComponentInChildren<FakeAdsAppOpenUI>(true);
-            bool active = this.activeMode == FakeAdsActiveMode.On || ( this.activeMode == FakeAdsActiveMode.OnlyOnEditor && Application.isEditor );
-            return new WaitToken<bool>(active);
+            instance = this;
+            return new WaitToken<bool>(this.IsActive);
         }
+
+        /// <summary>On, or only on editor in the editor: an inactive fake service has no ad ready.</summary>
+        public bool IsActive => this.activeMode == FakeAdsActiveMode.On || ( this.activeMode == FakeAdsActiveMode.OnlyOnEditor && Application.isEditor );
 
         public bool IsReady ( ) => this.Initialized;
 
-        internal bool IsLoaded ( SubAdsService service, string placementName ) => this.loadedPlacements.Contains(service.GetPlacement(placementName));
+        internal bool IsLoaded ( SubAdsService service, string placementName ) => this.IsActive && this.loadedPlacements.Contains(service.GetPlacement(placementName));
 
         /// <summary>A fake ad loads for the delay, then is ready until shown.</summary>
         internal void Load ( SubAdsService service, string placementName, float delay )
@@ -99,6 +105,7 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
             {
                 service.SetLoading(placementName, false);
                 this.loadedPlacements.Add(placement);
+                VelvaLin.AdsSystem.AdsManager.NotifyLoaded(service, placementName);
             });
         }
 

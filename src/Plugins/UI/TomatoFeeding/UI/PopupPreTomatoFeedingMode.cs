@@ -23,7 +23,7 @@ namespace TomatoFeeding.UI
                 bool canPlay = IsCanPlayLevel(levelIndex);
                 buttonMiniGameLevel.IsLocked = !canPlay;
 
-                buttonMiniGameLevel.textLevel.text = (levelIndex + 1).ToString();
+                buttonMiniGameLevel.level = levelIndex + 1;
             }
         }
         
@@ -36,6 +36,11 @@ namespace TomatoFeeding.UI
         
         //--------------------Function-----------------------
 
+        private bool IsCanPlayLevel(int levelIndex)
+        {
+            return levelIndex <= TomatoFeedingModeDI.LEVEL_UNLOCKED;
+        }
+
         private void ButtonLevel_OnClick(ButtonMiniGameLevel button)
         {
             VelvaLin.WindowSystem.WindowManager.OpenWindow("LoadingAnim");
@@ -45,8 +50,8 @@ namespace TomatoFeeding.UI
             TomatoFeedingModeInfo info = TomatoFeedingModeInfo.Create(levelSelected);
             TomatoFeedingModeDI.LEVEL_SELECTED = levelSelected;
             
-            UIManager.Ins.HideCurrentScreen();
-            UIManager.Ins.OpenScreen(nameof(ScreenTomatoFeedingMode_3d), info);
+            window.CloseWindow();
+            FindObjectOfType<TomatoFeedingMode>().OpenScreen(info);
         }
     }
 }

@@ -1,5 +1,6 @@
 using VelvaLin.SaveGameSystem;
 using VelvaLin.RxSystem;
+using VelvaLin.AdsSystem.AdsServices.Fake;
 
 namespace DataSystem.Ads
 {
@@ -23,6 +24,20 @@ namespace DataSystem.Ads
             SG.root["adRemoval"] = status;
             
             onRemoveAdsForeverChanged.Send(new RemoveAdsForeverChangedData(status));
+        }
+
+        /// <summary>The fake ads service's active mode (off: it has no ad ready).</summary>
+        public static FakeAdsActiveMode ActiveMode
+        {
+            get => FakeAdsService.instance.ActiveMode;
+            set => FakeAdsService.instance.ActiveMode = value;
+        }
+
+        /// <summary>The fake ads service's show mode (silent: its full-screen ads end as finished, unseen).</summary>
+        public static FakeAdsShowMode ShowMode
+        {
+            get => FakeAdsService.instance.ShowMode;
+            set => FakeAdsService.instance.ShowMode = value;
         }
     }
 }

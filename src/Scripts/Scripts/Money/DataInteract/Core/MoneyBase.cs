@@ -37,7 +37,7 @@ namespace DataSystem.Money
         public enum Destination { NONE = 0, PLAYER = 1, OUTSIDE = 2, SHOP_ITEM = 4 }
         public MoneyType type => moneyType;
         public decimal count => amount;
-        public string objectGo => where;
+        public string objectGo => where ?? "";
         public string tag => reason;
         public Destination from => transactionType == MoneyTransactionType.Plus ? Destination.OUTSIDE : Destination.PLAYER;
         public Destination to => transactionType == MoneyTransactionType.Plus ? Destination.PLAYER : Destination.NONE;
