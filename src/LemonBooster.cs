@@ -32,6 +32,8 @@ namespace LemonInvaders
             buttonAddKnife.onClick.AddListener(OnClick_btnAddKnife);
             buttonUpgrade.onClick.AddListener(OnClick_btnUpgade);
             buttonFindWay.onClick.AddListener(OnClick_btnFindWay);
+            slowTimeCountText.text = slowTime.ToString();
+            upgradeTimeCountText.text = upgradeTime.ToString();
         }
         private void OnClick_btnSnow()
         {
@@ -46,7 +48,7 @@ namespace LemonInvaders
                 AdsManager.instance.ShowRewarded(new RewardedCallback((error) =>
                 {
                     AdsManager.instance.GiveRewardForRewardedVideo();
-                    UpgradeRow upgradeRow = GameDataTable.instance.GetData<UpgradeRow>(DataTableName.UpgradeRow, 5);
+                    UpgradeRow upgradeRow = UpgradeTable.GetById(5);
 
                     slowTime += upgradeRow.value;
                     slowTimeCountText.text = slowTime.ToString();
@@ -56,12 +58,14 @@ namespace LemonInvaders
         private void ApplySlow()
         {
             usedSlow = true;
+            UI.LemonInvadersManager.Instance.EnemySpeedScale = 0.5f;
             StartCoroutine(SlowWaitTime());
         }
         private IEnumerator SlowWaitTime()
         {
             WaitForSeconds waitTime = new WaitForSeconds(LemonManager.instance.timePlay * 0.25f);
             yield return waitTime;
+            UI.LemonInvadersManager.Instance.EnemySpeedScale = 1f;
             usedSlow = false;
         }
         private void OnClick_btnAddKnife()
@@ -77,7 +81,7 @@ namespace LemonInvaders
                 AdsManager.instance.ShowRewarded(new RewardedCallback((error) =>
                 {
                     AdsManager.instance.GiveRewardForRewardedVideo();
-                    UpgradeRow upgradeRow = GameDataTable.instance.GetData<UpgradeRow>(DataTableName.UpgradeRow, 2);
+                    UpgradeRow upgradeRow = UpgradeTable.GetById(2);
 
                     upgradeTime += upgradeRow.value;
                     upgradeTimeCountText.text = upgradeTime.ToString();
@@ -105,7 +109,7 @@ namespace LemonInvaders
                     AdsManager.instance.ShowRewarded(new RewardedCallback((error) =>
                     {
                         AdsManager.instance.GiveRewardForRewardedVideo();
-                        UpgradeRow upgradeRow = GameDataTable.instance.GetData<UpgradeRow>(DataTableName.UpgradeRow, 6);
+                        UpgradeRow upgradeRow = UpgradeTable.GetById(6);
 
                         upgradeTime += upgradeRow.value;
                         upgradeTimeCountText.text = upgradeTime.ToString();

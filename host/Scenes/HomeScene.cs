@@ -27,18 +27,20 @@ namespace Host
             Host.Build.Set(menu, "buttonPlay", Button("Play", menu.transform));
             Host.Build.Set(menu, "animBG", new GameObject[0]);
 
-            var setting = Popup<PopupSetting>(canvas, out var settingWindow, out var settingContent, 0.3f);
+            var setting = Host.Build.Popup<PopupSetting>(canvas, out var settingContent, 0.3f, register: true);
+            var settingWindow = setting.GetComponent<Window>();
             Host.Build.Set(setting, "textVersion", Host.Build.Rect("Version", settingContent, 400, 60).gameObject.AddComponent<TextMeshProUGUI>());
             Button("Close", settingContent).onClick.AddListener(settingWindow.CloseWindow);
             AudioSetup.SettingControls(settingContent);
 
-            var player = Popup<PopupSelectPlayer>(canvas, out _, out var playerContent, 0.3f);
+            var player = Host.Build.Popup<PopupSelectPlayer>(canvas, out var playerContent, 0.3f, register: true);
             playerContent.gameObject.AddComponent<CanvasGroup>();
             Host.Build.Set(player, "buttonCharacterTomato", Button("Tomato", playerContent));
             Host.Build.Set(player, "buttonCharacterLemon", Button("Lemon", playerContent));
             Host.Build.Set(player, "buttonBack", Button("Back", playerContent));
 
-            var tomato = Popup<PopupSelectTomatoMiniGame>(canvas, out var tomatoWindow, out var tomatoContent, 0f);
+            var tomato = Host.Build.Popup<PopupSelectTomatoMiniGame>(canvas, out var tomatoContent, 0f, register: true);
+            var tomatoWindow = tomato.GetComponent<Window>();
             Host.Build.Set(tomato, "buttonTomatoFeeding", Button("Feeding", tomatoContent));
             Host.Build.Set(tomato, "buttonTomatoCrazy", Button("Crazy", tomatoContent));
             Host.Build.Set(tomato, "buttonTomatoJigsaw", Button("Jigsaw", tomatoContent));
@@ -47,44 +49,18 @@ namespace Host
                 Host.Build.Rect("Item" + i, items, 300, 200, -300 + 300 * (i % 3), 500 - 200 * (i / 3)).gameObject.AddComponent<Image>();
             tomatoWindow.targetCloseWindow = items;
 
-            var lemon = Popup<PopupSelectLemonsMiniGame>(canvas, out _, out var lemonContent, 0f);
+            var lemon = Host.Build.Popup<PopupSelectLemonsMiniGame>(canvas, out var lemonContent, 0f, register: true);
             Host.Build.Set(lemon, "buttonLemonIQ", Button("IQTest", lemonContent));
             Host.Build.Set(lemon, "buttonLemonTrap", Button("Trap", lemonContent));
             Host.Build.Set(lemon, "buttonLemonInvaders", Button("Invaders", lemonContent));
+
+            CheatSetup.Home();
 
             if (SceneTransitioner.Default == null)
                 LoadingScreen();
         }
 
-        /// <summary>A closed popup (inactive until opened) with its Window fading a CanvasGroup, its content as the window's target, registered under its class name.</summary>
-        static T Popup<T>(RectTransform canvas, out Window window, out RectTransform content, float duration) where T : MonoBehaviour
-        {
-            var rect = Host.Build.Rect(typeof(T).Name, canvas, 1080, 1920);
-            rect.gameObject.SetActive(false);
-            window = WindowOf(rect, duration);
-            content = Host.Build.Rect("Content", rect, 1080, 1920);
-            window.targetOpenWindow = content;
-            window.targetCloseWindow = content;
-            var popup = rect.gameObject.AddComponent<T>();
-            Host.Build.Set(popup, "window", window);
-            var register = canvas.gameObject.AddComponent<AddToWindowManagerRuntime>();
-            Host.Build.Set(register, "windowName", typeof(T).Name);
-            Host.Build.Set(register, "window", window);
-            return popup;
-        }
 
-        static Window WindowOf(RectTransform rect, float duration)
-        {
-            var fade = rect.gameObject.AddComponent<WindowAnimDOTweenFade>();
-            fade.canvasGroup = rect.gameObject.AddComponent<CanvasGroup>();
-            var window = rect.gameObject.AddComponent<Window>();
-            Host.Build.Set(window, "openDuration", duration);
-            Host.Build.Set(window, "closeDuration", duration);
-            Host.Build.Set(window, "disableWhenClosed", true);
-            Host.Build.Set(window, "windowAnim", fade);
-            Host.Build.Set(window, "firstAction", new FirstAction { firstActionType = FirstActionType.NONE });
-            return window;
-        }
 
         static Button Button(string name, Transform parent)
         {
@@ -101,7 +77,7 @@ namespace Host
             root.GetComponent<Canvas>().sortingOrder = 100;
             var rect = Host.Build.Rect("Loading", root, 1080, 1920);
             rect.gameObject.SetActive(false);
-            var window = WindowOf(rect, 0.2f);
+            var window = Host.Build.Window(rect, 0.2f);
             var background = Host.Build.Rect("Background", rect, 1080, 1920).gameObject.AddComponent<Image>();
             var bar = Host.Build.Rect("Bar", rect, 800, 40).gameObject.AddComponent<Image>();
             var barTarget = bar.gameObject.AddComponent<ProgressTargetImage>();

@@ -38,7 +38,7 @@ namespace Host
         public static void Popups(MonoBehaviour manager, RectTransform canvas, LemonGameType type)
         {
             var name = type.ToString().ToLowerInvariant();
-            var win = Popup<PopupWinLemonClone>(canvas, out var winContent);
+            var win = B.Popup<PopupWinLemonClone>(canvas, out var winContent);
             B.Set(win, "coinRewardBase", 100);
             B.Set(win, "textCoinReward", Text("TextCoinReward", winContent, "", 0, 400));
             B.Set(win, "coinDisplayer", MoneySetup.CoinDisplay(winContent));
@@ -55,7 +55,7 @@ namespace Host
             B.Set(win, "soundCoin", AudioSetup.Asset(name + "_coin", "SFX"));
             B.Set(manager, "winPopup", win);
 
-            var lose = Popup<PopupLoseLemonClone>(canvas, out var loseContent);
+            var lose = B.Popup<PopupLoseLemonClone>(canvas, out var loseContent);
             B.Set(lose, "lemonGameType", type);
             Text("TextLose", loseContent, "The lemon is gone!", 0, 400);
             var panelRevive = B.Rect("PanelAdsRevive", loseContent, 1080, 500, 0, -300);
@@ -105,26 +105,5 @@ namespace Host
             return clock;
         }
 
-        /// <summary>A closed popup (inactive until opened): a Window fading a CanvasGroup, over a dark background, with its content.</summary>
-        static T Popup<T>(RectTransform parent, out RectTransform content) where T : PopupBase
-        {
-            var rect = B.Rect(typeof(T).Name, parent, 1080, 1920);
-            rect.gameObject.SetActive(false);
-            rect.gameObject.AddComponent<Image>().sprite = Sprite.Blank("popup_dim");
-            var fade = rect.gameObject.AddComponent<WindowAnimDOTweenFade>();
-            fade.canvasGroup = rect.gameObject.AddComponent<CanvasGroup>();
-            var window = rect.gameObject.AddComponent<Window>();
-            B.Set(window, "openDuration", 0.3f);
-            B.Set(window, "closeDuration", 0.3f);
-            B.Set(window, "disableWhenClosed", true);
-            B.Set(window, "windowAnim", fade);
-            B.Set(window, "firstAction", new FirstAction { firstActionType = FirstActionType.NONE });
-            content = B.Rect("Content", rect, 1080, 1920);
-            window.targetOpenWindow = content;
-            window.targetCloseWindow = content;
-            var popup = rect.gameObject.AddComponent<T>();
-            B.Set(popup, "window", window);
-            return popup;
-        }
     }
 }

@@ -121,13 +121,13 @@ namespace Host
             B.Set(jumpScare, "animations", new DG.Tweening.DOTweenAnimation[0]);
             B.Set(mode, "jumpScare", jumpScare);
 
-            var popupLose = Popup<PopupLoseTomatoCrazyMode>(canvas, out var loseContent);
+            var popupLose = B.Popup<PopupLoseTomatoCrazyMode>(canvas, out var loseContent);
             B.Set(popupLose, "textCoin", Text("TextLoseCoin", loseContent, "", 0, 300));
             B.Set(popupLose, "buttonReplay", MoneySetup.Button("Replay", loseContent, "Replay", 0));
             B.Set(popupLose, "buttonHome", MoneySetup.Button("Home", loseContent, "Home", -200));
             B.Set(mode, "popupLose", popupLose);
 
-            var popupWin = Popup<PopupWinTomatoCrazyMode>(canvas, out var winContent);
+            var popupWin = B.Popup<PopupWinTomatoCrazyMode>(canvas, out var winContent);
             B.Set(popupWin, "textCoin", Text("TextWinCoin", winContent, "", 0, 400));
             B.Set(popupWin, "textBullet", Text("TextWinBullet", winContent, "", 0, 300));
             B.Set(popupWin, "textPlayingTime", Text("TextWinTime", winContent, "", 0, 200));
@@ -139,6 +139,7 @@ namespace Host
             B.Set(mode, "winSfx", AudioSetup.Asset("crazy_win", "SFX"));
             B.Set(mode, "timeOutSfx", AudioSetup.Asset("crazy_time_out", "SFX"));
 
+            CheatSetup.Crazy(mode, canvas);
             if (SceneTransitioner.Default == null)
                 HomeScene.LoadingScreen();
         }
@@ -214,26 +215,5 @@ namespace Host
             return label;
         }
 
-        /// <summary>A closed popup (inactive until opened): a Window fading a CanvasGroup, over a dark background, with its content.</summary>
-        static T Popup<T>(RectTransform parent, out RectTransform content) where T : PopupBase
-        {
-            var rect = B.Rect(typeof(T).Name, parent, 1080, 1920);
-            rect.gameObject.SetActive(false);
-            rect.gameObject.AddComponent<Image>().sprite = Sprite.Blank("popup_dim");
-            var fade = rect.gameObject.AddComponent<WindowAnimDOTweenFade>();
-            fade.canvasGroup = rect.gameObject.AddComponent<CanvasGroup>();
-            var window = rect.gameObject.AddComponent<Window>();
-            B.Set(window, "openDuration", 0.3f);
-            B.Set(window, "closeDuration", 0.3f);
-            B.Set(window, "disableWhenClosed", true);
-            B.Set(window, "windowAnim", fade);
-            B.Set(window, "firstAction", new FirstAction { firstActionType = FirstActionType.NONE });
-            content = B.Rect("Content", rect, 1080, 1920);
-            window.targetOpenWindow = content;
-            window.targetCloseWindow = content;
-            var popup = rect.gameObject.AddComponent<T>();
-            B.Set(popup, "window", window);
-            return popup;
-        }
     }
 }

@@ -163,15 +163,15 @@ namespace Host
             B.Set(mode, "winSfx", AudioSetup.Asset("feeding_win", "SFX", 1f));
 
             LevelSelect(popups);
-            Popup<Component>(popups, "LoadingAnim", out var loading);
+            B.Popup<Component>(popups, out var loading, 0.2f, "LoadingAnim", true);
             B.Rect("Spinner", loading, 200, 200).gameObject.AddComponent<Image>();
 
-            var itemPopup = Popup<MissionItemPopup>(popups, null, out var itemContent);
+            var itemPopup = B.Popup<MissionItemPopup>(popups, out var itemContent, 0.2f, register: true);
             ItemPopup(itemPopup, itemContent, "CloseItems");
-            var blenderPopup = Popup<FoodBlenderPopup>(popups, null, out var blenderContent);
+            var blenderPopup = B.Popup<FoodBlenderPopup>(popups, out var blenderContent, 0.2f, register: true);
             ItemPopup(blenderPopup, blenderContent, "CloseBlender");
 
-            var shopPopup = Popup<ShopPopup>(popups, null, out var shopContent);
+            var shopPopup = B.Popup<ShopPopup>(popups, out var shopContent, 0.2f, register: true);
             var shopItems = new List<TomatoMissionItemUI_InShop>();
             for (int i = 0; i < itemIds.Length; i++)
             {
@@ -186,7 +186,7 @@ namespace Host
             B.Set(shopPopup, "listItem", shopItems);
             B.Set(shopPopup, "buttonClose", MoneySetup.Button("CloseShop", shopContent, "Close", -400));
 
-            var mayday = Popup<MaydayPopup>(popups, null, out var maydayContent);
+            var mayday = B.Popup<MaydayPopup>(popups, out var maydayContent, 0.2f, register: true);
             var dim = B.Rect("Dim", maydayContent, 1080, 1920);
             dim.gameObject.AddComponent<Image>().color = new Color(0f, 0f, 0f, 0.6f);
             B.Set(mayday, "dim", dim.gameObject);
@@ -196,6 +196,7 @@ namespace Host
             B.Set(mode, "popupWin", WinPopup(popups));
             B.Set(mode, "popupLose", LosePopup(popups));
 
+            CheatSetup.Feeding(canvas);
             if (SceneTransitioner.Default == null)
                 HomeScene.LoadingScreen();
         }
@@ -236,7 +237,7 @@ namespace Host
 
         static void LevelSelect(RectTransform popups)
         {
-            var popup = Popup<PopupPreTomatoFeedingMode>(popups, null, out var content);
+            var popup = B.Popup<PopupPreTomatoFeedingMode>(popups, out var content, 0.2f, register: true);
             var buttons = new List<ButtonMiniGameLevel>();
             for (int i = 0; i < 5; i++)
             {
@@ -288,7 +289,7 @@ namespace Host
 
         static PopupWinTomatoFeedingMode WinPopup(RectTransform popups)
         {
-            var popup = Popup<PopupWinTomatoFeedingMode>(popups, null, out var content);
+            var popup = B.Popup<PopupWinTomatoFeedingMode>(popups, out var content, 0.2f, register: true);
             B.Set(popup, "textCoinReward", Text("TextCoinReward", content, "", 0, 500));
             B.Set(popup, "coinDisplayer", MoneySetup.CoinDisplay(content));
 
@@ -323,7 +324,7 @@ namespace Host
 
         static PopupLoseTomatoFeedingMode LosePopup(RectTransform popups)
         {
-            var popup = Popup<PopupLoseTomatoFeedingMode>(popups, null, out var content);
+            var popup = B.Popup<PopupLoseTomatoFeedingMode>(popups, out var content, 0.2f, register: true);
             B.Set(popup, "textLevel", Text("LoseLevel", content, "", 0, 400));
             B.Set(popup, "textPoint", Text("LosePoint", content, "", 0, 280));
             B.Set(popup, "timeline", content.gameObject.AddComponent<Animator>());
@@ -339,33 +340,5 @@ namespace Host
             return label;
         }
 
-        /// <summary>A closed popup (inactive until opened) named after its class (or the name given): a Window fading a CanvasGroup over a dim background
-        /// that takes the taps, registered in the WindowManager under that name.</summary>
-        static T Popup<T>(RectTransform parent, string name, out RectTransform content) where T : Component
-        {
-            name ??= typeof(T).Name;
-            var rect = B.Rect(name, parent, 1080, 1920);
-            rect.gameObject.SetActive(false);
-            rect.gameObject.AddComponent<Image>().color = new Color(0f, 0f, 0f, 0.5f);
-            var fade = rect.gameObject.AddComponent<WindowAnimDOTweenFade>();
-            fade.canvasGroup = rect.gameObject.AddComponent<CanvasGroup>();
-            var window = rect.gameObject.AddComponent<Window>();
-            B.Set(window, "openDuration", 0.2f);
-            B.Set(window, "closeDuration", 0.2f);
-            B.Set(window, "disableWhenClosed", true);
-            B.Set(window, "windowAnim", fade);
-            B.Set(window, "firstAction", new FirstAction { firstActionType = FirstActionType.NONE });
-            content = B.Rect("Content", rect, 1080, 1920);
-            window.targetOpenWindow = content;
-            window.targetCloseWindow = content;
-            var register = parent.gameObject.AddComponent<AddToWindowManagerRuntime>();
-            B.Set(register, "windowName", name);
-            B.Set(register, "window", window);
-            if (typeof(T) == typeof(Component))
-                return null;
-            var popup = rect.gameObject.AddComponent<T>();
-            B.Set(popup, "window", window);
-            return popup;
-        }
     }
 }

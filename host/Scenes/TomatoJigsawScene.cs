@@ -98,13 +98,13 @@ namespace Host
             var lose = B.Rect("LoseUI", canvas, 1080, 1920);
             lose.gameObject.SetActive(false);
             B.Set(mode, "loseUI", lose.gameObject);
-            var popupLose = Popup<PopupLoseTomatoJigsawMode>(lose, out var loseContent);
+            var popupLose = B.Popup<PopupLoseTomatoJigsawMode>(lose, out var loseContent);
             B.Set(popupLose, "textLevel", Text("TextLoseLevel", loseContent, "", 0, 300));
             B.Set(popupLose, "buttonReplay", MoneySetup.Button("Replay", loseContent, "Replay", 0));
             B.Set(popupLose, "buttonHome", MoneySetup.Button("Home", loseContent, "Home", -200));
             B.Set(mode, "popupLose", popupLose);
 
-            var popupWin = Popup<PopupWinTomatoJigsawMode>(canvas, out var winContent);
+            var popupWin = B.Popup<PopupWinTomatoJigsawMode>(canvas, out var winContent);
             B.Set(popupWin, "textRewardCoin", Text("TextRewardCoin", winContent, "", 0, 300));
             B.Set(popupWin, "buttonNext", MoneySetup.Button("Next", winContent, "Next", 0));
             B.Set(popupWin, "buttonHome", MoneySetup.Button("Home", winContent, "Home", -200));
@@ -114,6 +114,7 @@ namespace Host
             B.Set(mode, "winSfx", AudioSetup.Asset("jigsaw_win", "SFX"));
             B.Set(mode, "audioFlipCard", AudioSetup.Asset("jigsaw_flip_card", "SFX", 0.3f));
 
+            CheatSetup.Jigsaw(canvas);
             if (SceneTransitioner.Default == null)
                 HomeScene.LoadingScreen();
         }
@@ -125,26 +126,5 @@ namespace Host
             return label;
         }
 
-        /// <summary>A closed popup (inactive until opened): a Window fading a CanvasGroup, over a dark background, with its content.</summary>
-        static T Popup<T>(RectTransform parent, out RectTransform content) where T : PopupBase
-        {
-            var rect = B.Rect(typeof(T).Name, parent, 1080, 1920);
-            rect.gameObject.SetActive(false);
-            rect.gameObject.AddComponent<Image>().sprite = Sprite.Blank("popup_dim");
-            var fade = rect.gameObject.AddComponent<WindowAnimDOTweenFade>();
-            fade.canvasGroup = rect.gameObject.AddComponent<CanvasGroup>();
-            var window = rect.gameObject.AddComponent<Window>();
-            B.Set(window, "openDuration", 0.3f);
-            B.Set(window, "closeDuration", 0.3f);
-            B.Set(window, "disableWhenClosed", true);
-            B.Set(window, "windowAnim", fade);
-            B.Set(window, "firstAction", new FirstAction { firstActionType = FirstActionType.NONE });
-            content = B.Rect("Content", rect, 1080, 1920);
-            window.targetOpenWindow = content;
-            window.targetCloseWindow = content;
-            var popup = rect.gameObject.AddComponent<T>();
-            B.Set(popup, "window", window);
-            return popup;
-        }
     }
 }

@@ -21,8 +21,8 @@ namespace CheatSystem
 		{
 			Debug.Log($"---Click on ButtonCheat_ShowHideGameUI_TomatoFeedingMode---");
 
-			bool value = !CutTheRope_TomatoFeedingMode.CheatUiInGame.Instance.IsVisible;
-			CutTheRope_TomatoFeedingMode.CheatUiInGame.Instance.Cheat_Enable(value);
+			bool value = !CheatUiInGame.Instance.IsVisible;
+			CheatUiInGame.Instance.Cheat_Enable(value);
 		}
 	}
 }

@@ -21,8 +21,8 @@ namespace CheatSystem
 		{
 			Debug.Log($"---Click on ButtonCheat_ShowHideGameUI_TomatoJigsawMode---");
 
-			bool value = !CutTheRope_TomatoJigsawMode.CheatUiInGame.Instance.IsVisible;
-			CutTheRope_TomatoJigsawMode.CheatUiInGame.Instance.Cheat_Enable(value);
+			bool value = !CheatUiInGame.Instance.IsVisible;
+			CheatUiInGame.Instance.Cheat_Enable(value);
 		}
 	}
 }

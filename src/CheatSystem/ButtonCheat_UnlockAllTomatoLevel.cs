@@ -1,4 +1,6 @@
 using TMPro;
+using TomatoFeeding;
+using TomatoJigsaw;
 using UnityEngine;
 
 namespace CheatSystem
@@ -18,10 +20,10 @@ namespace CheatSystem
 
 		private void UnlockAllLevel_FeedingMode()
 		{
-			int totalLevel = CutTheRope_TomatoFeedingMode.LevelManager.Instance.TotalLevel;
+			int totalLevel = TomatoFeedingModeDI.LIST_LEVELS.Count;
 			for (int i = 0; i < totalLevel; i++)
 			{
-				CutTheRope_TomatoFeedingMode.SaveData.PlayerSaveData.UnlockLevel(i);
+				TomatoFeedingModeDI.LEVEL_UNLOCKED = Mathf.Max(TomatoFeedingModeDI.LEVEL_UNLOCKED, i);
 			}
 		}
 
@@ -32,10 +34,10 @@ namespace CheatSystem
 
 		private void UnlockAllLevel_JigsawMode()
 		{
-			int totalLevel = CutTheRope_TomatoJigsawMode.LevelManager.Instance.TotalLevel;
+			int totalLevel = Resources.Load<JigsawLevelConfig>("TomatoJigsaw/JigsawLevels").levels.Count;
 			for (int i = 0; i < totalLevel; i++)
 			{
-				CutTheRope_TomatoJigsawMode.SaveData.PlayerSaveData.UnlockLevel(i);
+				Player.Level.UnlockLevel("tomato_jigsaw_mode", i + 1);
 			}
 		}
 	}

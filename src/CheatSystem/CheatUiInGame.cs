@@ -12,11 +12,19 @@ namespace CheatSystem
 		
 		[SerializeField] private Button buttonOnOff;
 		[SerializeField] private Button buttonShowHide;
+		[SerializeField] private GameObject gameUI;
 
 		private CanvasGroup rootCanvasGroup;
+		private Disposable cheatStateSubscription;
+
+		public static CheatUiInGame Instance { get; private set; }
+
+		/// <summary>Whether the mode's game UI shows (the cheat hides it until shown again).</summary>
+		public bool IsVisible => !CheatUtility.GetNullableBoolValue(CheatDI.hideGameUI);
 		
 		private void Awake()
 		{
+			Instance = this;
 			rootCanvasGroup = GetOrAddCanvasGroup(root);
 			var cheatContentCanvasGroup = GetOrAddCanvasGroup(cheatContent);
 			
@@ -29,6 +37,20 @@ namespace CheatSystem
 
 		private void Start()
 		{
+			cheatStateSubscription = CheatDI.onCheatStateChanged.Subscribe(_ => UpdateUI());
+			Cheat_Enable(IsVisible);
+		}
+
+		private void OnDestroy()
+		{
+			cheatStateSubscription?.Dispose();
+		}
+
+		/// <summary>Shows or hides the mode's game UI.</summary>
+		public void Cheat_Enable(bool visible)
+		{
+			CheatDI.hideGameUI = !visible;
+			CheatUtility.SetFadeUI(gameUI, visible ? 1f : 0f);
 		}
 
 		private CanvasGroup GetOrAddCanvasGroup(GameObject obj)
@@ -42,7 +64,7 @@ namespace CheatSystem
 
 		public void UpdateUI()
 		{
-			buttonOnOff.gameObject.SetActive(CheatDI.cheatUiInGame_IsOn);
+			buttonOnOff.gameObject.SetActive(CheatDI.cheatEnabled && CheatDI.cheatUiInGame_IsOn);
 			rootCanvasGroup.alpha = CheatDI.cheatUiInGame_Content_IsVisible ? 1f : 0f;
 		}
 

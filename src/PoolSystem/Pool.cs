@@ -31,9 +31,14 @@ namespace VelvaLin.PoolSystem
             return obj;
         }
 
+        /// <summary>Puts the instance back, inactive; one still in the pool but switched on by hand (SetActive) is switched off again.</summary>
         public void Despawn(GameObject obj)
         {
-            if (inactive.Contains(obj)) return;
+            if (inactive.Contains(obj))
+            {
+                obj.SetActive(false);
+                return;
+            }
             PoolSystem.SetOwner(obj, this);
             obj.SetActive(false);
             obj.transform.SetParent(transform, false);

@@ -27,6 +27,13 @@ namespace TomatoJigsaw
                 node.Set("highest_level", level);
         }
 
+        /// <summary>Raises the highest level reached to the level (the current one stays).</summary>
+        public void UnlockLevel(string mode, int level)
+        {
+            if (level > GetCurrentModeData(mode).HighestLevel)
+                ModeNode(mode).Set("highest_level", level);
+        }
+
         public void SaveGame()
         {
             VelvaLin.SaveGameSystem.SaveGame.Save();

@@ -10,7 +10,7 @@ using VelvaLin.AdsSystem;
 
 namespace LemonInvaders.UI
 {
-    public class LemonInvadersManager : LemonManager
+    public partial class LemonInvadersManager : LemonManager
     {
         [SerializeField] private GameObject lemonEnemyPrefab;
         [SerializeField] private GameObject lemonBossPrefab;
@@ -41,13 +41,11 @@ namespace LemonInvaders.UI
         protected override void OnEnable()
         {
             base.OnEnable();
-            DataTableExtensions.ResetArray<GameDataTable.LemonInvaderWaveRow>(DataTableName.LemonInvaderWaveRow);
         }
 
         protected override void OnDisable()
         {
             base.OnDisable();
-            DataTableExtensions.ResetArray<GameDataTable.LemonInvaderWaveRow>(DataTableName.LemonInvaderWaveRow);
         }
 
 
@@ -59,17 +57,18 @@ namespace LemonInvaders.UI
             player.gameObject.SetActive(true);
             flashingStonesSpawner.StartSpawner();
 
-            maxWaveNow = GameDataTable.instance.GetMaxID<GameDataTable.LemonInvaderWaveRow>(DataTableName.LemonInvaderWaveRow);
-            currentRowData = DataTableExtensions.GetNextSequenceData<GameDataTable.LemonInvaderWaveRow>(DataTableName.LemonInvaderWaveRow, PlayerPrefsData.invaderHighestWave);
+            maxWaveNow = GameDataTable.LemonInvaderWaveTable.Ins.MaxWaveId;
+            currentRowData = GameDataTable.LemonInvaderWaveTable.GetById(Mathf.Min(PlayerPrefsData.invaderHighestWave + 1, maxWaveNow));
+            StartWave();
             StartCoroutine(SpawnEnemy());
         }
         IEnumerator SpawnEnemy()
         {
-            int enemySpawnCount = (int)currentRowData.enemyCount;
+            int enemySpawnCount = enemyListID.Count;
             for (int i = 0; i < enemySpawnCount; i++)
             {
                 GameObject enemy;
-                if (i == (int)(enemySpawnCount * 0.5f) && currentRowData.enemySpecial != 0)
+                if (i == (int)(enemySpawnCount * 0.5f) && currentRowData.Boss != 0)
                 {
                     enemy = lemonBossPrefab.Spawn();
                     enemyText.gameObject.SetActive(true);
@@ -79,9 +78,10 @@ namespace LemonInvaders.UI
                 {
                     enemy = lemonEnemyPrefab.Spawn();
                 }
-                enemy.GetComponent<CommonController>().deathAcion = () => OnEnemyDeath();
+                enemy.GetComponent<CommonController>().deathAcion = () => { allEnemyLive.Remove(enemy); OnEnemyDeath(); };
                 allEnemyLive.Add(enemy);
-                yield return new WaitForSeconds(4 - currentRowData.spawnRate);
+                StartEnemy(enemy, enemyListID[i]);
+                yield return new WaitForSeconds(UnityEngine.Random.Range(currentRowData.TimeMin, currentRowData.TimeMax));
             }
         }
         public void SetColorBg()
@@ -122,6 +122,8 @@ namespace LemonInvaders.UI
                 }
 
             }
+            if (enemyDieCount == enemyListID.Count)
+                EnemyLiveCount();
 
         }
 
@@ -134,9 +136,8 @@ namespace LemonInvaders.UI
             AdsManager.instance.ShowInterstitial(new InterstitialCallback(_ =>
             {
                 AdsManager.instance.CountToShowInterstitial = 0;
+                StartGame();
             }), precheck: true);
-
-            StartGame();
         }
         public int EnemyLiveCount()
         {
@@ -176,6 +177,7 @@ namespace LemonInvaders.UI
         public override void OnLose()
         {
             flashingStonesSpawner.ForceDespawnSnowflake();
+            StopAllCoroutines();
             base.OnLose();
         }
         public void ClearEnemy()

@@ -94,7 +94,7 @@ namespace LemonInvaders
             if (currentWave > 0 && GetCurrentDifficult() <= 0)
             {
                 float currentSpeedWave = (float)currentWave * GameDataTable.DataTable.Data.baseSpeedDataNumerical;
-                GameLemonInvadersController.Instance.currentBaseSpeed = currentSpeedWave;
+                Lemon.LemonResource.Instance.LemonInvadersResource.MoveBaseSpeed = currentSpeedWave;
                 LemonInvadersDI.CurrentSpeedUp(true);
                 return;
             }
@@ -104,9 +104,9 @@ namespace LemonInvaders
                 GameDataTable.LemonInvaderWaveRow rowData = CurrentRowData();
                 if (rowData != null)
                 {
-                    GameLemonInvadersController.Instance.currentBaseSpeed = rowData.baseSpeedData;
+                    Lemon.LemonResource.Instance.LemonInvadersResource.MoveBaseSpeed = rowData.WaveId * GameDataTable.DataTable.Data.baseSpeedDataNumerical;
                     var backUpSpeed = CurrentSpeed();
-                    GameLemonInvadersController.Instance.currentBaseSpeed += backUpSpeed;
+                    Lemon.LemonResource.Instance.LemonInvadersResource.MoveBaseSpeed += backUpSpeed;
                 }
             }
         }

@@ -56,7 +56,7 @@ namespace Game.Tests
             Assert.True(FirebaseManager.CheckInitSuccess());
             Assert.Contains("[Firebase] remote config fetched 2 values", logs);
             Assert.Contains("[AppsFlyer] start", logs);
-            Assert.DoesNotContain(logs, l => l.StartsWith("ERROR") && System.IO.File.AppendAllText("/tmp/booterr.txt", l + "\n") is object);
+            Assert.DoesNotContain(logs, l => l.StartsWith("ERROR"));
             Assert.InRange(midScale, 0.05f, 0.95f);
             Assert.Equal(HomeScene.Name, SceneManager.GetActiveScene().name);
             Assert.True(fill > 0.9f);

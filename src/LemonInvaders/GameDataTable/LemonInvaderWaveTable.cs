@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using VelvaLin.DataTableSystem;
 using VelvaLin.DataTableSystem.SoTableSystem;
@@ -36,6 +37,9 @@ namespace LemonInvaders.GameDataTable
     public class LemonInvaderWaveTable : SoTableOneId<LemonInvaderWaveTable, LemonInvaderWaveRow, int>
     {
         protected override string MainPath => null;
+
+        /// <summary>The last wave's id.</summary>
+        public int MaxWaveId => _gameRows.Max(row => row.WaveId);
 
         protected override int GetRowId(LemonInvaderWaveRow row)
         {

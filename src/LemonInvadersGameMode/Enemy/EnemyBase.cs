@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Lemon;
 using UnityEngine;
 
 namespace LemonInvaders
@@ -23,7 +24,7 @@ namespace LemonInvaders
         Collider2D collider;
         private void Start()
         {
-
+            collider = GetComponent<Collider2D>();
         }
 
         protected virtual void UpdateUIEnemy()
@@ -32,12 +33,27 @@ namespace LemonInvaders
             MoveToWard.Speed = SpeedEnemy[(int)currentLevel - 2];
         }
 
+        /// <summary>The enemy (at its CurrentLevel) starts walking toward its target.</summary>
         public virtual void EnemyStart()
         {
+            foreach (GameObject body in bodyEnemy)
+                body.SetActive(false);
+            LemonState = Lemon.LemonState.HEAL_TARGET;
+            UpdateUIEnemy();
         }
+
+        /// <summary>A hit takes damage levels off; below the first level it dies, else it shows its new level and is not hit again for 0.2 s.</summary>
         public virtual void OnHitDame(int damage = 1)
         {
-
+            bodyEnemy[(int)currentLevel - 2].SetActive(false);
+            currentLevel = (InvadersEnemyLevel)Mathf.Max((int)InvadersEnemyLevel.Dead, (int)currentLevel - damage);
+            if (currentLevel == InvadersEnemyLevel.Dead)
+            {
+                OnDeath();
+                return;
+            }
+            UpdateUIEnemy();
+            StartCoroutine(ActiveColliderWait());
         }
 
         IEnumerator ActiveColliderWait()
@@ -46,16 +62,24 @@ namespace LemonInvaders
             yield return new WaitForSeconds(0.2f);
             collider.enabled = true;
         }
+        /// <summary>Killed: its death action runs (the manager counts it), then it leaves.</summary>
         public virtual void OnDeath()
         {
+            GetComponent<CommonController>().deathAcion?.Invoke();
+            DesTroyEnemy();
         }
+
+        /// <summary>It reached its target: it stops there.</summary>
         public virtual void OnComplete()
         {
-
+            LemonState = Lemon.LemonState.NONE;
         }
+
+        /// <summary>It leaves the field, back to its pool.</summary>
         public virtual void DesTroyEnemy()
         {
-
+            LemonState = Lemon.LemonState.NONE;
+            gameObject.Despawn();
         }
 
         public virtual void EnemyHitKnife(SpriteRenderer sprite)

@@ -1,8 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
-using ToolboxCore;
 using UnityEngine;
 using UnityEngine.UI;
+using VelvaLin.AudioSystem;
 
 namespace LemonInvaders
 {
@@ -18,7 +18,7 @@ namespace LemonInvaders
         public override void EnemyStart()
         {
             base.EnemyStart();
-            soundInitBoss.PlayOneShot();
+            soundInitBoss.Play();
             healthSlider.gameObject.SetActive(true);
             health = maxHealth[(int)CurrentLevel - 2];
             healthSlider.maxValue = health;
@@ -35,7 +35,7 @@ namespace LemonInvaders
 
         public override void OnHitDame(int damage = 1)
         {
-            soundBossHit.PlayOneShot();
+            soundBossHit.Play();
             Health -= damage;
             if (waitShowCoroutine != null)
                 StopCoroutine(waitShowCoroutine);
@@ -43,7 +43,7 @@ namespace LemonInvaders
             UpdateUIEnemy();
             if (Health <= 0)
             {
-                GameLemonInvadersController.Instance.LevelComplete();
+                OnDeath();
                 hitBox.SetActive(false);
             }
         }

@@ -24,7 +24,7 @@ namespace LemonInvaders
             {
                 return;
             }
-            var currentSpeed = speed * Time.deltaTime;
+            var currentSpeed = speed * UI.LemonInvadersManager.Instance.EnemySpeedScale * Time.deltaTime;
             transform.position = Vector2.MoveTowards(transform.position, TargetPositon.position, currentSpeed);
             if ((transform.position.x == TargetPositon.position.x) && (transform.localPosition.y == TargetPositon.position.y))
             {

@@ -2,6 +2,7 @@ using Lemon;
 using System.Collections.Generic;
 using UnityEngine;
 using VelvaLin.AudioSystem;
+using VelvaLin.RxSystem;
 
 namespace LemonInvaders
 {
@@ -24,9 +25,12 @@ namespace LemonInvaders
         List<EnemyBase> listKilled = new List<EnemyBase>();
         public int Damage { get => damage; set => damage = value; }
 
+        /// <summary>Sent when a knife is gone (it hit an enemy, or a wall once out of bounces).</summary>
+        public static readonly Subject<KnifeBullet> onDeath = new Subject<KnifeBullet>();
+
         void Start()
         {
-            SoundPlayerCollection.Instance.Play(soundInitKnife);
+            soundInitKnife.Play();
         }
 
         public void Fly(Vector2 direction)
@@ -36,7 +40,7 @@ namespace LemonInvaders
 
         void Update()
         {
-            transform.Translate(speed * Time.deltaTime * currentDirection.normalized);
+            transform.Translate(speed * Time.deltaTime * currentDirection.normalized, Space.World);
         }
 
         private void OnTriggerEnter2D(Collider2D collision)
@@ -46,9 +50,9 @@ namespace LemonInvaders
                 if (CheckKilledEnemy(enemyBase))
                     return;
                 listKilled.Add(enemyBase);
-                enemyBase.TakeDamage(this.damage);
+                enemyBase.OnHitDame(this.damage);
                 Instantiate(hitEffect, transform.position, Quaternion.identity, transform);
-                SoundPlayerCollection.Instance.Play(soundKnifeHitBg);
+                soundKnifeHitBg.Play();
                 DestroyYourSelf();
             }
             else if (collision.gameObject.layer == LayerMask.NameToLayer("Ground"))
@@ -64,7 +68,7 @@ namespace LemonInvaders
                 {
                     DestroyYourSelf();
                     Instantiate(hitEffect, transform.position, Quaternion.identity, transform);
-                    SoundPlayerCollection.Instance.Play(soundKnifeHit);
+                    soundKnifeHit.Play();
                 }
             }
         }
@@ -80,6 +84,7 @@ namespace LemonInvaders
             if (trailUpgradeDamage)
                 trailUpgradeDamage.transform.parent = null;
             Destroy(gameObject);
+            onDeath.Send(this);
         }
     }
 }

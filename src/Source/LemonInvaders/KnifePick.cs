@@ -5,6 +5,7 @@ using VelvaLin.TabSystem;
 using TMPro;
 using LemonInvaders.GameDataTable;
 using DG.Tweening;
+using VelvaLin.RxSystem;
 
 namespace LemonInvaders
 {
@@ -18,6 +19,8 @@ namespace LemonInvaders
         Camera mainCam => Camera.main;
         [SerializeField] GuideLine guideLine;
         [SerializeField] Transform targetGuide;
+        [SerializeField] GameObject knifePrefab;
+        Disposable knifeDeathListener;
 
         bool eyesItemUsed = false;
         bool isTouch = false;
@@ -26,9 +29,11 @@ namespace LemonInvaders
         int knifeCount;
         int currentDamageKnife;
 
-        public int KnifeCount { get => knifeCount; set => knifeCount = value; }
+        public int KnifeCount { get => knifeCount; set { knifeCount = value; knifeCountText.text = value.ToString(); } }
         public int CurrentDamageKnife { get => currentDamageKnife; set => currentDamageKnife = value; }
         public bool EyesItemUsed { get => eyesItemUsed; set => eyesItemUsed = value; }
+        /// <summary>The knife to pick up (KnifeController) that boosters and night drops bring.</summary>
+        public GameObject Prefab => knifePrefab;
 
         private LemonInvaderWaveRow currentWaveData;
         private bool canShot;
@@ -40,11 +45,13 @@ namespace LemonInvaders
 
         void OnEnable()
         {
+            knifeDeathListener = KnifeBullet.onDeath.Subscribe(OnDeath);
         }
 
         void OnDeath(object obj)
         {
-            knifeCount--;
+            KnifeCount--;
+            canShot = true;
             knifeAvatarObj.transform.DOScale(Vector3.one * 1.25f, 0.1f).onComplete += () => knifeAvatarObj.transform.DOScale(Vector3.one, 0.1f);
             if (knifeCount <= 0)
             {
@@ -54,6 +61,7 @@ namespace LemonInvaders
 
         void OnDisable()
         {
+            knifeDeathListener.Dispose();
         }
 
         void OnWaveChage(object obj)
@@ -63,13 +71,14 @@ namespace LemonInvaders
 
         public void SetData()
         {
-            currentWaveData = GameManager.waveCurrent;
+            currentWaveData = UI.LemonInvadersManager.Instance.WaveCurrent;
             Debug.LogError("setup here");
-            knifeMax = knifeCount = currentWaveData.Knife;
+            knifeMax = knifeCount = currentWaveData.Player_knife;
+            canShot = true;
             knifeCountText.text = knifeCount.ToString();
-            if (GameDuration.Instance.CheckEquipedEyes())
+            if (LemonManager.instance.IsSpawnLineCreator)
             {
-                guideLine.ShowGuideLine();
+                guideLine.Init();
                 targetGuide.gameObject.SetActive(true);
             }
         }
@@ -107,6 +116,8 @@ namespace LemonInvaders
                 position.x = posTouch.x;
                 position.z = 0;
                 knifeFollowMove.transform.position = position;
+                Vector2 direction = (knifeFollowMove.transform.position - directionObj.transform.position).normalized;
+                guideLine.UpdateGuideLine(knifeFollowMove.transform.position + (Vector3)direction * 10, direction);
             }
         }
 
@@ -115,6 +126,7 @@ namespace LemonInvaders
             if (isTouch)
             {
                 knifeFollowMove.SetActive(false);
+                guideLine.Release();
                 Fire(isInitedKnife);
                 isTouch = false;
             }
@@ -128,8 +140,7 @@ namespace LemonInvaders
                 Vector2 directionShot = -1 * (targetPos - knifeFollowMove.transform.position).normalized;
                 var go = Instantiate(knifeBulletPrefab, knifeFollowMove.transform.position + (Vector3)directionShot * 10, directionObj.transform.rotation);
                 go.GetComponent<KnifeBullet>().Fly(directionShot);
-                if (isInitedKnife)
-                    GameManager.Instance.OnInitedKnife(go);
+                go.GetComponent<KnifeBullet>().Damage = currentDamageKnife;
                 canShot = false;
             }
         }

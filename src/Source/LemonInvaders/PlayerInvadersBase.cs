@@ -8,5 +8,11 @@ namespace LemonInvaders
         {
             IsIgnoreTrapDrop = true;
         }
+
+        /// <summary>Each round (continue included) brings the player back whole.</summary>
+        private void OnEnable()
+        {
+            Revive();
+        }
     }
 }

@@ -13,9 +13,10 @@ namespace LemonInvaders
 
         private void OnTriggerEnter2D(Collider2D collision)
         {
-            if (collision.TryGetComponent<EnemyInvaderBase>(out var enemyInvaders))
+            if (collision.TryGetComponent<EnemyBase>(out var enemyInvaders))
             {
-                enemyInvaders.OnKill();
+                enemyInvaders.DesTroyEnemy();
+                soundHitEnemy.Play();
                 player.OnDeath();
             }
         }

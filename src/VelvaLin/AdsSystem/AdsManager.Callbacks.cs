@@ -1,29 +1,39 @@
-using System;
+using UnityEngine;
 
 namespace VelvaLin.AdsSystem
 {
-    /// <summary>Shows through the sub-managers with callbacks: success when the ad was seen (finished or skipped), failure otherwise, then closed.</summary>
+    /// <summary>Runs once a rewarded ad has earned its reward.</summary>
+    public delegate void RewardedCallback(ShowRewardedResult result);
+
+    /// <summary>Runs once an interstitial has closed, or was not shown.</summary>
+    public delegate void InterstitialCallback(ShowInterstitialResult result);
+
+    /// <summary>The callback forms of the ads calls (the Lemon Invaders boosters and continue).</summary>
     public partial class AdsManager
     {
-        public static void ShowInterstitial(Action<WaitToken<ShowInterstitialResult>> onAdvertSuccess, Action<WaitToken<ShowInterstitialResult>> onAdvertFailure, Action<WaitToken<ShowInterstitialResult>> onAdvertClosed)
+        /// <summary>Plays counted toward the next interstitial; the caller resets it once one was offered.</summary>
+        public int CountToShowInterstitial { get; set; }
+
+        /// <summary>Shows a rewarded ad; onRewarded runs only if the reward was earned.</summary>
+        public void ShowRewarded(RewardedCallback onRewarded)
         {
-            Interstitial.Show().SetOnFinishWork(wt =>
+            Rewarded.Show().Done(result =>
             {
-                bool seen = wt.Result == ShowInterstitialResult.Finished || wt.Result == ShowInterstitialResult.Skipped;
-                (seen ? onAdvertSuccess : onAdvertFailure)?.Invoke(wt);
-                onAdvertClosed?.Invoke(wt);
+                if (result.Success)
+                    onRewarded(result);
             });
         }
 
-        /// <summary>With onRewarded, success only when the reward was earned.</summary>
-        public static void ShowRewarded(bool onRewarded, Action<WaitToken<ShowRewardedResult>> onAdvertSuccess, Action<WaitToken<ShowRewardedResult>> onAdvertFailure, Action<WaitToken<ShowRewardedResult>> onAdvertClosed)
+        /// <summary>Logs the reward given for a rewarded ad.</summary>
+        public void GiveRewardForRewardedVideo()
         {
-            Rewarded.Show().SetOnFinishWork(wt =>
-            {
-                bool seen = wt.Result.Success || (!onRewarded && wt.Result.result == RewardedShowResult.Skipped);
-                (seen ? onAdvertSuccess : onAdvertFailure)?.Invoke(wt);
-                onAdvertClosed?.Invoke(wt);
-            });
+            Debug.Log("[Ads] reward given for the rewarded video");
+        }
+
+        /// <summary>Shows an interstitial if its conditions hold (Show always checks them first: precheck); onClosed runs when it closes or is not shown.</summary>
+        public void ShowInterstitial(InterstitialCallback onClosed, bool precheck = true)
+        {
+            Interstitial.Show().Done(result => onClosed(result));
         }
     }
 }

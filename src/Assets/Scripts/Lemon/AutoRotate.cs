@@ -2,6 +2,7 @@ using UnityEngine;
 
 namespace Lemon
 {
+    /// <summary>Turns the object around z at speed degrees a second.</summary>
     public class AutoRotate : MonoBehaviour
     {
         [SerializeField] 
@@ -10,7 +11,8 @@ namespace Lemon
 
         private void Update()
         {
-            
+            z += speed * Time.deltaTime;
+            transform.rotation = Quaternion.Euler(0f, 0f, z);
         }
     }
 }

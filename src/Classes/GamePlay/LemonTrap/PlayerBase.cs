@@ -74,6 +74,19 @@ namespace LemonTrap
 			DestroyPlayer();
 		}
 
+		/// <summary>Undoes DestroyPlayer: the body back, the effects off, the hitbox on.</summary>
+		public void Revive()
+		{
+			collider.enabled = true;
+			foreach (GameObject body in bodyPlayer)
+			{
+				body.SetActive(true);
+			}
+			hitEffect.SetActive(false);
+			dieEffect.SetActive(false);
+			dieEffect1.SetActive(false);
+		}
+
 		// Token: 0x06001120 RID: 4384 RVA: 0x000706304 Offset: 0x706304 VA: 0x706304
 		private IEnumerator HitRoutine()
 		{

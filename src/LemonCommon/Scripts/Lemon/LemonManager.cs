@@ -13,7 +13,7 @@ namespace Lemon
 {
     /// <summary>The shared round of the Lemon mini-games: points and angry marks (the health slider), intro text, music, back button,
     /// and the win and lose popups, which a derived manager's StartGame, OnWin and OnLose build on.</summary>
-    public abstract class LemonManager : MonoBehaviour
+    public abstract partial class LemonManager : MonoBehaviour
     {
         public static LemonManager instance;
 
