@@ -19,6 +19,7 @@ namespace Host
             SceneManager.Register(TomatoJigsawScene.Name, TomatoJigsawScene.Build);
             SceneManager.Register(LemonIQTestScene.Name, LemonIQTestScene.Build);
             SceneManager.Register(LemonTrapScene.Name, LemonTrapScene.Build);
+            SceneManager.Register(LemonInvadersScene.Name, LemonInvadersScene.Build);
             SceneManager.Register(TestFsmSystem2Scene.Name, TestFsmSystem2Scene.Build);
             SceneManager.Register(TestPoolSystemScene.Name, TestPoolSystemScene.Build);
             SceneManager.Register(TestProgressorScene.Name, TestProgressorScene.Build);

@@ -93,6 +93,7 @@ namespace Game.Tests
         [InlineData("Tomato", "Jigsaw", "TomatoJigsaw")]
         [InlineData("Lemon", "IQTest", "LemonIQTest")]
         [InlineData("Lemon", "Trap", "LemonTrap")]
+        [InlineData("Lemon", "Invaders", "LemonInvaders")]
         public void Mini_game_button_loads_its_scene_behind_the_loading_screen(string character, string button, string scene)
         {
             Play.WithFreshData(() =>
