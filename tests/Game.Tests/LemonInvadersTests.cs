@@ -255,5 +255,60 @@ namespace Game.Tests
                 Assert.Equal("2", Text("SlowCount"));
             });
         }
+
+        // job 4: add knife brings two knives to the launcher, upgrade doubles the damage for its time; they spend the one upgrade count, refilled by the ad at zero
+        [Fact]
+        public void Add_knife_and_upgrade_spend_charges_and_do_their_effect_for_their_time()
+        {
+            Fresh(() =>
+            {
+                Open(wavesWon: 2);
+                Assert.Equal("24", Text("KnifeCount"));
+                Assert.Equal("6", Text("UpgradeCount"));
+                Run("click AddKnife", "wait 0.5");
+                Assert.Equal("26", Text("KnifeCount"));
+                Assert.Equal("5", Text("UpgradeCount"));
+                Run("click Upgrade");
+                Assert.Equal("4", Text("UpgradeCount"));
+                for (int i = 0; i < 300 && !Enemies().OfType<LemonBoss>().Any(); i++)
+                    Engine.Step();
+                var boss = Enemies().OfType<LemonBoss>().Single();
+                var health = boss.transform.Find("BossHealth").GetComponent<Slider>();
+                Hit(boss);
+                Assert.Equal(8f, health.value);
+                Run("click Upgrade");
+                Assert.Equal("4", Text("UpgradeCount"));
+                Run("wait 5");
+                Hit(boss);
+                Assert.Equal(7f, health.value);
+                Run("click AddKnife", "click AddKnife", "click AddKnife", "click AddKnife");
+                Assert.Equal("0", Text("UpgradeCount"));
+                Run("click Upgrade", "click Finish", "wait 0.1");
+                Assert.Equal("3", Text("UpgradeCount"));
+            });
+        }
+
+        // job 4: find way shows the whole path with its bounces in the path colour: free at night, for a rewarded ad by day (the day kept for the next test)
+        [Fact]
+        public void Find_way_shows_the_whole_path_after_the_ad_by_day_and_free_at_night()
+        {
+            Fresh(() =>
+            {
+                foreach (var part in new[] { TimePartOfDay.Night, TimePartOfDay.Sun })
+                {
+                    Open();
+                    LemonManager.instance.TimePartOfDay = part;
+                    Run("click FindWay");
+                    Assert.Equal(part != TimePartOfDay.Night, AdsManager.Rewarded.IsShowing);
+                    if (part != TimePartOfDay.Night)
+                        Run("click Finish", "wait 0.1");
+                    Run("down @Launcher", "move " + Screen(8f, -26f));
+                    var dots = Player.Find("GuideLine").GetComponentsInChildren<Guide>();
+                    Assert.Contains(dots, d => d.transform.position.x < 19f && d.transform.position.y > 20f);
+                    Assert.All(dots, d => Assert.Equal(LemonManager.instance.pathLineColor, d.GetComponent<SpriteRenderer>().color));
+                    Run("up " + Screen(8f, -26f));
+                }
+            });
+        }
     }
 }
