@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input (Unity engine; not available off Unity): mouse button 0, one touch and keys, set by the host each frame.
+// Stand-in for UnityEngine.Input (Unity engine; not available off Unity): mouse button 0, one touch and keys (Mouse1 the right mouse button), set by the host each frame.
 using System;
 using System.Collections.Generic;
 
@@ -11,6 +11,7 @@ namespace UnityEngine
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         UpArrow = 273, DownArrow, RightArrow, LeftArrow,
         F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+        Mouse1 = 324,
     }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
@@ -48,7 +49,7 @@ namespace UnityEngine
         internal static void EndFrame() { down = up = false; keysDown.Clear(); lastPosition = mousePosition; }
 
         public static bool GetMouseButton(int button) => button == 0 && pressed;
-        public static bool GetMouseButtonDown(int button) => button == 0 && down;
+        public static bool GetMouseButtonDown(int button) => button == 0 ? down : button == 1 && keysDown.Contains(KeyCode.Mouse1);
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetKey(KeyCode key) => keysDown.Contains(key);

@@ -158,5 +158,43 @@ namespace Game.Tests
                 AudioManager.SetOnOff(VolumeType.Music, true);
             });
         }
+
+        // issue 20, job 1: the intro stops the IQ music and plays the welcome on another source; after it the IQ music plays again
+        [Fact]
+        public void LemonIQTest_music_plays_again_after_the_intro_welcome()
+        {
+            FreshStart(() =>
+            {
+                logs.Clear();
+                UnityEngine.SceneManagement.SceneManager.LoadNow(LemonIQTestScene.Name);
+                player.Run("wait 7");
+                List<string> played = logs.Where(l => l.StartsWith("[Audio] play iq_")).ToList();
+                Assert.Equal("[Audio] play iq_music on Music", played[played.IndexOf("[Audio] play iq_welcome on SFX") + 1]);
+            });
+        }
+
+        // issue 20, job 2: Tomato Feeding's music stops when Back leaves the mode for Home
+        [Fact]
+        public void TomatoFeeding_music_stops_after_Back_to_Home()
+        {
+            FreshStart(() =>
+            {
+                Play.Scene(HomeScene.Build);
+                foreach (string c in new[] { "click Play", "wait 1", "click Tomato", "wait 1.5", "click Feeding", "wait 3", "click Level1", "wait 1", "click Back", "wait 5" })
+                    player.Run(c);
+                Assert.Equal(HomeScene.Name, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+                Assert.DoesNotContain(AudioManager.PoolFolder.GetComponentsInChildren<AudioSourceController>(), c => c.AudioSource.isPlaying && c.AudioClip.name == "feeding_music");
+            });
+        }
+
+        // issue 20, job 3: key Mouse1 is the demo's right click, which plays its normalClick as the music
+        [Fact]
+        public void TestAudioSystem_right_click_plays_normalClick_as_the_music()
+        {
+            Play.Scene(TestAudioSystemScene.Build);
+            logs.Clear();
+            player.Run("key Mouse1");
+            Assert.Equal(new[] { "[Audio] play normalClick on Music" }, logs);
+        }
     }
 }

@@ -103,6 +103,11 @@ namespace TomatoFeeding
         {
             StartGame();
         }
+
+        private void OnDisable()
+        {
+            ascBgMusic?.Stop();
+        }
         #endregion
 
         #region Init

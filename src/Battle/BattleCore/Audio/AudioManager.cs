@@ -197,11 +197,12 @@ namespace VelvaLin.AudioSystem
 
         public AudioSourceController PlaySfx(AudioAsset audioAsset) => PlayInPool(audioAsset);
 
-        /// <summary>Plays the asset as the one looping music, stopping the music played before.</summary>
+        /// <summary>Plays the asset as the one looping music, stopping the music played before; its source stays out of the pool while it is the music.</summary>
         public static AudioSourceController PlayMusic(AudioAsset audioAsset) {
             if (music != null)
-                music.Stop();
+                AudioSourceControllerPool.PutInPool(music);
             music = PlayInPool(audioAsset);
+            AudioSourceControllerPool.RemoveFromPool(music);
             music.Loop = true;
             return music;
         }
