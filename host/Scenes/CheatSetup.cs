@@ -12,7 +12,7 @@ namespace Host
     /// <summary>The cheats: on the home screen the hidden opener "CheatOpener" (bottom left), the password popup (Password, Enable, OpenCheatPanel, Close)
     /// and the cheat panel (a button per cheat, Close), both windows registered under their class names on a canvas above the game's;
     /// in the Feeding and Jigsaw scenes the in-game cheat overlay (CheatOnOff, CheatShowHide, CheatRoot/CheatContent with the mode's
-    /// show/hide game UI button and CheatPanel) over the mode's game UI, with the two popups.</summary>
+    /// show/hide game UI button) over the mode's game UI, with the two popups.</summary>
     public static class CheatSetup
     {
         public static void Home()
@@ -42,8 +42,6 @@ namespace Host
             var root = B.Rect("CheatRoot", onOff.transform, 300, 200, 70, -240);
             var content = B.Rect("CheatContent", root, 300, 200);
             Cheat<T>(label, content, 0, 50, 300);
-            var panel = Button("CheatPanel", content, "Cheat panel", 300, 90, 0, -50);
-            panel.onClick.AddListener(() => WindowManager.OpenWindow<PopupCheatManager>());
             B.Set(overlay, "root", root.gameObject);
             B.Set(overlay, "cheatContent", content.gameObject);
             B.Set(overlay, "buttonOnOff", onOff);

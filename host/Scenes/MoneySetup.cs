@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    /// <summary>The coin count at the top of a screen: a coin icon and its text, shown by a MoneyDisplayer.</summary>
+    /// <summary>The coin count at the top of a screen: a coin icon and its text, shown by a MoneyDisplayer, with the coin effect its added coins fly by.</summary>
     public static class MoneySetup
     {
         public static MoneyDisplayer CoinDisplay(Transform parent)
@@ -15,6 +15,7 @@ namespace Host
             Build.Rect("IconCoin", rect, 100, 100, -120).gameObject.AddComponent<Image>().sprite = Sprite.Blank("coin");
             var text = Build.Rect("TextCoin", rect, 240, 100, 60).gameObject.AddComponent<TextMeshProUGUI>();
             var displayer = Build.Set(rect.gameObject.AddComponent<MoneyDisplayer>(), "textAmount", text);
+            Build.Set(displayer, "emissionAndFlyEffect", TestEmissionAndFlyEffectScene.Effect(parent));
             rect.gameObject.SetActive(true);
             return displayer;
         }

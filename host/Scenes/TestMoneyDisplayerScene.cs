@@ -1,21 +1,20 @@
-using DataSystem.Money;
 using MoneyDisplayerSystem.Demo;
 using TMPro;
 using UnityEngine;
 
 namespace Host
 {
-    /// <summary>The coin displayer demo: +200, +300 from a chest in the world, an AddCoinButton (+1000) and a spend button (-500, wired as the inspector wires an onClick).</summary>
+    /// <summary>The coin displayer demo: +200, +300 from a chest in the world, an AddCoinButton (+1000 for a rewarded ad); the coins fly to the count.</summary>
     public static class TestMoneyDisplayerScene
     {
         public const string Name = "TestMoneyDisplayer";
 
-        public const int SpendAmount = 500;
-
         public static void Build()
         {
+            AudioSetup.Build();
+            AdsSetup.Build();
             var camera = Host.Build.Camera();
-            var canvas = Host.Build.Canvas();
+            var canvas = TestEmissionAndFlyEffectScene.CameraCanvas();
             var coins = MoneySetup.CoinDisplay(canvas);
 
             var chest = Host.Build.Object("Chest");
@@ -36,9 +35,6 @@ namespace Host
             Host.Build.Set(addCoinButton, "coinBonus", 1000);
             Host.Build.Set(addCoinButton, "whereCoin", Name);
             Host.Build.Set(addCoinButton, "coinDisplayer", coins);
-
-            MoneySetup.Button("ButtonSpendCoin", canvas, "-" + SpendAmount, -200).onClick
-                .AddListener(() => MoneyDI.MinusMoney("coin", SpendAmount, Name, "spend"));
         }
     }
 }

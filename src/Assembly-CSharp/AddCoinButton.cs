@@ -41,7 +41,12 @@ public class AddCoinButton : MonoBehaviour
 	[Token(Token = "0x6000077")]
 	public void ButtonAddCoin_OnClick()
 	{
-		MoneyDI.PlusMoney(MoneyType.Coin, coinBonus, whereCoin, nameof(AddCoinButton));
-		coinDisplayer.DisplayFromCurrentValue();
+		AdsManager.Rewarded.Show(whereCoin, nameof(AddCoinButton)).Done(result =>
+		{
+			if (!result.Success)
+				return;
+			MoneyDI.PlusMoney(MoneyType.Coin, coinBonus, whereCoin, nameof(AddCoinButton));
+			coinDisplayer.DisplayFromCurrentValue();
+		});
 	}
 }

@@ -261,8 +261,8 @@ namespace Game.Tests
                 Run("click CheatUiInGameOnOff");
                 Assert.Equal("Disable Cheat UI In game", Text("CheatUiInGameOnOff/Label"));
                 Play.Scene(TomatoJigsawScene.Build);
-                Run("wait 0.5", "click CheatShowHide", "click CheatPanel", "wait 0.5");
-                Assert.True(Shown("CheatOnOff") && WindowManager.IsOpen<PopupCheatManager>());
+                Run("wait 0.5");
+                Assert.True(Shown("CheatOnOff"));
             });
         }
     }

@@ -1,12 +1,8 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using DataSystem.Money;
 using GameItemSystem;
 using Host;
-using TMPro;
 using UnityEngine;
-using VelvaLin.SaveGameSystem;
 using VelvaLin.UI;
 using Xunit;
 
@@ -57,38 +53,6 @@ namespace Game.Tests
             Play.Frames(60);
             Assert.Equal(sent, landed.Count);
             Assert.Equal(1250, landed.Sum());
-        }
-
-        // MoneyDisplayer.Add with showEffect: coins fly from the emission point and the text counts by each landing coin to the new amount
-        [Fact]
-        public void MoneyDisplayer_counts_the_coins_as_they_land()
-        {
-            string previous = Application.persistentDataPath;
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "emis-" + System.Guid.NewGuid().ToString("N"));
-            try
-            {
-                SaveGame.Init();
-                Play.Scene(() =>
-                {
-                    var canvas = TestEmissionAndFlyEffectScene.CameraCanvas();
-                    Build.Rect("Chest", canvas, 200, 200, 0, -300);
-                    Build.Set(MoneySetup.CoinDisplay(canvas), "emissionAndFlyEffect", TestEmissionAndFlyEffectScene.Effect(canvas));
-                });
-                var text = Player.Find("TextCoin").GetComponent<TextMeshProUGUI>();
-                string before = text.text;
-                Player.Find("CoinDisplayer").GetComponent<MoneyDisplayerSystem.MoneyDisplayer>().Add(1234, (RectTransform)Player.Find("Chest").transform, showEffect: true);
-                Assert.Equal(1234m, MoneyDI.GetAmount(MoneyType.Coin));
-                Play.Frames(60);
-                Assert.Equal(before, text.text);
-                Play.Frames(60);
-                Assert.Equal("1,234", text.text);
-                Assert.All(Cells(), c => Assert.Equal(0f, Vector3.Distance(c.position, text.transform.position), 2));
-            }
-            finally
-            {
-                Application.persistentDataPath = previous;
-                SaveGame.Init();
-            }
         }
     }
 }

@@ -30,7 +30,9 @@ namespace Game.Tests
 
         static string Coins() => Player.Find("TextCoin").GetComponent<TextMeshProUGUI>().text;
 
-        // job 1: the demo's buttons add and spend coins, the display counts to the new amount; a spend beyond the coins owned is refused; the coins stay after a restart
+        static void Run(params string[] commands) { foreach (var c in commands) new Player().Run(c); }
+
+        // job 1: the demo's buttons add coins and MoneyDI spends them, the display counts to the new amount; a spend beyond the coins owned is refused; the coins stay after a restart
         [Fact]
         public void TestMoneyDisplayer_buttons_add_and_spend_coins_counted_on_screen_and_kept()
         {
@@ -43,18 +45,18 @@ namespace Game.Tests
                 Assert.Equal("0", Coins());
 
                 player.Run("click ButtonPlusCoin");
-                Play.Frames(10);
-                int counting = int.Parse(Coins());
-                Assert.InRange(counting, 1, 199);
-                player.Run("wait 1");
+                player.Run("wait 3");
                 Assert.Equal("200", Coins());
 
                 player.Run("click ButtonPlusCoinFromObjectInWorld");
                 player.Run("click ButtonPlusCoin");
-                player.Run("click ButtonSpendCoin");
+                player.Run("wait 3");
+                MoneyDI.MinusMoney("coin", 500, "test", "spend");
+                Play.Frames(10);
+                Assert.InRange(int.Parse(Coins()), 201, 699);
                 player.Run("wait 1");
                 Assert.Equal("200", Coins());
-                player.Run("click ButtonSpendCoin");
+                MoneyDI.MinusMoney("coin", 500, "test", "spend");
                 player.Run("wait 1");
                 Assert.Equal("200", Coins());
                 Assert.Equal(200m, MoneyDI.GetAmount(MoneyType.Coin));
@@ -71,21 +73,47 @@ namespace Game.Tests
             });
         }
 
-        // job 2
+        // issue 23 job 1: each button's coins fly to the count and land on it; the count shows the new amount as the last lands
         [Fact]
-        public void AddCoinButton_adds_its_bonus_to_the_coins_shown()
+        public void TestMoneyDisplayer_coins_fly_to_the_count_which_reaches_the_amount_as_they_land()
         {
             WithData(() =>
             {
                 Play.Scene(TestMoneyDisplayerScene.Build);
-                Play.Frames();
+                var text = Player.Find("TextCoin").transform;
+                foreach (var (button, start, total) in new[] { ("ButtonPlusCoinFromObjectInWorld", Player.Find("Chest").transform.position, "300"), ("ButtonPlusCoin", Player.Find("GameItemEmissionAndFlyEffectUI").transform.position, "500") })
+                {
+                    string before = Coins();
+                    Run("click " + button, "wait 0.52");
+                    var cells = Player.Find("GameItemEmissionAndFlyEffectUI").transform.Cast<Transform>().ToList();
+                    Assert.NotEmpty(cells);
+                    Assert.All(cells, c => Assert.InRange(UnityEngine.Vector2.Distance(c.position, start), 0f, 1.1f));
+                    Run("wait 0.9");
+                    Assert.Equal(before, Coins());
+                    Run("wait 0.1");
+                    Assert.Equal(total, Coins());
+                    Assert.All(cells, c => Assert.Equal(0f, UnityEngine.Vector3.Distance(c.position, text.position), 2));
+                    Run("wait 1.5");
+                }
+            });
+        }
+
+        // issue 23 job 2: AddCoinButton's rewarded ad adds the bonus when finished, nothing when skipped
+        [Fact]
+        public void AddCoinButton_adds_its_bonus_only_for_a_finished_rewarded_ad()
+        {
+            WithData(() =>
+            {
+                Play.Scene(TestMoneyDisplayerScene.Build);
+                Run("wait 2.5");
                 Assert.Equal("+1,000", Player.Find("ButtonAddCoin/Label").GetComponent<TextMeshProUGUI>().text);
-                var player = new Player();
-                player.Run("click ButtonAddCoin");
-                player.Run("click ButtonAddCoin");
-                player.Run("wait 1");
-                Assert.Equal("2,000", Coins());
-                Assert.Equal(2000m, MoneyDI.GetAmount(MoneyType.Coin));
+                Run("click ButtonAddCoin", "wait 0.5");
+                Assert.NotNull(Player.Find("Skip"));
+                Run("click Skip", "wait 1");
+                Assert.Equal("0", Coins());
+                Run("click ButtonAddCoin", "wait 2.5", "click ButtonAddCoin", "wait 0.5", "click Finish", "wait 1");
+                Assert.Equal("1,000", Coins());
+                Assert.Equal(1000m, MoneyDI.GetAmount(MoneyType.Coin));
             });
         }
 
