@@ -4,6 +4,7 @@ using LemonIQTest.UI;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
+using VelvaLin.SceneTransitionerSystem;
 using B = Host.Build;
 
 namespace Host
@@ -19,6 +20,8 @@ namespace Host
         {
             AudioSetup.Build();
             AdsSetup.Build();
+            if (SceneTransitioner.Default == null)
+                HomeScene.LoadingScreen();
             B.Camera();
             var bg = B.Add<SpriteRenderer>("Background");
             var defaultBG = Sprite.Blank("iq_bg");

@@ -171,6 +171,33 @@ namespace Game.Tests
             });
         }
 
+        // issue 21: the on-screen Home button goes home
+        [Fact]
+        public void The_Home_button_goes_home()
+        {
+            Fresh(() =>
+            {
+                Play.Scene(HomeScene.Build);
+                Run("click Play", "wait 1", "click Lemon", "wait 1.5", "click IQTest", "wait 2.5");
+                Assert.Equal(LemonIQTestScene.Name, SceneManager.GetActiveScene().name);
+                Run("click BackHome", "wait 3");
+                Assert.Equal(HomeScene.Name, SceneManager.GetActiveScene().name);
+            });
+        }
+
+        // issue 21: started on its own (as --scene does), lose → NoThanks → Home goes home behind the scene's own loading screen
+        [Fact]
+        public void Started_on_its_own_the_lose_popup_Home_goes_home()
+        {
+            Fresh(() =>
+            {
+                Open();
+                Lose();
+                Run("click NoThanks", "wait 0.1", "click Home", "wait 3");
+                Assert.Equal(HomeScene.Name, SceneManager.GetActiveScene().name);
+            });
+        }
+
         // job 4: each help spends a charge once per question (hint marks the right answer, add time adds 10 s, 50/50 hides two wrong answers), is disabled at zero; charges kept across a restart
         [Fact]
         public void Help_buttons_spend_their_charges_kept_across_a_restart()

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using DataSystem;
+using DataSystem.Money;
 using Host;
 using Lemon;
 using LemonInvaders;
@@ -194,6 +195,28 @@ namespace Game.Tests
 
                 Open(wavesWon: 3);
                 Assert.Equal("Wave 3", Text("Wave"));
+            });
+        }
+
+        // issue 21: the boss's last hit wins the wave at once (win popup, its coins), with other enemies of the wave still alive
+        [Fact]
+        public void The_boss_last_hit_wins_the_wave_at_once()
+        {
+            Fresh(() =>
+            {
+                Open(wavesWon: 2);
+                decimal coins = MoneyDI.GetAmount(MoneyType.Coin);
+                while (!Enemies().OfType<LemonBoss>().Any())
+                    Engine.Step();
+                var boss = Enemies().OfType<LemonBoss>().Single();
+                for (int i = 0; i < 9; i++)
+                    Hit(boss);
+                Assert.False(Shown("PopupWinLemonClone"));
+                Assert.True(Enemies().Length > 1);
+                Hit(boss);
+                Assert.True(Shown("PopupWinLemonClone"));
+                Assert.Equal(coins + 100, MoneyDI.GetAmount(MoneyType.Coin));
+                Assert.Equal(3, PlayerPrefsData.invaderHighestWave);
             });
         }
 

@@ -43,7 +43,7 @@ namespace LemonInvaders
             UpdateUIEnemy();
             if (Health <= 0)
             {
-                OnDeath();
+                UI.LemonInvadersManager.Instance.OnWin();
                 hitBox.SetActive(false);
             }
         }

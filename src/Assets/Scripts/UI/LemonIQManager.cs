@@ -95,6 +95,7 @@ namespace LemonIQTest.UI
             instance = this;
             winPopup.next = losePopup.replay = ReplayGame;
             winPopup.home = losePopup.home = BackToHome;
+            backHomeButton.onClick.AddListener(BackToHome);
             StartCoroutine(DelayAwake());
         }
         IEnumerator DelayAwake()
