@@ -234,6 +234,23 @@ namespace Game.Tests
             });
         }
 
+        // issue 22: with none owned an item opens the shop; Buy is a purchase: unpaid (the stand-in's answer) changes nothing, paid (set by the test) adds one
+        [Fact]
+        public void Shop_Buy_adds_the_item_only_when_the_purchase_is_paid()
+        {
+            WithData(() =>
+            {
+                Start(2);
+                var coins = MoneyDI.GetAmount(MoneyType.Coin);
+                TapEmpty();
+                Run("click item_flashlight", "wait 0.5", "click Buy_item_flashlight");
+                Assert.Equal((coins, 0L), (MoneyDI.GetAmount(MoneyType.Coin), InventoryDI.GetAmount("item_flashlight")));
+                Billing.BillingClient.SetPaid("item_flashlight");
+                Run("click Buy_item_flashlight");
+                Assert.Equal("1", Text("Bar_item_flashlight/Amount"));
+            });
+        }
+
         // job 4 (MAGIC): the blender offers the scissor (not the flashlight); the scissor cuts a wrong food away; a food fed in a MAGIC mission is eaten without the blender
         [Fact]
         public void Magic_mission_blender_offers_the_scissor_which_takes_a_wrong_food_away()
