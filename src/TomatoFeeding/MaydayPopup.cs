@@ -3,10 +3,11 @@ using TMPro;
 using UI;
 using UnityEngine;
 using UnityEngine.UI;
+using VelvaLin.DataTableSystem.TextSystem;
 
 namespace TomatoFeeding
 {
-    /// <summary>The message after the last level: its title, over a dim background or not; OK closes it and completes.</summary>
+    /// <summary>The message after the last level: its title (a text key, shown as the text table's text), over a dim background or not; OK closes it and completes.</summary>
     public class MaydayPopup : PopupBase
     {
         [SerializeField] private TextMeshProUGUI textTitle;
@@ -23,7 +24,7 @@ namespace TomatoFeeding
 
         public MaydayPopup SetTitle(string title)
         {
-            textTitle.text = title;
+            textTitle.text = TextTable.instance[title];
             return this;
         }
 

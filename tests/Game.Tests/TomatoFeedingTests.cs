@@ -22,13 +22,13 @@ namespace Game.Tests
 
         static void WithData(Action test) => Play.WithFreshData(test);
 
-        /// <summary>The Feeding scene, its level 1 chosen in the level select; seed 2 gives a REGULAR mission, seed 1 a MAGIC one.</summary>
-        void Start(int seed)
+        /// <summary>The Feeding scene, its level (1 unless given) chosen in the level select; at level 1 seed 2 gives a REGULAR mission, seed 1 a MAGIC one.</summary>
+        void Start(int seed, int level = 1)
         {
             Play.Scene(TomatoFeedingScene.Build);
             p.Run("wait 1");
             UnityEngine.Random.InitState(seed);
-            Run("click Level1", "wait 0.5");
+            Run($"click Level{level}", "wait 0.5");
         }
 
         void Run(params string[] commands)
@@ -248,6 +248,21 @@ namespace Game.Tests
                 Billing.BillingClient.SetPaid("item_flashlight");
                 Run("click Buy_item_flashlight");
                 Assert.Equal("1", Text("Bar_item_flashlight/Amount"));
+            });
+        }
+
+        // issue 22: winning level 5 (the last), then Next: the Mayday popup's title is its key's text from the text table
+        [Fact]
+        public void Next_after_the_last_level_shows_the_Mayday_title_as_text()
+        {
+            WithData(() =>
+            {
+                TomatoFeedingModeDI.LEVEL_UNLOCKED = 4;
+                Start(2, 5);
+                for (int i = 0; i < 5; i++)
+                    Feed(Asked, 6.5f);
+                Run("wait 2", "click NoThanks", "wait 0.5", "click Next", "wait 1");
+                Assert.Equal("Mayday! You fed the tomato through every level!", Text("MaydayTitle"));
             });
         }
 
