@@ -324,7 +324,7 @@ namespace TomatoCrazy
 
             // Spawn Boss
             var threatGenerator = TomatoCrazyThreatGenerator.Instance;
-            int bossThreatIndex = threatGenerator.bossThreat.ThreatIndex;
+            int bossThreatIndex = currentLevel;
             TomatoCrazyThreatWrapper bossPrefab = threatGenerator.bossThreatPrefab;
             Vector3 bossSpawnPosition = ConvertBossSpawnPointToWorldPoint();
             bossPrefab.CloneAsync(bossSpawnPosition, CurrentCamera.transform);
@@ -541,7 +541,8 @@ namespace TomatoCrazy
         private void PlayNextLevel()
         {
             Playing_OnStateExit();
-            currentLevel += 1;
+            currentLevel = Mathf.Min(currentLevel + 1, TomatoCrazyModeDI.MAX_LEVEL);
+            gun.Init(currentLevel);
             mainGraph.ChangeState("Play In Lobby");
             popupWin.gameObject.SetActive(false);
             buttonAddPlayingTimeByAds.gameObject.SetActive(true);
