@@ -185,5 +185,20 @@ namespace Game.Tests
                 Assert.Equal(HomeScene.Name, SceneManager.GetActiveScene().name);
             });
         }
+
+        // issue 22: AddMove right after a watched ad finds none loaded: the service loads one and it opens once loaded; Finish adds 2 more moves
+        [Fact]
+        public void AddMove_with_no_ad_loaded_opens_the_ad_once_it_has_loaded()
+        {
+            WithData(() =>
+            {
+                Start();
+                Run("click AddMove", "click Finish", "click AddMove", "wait 1");
+                Assert.Equal("12", Text("TextMoveCounter"));
+                Assert.Null(Player.Find("FakeAdsFullScreen"));
+                Run("wait 1.2", "click Finish");
+                Assert.Equal("14", Text("TextMoveCounter"));
+            });
+        }
     }
 }

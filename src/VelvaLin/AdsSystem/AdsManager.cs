@@ -8,6 +8,9 @@ namespace VelvaLin.AdsSystem
     /// <summary>The one ads entry: initialises its ads services, gives each sub-manager the sub-services of its format, and reloads the ads that are not ready every adsCheckingInterval seconds.</summary>
     public partial class AdsManager
     {
+        /// <summary>The seconds the *WithLoading shows wait for an ad to load.</summary>
+        private const float loadingTimeLimit = 5f;
+
         private int countServicesInitializing;
 
         public static AdsManager instance => Instance;
@@ -71,8 +74,20 @@ namespace VelvaLin.AdsSystem
 
         public void ShowOpenAppsAds() => AppOpen.Show();
 
-        public static void ShowRewardedWithLoading(WaitToken<ShowRewardedResult> waitToken) => Rewarded.Show().Done(waitToken.SetResult);
+        public static void ShowRewardedWithLoading(WaitToken<ShowRewardedResult> waitToken) => ShowWithLoading(Rewarded, Rewarded.IsAnyReady, () => Rewarded.Show().Done(waitToken.SetResult)).StartCoroutine();
 
-        public static void ShowInterstitialWithLoading(WaitToken<ShowInterstitialResult> waitToken) => Interstitial.Show().Done(waitToken.SetResult);
+        public static void ShowInterstitialWithLoading(WaitToken<ShowInterstitialResult> waitToken) => ShowWithLoading(Interstitial, () => !Interstitial.IsEnoughConditionShow() || Interstitial.IsAnyReady(), () => Interstitial.Show().Done(waitToken.SetResult)).StartCoroutine();
+
+        /// <summary>Shows at once when ready; else has the services load the ads not ready and shows once ready, or past loadingTimeLimit seconds, when the show ends as not ready.</summary>
+        private static IEnumerator ShowWithLoading(SubAdsManager subAdsManager, Func<bool> isReady, Action show)
+        {
+            float timeLimit = CurrentRealTime + loadingTimeLimit;
+            if (!isReady())
+            {
+                subAdsManager.LoadAllPlacementNotReady();
+                yield return new WaitUntil(() => isReady() || CurrentRealTime > timeLimit);
+            }
+            show();
+        }
     }
 }

@@ -23,6 +23,8 @@ namespace VelvaLin.AdsSystem
 
         public bool IsReady(string placementName) => adsSelector.listService.Exists(s => s.HasPlacement(placementName) && s.IsReady(placementName));
 
+        public bool IsAnyReady() => adsSelector.listService.Exists(s => s.GetListPlacement()?.Exists(p => s.IsReady(p.placementName)) == true);
+
         public WaitToken<ShowInterstitialResult> Show(string placementName, Dictionary<object, object> parameters)
         {
             if (!IsEnoughConditionShow())
