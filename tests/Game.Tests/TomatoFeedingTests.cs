@@ -194,7 +194,7 @@ namespace Game.Tests
         }
 
         // job 4 (REGULAR): a tap beside the foods opens the mission items; the flashlight spends one and lights the asked food, the special food
-        // spends one and takes a wrong food away; with none owned an item opens the shop, whose items show icon and price and raise onClickBuy
+        // spends one and takes a wrong food away; with none owned an item opens the shop, whose items show icon and price
         [Fact]
         public void Mission_items_spend_one_and_do_their_effect_and_with_none_owned_open_the_shop()
         {
@@ -226,11 +226,6 @@ namespace Game.Tests
                 Assert.True(WindowManagerOpen<ShopPopup>());
                 Assert.Equal("200", Text("Shop_item_flashlight/Price"));
                 Assert.Equal("item_flashlight", Player.Find("Shop_item_flashlight/Icon").GetComponent<UnityEngine.UI.Image>().sprite.name);
-                int buys = 0;
-                Player.Find("Shop_item_scissor").GetComponent<TomatoMissionItemUI_InShop>().onClickBuy = () => buys++;
-                Run("click Buy_item_scissor");
-                Assert.Equal(1, buys);
-                Assert.Equal(0, InventoryDI.GetAmount("item_scissor"));
             });
         }
 

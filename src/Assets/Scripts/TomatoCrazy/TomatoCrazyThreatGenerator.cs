@@ -12,9 +12,6 @@ namespace TomatoCrazy
 
         public TomatoCrazyThreatWrapper bossThreatPrefab;
 
-        /// <summary>The boss as set up on its prefab (its ThreatIndex says its level).</summary>
-        public TomatoCrazyThreatWrapper bossThreat => bossThreatPrefab;
-
         private void Awake()
         {
             Instance = this;
