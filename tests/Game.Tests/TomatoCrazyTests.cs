@@ -108,7 +108,7 @@ namespace Game.Tests
             });
         }
 
-        // job 3: the boss at 0 HP wins: the win popup shows 10 coins, the bullets and seconds left, the coins go to the wallet, the graph is back in the lobby; Next plays the next level
+        // job 3: the boss at 0 HP wins: the win popup shows 10 coins, the bullets and seconds left, the coins go to the wallet, the graph is back in the lobby; Next plays the next level (its row: 12 bullets, a boss of 5 HP, so one hit leaves 0.8 of the HP bar)
         [Fact]
         public void Boss_at_zero_hp_wins_coins_into_the_wallet_and_goes_back_to_the_lobby()
         {
@@ -130,20 +130,6 @@ namespace Game.Tests
                 Assert.Null(Player.Find("PopupWinTomatoCrazyMode"));
                 Assert.Single(TomatoCrazyThreatGenerator.ActiveThreats);
                 Assert.Equal((1f, "12"), (HpFill, Text("TextBullet")));
-            });
-        }
-
-        // issue 22: win level 1, Next: the round is level 2's (its row: 12 bullets, a boss of 5 HP, so one hit leaves 0.8 of the HP bar)
-        [Fact]
-        public void Next_after_a_win_plays_the_next_level_with_its_bullets_and_boss_hp()
-        {
-            WithData(() =>
-            {
-                Start();
-                for (int i = 0; i < 3; i++)
-                    Run("wait 0.3", "drag 540 360 530 250 0.3");
-                Run("wait 6", "click Next", "wait 0.5");
-                Assert.Equal("12", Text("TextBullet"));
                 Run("wait 0.3", "drag 540 360 530 250 0.3", "wait 2.5");
                 Assert.Equal(0.8f, HpFill, 3);
             });
