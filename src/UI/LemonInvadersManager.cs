@@ -166,6 +166,7 @@ namespace LemonInvaders.UI
             {
                 allEnemyLive[i].Despawn();
             }
+            flashingStonesSpawner.StopSpawner();
             flashingStonesSpawner.ForceDespawnSnowflake();
 
             if (PlayerPrefsData.invaderHighestWave < maxWaveNow)

@@ -217,6 +217,9 @@ namespace Game.Tests
                 Assert.True(Shown("PopupWinLemonClone"));
                 Assert.Equal(coins + 100, MoneyDI.GetAmount(MoneyType.Coin));
                 Assert.Equal(3, PlayerPrefsData.invaderHighestWave);
+                Run("wait 10");
+                Assert.True(Shown("PopupWinLemonClone"));
+                Assert.False(Shown("Stones/Stone"));
             });
         }
 
