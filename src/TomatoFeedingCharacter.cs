@@ -119,10 +119,7 @@ namespace TomatoFeeding
                 FOOD_ID_fish_woman, FOOD_ID_pudding, FOOD_ID_steak, FOOD_ID_burger
             };
 
-            if (IsSpeaking)
-            {
-                allFoods.Remove(currentFoodRequired);
-            }
+            allFoods.Remove(currentFoodRequired);
 
             return allFoods.Random();
         }
@@ -199,9 +196,10 @@ namespace TomatoFeeding
         {
             var youAreWrongToken = Speak($"I don't need {food.foodName}!! {{_Requirement::FoodName}} needed.", 2, true);
 
-            ChangeAnim_If_CurrentAnimMatch(ANIM_NAME_angry_talk, ANIM_NAME_talk, true);
-
-            ChangeAnim(ANIM_NAME_talk, true);
+            if (!ChangeAnim_If_CurrentAnimMatch(ANIM_NAME_angry_talk, ANIM_NAME_talk, true))
+            {
+                ChangeAnim(ANIM_NAME_talk, true);
+            }
 
             return youAreWrongToken;
         }

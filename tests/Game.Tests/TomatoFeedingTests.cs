@@ -261,6 +261,29 @@ namespace Game.Tests
             });
         }
 
+        // issue 30: only a tap or drop on the tomato or the blender itself counts: a food dropped below the tomato goes back, a tap below the blender
+        // opens the mission items; a tap on the tomato while the fed food is blended does not cut the eating short
+        [Fact]
+        public void Drops_and_taps_count_on_the_tomato_and_blender_only_and_a_tap_while_blending_leaves_the_eating()
+        {
+            WithData(() =>
+            {
+                Start(2);
+                Run("down 924 19", "up 924 19", "wait 0.5");
+                Assert.False(WindowManagerOpen<FoodBlenderPopup>());
+                Run("click CloseItems", "wait 0.5");
+
+                var wrong = Wrong;
+                Run($"drag @{wrong} 540 150", "wait 0.5");
+                Assert.Equal(Player.Find(wrong).transform.parent.position, Player.Find(wrong).transform.position);
+                Assert.Equal("Idle", Anim);
+
+                Feed(Asked, 0.3f);
+                Run("down @Tomato", "up @Tomato", "wait 0.1");
+                Assert.Equal("Eat", Anim);
+            });
+        }
+
         // job 4 (MAGIC): the blender offers the scissor (not the flashlight); the scissor cuts a wrong food away; a food fed in a MAGIC mission is eaten without the blender
         [Fact]
         public void Magic_mission_blender_offers_the_scissor_which_takes_a_wrong_food_away()

@@ -241,7 +241,6 @@ namespace TomatoFeeding
                         if (foodPicked != null)
                         {
                             StartTimer();
-                            GameInput.AddOneTapDownTicket(onMousePressed);
                             GameInput.AddOneTapUpTicket<Food>(OnTouchUpWithFoodPicking);
                             foodPicked.ColliderFood2D.enabled = true;
                         }
@@ -682,7 +681,7 @@ namespace TomatoFeeding
 
         private bool HasTomatoCharacterAtPosition(Vector2 worldPos)
         {
-            var hit = Physics2D.Raycast(worldPos, Vector2.up,10f ,LayerMask.GetMask(Layer.TOMATO_CHARACTER));
+            var hit = Physics2D.OverlapPoint(worldPos, LayerMask.GetMask(Layer.TOMATO_CHARACTER));
 
             if (hit)
             {
@@ -703,7 +702,7 @@ namespace TomatoFeeding
         
         private bool HasFoodBlenderAtPosition(Vector2 worldPos)
         {
-            var hit = Physics2D.Raycast(worldPos, Vector2.up,10f ,LayerMask.GetMask("WaterBlender"));
+            var hit = Physics2D.OverlapPoint(worldPos, LayerMask.GetMask("WaterBlender"));
 
             if (hit)
             {
@@ -719,7 +718,7 @@ namespace TomatoFeeding
 
         private Food GetFoodAtMousePosition(Vector2 mousePosition)
         {
-            var hit = Physics2D.Raycast(mousePosition, Vector2.up,10f ,LayerMask.GetMask(Layer.FOOD));
+            var hit = Physics2D.OverlapPoint(mousePosition, LayerMask.GetMask(Layer.FOOD));
 
             if (hit)
             {

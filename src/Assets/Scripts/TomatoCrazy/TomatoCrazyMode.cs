@@ -336,6 +336,7 @@ namespace TomatoCrazy
             progressData.Data.maxValue = maxBossHp;
             progressData.Data.currentValue = maxBossHp;
             progressorBossHpBar.Renew();
+            timeOutStarted = false;
             remainingPlayingTime = maxPlayingTime;
             UpdateTimerUI();
             UpdateBulletAmountUI();
@@ -431,6 +432,7 @@ namespace TomatoCrazy
             {
                 canDoColorTimer = true;
                 showedPopupSuggest = false;
+                imagePlayingTimer.color = Color.white;
             }
             if (hasSuggestInt ||
                 (remainingPlayingTime <= 10 && !showedPopupSuggest))
@@ -463,7 +465,7 @@ namespace TomatoCrazy
                 textCurrentBulletAmount.color = Color.red;
                 canDoColorBulletAmount = false;
             }
-            else
+            else if (gun.TotalBullets > 0)
             {
                 canDoColorBulletAmount = true;
                 textCurrentBulletAmount.color = new Color(0.5058824f, 0.2f, 0);

@@ -4,6 +4,7 @@ using TMPro;
 using UI;
 using UnityEngine;
 using UnityEngine.UI;
+using VelvaLin.RxSystem;
 
 namespace TomatoFeeding
 {
@@ -15,6 +16,8 @@ namespace TomatoFeeding
         [SerializeField] private TextMeshProUGUI textAmount;
         [SerializeField] private DraggableUI draggableUI;
         [SerializeField] private DOTweenAnimation scaleAnim;
+
+        private Disposable gameItemSubscription;
         
         public string ItemId => itemId;
         public DraggableUI DraggableUI => draggableUI;
@@ -27,8 +30,13 @@ namespace TomatoFeeding
         
         private void Start()
         {
-            InventoryDI.OnGameItemChanged.Subscribe(OnGameItemChanged);
+            gameItemSubscription = InventoryDI.OnGameItemChanged.Subscribe(OnGameItemChanged);
             UpdateAmount();
+        }
+
+        private void OnDestroy()
+        {
+            gameItemSubscription?.Dispose();
         }
         
         private void OnGameItemChanged(string itemId)

@@ -54,7 +54,7 @@ namespace TomatoFeeding
         private static bool IsMatchListIngredient(List<string> listIngredient1, List<string> listIngredient2)
         {
             return listIngredient1.Count == listIngredient2.Count &&
-                   listIngredient1.All(i => listIngredient2.Contains(i));
+                   listIngredient1.OrderBy(i => i).SequenceEqual(listIngredient2.OrderBy(i => i));
         }
     }
 }

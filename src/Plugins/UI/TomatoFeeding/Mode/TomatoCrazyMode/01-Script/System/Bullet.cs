@@ -79,7 +79,7 @@ namespace TomatoCrazy
                 return;
             }
             
-            HitWall hitWall = hit.collider.GetComponent<HitWall>();
+            HitWall hitWall = other.GetComponent<HitWall>();
             flyDirection = Vector2.Reflect(flyDirection, hit.normal);
             hitWall.PlayAnim();
             hitSfx.Play();

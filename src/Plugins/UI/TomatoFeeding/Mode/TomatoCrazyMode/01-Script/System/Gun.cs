@@ -150,8 +150,8 @@ namespace TomatoCrazy
         private void Fire()
         {
             var wolrdMousePos = ScreenPointToWorldPoint(Input.mousePosition);
-            if (wolrdMousePos.z < 0)
-                wolrdMousePos = new Vector3(wolrdMousePos.x, wolrdMousePos.y, 0);
+            if (wolrdMousePos.y >= 0)
+                wolrdMousePos = new Vector3(wolrdMousePos.x, 0, wolrdMousePos.z);
             
             Vector3 direction = barrel.position - wolrdMousePos;
             float angle = Vector2.Angle(direction, barrel.up);
@@ -172,7 +172,6 @@ namespace TomatoCrazy
             bulletHolding.transform.SetParent(null);
             bulletHolder.gameObject.SetActive(false);
             
-            bulletHolding.hitSfx.Play();
             currentBulletAmount--;
             isTouchDownValid = false;
             
