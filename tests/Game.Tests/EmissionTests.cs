@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using GameItemSystem;
 using Host;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using VelvaLin.UI;
 using Xunit;
 
@@ -50,9 +52,50 @@ namespace Game.Tests
             Assert.True(sent > 10);
             Play.Frames(60);
             Assert.Empty(landed);
-            Play.Frames(60);
+            Play.Frames(90);
             Assert.Equal(sent, landed.Count);
             Assert.Equal(1250, landed.Sum());
+        }
+
+        // a large amount goes out in at most maxCell cells of the item's icon, seen while they scatter, flying one after
+        // another; the end is told once the last has landed
+        [Fact]
+        public void A_large_amount_flies_in_maxCell_staggered_cells_of_the_item_and_ends_when_the_last_lands()
+        {
+            Play.Scene(TestEmissionAndFlyEffectScene.Build);
+            var effect = Object.FindObjectOfType<GameItemEmissionAndFlyEffectUI>();
+            var landed = new List<long>();
+            int landedAtEnd = -1;
+            effect.Play("Knife", Player.Find("EmissionAndFlyEffectUI").transform, Player.Find("DestFlyPoint").transform, 5000, 10, landed.Add, () => landedAtEnd = landed.Count);
+            Play.Frames(6);
+            var cells = Cells();
+            Assert.Equal(10, cells.Count);
+            Assert.All(cells, c => Assert.True(c.gameObject.activeInHierarchy));
+            Assert.All(cells, c => Assert.Equal("knife", c.Find("Icon").GetComponent<Image>().sprite.name));
+            Play.Frames(90);
+            Assert.InRange(landed.Count, 1, 9);
+            Assert.Equal(-1, landedAtEnd);
+            Play.Frames(60);
+            Assert.Equal(10, landedAtEnd);
+            Assert.Equal(5000, landed.Sum());
+        }
+
+        // the text overload that counts by each landing cell counts up to the amount without going back
+        [Fact]
+        public void Text_counted_by_each_landing_cell_only_goes_up_to_the_new_amount()
+        {
+            Play.Scene(TestEmissionAndFlyEffectScene.Build);
+            var text = Build.Rect("Count", Player.Find("Canvas").transform, 200, 100).gameObject.AddComponent<TextMeshProUGUI>();
+            text.text = "100";
+            Object.FindObjectOfType<GameItemEmissionAndFlyEffectUI>().Play(Player.Find("EmissionAndFlyEffectUI").transform, text.transform, 1000, text, 100);
+            var seen = new List<long>();
+            for (int i = 0; i < 360; i++)
+            {
+                Play.Frames();
+                seen.Add(long.Parse(text.text));
+            }
+            Assert.Equal(seen.OrderBy(v => v), seen);
+            Assert.Equal(1100, seen.Last());
         }
     }
 }

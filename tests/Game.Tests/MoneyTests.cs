@@ -90,7 +90,7 @@ namespace Game.Tests
                     Assert.All(cells, c => Assert.InRange(UnityEngine.Vector2.Distance(c.position, start), 0f, 1.1f));
                     Run("wait 0.9");
                     Assert.Equal(before, Coins());
-                    Run("wait 0.1");
+                    Run("wait 1");
                     Assert.Equal(total, Coins());
                     Assert.All(cells, c => Assert.Equal(0f, UnityEngine.Vector3.Distance(c.position, text.position), 2));
                     Run("wait 1.5");

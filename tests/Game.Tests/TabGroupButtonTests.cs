@@ -104,5 +104,34 @@ namespace Game.Tests
             Assert.Equal("", Selected("MultiGroup"));
             Assert.Equal(new[] { "unselected Multi1", "unselected Multi2", "unselected Multi3" }, log);
         }
+
+        [Fact]
+        public void A_tab_added_before_or_after_the_dots_are_built_gets_a_dot_at_its_button()
+        {
+            Play.Scene(TestTabsScene.Build);
+            var tabView = Get<TabView>("TabView");
+            TabData NewTab(string name, float x)
+            {
+                var button = Build.Rect(name, tabView.transform, 100, 100, x, -600).gameObject.AddComponent<TabButtonDoNothing>();
+                var page = Build.Rect("Page" + name, null, 1000, 1200);
+                return new TabData { TabButton = button, TabContent = page.gameObject.AddComponent<TabContentDoNothing>(), Container = page.gameObject };
+            }
+            tabView.AddTab(NewTab("Early", -400), 0);
+            Play.Frames();
+            tabView.AddTab(NewTab("Late", 400), 5);
+            var dots = Player.Find("Dots").transform;
+            Assert.Equal(6, dots.childCount);
+            Assert.Equal(Player.Find("Early").transform.position, dots.GetChild(0).position);
+            Assert.Equal(Player.Find("Late").transform.position, dots.GetChild(5).position);
+        }
+
+        [Fact]
+        public void A_button_preset_selected_stays_selected_on_start_when_a_second_press_unselects()
+        {
+            Play.Scene(TestGroupButtonScene.Build);
+            Get<ElementButton>("Single2").m_state = ElementButton.ELState.Selected;
+            Play.Frames();
+            Assert.Equal("Single2", Selected("SingleGroup"));
+        }
     }
 }

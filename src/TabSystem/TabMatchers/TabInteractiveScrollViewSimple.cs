@@ -121,7 +121,7 @@ namespace VelvaLin.TabSystem
         {
             float smoothIndex = GetSmoothTabIndex(scrollRectNormalizedPos);
             int roundedIndex = (int) Math.Round(smoothIndex, MidpointRounding.AwayFromZero);
-            return roundedIndex >= 0 ? roundedIndex : 0;
+            return Math.Min(roundedIndex >= 0 ? roundedIndex : 0, tabView.ContainerTabs.transform.childCount - 1);
         }
         
         private float GetSmoothTabIndex(float scrollRectNormalizedPos)
@@ -144,7 +144,7 @@ namespace VelvaLin.TabSystem
                     }
                     
                     var pointer = new PointerEventData(EventSystem.current);
-                    pointer.position = Input.GetTouch(0).position;
+                    pointer.position = Input.GetTouch(i).position;
                     var raycastResults = ListPool<RaycastResult>.Get();
                     EventSystem.current.RaycastAll(pointer, raycastResults);
                     foreach (UnityEngine.EventSystems.RaycastResult raycastResult in raycastResults)

@@ -58,16 +58,17 @@ namespace VelvaLin.TabSystem
         
         public override void OnTabViewAddTab(TabData tabData, int index)
         {
-            if (!Application.isPlaying) return;
+            if (!Application.isPlaying || !initialized) return;
             
             GameObject goNormalDot = Instantiate(normalDotPrefab, normalDotContainer.transform);
             RectTransform rectTransformNormalDot = goNormalDot.GetComponent<RectTransform>();
             listNormalDot.Insert(index, rectTransformNormalDot);
+            rectTransformNormalDot.position = tabData.TabButton.transform.position;
         }
         
         public override void OnTabViewRemoveTab(TabData tabData, int index)
         {
-            if (!Application.isPlaying) return;
+            if (!Application.isPlaying || !initialized) return;
             
             RectTransform rectTransformNormalDot = listNormalDot[index];
             Destroy(rectTransformNormalDot.gameObject);

@@ -21,6 +21,8 @@ namespace VelvaLin.UI
 
         private Dictionary<TextMeshProUGUI, Color> dictTextNormalColor;
 
+        private Selectable.Transition buttonNormalTransition = Selectable.Transition.ColorTint;
+
         protected override void ExecuteSetGray(bool isGray)
         {
             SetGrayForButton(isGray);
@@ -34,6 +36,7 @@ namespace VelvaLin.UI
             {
                 if (isGray)
                 {
+                    buttonNormalTransition = m_button.transition;
                     m_button.transition = Selectable.Transition.None;
                     if (!m_buttonInteractableWhenGray)
                     {
@@ -43,7 +46,7 @@ namespace VelvaLin.UI
                 }
                 else
                 {
-                    m_button.transition = Selectable.Transition.ColorTint;
+                    m_button.transition = buttonNormalTransition;
                     if (!m_buttonInteractableWhenGray)
                     {
                         m_button.interactable = true;

@@ -22,6 +22,8 @@ namespace VelvaLin.UI
 
         private Dictionary<TextMeshProUGUI, Color> dictTextNormalColor;
 
+        private Selectable.Transition buttonNormalTransition = Selectable.Transition.ColorTint;
+
         private Material m_grayMaterial;
 
         protected override void ExecuteSetGray(bool isGray)
@@ -37,6 +39,7 @@ namespace VelvaLin.UI
             {
                 if (isGray)
                 {
+                    buttonNormalTransition = m_button.transition;
                     m_button.transition = Selectable.Transition.None;
                     if (!m_buttonInteractableWhenGray)
                     {
@@ -46,7 +49,7 @@ namespace VelvaLin.UI
                 }
                 else
                 {
-                    m_button.transition = Selectable.Transition.ColorTint;
+                    m_button.transition = buttonNormalTransition;
                     if (!m_buttonInteractableWhenGray)
                     {
                         m_button.interactable = true;

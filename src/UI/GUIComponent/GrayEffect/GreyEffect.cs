@@ -22,8 +22,6 @@ namespace VelvaLin.UI
             {
                 if (text == null) continue;
                 m_dictColorTextNormal.Add(text, text.color);
-
-                text.transform.SetAsFirstSibling();
             }
         }
 
@@ -50,7 +48,7 @@ namespace VelvaLin.UI
                 {
                     if (m_isGrey)
                     {
-                        m_button.enabled = false;
+                        m_button.enabled = true;
                     }
                     else
                     {

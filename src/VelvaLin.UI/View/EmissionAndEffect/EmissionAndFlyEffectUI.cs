@@ -139,15 +139,12 @@ namespace VelvaLin.UI
         }
         private void DoTweenCell(Transform cell, int cellCount, int cellIndex, long cellValue, Vector3 localDestFlyPoint, Action<long> onCellFinished, RefInt totalCellTweening)
         {
-            cell.gameObject.SetActive(false);
             Sequence s = DOTween.Sequence();
-            s.AppendInterval((delayFlyFromEmission) + (float)(totalCellTweening.value / (float)cellCount) * totalDelayFlyBetweenCell);
+            s.AppendInterval((delayFlyFromEmission) + (float)(totalCellTweening.value++ / (float)cellCount) * totalDelayFlyBetweenCell);
 
             s.AppendCallback(delegate ()
             {
                 cell.gameObject.SetActive(true);
-
-                ++totalCellTweening.value;
 
                 Vector3 startFlyPoint = cell.localPosition;
                 Vector3 controlFlyPoint;
@@ -221,11 +218,11 @@ namespace VelvaLin.UI
                 Vector3 localDestFlyPoint = ConvertWorldPointToLocalPointInCellContainer(canvasCameraOfDestFlyWorldPoint, destFlyWorldPoint);
                 Vector3 localEmissionPoint = ConvertWorldPointToLocalPointInCellContainer(cameraOfEmissionWorldPoint, emissionWorldPoint);
 
-                long averageValue = totalCellValue / maxCell;
+                long averageValue = (totalCellValue + maxCell - 1) / maxCell;
                 long tempValue = 0;
                 long remainValue = totalCellValue;
                 int cellCount = 0;
-                int time = (int)SaveGameSystem.Utils.Time.ConvertToSecondsSince1970(DateTime.Now);
+                RefInt totalCellTweening = new RefInt();
 
                 if (emissionSfx != null)
                     emissionSfx.Play();
@@ -237,9 +234,7 @@ namespace VelvaLin.UI
 
                     if (remainValue >= averageValue)
                     {
-                        System.Random random = new System.Random(time + cellCount);
-
-                        tempValue = random.Next(10, 100);
+                        tempValue = averageValue;
 
                         if (tempValue > remainValue)
                             tempValue = remainValue;
@@ -271,12 +266,17 @@ namespace VelvaLin.UI
                         {
                             onCellFinished(v);
                         }
+
+                        if (--totalCellTweening.value == 0 && onFinished != null)
+                        {
+                            onFinished();
+                        }
                     };
 
-                    DoTweenCell(cellRect, cellCount, cellCount - 1, cellValue, localDestFlyPoint, delayOnCellFinished, new RefInt());
+                    DoTweenCell(cellRect, maxCell, cellCount - 1, cellValue, localDestFlyPoint, delayOnCellFinished, totalCellTweening);
                 }
 
-                if (onFinished != null)
+                if (cellCount == 0 && onFinished != null)
                 {
                     onFinished();
                 }
@@ -360,12 +360,14 @@ namespace VelvaLin.UI
 
         public void Play(Transform emissionPointOnCanvas, Transform destFlyPoint, long totalCellValue, TMPro.TextMeshProUGUI textValue, long fromValue)
         {
-            Play(emissionPointOnCanvas, destFlyPoint, totalCellValue, textValue, fromValue, onCellFinished: delegate (long cellValue)
+            long countedValue = fromValue;
+            Play(emissionPointOnCanvas, destFlyPoint, totalCellValue, onCellFinished: delegate (long cellValue)
             {
                 long fromValue = long.Parse(textValue.text);
-                long toValue = fromValue + cellValue;
+                long toValue = countedValue += cellValue;
 
                 textValue.DOKill();
+                textValue.transform.DOKill();
 
                 long value = fromValue;
                 DOTween.To(() => value, x => value = x, toValue, 0.1f).OnUpdate(delegate ()

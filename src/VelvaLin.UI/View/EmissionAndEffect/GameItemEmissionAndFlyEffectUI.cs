@@ -1,4 +1,5 @@
 using System;
+using GameItemSystem;
 using UnityEngine;
 using Utils = VelvaLin.SaveGameSystem.Utils;
 
@@ -25,6 +26,7 @@ namespace VelvaLin.UI
             Action<long> onCellFinished = null,
             Action onFinished = null)
         {
+            currentGameItemIcon = GameItemTable.GetById(gameItemId)?.Icon;
             base.Play(canvasCameraOfEmissionWorldPoint, emissionWorldPoint,
                       canvasCameraOfDestFlyWorldPoint, destFlyWorldPoint,
                       totalCellValue, maxCell,
@@ -37,7 +39,7 @@ namespace VelvaLin.UI
             Action<long> onCellFinished = null,
            Action onFinished = null)
         {
-            Play(
+            Play(gameItemId,
                 GetCanvasCamera(emissionPoint?.gameObject),
                 emissionPoint.position,
                 GetCanvasCamera(destFlyPoint.gameObject),
@@ -54,11 +56,11 @@ namespace VelvaLin.UI
            Action<long> onCellFinished = null,
           Action onFinished = null)
         {
-            Play(
-                GetCanvasCamera(emissionPoint?.gameObject),
-                emissionPoint.position,
+            Play(gameItemId,
+                emissionPoint,
                 destFlyPoint,
                 totalCellValue,
+                EmissionCount,
                 onCellFinished: onCellFinished,
                 onFinished: onFinished);
         }

@@ -41,7 +41,7 @@ namespace VelvaLin.GroupButtonSystem {
                 }
                 else {
                     if (elb.m_state == ElementButton.ELState.Selected) {
-                        this.Select_NoFireEvent(elb);
+                        if (this.m_selectMode == SelectMode.Single) this.UnSelectAll_NoFireEvent(elb);
                         break;
                     }
                 }
