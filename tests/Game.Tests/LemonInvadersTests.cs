@@ -174,6 +174,52 @@ namespace Game.Tests
             });
         }
 
+        // issue 32: the knife points where it flies, shows its hit effect where it ends (a wall once out of bounces, an enemy), and is spent once on two enemies at once
+        [Fact]
+        public void A_knife_points_its_way_shows_its_hit_and_is_spent_once()
+        {
+            Fresh(() =>
+            {
+                Open();
+                Enemies().Single().transform.position = new Vector3(0, 30f);
+                Run("down @Launcher", "move " + Screen(8f, -26f), "up " + Screen(8f, -26f));
+                var knife = Knife();
+                Assert.Equal(0f, Vector3.Distance(knife.transform.up, new Vector3(8f, 10f).normalized), 1);
+                while (knife != null)
+                    Engine.Step();
+                Assert.True(Shown("KnifeHit(Clone)"));
+                Assert.Equal("5", Text("KnifeCount"));
+                while (Enemies().Length < 2)
+                    Engine.Step();
+                var two = Enemies();
+                two[1].transform.position = new Vector3(0, 5f);
+                Hit(two[0]);
+                Assert.True(Shown("KnifeHit(Clone)"));
+                Assert.Equal("4", Text("KnifeCount"));
+                Assert.Single(two, e => e.gameObject.activeInHierarchy);
+            });
+        }
+
+        // issue 32: an enemy under a parent away from the origin stops once it reaches its target
+        [Fact]
+        public void An_enemy_under_a_moved_parent_stops_at_its_target()
+        {
+            Fresh(() =>
+            {
+                Open();
+                var enemy = Enemies().Single();
+                var parent = new GameObject("Offset").transform;
+                parent.position = new Vector3(0, 10f);
+                enemy.transform.SetParent(parent, true);
+                var target = new GameObject("Target").transform;
+                target.position = new Vector3(enemy.transform.position.x, 20f);
+                enemy.MoveToWard.TargetPositon = target;
+                Run("wait 4");
+                Assert.Equal(20f, enemy.transform.position.y);
+                Assert.Equal(LemonState.NONE, enemy.LemonState);
+            });
+        }
+
         // job 3: no enemy left wins: the highest wave goes up (kept across a restart), Next plays the next wave; the last wave stays the last
         [Fact]
         public void Clearing_the_wave_wins_and_the_next_wave_starts()

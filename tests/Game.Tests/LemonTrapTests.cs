@@ -14,6 +14,7 @@ using UnityEngine.UI;
 using VelvaLin.AdsSystem;
 using VelvaLin.SaveGameSystem;
 using Xunit;
+using B = Host.Build;
 
 namespace Game.Tests
 {
@@ -154,6 +155,26 @@ namespace Game.Tests
                 Assert.Equal(1, TrackingDI.GetMiniGameNumberLose(MiniGameId.LemonTrap));
                 Run("wait 3");
                 Assert.Equal(1, LemonTrapDI.GetCurrentWave());
+            });
+        }
+
+        // issue 32: a laser whose live time is longer than its warning time lives its whole live time
+        [Fact]
+        public void A_laser_lives_its_whole_live_time()
+        {
+            Fresh(() =>
+            {
+                for (int i = 1; i < 9; i++)
+                    LemonTrapDI.UpWaveData();
+                Open(untouchable: true);
+                TrapLaser laser;
+                while ((laser = Traps().OfType<TrapLaser>().FirstOrDefault()) == null)
+                    Engine.Step();
+                B.Set(laser, "timeLive", 3f);
+                Run("wait 3.5");
+                Assert.False(laser == null);
+                Run("wait 1");
+                Assert.True(laser == null);
             });
         }
 

@@ -28,6 +28,7 @@ namespace LemonInvaders
         IEnumerator HitPointWaitShow()
         {
             var bloodInit = Instantiate(bloodPrefab, hitBox.transform, false);
+            Destroy(bloodInit, 0.5f);
             yield return new WaitForSeconds(0.5f);
             if (bloodInit.gameObject != null)
                 DestroyImmediate(bloodInit.gameObject);

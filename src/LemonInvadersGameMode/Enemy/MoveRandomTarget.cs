@@ -43,7 +43,7 @@ namespace LemonInvaders
             }
             var currentSpeed = speed * Time.deltaTime;
             transform.position = Vector2.MoveTowards(transform.position, TargetPositon.localPosition, currentSpeed);
-            if ((transform.position.x == TargetPositon.localPosition.x) && (transform.localPosition.y == TargetPositon.localPosition.y))
+            if ((transform.position.x == TargetPositon.localPosition.x) && (transform.position.y == TargetPositon.localPosition.y))
             {
                 Destroy(TargetPositon.gameObject);
                 FindNewTarget();

@@ -26,7 +26,7 @@ namespace LemonInvaders
             }
             var currentSpeed = speed * UI.LemonInvadersManager.Instance.EnemySpeedScale * Time.deltaTime;
             transform.position = Vector2.MoveTowards(transform.position, TargetPositon.position, currentSpeed);
-            if ((transform.position.x == TargetPositon.position.x) && (transform.localPosition.y == TargetPositon.position.y))
+            if ((transform.position.x == TargetPositon.position.x) && (transform.position.y == TargetPositon.position.y))
             {
                 enemyBase.OnComplete();
 

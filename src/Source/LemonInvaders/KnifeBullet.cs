@@ -21,6 +21,7 @@ namespace LemonInvaders
         [SerializeField] AudioAsset soundKnifeHitBg;
 
         int bounceCount = 0;
+        bool isDead;
         Vector2 currentDirection;
         List<EnemyBase> listKilled = new List<EnemyBase>();
         public int Damage { get => damage; set => damage = value; }
@@ -45,13 +46,15 @@ namespace LemonInvaders
 
         private void OnTriggerEnter2D(Collider2D collision)
         {
+            if (isDead)
+                return;
             if (collision.TryGetComponent<EnemyBase>(out var enemyBase))
             {
                 if (CheckKilledEnemy(enemyBase))
                     return;
                 listKilled.Add(enemyBase);
                 enemyBase.OnHitDame(this.damage);
-                Instantiate(hitEffect, transform.position, Quaternion.identity, transform);
+                Destroy(Instantiate(hitEffect, transform.position, Quaternion.identity), 1f);
                 soundKnifeHitBg.Play();
                 DestroyYourSelf();
             }
@@ -67,7 +70,7 @@ namespace LemonInvaders
                 else
                 {
                     DestroyYourSelf();
-                    Instantiate(hitEffect, transform.position, Quaternion.identity, transform);
+                    Destroy(Instantiate(hitEffect, transform.position, Quaternion.identity), 1f);
                     soundKnifeHit.Play();
                 }
             }
@@ -83,6 +86,7 @@ namespace LemonInvaders
         {
             if (trailUpgradeDamage)
                 trailUpgradeDamage.transform.parent = null;
+            isDead = true;
             Destroy(gameObject);
             onDeath.Send(this);
         }

@@ -111,7 +111,7 @@ namespace LemonInvaders
             {
                 knifeFollowMove.SetActive(true);
                 var posTouch = WorldPoint(Input.mousePosition);
-                directionObj.transform.rotation = Quaternion.FromToRotation(directionObj.transform.position, posTouch);
+                directionObj.transform.rotation = Quaternion.FromToRotation(Vector3.up, new Vector3(posTouch.x, knifeFollowMove.transform.position.y) - directionObj.transform.position);
                 var position = knifeFollowMove.transform.position;
                 position.x = posTouch.x;
                 position.z = 0;

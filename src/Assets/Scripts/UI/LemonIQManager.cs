@@ -263,9 +263,9 @@ namespace LemonIQTest.UI
                     lemonPurpleSpineAnim.transform.parent.gameObject.SetActive(true);
                     knifeButton.enabled = true;
                     TakeMyKnife();
+                    AudioManager.Instance.PlaySfx(soundHitKnife);
                 }
             }
-            AudioManager.Instance.PlaySfx(soundHitKnife);
             if (result)
             {
                 PointCount += 1;

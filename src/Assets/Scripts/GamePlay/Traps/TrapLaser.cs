@@ -13,6 +13,7 @@ namespace LemonTrap
            public override void TrapStart()
         {
             base.TrapStart();
+            CancelInvoke(nameof(OnComplete));
 
             $"TrapLaser Start".Log(); 
 

@@ -33,7 +33,7 @@ public class LemonQuestionRow {
     private int answerCorrect;
     [UnityEngine.SerializeField]
     private int coinsReward;
-    [UnityEngine.NonReorderable]
+    [UnityEngine.SerializeField]
     private UnityEngine.Sprite iconCached;
     public int QuestionID => questionId;
     public QuestionCategorys QuestionCategory => questionCategory;
