@@ -30,6 +30,7 @@ namespace VelvaLin.WindowSystem
             item.duration = duration;
             item.delay = delay;
             item.fireEvent = fireEvent;
+            item.IgnoreTimeScale = IgnoreTimeScale;
 
             if (parameters != null)
             {
@@ -71,6 +72,7 @@ namespace VelvaLin.WindowSystem
             item.duration = duration;
             item.delay = delay;
             item.fireEvent = fireEvent;
+            item.IgnoreTimeScale = IgnoreTimeScale;
 
             if (parameters != null)
             {

@@ -32,7 +32,7 @@ namespace UnityEngine
         public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy => !destroyed && !isAssetRoot && activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         bool isAssetRoot => transform.parent == null && isAsset;
-        public UnityEngine.SceneManagement.Scene scene => new UnityEngine.SceneManagement.Scene(transform.root.gameObject.sceneHandle);
+        public UnityEngine.SceneManagement.Scene scene => new UnityEngine.SceneManagement.Scene(transform.root.gameObject.isAsset ? 0 : transform.root.gameObject.sceneHandle);
 
         public void SetActive(bool value)
         {

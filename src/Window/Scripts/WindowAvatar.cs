@@ -44,6 +44,19 @@ namespace VelvaLin.WindowSystem
             originalWindow.OnClosedEvent += OnOriginalWindowClosed;
 
         }
+
+        void OnDestroy()
+        {
+            if (!initialized)
+            {
+                return;
+            }
+
+            originalWindow.OnOpenEvent -= OnOriginalWindowOpen;
+            originalWindow.OnOpenedEvent -= OnOriginalWindowOpened;
+            originalWindow.OnCloseEvent -= OnOriginalWindowClose;
+            originalWindow.OnClosedEvent -= OnOriginalWindowClosed;
+        }
         
         void OnOriginalWindowOpen(WindowEventData data)
         {
@@ -69,19 +82,19 @@ namespace VelvaLin.WindowSystem
         {
             if (windowState == WindowState.Opening)
             {
-                base.OpenWindow();
+                base.OpenWithOption(new OpenOption { OpenDuration = OpenDuration, IgnoreTimeScale = IgnoreTimeScale, FireEvent = true });
             }
             else if (windowState == WindowState.Opened)
             {
-                base.OpenWindowImmediate();
+                base.OpenWithOption(new OpenOption { FireEvent = true });
             }
             else if (windowState == WindowState.Closing)
             {
-                base.CloseWindow();
+                base.CloseWithOption(new CloseOption { CloseDuration = CloseDuration, IgnoreTimeScale = IgnoreTimeScale, FireEvent = true });
             }
             else if (windowState == WindowState.Closed)
             {
-                base.CloseWindowImmediate();
+                base.CloseWithOption(new CloseOption { FireEvent = true });
             }
         }
 

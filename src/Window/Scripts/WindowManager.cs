@@ -95,6 +95,7 @@ namespace VelvaLin.WindowSystem
                 }
                 else if (!window.gameObject.scene.IsValid())
                 {
+                    if (!instantiateIfNotExist) return null;
                     window = Instantiate(window);
                     dictWindowInstance[windowName] = window;
                     return window;
@@ -179,12 +180,12 @@ namespace VelvaLin.WindowSystem
         /// <summary>The popup on the window of that name: the component whose class has the window's name.</summary>
         public static Component Get(string windowName)
         {
-            return GetWindow(windowName).GetComponent(windowName);
+            return GetWindow(windowName)?.GetComponent(windowName);
         }
 
         public static T OpenWindow<T>() where T : Component
         {
-            return OpenWindow(typeof(T).Name).GetComponent<T>();
+            return OpenWindow(typeof(T).Name)?.GetComponent<T>();
         }
 
         public static bool IsOpen<T>() where T : Component
@@ -230,6 +231,7 @@ namespace VelvaLin.WindowSystem
 
         public static void OpenWindowWhenSceneLoaded(string windowName, float delay = 0f, bool delayIgnoreTimeScale = true)
         {
+            CreateInstanceIfNot();
             onSceneLoadedActionOnce += () =>
             {
                 Instance.StartCoroutine(DelayAndOpen());
@@ -251,6 +253,7 @@ namespace VelvaLin.WindowSystem
 
         public static void OpenWindowImmediateWhenSceneLoaded(string windowName, float delay = 0f, bool delayIgnoreTimeScale = true)
         {
+            CreateInstanceIfNot();
             onSceneLoadedActionOnce += () =>
             {
                 Instance.StartCoroutine(DelayAndOpenImmediate());

@@ -53,7 +53,7 @@ namespace VelvaLin.WindowSystem
             
             foreach (var orderInLayer in orderInLayers)
             {
-                var listCanvas = dictWindowUseSortingScreenSpaceOverlay[orderInLayer];
+                if (!dictWindowUseSortingScreenSpaceOverlay.TryGetValue(orderInLayer, out var listCanvas)) continue;
                 ApplyWindowSortingBeforeOpen_Internal(listCanvas, RenderMode.ScreenSpaceOverlay);
             }
         }
@@ -69,7 +69,7 @@ namespace VelvaLin.WindowSystem
                 
                 foreach (var orderInLayer in orderInLayers)
                 {
-                    var listCanvas = dictWindowUseSortingScreenSpaceCamera[canvasRootName][orderInLayer];
+                    if (!dictWindowUseSortingScreenSpaceCamera[canvasRootName].TryGetValue(orderInLayer, out var listCanvas)) continue;
                     ApplyWindowSortingBeforeOpen_Internal(listCanvas, RenderMode.ScreenSpaceCamera);
                 }
             }
@@ -86,7 +86,7 @@ namespace VelvaLin.WindowSystem
                 
                 foreach (var orderInLayer in orderInLayers)
                 {
-                    var listCanvas = dictWindowUseSortingWorldSpace[canvasRootName][orderInLayer];
+                    if (!dictWindowUseSortingWorldSpace[canvasRootName].TryGetValue(orderInLayer, out var listCanvas)) continue;
                     ApplyWindowSortingBeforeOpen_Internal(listCanvas, RenderMode.WorldSpace);
                 }
             }
@@ -174,7 +174,7 @@ namespace VelvaLin.WindowSystem
 							}
 							else if (renderMode == RenderMode.ScreenSpaceCamera)
 							{
-								var canvasRootName = this.transform.root.gameObject.name;
+								var canvasRootName = canvasOfThis.rootCanvas.gameObject.name;
 								
 								var listOld = dictWindowUseSortingScreenSpaceCamera[canvasRootName][orderInLayerOrigin];
 								listOld.Remove(canvasOfThis);
@@ -221,7 +221,7 @@ namespace VelvaLin.WindowSystem
 			{
 				if (sortingConfig.WorldSpaceSortingOptionFlags != SortingOptionFlags.DoNotUseThisValue)
 				{
-					if ((sortingConfig.NestedWorldSpaceSortingOptionFlags & SortingOptionFlags.SetAsLastSibling) != 0)
+					if ((sortingConfig.WorldSpaceSortingOptionFlags & SortingOptionFlags.SetAsLastSibling) != 0)
 					{
 						if (topCanvas != canvasOfThis)
 						{
@@ -257,7 +257,7 @@ namespace VelvaLin.WindowSystem
 						
 						if (!Mathf.Approximately(diff, 0.0f))
 						{
-							var canvasRootName = this.transform.root.gameObject.name;
+							var canvasRootName = canvasOfThis.rootCanvas.gameObject.name;
 							
 							List<Canvas> listOld;
 							if (dictWindowUseSortingWorldSpace.ContainsKey(canvasRootName))
@@ -310,9 +310,9 @@ namespace VelvaLin.WindowSystem
 					{
 						zTarget = topCanvas.transform.position.z - sortingConfig.GetWorldSpaceZPositionOffset();;
 						
-						if (canvasOfThis.transform.position.z < zTarget)
+						if (canvasOfThis.transform.position.z > zTarget)
 						{
-							var canvasRootName = this.transform.root.gameObject.name;
+							var canvasRootName = canvasOfThis.rootCanvas.gameObject.name;
 							
 							canvasOfThis.transform.position = new Vector3(canvasOfThis.transform.position.x,
 								canvasOfThis.transform.position.y,

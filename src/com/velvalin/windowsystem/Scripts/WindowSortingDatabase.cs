@@ -46,7 +46,7 @@ namespace VelvaLin.WindowSystem
         public const string windowSortingDatabaseFolderPath = "VelvaLin/WindowSystem/Window Sorting Database";
         public const string windowSortingDatabaseAssetPath = windowSortingDatabaseFolderPath + ".asset";
         private static WindowSortingDatabase instance;
-        public static WindowSortingDatabase Instance => instance;
+        public static WindowSortingDatabase Instance => instance != null ? instance : instance = Resources.Load<WindowSortingDatabase>(windowSortingDatabaseFolderPath);
 
         [SerializeField]
         private int activeWindowCapacityPerLayer;

@@ -52,7 +52,7 @@ namespace VelvaLin.WindowSystem
 		public override void OpenImmediate(Window window, Dictionary<object, object> parameters)
 		{
 			isWindowFinished = true;
-			AudioHelper.SetLevelAudio(LibWindow.WindowOverlayAlpha);
+			AudioHelper.SetLevelAudio(1 - LibWindow.WindowOverlayAlpha);
 			ignoreAllPointerEvent = false;
 
 			currentTween?.Kill();
