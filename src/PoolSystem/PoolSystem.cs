@@ -26,7 +26,7 @@ namespace VelvaLin.PoolSystem
         public static WaitToken PreloadWaitToken(PoolId poolId, PoolName poolName, int count, bool dontDestroyOnLoad)
         {
             Pool pool = GetPool(poolId, poolName.ToString(), Resources.Load<GameObject>("Pool/" + poolName));
-            if (dontDestroyOnLoad) Object.DontDestroyOnLoad(groups[poolId]);
+            if (dontDestroyOnLoad) Object.DontDestroyOnLoad(pool.transform.parent.gameObject);
             pool.Preload(count);
             WaitToken wt = new WaitToken();
             wt.Complete();
@@ -44,7 +44,8 @@ namespace VelvaLin.PoolSystem
             {
                 if (pool != null && pool.Prefab == prefab) return pool;
             }
-            return GetPool(PoolId.NORMAL, prefab.name, prefab);
+            bool nameTaken = pools.TryGetValue(prefab.name, out Pool named) && named != null; // by another prefab's pool
+            return GetPool(PoolId.NORMAL, nameTaken ? prefab.name + "_" + prefab.GetInstanceID() : prefab.name, prefab);
         }
 
         /// <summary>Returns an instance to the pool it came from; an object from no pool is destroyed.</summary>

@@ -13,8 +13,8 @@ namespace UnityEngine
 
     public sealed class AudioSource : Behaviour
     {
-        bool playing;
-        float endTime;
+        bool playing, paused;
+        float endTime, left;
 
         public AudioClip clip { get; set; }
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
@@ -29,12 +29,16 @@ namespace UnityEngine
         public void Play()
         {
             playing = true;
+            paused = false;
             endTime = Time.unscaledTime + (clip != null ? clip.length : 0f);
             Debug.Log($"[Audio] play {(clip != null ? clip.name : "nothing")} on {(outputAudioMixerGroup != null ? outputAudioMixerGroup.name : "no group")}");
         }
 
-        public void Pause() => playing = false;
+        public void Pause() { paused = isPlaying; left = endTime - Time.unscaledTime; playing = false; }
 
-        public void Stop() => playing = false;
+        /// <summary>Goes on from where Pause left it; a playing or stopped source is left as it is.</summary>
+        public void UnPause() { if (!paused) return; paused = false; playing = true; endTime = Time.unscaledTime + left; }
+
+        public void Stop() => playing = paused = false;
     }
 }

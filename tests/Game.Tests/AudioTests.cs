@@ -159,6 +159,34 @@ namespace Game.Tests
             });
         }
 
+        // issue 33: the first AudioManager applies the saved volumes in its Awake; a sound goes on (not restarted) while time is stopped; music of an asset of no known group plays nothing
+        [Fact]
+        public void AudioManager_applies_saved_volumes_on_Awake_keeps_sounds_going_at_time_scale_zero_and_skips_unknown_music()
+        {
+            FreshStart(() =>
+            {
+                Play.Scene(AudioSetup.Build);
+                AudioManager.SetVolume(VolumeType.Music, 1);
+                Play.Restart();
+                AudioSettingDI.SetVolume(VolumeType.Music, 0);
+                Play.Scene(AudioSetup.Build);
+                Assert.Equal(-80f, Db(VolumeType.Music));
+
+                logs.Clear();
+                Time.timeScale = 0;
+                AudioSourceController hit = AudioSetup.Asset("hit", "SFX", 0.5f).Play();
+                Play.Frames(10);
+                Time.timeScale = 1;
+                Assert.Equal(new[] { "[Audio] play hit on SFX" }, logs);
+                Assert.True(hit.InUse);
+
+                AudioAsset lost = AudioSetup.Asset("lost", "SFX");
+                Build.Set(lost, "audioGroupId", 999L);
+                Assert.Null(AudioManager.PlayMusic(lost));
+                AudioManager.SetVolume(VolumeType.Music, 1);
+            });
+        }
+
         // issue 20, job 1: the intro stops the IQ music and plays the welcome on another source; after it the IQ music plays again
         [Fact]
         public void LemonIQTest_music_plays_again_after_the_intro_welcome()

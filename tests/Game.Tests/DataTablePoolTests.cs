@@ -49,6 +49,25 @@ namespace Game.Tests
             Assert.NotSame(Resources.Load<GameObject>("Pool/ENEMY").Spawn(), Resources.Load<GameObject>("Pool/ENEMY").Spawn());
         }
 
+        // issue 33: a persistent preload keeps a pool made earlier in another group; two prefabs of one name get a pool each
+        [Fact]
+        public void Preloaded_pool_made_earlier_persists_and_same_named_prefabs_get_their_own_pools()
+        {
+            Play.Scene(Host.TestPoolSystemScene.Build);
+            Play.Scene(() => Host.Build.Camera());
+            Assert.Equal("Pool_NORMAL", PoolSystem.FindPool("CLOUD").transform.parent.name);
+            PoolSystem.PreloadWaitToken(PoolId.SKILL, PoolName.CLOUD, 3, true);
+            Play.Scene(() => Host.Build.Camera());
+            Assert.Equal(3, PoolSystem.FindPool("CLOUD").transform.childCount);
+
+            Engine.BuildingAsset = true;
+            GameObject first = new GameObject("Twin"), second = new GameObject("Twin");
+            Engine.BuildingAsset = false;
+            first.Spawn();
+            Assert.Same(second, PoolSystem.GetPool(second).Prefab);
+            Play.Restart();
+        }
+
         [Fact]
         public void ObjectPoolManager_reuses_a_released_object_of_the_same_name()
         {

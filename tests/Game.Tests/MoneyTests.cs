@@ -126,6 +126,7 @@ namespace Game.Tests
                 var changed = new List<string>();
                 using var subscription = InventoryDI.OnGameItemChanged.Subscribe(changed.Add);
 
+                Assert.False(InventoryDI.HasInInventory("Hint"));
                 InventoryDI.Add("Hint", 5L);
                 Assert.Equal(5, InventoryDI.GetAmount("Hint"));
                 Assert.True(InventoryDI.Singleton.MinusAmount("Hint", 2L));
@@ -151,6 +152,7 @@ namespace Game.Tests
                 Assert.Equal(new[] { "Knife", "Shield" }, pack.childsNode.Select(n => n.Get<GameItemData>().id));
                 Assert.False(InventoryDI.Singleton.MinusAmount("Hint", 4L));
                 Assert.True(InventoryDI.Singleton.MinusAmount("Hint", 3L));
+                Assert.False(InventoryDI.HasInInventory("Hint"));
                 Assert.False(InventoryDI.HasInInventory("Shield"));
             });
         }
@@ -238,6 +240,20 @@ namespace Game.Tests
                 Assert.Equal((2, 3, 1), (TrackingDI.GetMiniGameNumberWin(MiniGameId.LemonTrap), TrackingDI.GetTotalMiniGameNumberWin(), TrackingDI.GetTotalMiniGameNumberLose()));
                 Assert.True(SettingDI.DarkMode);
                 Assert.Equal(new[] { true }, darkModes);
+            });
+        }
+
+        // issue 33: after days away, a day is counted once however often the game opens on it
+        [Fact]
+        public void OpenGameDI_counts_a_day_once_after_days_away()
+        {
+            WithData(() =>
+            {
+                SG.root["openGame"]["firstTimeOpenGame"] = SG.root["openGame"]["lastTimeOpenGame"] = DateTime.Now.AddDays(-5);
+                SG.root["openGame"]["numberOfDayOpenGame"] = 1;
+                for (int i = 0; i < 3; i++)
+                    OpenGameDI.IncreaseNumberOfTimeOpenGame();
+                Assert.Equal(2, OpenGameDI.NumberOfDayOpenGame);
             });
         }
 

@@ -137,9 +137,26 @@ namespace Game.Tests
                 Assert.Equal(5, SG.GetNode("inventory", "knife", "0").Get<Item>().amount);
                 Assert.Same(SG.GetNode("inventory", "knife", "0").Get<Item>(), SG.GetNode("inventory", "knife", "0").Get<Item>());
 
+                // GetJsonNode over a plain child of its key: one child, its values kept and written through.
+                var obj = new SGJsonNode();
+                obj.GetNode("amount").Set("value", 5);
+                obj.GetJsonNode("amount").Set("type", 2);
+                Assert.Equal((5, 2, 1), (obj.GetJsonNode("amount").Get("value", 0), obj["amount"].Get("type", 0), obj.childsNode.Count()));
+
                 // Utils.Time: seconds since 1970-01-01 UTC.
                 Assert.Equal(86430L, VelvaLin.SaveGameSystem.Utils.Time.ConvertToSecondsSince1970(new DateTime(1970, 1, 2, 0, 0, 30, DateTimeKind.Utc)));
             });
+        }
+
+        // issue 33: the frame rate is the listed rate the display reaches (the stand-in's 60 Hz), not the one below it
+        [Fact]
+        public void FrameRateOptimizer_targets_the_displays_listed_rate()
+        {
+            int width = Screen.width, height = Screen.height;
+            VelvaLin.Utilities.FrameRateOptimizer.Optimize();
+            Screen.SetResolution(width, height, true);
+            Assert.Equal(60, Application.targetFrameRate);
+            Application.targetFrameRate = -1;
         }
     }
 }

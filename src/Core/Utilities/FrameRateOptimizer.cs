@@ -29,9 +29,9 @@ namespace VelvaLin.Utilities
 					break;
 				}
 			}
-			index = index < 1 ? 1 : index; // Prevent index from being out of range
+			index = index < 0 ? 0 : index; // Prevent index from being out of range
 
-			int result = listRefreshRate[index - 1]; // Get the appropriate frame rate
+			int result = listRefreshRate[index]; // Get the appropriate frame rate
 			return result;
 		}
 	}

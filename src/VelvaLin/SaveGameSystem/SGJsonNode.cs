@@ -7,14 +7,21 @@ namespace VelvaLin.SaveGameSystem
 
         private SGJsonNode(string key) : base(key) { }
 
-        /// <summary>The child of that key as a node of this kind, made if missing.</summary>
+        /// <summary>The child of that key as a node of this kind, made if missing; a plain child of that key is replaced in place by one with its value and children.</summary>
         public SGJsonNode GetJsonNode(string key)
         {
-            if (FindChildNodeOrNull(key) is SGJsonNode node)
+            SGNode child = FindChildNodeOrNull(key);
+            if (child is SGJsonNode node)
                 return node;
 
-            node = new SGJsonNode(key);
-            childs.Add(node);
+            node = new SGJsonNode(key) { data = child?.data };
+            if (child == null)
+                childs.Add(node);
+            else
+            {
+                node.childs.AddRange(child.childs);
+                childs[childs.IndexOf(child)] = node;
+            }
             return node;
         }
     }

@@ -8,7 +8,7 @@ namespace VelvaLin.UtilitySystem
         /// <summary>The comma-separated parts of the text, trimmed, empty parts left out.</summary>
         public static List<string> Split(string text)
         {
-            return new List<string>(text.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
+            return new List<string>(text.Split(',')).ConvertAll(part => part.Trim()).FindAll(part => part.Length > 0);
         }
     }
 }

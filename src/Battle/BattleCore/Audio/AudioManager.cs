@@ -52,7 +52,6 @@ namespace VelvaLin.AudioSystem
             if (Instance == null) {
                 Instance = this;
                 DontDestroyOnLoad(gameObject);
-                return;
             }
             else if (Instance != this) {
                 Destroy(gameObject);
@@ -202,6 +201,8 @@ namespace VelvaLin.AudioSystem
             if (music != null)
                 AudioSourceControllerPool.PutInPool(music);
             music = PlayInPool(audioAsset);
+            if (music == null)
+                return null;
             AudioSourceControllerPool.RemoveFromPool(music);
             music.Loop = true;
             return music;

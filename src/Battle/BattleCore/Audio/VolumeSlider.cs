@@ -21,6 +21,8 @@ namespace VelvaLin.AudioSystem
 
         private void OnEnable() => slider.onValueChanged.AddListener(OnValueChanged);
 
+        private void OnDisable() => slider.onValueChanged.RemoveListener(OnValueChanged);
+
         #endregion
 
         #region OnValueChanged

@@ -221,7 +221,7 @@ namespace GameItemSystem
         public static bool HasInInventory(string id)
         {
             if(GameItemTable.IsSingleton(id))
-                return SingletonNode.FindNodeOrNull(id) != null;
+                return SingletonNode.FindNodeOrNull(id)?.Get<GameItemData>()?.amount.IsPositive() == true;
 
             SGNode existedNode = NonSingletonNode.FindChildNodeOrNull(id);
 

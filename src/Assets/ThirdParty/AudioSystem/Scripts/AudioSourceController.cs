@@ -44,7 +44,7 @@ namespace VelvaLin.AudioSystem
 
         public void UnPause()
         {
-            audioSource.Play();
+            audioSource.UnPause();
             state = State.Playing;
         }
 

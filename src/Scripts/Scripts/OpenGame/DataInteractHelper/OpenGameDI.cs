@@ -71,7 +71,8 @@ namespace DataSystem.OpenGame
             // Increase the number of time open game
             NumberOfTimeOpenGame = NumberOfTimeOpenGame + 1;
 
-            // Update last time open game
+            // Update last time open game (the one before kept to count a new day)
+            System.DateTime previousTimeOpenGame = LastTimeOpenGame;
             LastTimeOpenGame = System.DateTime.Now;
 
             // Check if is first open game
@@ -85,8 +86,7 @@ namespace DataSystem.OpenGame
             }
             else
             {
-                System.DateTime firstTimeOpenGame = FirstTimeOpenGame;
-                System.DateTime nextDay = firstTimeOpenGame.Date.AddDays(NumberOfDayOpenGame);
+                System.DateTime nextDay = previousTimeOpenGame.Date.AddDays(1);
                 if (nextDay <= System.DateTime.Now)
                 {
 
