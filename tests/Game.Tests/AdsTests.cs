@@ -13,6 +13,7 @@ using VelvaLin.AdsSystem;
 using VelvaLin.AdsSystem.AdsServices.AppLovin;
 using VelvaLin.AdsSystem.AdsServices.Fake;
 using VelvaLin.SaveGameSystem;
+using VelvaLin.WindowSystem;
 using Xunit;
 using B = Host.Build;
 
@@ -26,12 +27,13 @@ namespace Game.Tests
 
         static FakeAdsService Fake => UnityEngine.Object.FindObjectOfType<FakeAdsService>();
 
-        /// <summary>A new scene (the ads are kept across scenes), once every fake ad has had its delay to load.</summary>
-        static void Ready(Action build = null)
+        /// <summary>A new scene (the ads are kept across scenes), once every fake ad has had its delay to load (beforeLoad runs before it).</summary>
+        static void Ready(Action build = null, Action beforeLoad = null)
         {
             Play.Scene(() => { B.Canvas(); build?.Invoke(); });
             UnityEngine.Object.DestroyImmediate(GameObject.Find("Ads"));
             AdsSetup.Build();
+            beforeLoad?.Invoke();
             Engine.Run(2.5f);
         }
 
@@ -123,10 +125,63 @@ namespace Game.Tests
             Assert.Equal((new Vector2(0.5f, 0.5f), new Vector2(600, 500)), (rect.anchorMin, rect.sizeDelta));
             mRec.HideAll();
             Assert.False(Shown("FakeAdsBanner"));
+
+            mRec.adsSelector.selectAllReady = false;
+            Assert.Equal(ShowAdsResult.Success, mRec.Show().Result.Result);
+            mRec.HideAll();
+            mRec.adsSelector.selectAllReady = true;
         }
 
         [Fact]
-        public void A_native_ad_fills_the_native_panel_and_the_app_open_ad_continues_with_success()
+        public void A_banner_show_adds_the_callers_parameters_to_those_the_after_show_event_carries()
+        {
+            Ready();
+            OnAfterShowBannerData data = null;
+            using var subscription = AdsManager.Banner.PhaseEvents.OnAfterShow.Subscribe(d =>
+            {
+                d.parameters = new Dictionary<object, object> { { "network", "fake" } };
+                data = d;
+            });
+            AdsManager.Banner.Show("Banner", new Dictionary<object, object> { { "where", "home" } });
+            Engine.Run(1.1f);
+            Assert.Equal(new Dictionary<object, object> { { "network", "fake" }, { "where", "home" } }, data.parameters);
+            AdsManager.Banner.HideAll();
+        }
+
+        [Fact]
+        public void The_MRec_window_closed_silently_over_a_shown_window_leaves_the_banner_shown_in_its_place()
+        {
+            Window under = null, window = null;
+            Ready(() =>
+            {
+                var canvas = (RectTransform)GameObject.Find("Canvas").transform;
+                under = B.Window(B.Rect("Under", canvas, 1080, 1920), 0f);
+                window = B.Window(B.Rect(UIConstants.TEXT_BukkenEstimateCurrentLocationWindow, canvas, 1080, 1920), 0f);
+            });
+            WindowManager.RegisterWindow(window.name, window);
+            B.Set(window, "poper", under);
+            under.OpenWindowImmediate();
+            window.OpenWindowImmediate();
+            new GameObject("AutoShowMRecAds").AddComponent<AutoShowMRecAds>();
+            Play.Frames(2);
+            Assert.True(Shown("FakeAdsBanner") && !AdsManager.Banner.IsAnyShowing());
+            window.CloseImmediateSilent();
+            Engine.Run(1.5f);
+            Assert.True(AdsManager.Banner.IsAnyShowing() && Shown("FakeAdsBanner"));
+            AdsManager.Banner.HideAll();
+        }
+
+        [Fact]
+        public void The_unsupported_native_service_has_no_placements_to_list_check_or_load()
+        {
+            var none = new NativeAdsService_NotSupport();
+            none.LoadAllPlacementNotReady();
+            Assert.Empty(none.GetListPlacementName());
+            Assert.False(none.IsAnyReady());
+        }
+
+        [Fact]
+        public void A_native_ad_fills_the_native_panel_enabled_again_after_a_disable_before_it_was_ready_and_the_app_open_ad_continues_with_success()
         {
             NativePanel panel = null;
             Ready(() =>
@@ -143,6 +198,11 @@ namespace Game.Tests
                 foreach (var field in new[] { "textHeadline", "textBody", "textCallToAction", "textStarRating", "textAdvertiser", "textStore", "textPrice" })
                     B.Set(panel, field, B.Rect(field, panelRect, 400, 80).gameObject.AddComponent<TextMeshProUGUI>());
                 B.Set(panel, "listImageOptional", new List<RawImage>());
+            }, () =>
+            {
+                panel.gameObject.SetActive(true);
+                Play.Frames(1);
+                panel.gameObject.SetActive(false);
             });
             panel.gameObject.SetActive(true);
             Engine.Run(1f);

@@ -13,6 +13,7 @@ using UnityEngine.UI;
 using VelvaLin.AdsSystem;
 using VelvaLin.FirebaseSystem;
 using VelvaLin.RemoteConfigSystem;
+using VelvaLin.RemoteConfigSystem.RemoteConfigServices;
 using Xunit;
 
 namespace Game.Tests
@@ -129,6 +130,11 @@ namespace Game.Tests
             Assert.Contains("[BEFORE FETCH] Value: ", logs);
             Assert.Contains("[AFTER FETCH] Value: Hello from remote config", logs);
             Assert.Equal(2, logs.Count(l => l == "[AFTER FETCH] Value 1: 10"));
+
+            // a remote text that is not of the type asked (a number, an enum) is no value, not an exception
+            var service = UnityEngine.Object.FindObjectOfType<FirebaseRemoteConfigService>();
+            Assert.False(service.TryGetValue<int>("StringKey1", out _) || service.TryGetValue<FetchConfigStatus>("NewValue1", out _));
+            Assert.True(service.TryGetValue<int>("NewValue1", out var ten) && ten == 10);
         }
 
         // the boot waits for the fetch at most its timeout: a wait shorter than the fetch ends as a timeout

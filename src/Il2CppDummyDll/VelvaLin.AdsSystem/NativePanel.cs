@@ -33,6 +33,11 @@ namespace VelvaLin.AdsSystem
                 AutoShow();
         }
 
+        private void OnDisable()
+        {
+            crAutoShow = null;
+        }
+
         /// <summary>Shows the panel once a native ad is ready.</summary>
         private void AutoShow()
         {

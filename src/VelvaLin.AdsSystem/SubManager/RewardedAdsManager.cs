@@ -219,7 +219,7 @@ namespace VelvaLin.AdsSystem
                 placementName = placementNameString;
             }
 
-            return Show(placementName, where, reason);
+            return Show(placementName, parameters);
         }
 
         public WaitToken<ShowRewardedResult> Show(string where, string reason)

@@ -58,12 +58,14 @@ namespace VelvaLin.AdsSystem
 
         public override bool RemovePlacement(string placementName)
         {
+            dictAdsCell.Remove(placementName);
             return ListPlacement.RemoveAll(p => p.placementName == placementName) > 0;
         }
 
         public override void ClearListPlacement()
         {
             ListPlacement.Clear();
+            dictAdsCell.Clear();
         }
 
         public override bool IsReady(string placementName)

@@ -81,7 +81,14 @@ namespace VelvaLin.RemoteConfigSystem.RemoteConfigServices
 			}
 
 			var stringValue = remoteConfig.GetValue(configKey).StringValue;
-			configValue = (T)Convert.ChangeType(stringValue, typeof(T), CultureInfo.InvariantCulture);
+			try
+			{
+				configValue = (T)Convert.ChangeType(stringValue, typeof(T), CultureInfo.InvariantCulture);
+			}
+			catch (SystemException)
+			{
+				return false;
+			}
 			return true;
 		}
 	}

@@ -120,10 +120,10 @@ namespace VelvaLin.AdsSystem
 
                     if (parameters != null && eventData.parameters != null)
                     {
-                        eventData.parameters = new Dictionary<object, object>(parameters);
-                        foreach (var pKeyValue in eventData.parameters)
+                        eventData.parameters = new Dictionary<object, object>(eventData.parameters);
+                        foreach (var pKeyValue in parameters)
                         {
-                            parameters.TryAdd(pKeyValue.Key, pKeyValue.Value);
+                            eventData.parameters.TryAdd(pKeyValue.Key, pKeyValue.Value);
                         }
                     }
                     else if (eventData.parameters == null)

@@ -26,11 +26,7 @@ namespace VelvaLin.AdsSystem
         /// <inheritdoc />
         public override bool AddPlacement(string placementName, string placementKey)
         {
-#if UNITY_IOS
-            var list = listPlacementIos;
-#else
-            var list = listPlacementAndroid;
-#endif
+            var list = GetListPlacement();
             if (list.Exists(p => p.placementName == placementName))
                 return false;
 
@@ -177,6 +173,8 @@ namespace VelvaLin.AdsSystem
                     if (adsCell.isReady) adsCell.DestroyBecauseError();
 
                     LoadPlacement(adsCell.placement.placementName);
+                    waitToken.value = ShowBannerResult.BannerAdsShowFailed;
+                    yield break;
                 }
                 else
                 {

@@ -93,6 +93,12 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
             WaitToken<ShowBannerResult> waitToken = new WaitToken<ShowBannerResult>();
             CoroutineHandler.Instance.DelayExecute(this.CastedAdsService.delayShowBanner, () =>
             {
+                if ( this.willShow == false )
+                {
+                    waitToken.SetResult(ShowBannerResult.Failed);
+                    return;
+                }
+
                 this.willShow = false;
 
                 ShowBannerResult showResult = ShowBannerResult.Success;
@@ -108,7 +114,7 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
 
         public override void Hide(string placementName)
         {
-            if ( this.IsShowing(placementName) == false )
+            if ( this.IsShowing(placementName) == false && this.willShow == false )
             {
                 return;
             }

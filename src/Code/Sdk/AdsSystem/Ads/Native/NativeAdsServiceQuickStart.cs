@@ -18,7 +18,7 @@ namespace VelvaLin.AdsSystem
         {
             get
             {
-                return listPlacementAndroid;
+                return Application.platform == RuntimePlatform.IPhonePlayer ? listPlacementIos : listPlacementAndroid;
             }
         }
 

@@ -6,7 +6,7 @@ namespace VelvaLin.AdsSystem
     {
         public override List<AdsPlacement> GetListPlacement()
         {
-            return null;
+            return new List<AdsPlacement>();
         }
 
         public override bool AddPlacement(string placementName, string placementKey)

@@ -58,7 +58,7 @@ namespace AdsSystem.Utility
                 }
                 else
                 {
-                    if (AdsManager.Banner.IsAnyShowing())
+                    if (!needShowBannerWhenEndShowMRec && AdsManager.Banner.IsAnyShowing())
                     {
                         AdsManager.Banner.HideAll();
                     }

@@ -38,7 +38,7 @@ namespace VelvaLin.AdsSystem
             List<AdsReadyData> listAdsReady;
             if (!adsSelector.selectAllReady)
             {
-                listAdsReady = null;
+                return adsSelector.SelectAdsReadyOrLoadIfNot(placementName);
             }
             else
             {
@@ -96,7 +96,7 @@ namespace VelvaLin.AdsSystem
             Dictionary<object, object> parameters)
         {
             WaitToken<ShowMRecResult> wtShowMRecAds = new WaitToken<ShowMRecResult>();
-            if (string.IsNullOrWhiteSpace(placementName) && !allowMultiple && !string.IsNullOrWhiteSpace(singleMRecPlacementNameShowing))
+            if (!allowMultiple && !string.IsNullOrWhiteSpace(singleMRecPlacementNameShowing))
             {
                 ShowMRecResult showMRecResult = new ShowMRecResult(ShowAdsResult.Failed, ShowAdsFailedCause.AllowOneMRecService, null, null);
                 OnAfterShowAds onAfterShowAds = new OnAfterShowAds(ShowAdsType.MRec, showMRecResult);
