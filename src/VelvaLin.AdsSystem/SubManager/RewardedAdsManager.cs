@@ -198,20 +198,6 @@ namespace VelvaLin.AdsSystem
 
         public WaitToken<ShowRewardedResult> Show(Dictionary<object, object> parameters)
         {
-            string where = null;
-            parameters.TryGetValue(AdsDefine.keyWhere, out var whereRaw);
-            if (whereRaw is string whereString)
-            {
-                where = whereString;
-            }
-
-            string reason = null;
-            parameters.TryGetValue(AdsDefine.keyReason, out var reasonRaw);
-            if (reasonRaw is string reasonString)
-            {
-                reason = reasonString;
-            }
-
             string placementName = "CheckAvailable";
             parameters.TryGetValue(AdsDefine.keyPlacementName, out var placementNameRaw);
             if (placementNameRaw is string placementNameString)
