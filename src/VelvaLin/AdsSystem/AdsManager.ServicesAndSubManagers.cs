@@ -60,8 +60,7 @@ namespace VelvaLin.AdsSystem
 
         private static List<SubAdsManager> GetAllSubAdsManager()
         {
-            List<SubAdsManager> list;
-            list = new List<SubAdsManager>();
+            List<SubAdsManager> list = new List<SubAdsManager>();
             if (Instance.banner != null)
             {
                 list.Add(Instance.banner);
@@ -107,21 +106,17 @@ namespace VelvaLin.AdsSystem
 
         public static bool IsShowingAnyFullScreenAds()
         {
-            bool result;
-            result = (AdsManager.Interstitial.IsShowing || AdsManager.Rewarded.IsShowing || AdsManager.AppOpen.IsShowing);
-            return result;
+            return AdsManager.Interstitial.IsShowing || AdsManager.Rewarded.IsShowing || AdsManager.AppOpen.IsShowing;
         }
 
         public static AdsService GetAdsService(string serviceId)
         {
-            AdsService adsServiceFound = AdsManager.ListAdsService.FirstOrDefault((AdsService adsService) => adsService.ServiceId == serviceId && adsService.Initialized);
-            return adsServiceFound;
+            return AdsManager.ListAdsService.FirstOrDefault((AdsService adsService) => adsService.ServiceId == serviceId && adsService.Initialized);
         }
 
         public static T GetAdsService<T>(string serviceId) where T : AdsService
         {
-            AdsService adsServiceFound = AdsManager.ListAdsService.FirstOrDefault((AdsService adsService) => adsService.ServiceId == serviceId && adsService.GetType() == typeof(T) && adsService.Initialized);
-            return (T)adsServiceFound;
+            return (T)AdsManager.ListAdsService.FirstOrDefault((AdsService adsService) => adsService.ServiceId == serviceId && adsService.GetType() == typeof(T) && adsService.Initialized);
         }
 
         public static T GetAdsService<T>() where T : AdsService
@@ -141,9 +136,7 @@ namespace VelvaLin.AdsSystem
         {
             get
             {
-                AdsManager instance;
-                instance = AdsManager.Instance;
-                return (instance.banner);
+                return AdsManager.Instance.banner;
             }
         }
 
@@ -151,9 +144,7 @@ namespace VelvaLin.AdsSystem
         {
             get
             {
-                AdsManager instance;
-                instance = AdsManager.Instance;
-                return (instance.interstitial);
+                return AdsManager.Instance.interstitial;
             }
         }
 
@@ -161,9 +152,7 @@ namespace VelvaLin.AdsSystem
         {
             get
             {
-                AdsManager instance;
-                instance = AdsManager.Instance;
-                return (instance.rewarded);
+                return AdsManager.Instance.rewarded;
             }
         }
 
@@ -171,9 +160,7 @@ namespace VelvaLin.AdsSystem
         {
             get
             {
-                AdsManager instance;
-                instance = AdsManager.Instance;
-                return (instance.appOpen);
+                return AdsManager.Instance.appOpen;
             }
         }
 
@@ -181,9 +168,7 @@ namespace VelvaLin.AdsSystem
         {
             get
             {
-                AdsManager instance;
-                instance = AdsManager.Instance;
-                return (instance.native);
+                return AdsManager.Instance.native;
             }
         }
 
@@ -191,9 +176,7 @@ namespace VelvaLin.AdsSystem
         {
             get
             {
-                AdsManager instance;
-                instance = AdsManager.Instance;
-                return (instance.mRec);
+                return AdsManager.Instance.mRec;
             }
         }
     }

@@ -12,22 +12,17 @@ namespace VelvaLin.AdsSystem
 
         public static bool IsDefault(string placementName)
         {
-            bool result;
-            result = (AdsManager.Banner.IsDefaultPlacement(placementName) || AdsManager.Interstitial.IsDefaultPlacement(placementName) || AdsManager.Rewarded.IsDefaultPlacement(placementName));
-            return result;
+            return AdsManager.Banner.IsDefaultPlacement(placementName) || AdsManager.Interstitial.IsDefaultPlacement(placementName) || AdsManager.Rewarded.IsDefaultPlacement(placementName);
         }
 
         public bool IsDefault()
         {
-            bool result;
-            result = (name == AdsPlacement.defaultName);
-            return result;
+            return name == AdsPlacement.defaultName;
         }
 
         public static AdsPlacement CreateDefault(string placementKey)
         {
-            AdsPlacement adsPlacement;
-            adsPlacement = new AdsPlacement();
+            AdsPlacement adsPlacement = new AdsPlacement();
             adsPlacement.name = AdsPlacement.defaultName;
             adsPlacement.key = placementKey;
             return adsPlacement;

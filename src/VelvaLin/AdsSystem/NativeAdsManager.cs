@@ -40,13 +40,13 @@ namespace VelvaLin.AdsSystem
 
         private ShowNativeResult FailResult => new ShowNativeResult(false);
 
-        private Dictionary<string, AdsPlacement> DictPlacementNameToAdsCell => AdsService.GetListPlacement().ToDictionary(p => p.placementName);
+        private Dictionary<string, AdsPlacement> DictPlacementNameToAdsPlacement => AdsService.GetListPlacement().ToDictionary(p => p.placementName);
 
         /// <summary>A native ad does not show over a full-screen ad.</summary>
         private bool CheckConditionForCloseMode() => !AdsManager.IsShowingAnyFullScreenAds();
 
         /// <summary>Counts a load request in today's requests.</summary>
-        public void SetFlagNumberRequestAdsOnMonth()
+        public void SetFlagNumberRequestAdsOnDay()
         {
             long day = UniTime.UtcNowUnix / 86400;
             if (day != requestDay)
@@ -58,12 +58,12 @@ namespace VelvaLin.AdsSystem
         }
 
         /// <summary>Whether shows are capped.</summary>
-        public bool GetIsUseLC() => CappingShowAds > 0;
+        public bool GetIsUseCapping() => CappingShowAds > 0;
 
         /// <summary>Starts the capping after a show.</summary>
-        public void SavePlatoon() => TimeCappingShowAds = UniTime.UtcNowUnix + CappingShowAds;
+        public void StartCapping() => TimeCappingShowAds = UniTime.UtcNowUnix + CappingShowAds;
 
-        private void ONAfterShowNative(AdsReadyData adsReadyData, Dictionary<object, object> parameters, ShowNativeResult result, OnAfterShowNativeData data)
+        private void OnAfterShowNative(AdsReadyData adsReadyData, Dictionary<object, object> parameters, ShowNativeResult result, OnAfterShowNativeData data)
         {
             data.showResult = result;
             data.adsServiceId = data.adsServiceIdShowed = adsReadyData.AdsServiceId;

@@ -226,8 +226,7 @@ namespace VelvaLin.AdsSystem
         /// <param name="placementName">Placement name.</param>
         public bool IsShowingOrWillShow(string placementName)
         {
-            var isShowingOrWillShow = BannerAdsService.IsShowingOrWillShow(placementName);
-            return isShowingOrWillShow;
+            return BannerAdsService.IsShowingOrWillShow(placementName);
         }
 
         /// <summary>
@@ -236,8 +235,7 @@ namespace VelvaLin.AdsSystem
         /// <returns><c>true</c> if is any showing or will show; otherwise, <c>false</c>.</returns>
         public bool IsAnyShowingOrWillShow()
         {
-            var isAnyShowingOrWillShow = BannerAdsService.IsAnyShowingOrWillShow();
-            return isAnyShowingOrWillShow;
+            return BannerAdsService.IsAnyShowingOrWillShow();
         }
 
         public WaitToken<ShowBannerResult> Show(string placementName, BannerPosition position, BannerSize size,

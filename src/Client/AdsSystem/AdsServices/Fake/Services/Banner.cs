@@ -86,9 +86,7 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
 
             this.willShow = true;
 
-            FakeAdsService service = this.CastedAdsService;
-            FakeAdsBannerUI bannerUI = service.FakeAdsBannerUI;
-            bannerUI.ShowUI(position, size);
+            this.CastedAdsService.FakeAdsBannerUI.ShowUI(position, size);
 
             WaitToken<ShowBannerResult> waitToken = new WaitToken<ShowBannerResult>();
             CoroutineHandler.Instance.DelayExecute(this.CastedAdsService.delayShowBanner, () =>
@@ -101,11 +99,10 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
 
                 this.willShow = false;
 
-                ShowBannerResult showResult = ShowBannerResult.Success;
                 this.showingPlacementName = placementName;
                 FakeAnalyticsAgent.OnImpression(AdsCache.AdsUnits.BANNER);
 
-                waitToken.SetResult(showResult);
+                waitToken.SetResult(ShowBannerResult.Success);
 
             }).WrapErrors();
 
@@ -120,9 +117,7 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
             }
 
             this.willShow = false;
-            FakeAdsService service = this.CastedAdsService;
-            FakeAdsBannerUI bannerUI = service.FakeAdsBannerUI;
-            bannerUI.Close();
+            this.CastedAdsService.FakeAdsBannerUI.Close();
             this.showingPlacementName = null;
 
             FakeAnalyticsAgent.OnClosed(AdsCache.AdsUnits.BANNER);

@@ -34,7 +34,7 @@ namespace VelvaLin.AdsSystem
         {
             if(adsManager != null)
             {
-                adsManager.SetFlagNumberRequestAdsOnMonth();
+                adsManager.SetFlagNumberRequestAdsOnDay();
             }
 
             Invoke(ExecuteLoad, false);
@@ -46,9 +46,9 @@ namespace VelvaLin.AdsSystem
         {
             if(adsManager != null)
             {
-                if(adsManager.GetIsUseLC())
+                if(adsManager.GetIsUseCapping())
                 {
-                    adsManager.SavePlatoon();
+                    adsManager.StartCapping();
                 }
             }
 

@@ -98,7 +98,7 @@ namespace VelvaLin.AdsSystem
 
             if(placementName == AdsDefine.AllPlacementName)
             {
-                foreach(var item in DictPlacementNameToAdsCell.Keys)
+                foreach(var item in DictPlacementNameToAdsPlacement.Keys)
                 {
                     if(AdsService.IsReady(item))
                     {
@@ -170,7 +170,7 @@ namespace VelvaLin.AdsSystem
                     {
                         AdsDebug.Log($"[{Key}] - OnServingMainLoop - OnAfterShowNative - Placement: {selectedPlacementName} - OnAfterShowNative: {gameObject.name}");
 
-                        ONAfterShowNative(adsReadyData, parameters, tw.ResultData, onAfterShowNativeData);
+                        OnAfterShowNative(adsReadyData, parameters, tw.ResultData, onAfterShowNativeData);
                     }
                     else
                     {
@@ -209,43 +209,33 @@ namespace VelvaLin.AdsSystem
         {
             var parameters = Utils.MakeParameter(where, reason);
 
-            var waitToken = Show(placementName, layout, parameters);
-
-            return waitToken;
+            return Show(placementName, layout, parameters);
         }
 
         public WaitToken<ShowNativeResult> Show(string placementName, NativeLayout layout)
         {
             var parameters = Utils.MakeParameter();
 
-            var waitToken = Show(placementName, layout, parameters);
-
-            return waitToken;
+            return Show(placementName, layout, parameters);
         }
 
         public WaitToken<ShowNativeResult> Show(NativeLayout layout, Dictionary<object, object> parameters)
         {
-            var waitToken = Show(AdsDefine.AllPlacementName, layout, parameters);
-
-            return waitToken;
+            return Show(AdsDefine.AllPlacementName, layout, parameters);
         }
 
         public WaitToken<ShowNativeResult> Show(NativeLayout layout, string where, string reason)
         {
             var parameters = Utils.MakeParameter(where, reason);
 
-            var waitToken = Show(AdsDefine.AllPlacementName, layout, parameters);
-
-            return waitToken;
+            return Show(AdsDefine.AllPlacementName, layout, parameters);
         }
 
         public WaitToken<ShowNativeResult> Show(NativeLayout layout)
         {
             var parameters = Utils.MakeParameter();
 
-            var waitToken = Show(AdsDefine.AllPlacementName, layout, parameters);
-
-            return waitToken;
+            return Show(AdsDefine.AllPlacementName, layout, parameters);
         }
     }
 }

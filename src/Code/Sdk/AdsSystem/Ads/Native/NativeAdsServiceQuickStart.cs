@@ -95,8 +95,6 @@ namespace VelvaLin.AdsSystem
 
         public override bool IsReady(string placementName)
         {
-            var selectedName = placementName;
-
             if(ListPlacement.Count <= 0)
             {
                 AdsDebug.Log($"[{Key}]  IsReady - Don't have any placement - ListPlacement.Count = 0");
@@ -104,26 +102,22 @@ namespace VelvaLin.AdsSystem
                 return false;
             }
 
-            if(selectedName == AdsDefine.AllPlacementName)
+            if(placementName == AdsDefine.AllPlacementName)
             {
                 var getListIsReady = ListPlacement.Where(p =>
                 {
                     return dictAdsCell.ContainsKey(p.placementName) && dictAdsCell[p.placementName].AdsStatus.isLoaded;
                 });
 
-                var isAdsReady = getListIsReady.Any();
-
-                return isAdsReady;
+                return getListIsReady.Any();
             }
             else
             {
-                var placement = ListPlacement.FirstOrDefault(p => p.placementName == selectedName);
+                var placement = ListPlacement.FirstOrDefault(p => p.placementName == placementName);
 
                 if(placement == null) return false;
 
-                var isAdsReady = dictAdsCell.ContainsKey(selectedName) && dictAdsCell[selectedName].AdsStatus.isLoaded;
-
-                return isAdsReady;
+                return dictAdsCell.ContainsKey(placementName) && dictAdsCell[placementName].AdsStatus.isLoaded;
             }
         }
 
@@ -131,8 +125,6 @@ namespace VelvaLin.AdsSystem
 
         public override void Load(string placementName)
         {
-            var selectedName = placementName;
-
             if(placementName == AdsDefine.AllPlacementName)
             {
                 foreach(var placement in ListPlacement)
@@ -145,11 +137,11 @@ namespace VelvaLin.AdsSystem
             }
             else
             {
-                var placement = ListPlacement.FirstOrDefault(p => p.placementName == selectedName);
+                var placement = ListPlacement.FirstOrDefault(p => p.placementName == placementName);
 
                 if(placement == null)
                 {
-                    AdsDebug.LogError($"[{Key}] - Can't Load Native - Reason: Placement is not exist - Placement: {selectedName}");
+                    AdsDebug.LogError($"[{Key}] - Can't Load Native - Reason: Placement is not exist - Placement: {placementName}");
 
                     return;
                 }

@@ -121,12 +121,11 @@ namespace VelvaLin.AdsSystem
                 var adsReadyData = SelectMRecReadyOrLoadIfNot(placementName);
                 if (adsReadyData == null)
                 {
-                    ShowMRecResult showMRecResult;
                     string notReadyText =
                         $"No MRec ads is ready to show placementName: \"{placementName}\" - position: {position}, size: {size}";
                     AdsLogger.LogWarning($"ShowMRecAds - {notReadyText}");
 
-                    showMRecResult = new ShowMRecResult(ShowAdsResult.Failed, ShowAdsFailedCause.AdsIsNotReady);
+                    ShowMRecResult showMRecResult = new ShowMRecResult(ShowAdsResult.Failed, ShowAdsFailedCause.AdsIsNotReady);
                     OnAfterShowAds onAfterShowAds = new OnAfterShowAds(ShowAdsType.MRec, showMRecResult);
                     DispatchAdsEvent(AdsEvent.OnAfterShowMRecFailed, onAfterShowAds);
                     wtShowMRecAds.Complete(showMRecResult);
@@ -191,8 +190,8 @@ namespace VelvaLin.AdsSystem
             DispatchAdsEvent(AdsEvent.OnBeforeHideMRec, onBeforeHideAdsData);
             if (placement.IsReady())
             {
-                var MRecAdsReadyData = (MRecAdsReadyData)placement.AdsReadyData;
-                MRecAdsReadyData.HideMRecAds(true);
+                var mRecAdsReadyData = (MRecAdsReadyData)placement.AdsReadyData;
+                mRecAdsReadyData.HideMRecAds(true);
 
                 OnAfterHideAds onAfterHideAds = new OnAfterHideAds(ShowAdsType.MRec, placementName);
                 DispatchAdsEvent(AdsEvent.OnAfterHideMRec, onAfterHideAds);
@@ -206,13 +205,13 @@ namespace VelvaLin.AdsSystem
         {
             foreach (var placement in listAdsPlacement)
             {
-                OnBeforeHideAdsData onBeforeInterAdsData = new OnBeforeHideAdsData(ShowAdsType.MRec, placement.PlacementName);
+                OnBeforeHideAdsData onBeforeHideAdsData = new OnBeforeHideAdsData(ShowAdsType.MRec, placement.PlacementName);
 
-                DispatchAdsEvent(AdsEvent.OnBeforeHideMRec, onBeforeInterAdsData);
+                DispatchAdsEvent(AdsEvent.OnBeforeHideMRec, onBeforeHideAdsData);
                 if (placement.IsReady())
                 {
-                    var MRecAdsReadyData = (MRecAdsReadyData)placement.AdsReadyData;
-                    MRecAdsReadyData.HideMRecAds(true);
+                    var mRecAdsReadyData = (MRecAdsReadyData)placement.AdsReadyData;
+                    mRecAdsReadyData.HideMRecAds(true);
 
                     OnAfterHideAds onAfterHideAds = new OnAfterHideAds(ShowAdsType.MRec, placement.PlacementName);
                     DispatchAdsEvent(AdsEvent.OnAfterHideMRec, onAfterHideAds);
@@ -237,8 +236,7 @@ namespace VelvaLin.AdsSystem
                 return false;
             }
 
-            bool isReady = placement.IsReady();
-            return isReady;
+            return placement.IsReady();
         }
 
         public bool IsAnyReady()

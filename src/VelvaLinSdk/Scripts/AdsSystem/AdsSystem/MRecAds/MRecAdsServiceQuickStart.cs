@@ -36,10 +36,10 @@ namespace VelvaLin.AdsSystem
             }
 
             var adsService = AdsManager.Instance.ServiceBase;
-            var interPlacement = adsService.GetNewMRecPlacement();
-            interPlacement.PlacementName = placementName;
-            interPlacement.PlacementKey = placementKey;
-            ListPlacement.Add(interPlacement);
+            var mRecPlacement = adsService.GetNewMRecPlacement();
+            mRecPlacement.PlacementName = placementName;
+            mRecPlacement.PlacementKey = placementKey;
+            ListPlacement.Add(mRecPlacement);
 
             return true;
         }
@@ -129,8 +129,8 @@ namespace VelvaLin.AdsSystem
                     }
                 }
 
-                var MRecAdsReadyData = placement.AdsReadyData.MRecAdsReadyData;
-                var show = MRecAdsReadyData.ShowMRecAds(position, size, parameters);
+                var mRecAdsReadyData = placement.AdsReadyData.MRecAdsReadyData;
+                var show = mRecAdsReadyData.ShowMRecAds(position, size, parameters);
 
                 show.WhenComplete(showMRecResult =>
                 {
@@ -175,9 +175,9 @@ namespace VelvaLin.AdsSystem
                 return;
             }
 
-            var MRecAdsReadyData = placement.AdsReadyData.MRecAdsReadyData;
+            var mRecAdsReadyData = placement.AdsReadyData.MRecAdsReadyData;
 
-            MRecAdsReadyData.HideMRecAds(true);
+            mRecAdsReadyData.HideMRecAds(true);
         }
     }
 }

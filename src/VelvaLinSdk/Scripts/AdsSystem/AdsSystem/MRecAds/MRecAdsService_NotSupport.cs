@@ -34,10 +34,9 @@ namespace VelvaLin.AdsSystem
 
         public override WaitToken<ShowMRecResult> Show(string placementName, MRecPosition position, MRecSize size, Dictionary<object, object> parameters)
         {
-            WaitToken<ShowMRecResult> showTokenInterNotReady = new WaitToken<ShowMRecResult>();
-            var result = ShowMRecResult.FailResult(ShowAdsFailedCause.MRecAdsService_NotSupport);
-            showTokenInterNotReady.Complete(result);
-            return showTokenInterNotReady;
+            WaitToken<ShowMRecResult> showTokenNotSupport = new WaitToken<ShowMRecResult>();
+            showTokenNotSupport.Complete(ShowMRecResult.FailResult(ShowAdsFailedCause.MRecAdsService_NotSupport));
+            return showTokenNotSupport;
         }
 
         public override void Hide(string placementName)
