@@ -301,7 +301,7 @@ public class BootGame : MonoBehaviour
     {
         Debug.Log($"{Time.time} BootGame");
 
-        sceneTransitioner.LoadScene_B(CConstants.loadFirstScene);
+        sceneTransitioner.LoadScene(CConstants.loadFirstScene);
     }
 
     IEnumerator LogOpenAppEvents()

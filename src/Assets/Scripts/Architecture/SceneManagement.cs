@@ -5,6 +5,6 @@ public static class SceneManagement
 {
     public static void LoadSceneAndLoadingScreen(string sceneName)
     {
-        SceneTransitioner.Default.LoadScene_B(sceneName);
+        SceneTransitioner.Default.LoadScene(sceneName);
     }
 }

@@ -30,7 +30,7 @@ namespace VelvaLin.SceneTransitionerSystem
             }
         }
 
-        public void LoadScene_B(string sceneName)
+        public void LoadScene(string sceneName)
         {
             m_sceneToLoad = sceneName;
             StartCoroutine(LoadSceneRoutine());

@@ -10,7 +10,6 @@ namespace VelvaLin.SceneTransitionerSystem
 {
     public partial class SceneTransitioner : MonoBehaviour
     {
-        // Fields
         [SerializeField]
         private bool isDefault;
         [SerializeField]
@@ -39,7 +38,6 @@ namespace VelvaLin.SceneTransitionerSystem
         [Serializable]
         public class SceneTransitionerEvent
         {
-            // Fields
             [SerializeField]
             private LoadEvent m_onLoadStart;
             [SerializeField]
@@ -52,7 +50,6 @@ namespace VelvaLin.SceneTransitionerSystem
 
         public class SceneTransitionerEventOnce
         {
-            // Fields
             public Action<string> onLoadStart;
             public Action<string> onLoadDone;
             public Action<string> onTransitionEnd;
@@ -61,7 +58,6 @@ namespace VelvaLin.SceneTransitionerSystem
 
         public static class Event
         {
-            // Fields
             public static Action<string> onLoadStart;
             public static Action<string> onLoadDone;
             public static Subject<string> onTransitionStart;
@@ -71,7 +67,6 @@ namespace VelvaLin.SceneTransitionerSystem
 
         public static class EventOnce
         {
-            // Fields
             public static Action<string> onLoadStart;
             public static Action<string> onLoadDone;
             public static Action<string> onTransitionEnd;
@@ -81,7 +76,6 @@ namespace VelvaLin.SceneTransitionerSystem
 
     public class SceneTransitionerSetting : ScriptableObject
     {
-        // Fields
         public SceneTransitioner m_default;
         private static SceneTransitionerSetting m_instance;
     }
