@@ -214,9 +214,8 @@ public static class AnalyticsLogEventLibrary
 
 	private static void LogEvent(string eventName, string parameterName, object parameterValue, bool setAllUserProperty = true)
 	{
-		ParameterObject item = new ParameterObject(parameterName, parameterValue);
 		List<ParameterObject> list = new List<ParameterObject>();
-		list.Add(item);
+		list.Add(new ParameterObject(parameterName, parameterValue));
 		LogEvent(eventName, list, setAllUserProperty);
 	}
 
@@ -227,10 +226,10 @@ public static class AnalyticsLogEventLibrary
 			AnalyticsSetUserProperty.SetAll();
 		}
 		SuperUnityBuildSettings instance = BuildTools.GetInstance<SuperUnityBuildSettings>();
-		string text = (string.IsNullOrEmpty(instance.gameConfig.key) ? instance.gameConfig.packageName : instance.gameConfig.key);
+		string gameConfigId = (string.IsNullOrEmpty(instance.gameConfig.key) ? instance.gameConfig.packageName : instance.gameConfig.key);
 		string content = eventName + ": ";
 		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add(ParameterName.game_config_id, text);
+		dictionary.Add(ParameterName.game_config_id, gameConfigId);
 		dictionary.Add(ParameterName.so_lan_va_so_ngay_mo_game, OpenGameDI.NumberOfTimeOpenGame + "_" + OpenGameDI.NumberOfDayOpenGame);
 		foreach (ParameterObject item in listParameter)
 		{

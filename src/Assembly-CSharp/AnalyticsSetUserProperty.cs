@@ -48,14 +48,14 @@ public static class AnalyticsSetUserProperty
 
 	private static void SetGameConfigId()
 	{
-		string text = BuildTools.GetInstance<SuperUnityBuildSettings>().gameConfig.key;
-		if (string.IsNullOrEmpty(text))
+		string configId = BuildTools.GetInstance<SuperUnityBuildSettings>().gameConfig.key;
+		if (string.IsNullOrEmpty(configId))
 		{
-			text = BuildTools.GetInstance<SuperUnityBuildSettings>().gameConfig.packageName;
+			configId = BuildTools.GetInstance<SuperUnityBuildSettings>().gameConfig.packageName;
 		}
-		text = ((!string.IsNullOrEmpty(AdmobRewardAdsNetwork.placementName)) ? (text + "#" + AdmobRewardAdsNetwork.placementName) : (text + "#No_placementName_Admob"));
-		text = ((!string.IsNullOrEmpty(AdmobInterstitialAdsNetwork.placementName)) ? (text + "#" + AdmobInterstitialAdsNetwork.placementName) : (text + "#No_placementName_Admob"));
-		gameConfigId.value = text;
+		configId = ((!string.IsNullOrEmpty(AdmobRewardAdsNetwork.placementName)) ? (configId + "#" + AdmobRewardAdsNetwork.placementName) : (configId + "#No_placementName_Admob"));
+		configId = ((!string.IsNullOrEmpty(AdmobInterstitialAdsNetwork.placementName)) ? (configId + "#" + AdmobInterstitialAdsNetwork.placementName) : (configId + "#No_placementName_Admob"));
+		gameConfigId.value = configId;
 	}
 
 	private static void SetSoLanVaSoNgayMoGame()
@@ -76,22 +76,22 @@ public static class AnalyticsSetUserProperty
 
 	private static void SetCoinConsumed()
 	{
-		int num = (int)UEHistory.GetTotalAmount("money_minus", MoneyDI.Coin.Id);
-		if (num < 0)
+		int consumed = (int)UEHistory.GetTotalAmount("money_minus", MoneyDI.Coin.Id);
+		if (consumed < 0)
 		{
-			num = 0;
+			consumed = 0;
 		}
-		coinConsumed.value = num;
+		coinConsumed.value = consumed;
 	}
 
 	private static void SetGemConsumed()
 	{
-		int num = (int)UEHistory.GetTotalAmount("money_minus", MoneyDI.Gem.Id);
-		if (num < 0)
+		int consumed = (int)UEHistory.GetTotalAmount("money_minus", MoneyDI.Gem.Id);
+		if (consumed < 0)
 		{
-			num = 0;
+			consumed = 0;
 		}
-		gemConsumed.value = num;
+		gemConsumed.value = consumed;
 	}
 
 	private static void SetTotalCoin()
@@ -110,10 +110,9 @@ public static class AnalyticsSetUserProperty
 		ProgressAchievementController instance = Singleton<ProgressAchievementController>.Instance;
 		if (instance != null)
 		{
-			ProgressAchievementController achievementController = instance;
-			if (achievementController.setAchievementCount != null)
+			if (instance.setAchievementCount != null)
 			{
-				totalAdsWatched += achievementController.setAchievementCount.achievement.GetFakeProcess();
+				totalAdsWatched += instance.setAchievementCount.achievement.GetFakeProcess();
 			}
 		}
 		totalRewardAdsWatched.value = totalAdsWatched;

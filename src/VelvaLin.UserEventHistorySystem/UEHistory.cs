@@ -10,7 +10,7 @@ namespace VelvaLin.UserEventHistorySystem
     {
         public static readonly Subject<OnUEHChangedData> onChanged = new Subject<OnUEHChangedData>();
 
-        private static SGNode UserEventHistoryNode => SaveGameController.GetRuntimeOrArchivedNode("userEventHistory");
+        private static SGNode UserEventHistoryNode => SaveGameController.GetRuntimeOrArchivedNode(userEventHistory_key);
 
         private const string userEventHistory_key = "userEventHistory";
         private const string date_key = "date";

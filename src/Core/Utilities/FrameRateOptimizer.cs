@@ -31,8 +31,7 @@ namespace VelvaLin.Utilities
 			}
 			index = index < 0 ? 0 : index; // Prevent index from being out of range
 
-			int result = listRefreshRate[index]; // Get the appropriate frame rate
-			return result;
+			return listRefreshRate[index]; // Get the appropriate frame rate
 		}
 	}
 }

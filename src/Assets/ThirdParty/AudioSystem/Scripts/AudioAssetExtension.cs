@@ -4,8 +4,7 @@ namespace VelvaLin.AudioSystem
     {
         public static AudioSourceController Play(this AudioAsset audioAsset)
         {
-            AudioSourceController audioSourceController = AudioManager.PlayInPool(audioAsset);
-            return audioSourceController;
+            return AudioManager.PlayInPool(audioAsset);
         }
 
         public static void PlayOnAudioSource(this AudioAsset audioAsset, UnityEngine.AudioSource audioSource)
