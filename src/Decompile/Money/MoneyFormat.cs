@@ -3,10 +3,8 @@ using UnityEngine;
 
 namespace DataSystem.Money
 {
-	// Token: 0x02000325 RID: 805
 	public static class MoneyFormat
 	{
-		// Token: 0x06001101 RID: 4353 RVA: 0x000799864 Offset: 0x799864 VA: 0x799864
 		/// <summary>The amount with thousands separators; from a million up, short with a suffix (1.5M, 2B).</summary>
 		public static string Format(decimal amount)
 		{
