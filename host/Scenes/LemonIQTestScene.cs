@@ -14,7 +14,7 @@ namespace Host
     /// and the win (MultiReward / NoThanks, then Next / Home) and lose (Revive / NoThanks, then Replay / Home) popups. Questions: Resources "LemonIQ/QB_n".</summary>
     public static class LemonIQTestScene
     {
-        public const string Name = ConstantKey.SCENE.MiniGameNoa;
+        public const string Name = ConstantKey.SCENE.LemonIQTest;
 
         public static void Build()
         {

@@ -16,7 +16,7 @@ namespace Host
     /// (BossHealth slider), Stone. The world is 45 x 80 units (camera size 40).</summary>
     public static class LemonInvadersScene
     {
-        public const string Name = ConstantKey.SCENE.MiniGameInvader;
+        public const string Name = ConstantKey.SCENE.LemonInvaders;
 
         public static void Build()
         {

@@ -14,7 +14,7 @@ namespace Host
     /// (Resources "Pool/&lt;PoolItemType&gt;": knife, meteorite and saw fly at the lemon, fire and laser stay), each a warning then a body.</summary>
     public static class LemonTrapScene
     {
-        public const string Name = ConstantKey.SCENE.MiniGameBong;
+        public const string Name = ConstantKey.SCENE.LemonTrap;
 
         public static void Build()
         {

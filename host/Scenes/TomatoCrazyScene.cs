@@ -21,7 +21,7 @@ namespace Host
     /// the "time out" text, the jump scare, the win and lose popups, and the loading screen if the game started here.</summary>
     public static class TomatoCrazyScene
     {
-        public const string Name = ConstantKey.SCENE.MinigameMoveup;
+        public const string Name = ConstantKey.SCENE.TomatoCrazy;
 
         const int IgnoreRaycast = 2;
 

@@ -22,7 +22,7 @@ namespace Host
     /// Tapping above the foods (screen y about 1730) taps no object.</summary>
     public static class TomatoFeedingScene
     {
-        public const string Name = ConstantKey.SCENE.MiniGame;
+        public const string Name = ConstantKey.SCENE.TomatoFeeding;
 
         static readonly string[] itemIds = { "item_flashlight", "item_scissor", "item_special_food" };
 

@@ -16,7 +16,7 @@ namespace Host
     /// "out of move" text, the win and lose popups, and the loading screen if the game started here. Levels: Resources "TomatoJigsaw/JigsawLevels".</summary>
     public static class TomatoJigsawScene
     {
-        public const string Name = ConstantKey.SCENE.MiniGame2048;
+        public const string Name = ConstantKey.SCENE.TomatoJigsaw;
 
         public static void Build()
         {

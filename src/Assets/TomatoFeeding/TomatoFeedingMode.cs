@@ -778,7 +778,7 @@ namespace TomatoFeeding
 
         private void ReplayGame()
         {
-            MonoManager.Invoke(0.25f, () => ReplayScene(ConstantKey.SCENE.MiniGame));
+            MonoManager.Invoke(0.25f, () => ReplayScene(ConstantKey.SCENE.TomatoFeeding));
         }
 
         private void PlayNextLevel()

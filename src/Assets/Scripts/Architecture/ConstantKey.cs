@@ -4,11 +4,11 @@ public static class ConstantKey
     public static class SCENE
     {
         public const string Home = "Home";
-        public const string MiniGame = "TomatoFeeding";
-        public const string MinigameMoveup = "TomatoCrazy";
-        public const string MiniGame2048 = "TomatoJigsaw";
-        public const string MiniGameNoa = "LemonIQTest";
-        public const string MiniGameBong = "LemonTrap";
-        public const string MiniGameInvader = "LemonInvaders";
+        public const string TomatoFeeding = "TomatoFeeding";
+        public const string TomatoCrazy = "TomatoCrazy";
+        public const string TomatoJigsaw = "TomatoJigsaw";
+        public const string LemonIQTest = "LemonIQTest";
+        public const string LemonTrap = "LemonTrap";
+        public const string LemonInvaders = "LemonInvaders";
     }
 }

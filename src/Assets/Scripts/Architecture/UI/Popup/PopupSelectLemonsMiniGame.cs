@@ -29,19 +29,19 @@ public class PopupSelectLemonsMiniGame : PopupBase
 	
 	private void ButtonLemonIQ_OnClick()
 	{
-		SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.MiniGameNoa);
+		SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.LemonIQTest);
 	}
 
 	
 	private void ButtonLemonTrap_OnClick()
 	{
-		SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.MiniGameBong);
+		SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.LemonTrap);
 	}
 	
 	
 	private void ButtonLemonInvaders_OnClick()
 	{
-		SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.MiniGameInvader);
+		SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.LemonInvaders);
 	}
 
 

@@ -29,19 +29,19 @@ public class PopupSelectTomatoMiniGame : PopupBase
 	
 	private void ButtonTomatoFeeding_OnClick()
 	{
-		SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.MiniGame);
+		SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.TomatoFeeding);
 	}
 
 	
 	private void ButtonTomatoCrazy_OnClick()
 	{
-		SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.MinigameMoveup);
+		SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.TomatoCrazy);
 	}
 	
 	
 	private void ButtonTomatoJigsaw_OnClick()
 	{
-		SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.MiniGame2048);
+		SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.TomatoJigsaw);
 	}
 
 	protected override void OnWindowClose(VelvaLin.WindowSystem.WindowEventData eventData)
