@@ -22,7 +22,7 @@ namespace CheatSystem
 			Debug.Log($"---Click on ButtonCheat_ShowHideGameUI_TomatoFeedingMode---");
 
 			bool value = !CheatUiInGame.Instance.IsVisible;
-			CheatUiInGame.Instance.Cheat_Enable(value);
+			CheatUiInGame.Instance.SetGameUIVisible(value);
 		}
 	}
 }

@@ -26,7 +26,7 @@ namespace CheatSystem
 		{
 			Instance = this;
 			rootCanvasGroup = GetOrAddCanvasGroup(root);
-			var cheatContentCanvasGroup = GetOrAddCanvasGroup(cheatContent);
+			GetOrAddCanvasGroup(cheatContent);
 			
 			CheatUtility.SetFadeUI(root, 0f);
 			CheatUtility.SetFadeUI(cheatContent, 1f);
@@ -38,7 +38,7 @@ namespace CheatSystem
 		private void Start()
 		{
 			cheatStateSubscription = CheatDI.onCheatStateChanged.Subscribe(_ => UpdateUI());
-			Cheat_Enable(IsVisible);
+			SetGameUIVisible(IsVisible);
 		}
 
 		private void OnDestroy()
@@ -47,7 +47,7 @@ namespace CheatSystem
 		}
 
 		/// <summary>Shows or hides the mode's game UI.</summary>
-		public void Cheat_Enable(bool visible)
+		public void SetGameUIVisible(bool visible)
 		{
 			CheatDI.hideGameUI = !visible;
 			CheatUtility.SetFadeUI(gameUI, visible ? 1f : 0f);

@@ -115,7 +115,7 @@ public class BootGame : MonoBehaviour
 
     IEnumerator AskATT()
     {
-        var reqAtt = new bool();
+        bool reqAtt;
         OpenAppAds.instance.DisableAllScriptsInScene();
 #if UNITY_IOS
         reqAtt = false;

@@ -425,13 +425,13 @@ namespace GameItemSystem
             {
                 SGNode defaultDataNode = NonSingletonNode.GetNode(id);
 
-                IEnumerable<BigInteger> amountEumerable = defaultDataNode.FindNode((childNode) => childNode
+                IEnumerable<BigInteger> amountEnumerable = defaultDataNode.FindNode((childNode) => childNode
                     .Get<GameItemData>()
                     .amount.AsBigInt());
 
                 BigInteger sum = BigInteger.Zero;
 
-                foreach (BigInteger amount in amountEumerable) 
+                foreach (BigInteger amount in amountEnumerable) 
                     sum += amount;
 
                 return sum;
