@@ -34,10 +34,10 @@ namespace VelvaLin.TabSystem
     {
     }
 
-    /// <summary>Moves things when the tab view opens a tab; tabNext is the tab that was open before.</summary>
+    /// <summary>Moves things when the tab view opens a tab; tabPrevious is the tab that was open before.</summary>
     public abstract class TabMotor : TabMatcher
     {
-        protected internal TabData tabNext;
+        protected internal TabData tabPrevious;
 
         public virtual void OnTabViewAddTab(TabData tabData, int index)
         {

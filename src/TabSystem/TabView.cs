@@ -60,7 +60,7 @@ namespace VelvaLin.TabSystem
             }
             foreach (TabMotor motor in motors)
             {
-                motor.tabNext = tabBefore;
+                motor.tabPrevious = tabBefore;
                 Transition(motor, ETabState.Selected);
             }
         }

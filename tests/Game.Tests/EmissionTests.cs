@@ -45,7 +45,7 @@ namespace Game.Tests
             var item = new GameItemData { id = "coin" };
             item.SetAmount(250L);
             var landed = new List<long>();
-            emission.IAddCell(effect, JsonUtility.ToJson(item), landed.Add, null);
+            emission.AddCell(effect, JsonUtility.ToJson(item), landed.Add, null);
             effect.Play(emission.transform, Player.Find("DestFlyPoint").transform, 1000, 10, landed.Add);
             Play.Frames(2);
             int sent = Cells().Count;

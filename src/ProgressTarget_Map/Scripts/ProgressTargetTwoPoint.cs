@@ -12,7 +12,6 @@ namespace VelvaLin.UI.ProgressSystem
 
 		public override void UpdateTarget(Progressor progressor)
 		{
-			float value = progressor.Value;
 			float normalizedValue = TargetProgressUtil.GetTargetProgress(progressor, this.targetProgress);
 
 			Vector3 pointPosition = Vector3.Lerp(

@@ -127,7 +127,7 @@ namespace VelvaLin.TabSystem
         private float GetSmoothTabIndex(float scrollRectNormalizedPos)
         {
             int withoutCrossTabs = tabView.ContainerTabs.transform.childCount - 1;
-            return scrollRectNormalizedPos / 1 * withoutCrossTabs;
+            return scrollRectNormalizedPos * withoutCrossTabs;
         }
         
         private bool IsTouchOnSelfScrollRect()

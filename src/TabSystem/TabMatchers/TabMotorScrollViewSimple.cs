@@ -10,12 +10,11 @@ namespace VelvaLin.TabSystem
 
         public override void OnTabViewTransition()
         {
-            TabData tabUnpre = tabNext;
             TabData tabCurrent = tabView.GetTabCurrent();
-            int indexUnpre = tabView.GetIndexByTabData(tabUnpre);
+            int indexPrevious = tabView.GetIndexByTabData(tabPrevious);
             int indexCurrent = tabView.GetIndexByTabData(tabCurrent);
 
-            int indexDiff = Mathf.Abs(indexUnpre - indexCurrent);
+            int indexDiff = Mathf.Abs(indexPrevious - indexCurrent);
             float percentAnim = indexDiff / 3f;
             if (percentAnim > 1) percentAnim = 1;
             float duration = Mathf.Lerp(0.2f, 0.4f, percentAnim);

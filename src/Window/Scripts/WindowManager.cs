@@ -51,7 +51,7 @@ namespace VelvaLin.WindowSystem
         
         private void InitIfNot()
         {
-            var allWindow = Resources.LoadAll<Window>("Window");
+            var allWindow = Resources.LoadAll<Window>(rootFolderResource);
 
             foreach (var window in allWindow)
             {
@@ -110,7 +110,7 @@ namespace VelvaLin.WindowSystem
             {
                 if (instantiateIfNotExist)
                 {
-                    var windowLoaded = Resources.Load<Window>($"Window/{windowName}");
+                    var windowLoaded = Resources.Load<Window>($"{rootFolderResource}/{windowName}");
 
                     if (windowLoaded != null)
                     {
@@ -129,8 +129,7 @@ namespace VelvaLin.WindowSystem
 
         public static Window GetWindow(string windowName)
         {
-            var window = GetWindow_Core(windowName, instantiateIfNotExist: true);
-            return window;
+            return GetWindow_Core(windowName, instantiateIfNotExist: true);
         }
 
         public static Window OpenWindow(string windowName)
@@ -301,7 +300,7 @@ namespace VelvaLin.WindowSystem
                 return;
             }
 
-            var window = Resources.Load<Window>($"Window/{windowName}");
+            var window = Resources.Load<Window>($"{rootFolderResource}/{windowName}");
 
             if (window != null)
             {

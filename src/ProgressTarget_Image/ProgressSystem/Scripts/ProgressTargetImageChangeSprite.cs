@@ -14,7 +14,6 @@ namespace VelvaLin.UI.ProgressSystem
 
 		public override void UpdateTarget(Progressor progressor)
 		{
-			float value = progressor.Value;
 			float normalizedValue = TargetProgressUtil.GetTargetProgress(progressor, this.targetProgress);
 
 			bool isUseFillSprite = normalizedValue >= 1;

@@ -11,7 +11,6 @@ namespace VelvaLin.UI.ProgressSystem
 
 		public override void UpdateTarget(Progressor progressor)
 		{
-			float value = progressor.Value;
 			float normalizedValue = TargetProgressUtil.GetTargetProgress(progressor, this.targetProgress);
 
 			bool isActive = normalizedValue >= 1;

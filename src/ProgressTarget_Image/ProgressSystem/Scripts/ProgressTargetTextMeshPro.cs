@@ -13,7 +13,6 @@ namespace VelvaLin.UI.ProgressSystem
 
 		public override void UpdateTarget(Progressor progressor)
 		{
-			float value = progressor.Value;
 			float normalizedValue = TargetProgressUtil.GetTargetProgress(progressor, this.targetVariable);
 
 			float amount =

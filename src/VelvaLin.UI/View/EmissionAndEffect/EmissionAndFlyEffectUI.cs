@@ -51,14 +51,14 @@ namespace VelvaLin.UI
         /// <summary>How many cells one emission sends.</summary>
         public int EmissionCount => defaultMaxCell;
 
-        /// <summary>Sets where the cells added by IAddCell fly to.</summary>
+        /// <summary>Sets where the cells added by AddCell fly to.</summary>
         public void Init(RectTransform destFlyPoint)
         {
             this.destFlyPoint = destFlyPoint;
         }
 
         /// <summary>Cells worth the game item's amount (JSON of a GameItemData; 1 when it has none), shown by the given effect, flown from this effect to the point set by Init.</summary>
-        public void IAddCell(GameItemEmissionAndFlyEffectUI gameItemEffect, string gameItemData, Action<long> onCellFinished, Action onFinished)
+        public void AddCell(GameItemEmissionAndFlyEffectUI gameItemEffect, string gameItemData, Action<long> onCellFinished, Action onFinished)
         {
             GameItemData data = JsonUtility.FromJson<GameItemData>(gameItemData);
             long cellValue = data.IsAmountUndefined() ? 1 : data.AmountLong;
@@ -140,7 +140,7 @@ namespace VelvaLin.UI
         private void DoTweenCell(Transform cell, int cellCount, int cellIndex, long cellValue, Vector3 localDestFlyPoint, Action<long> onCellFinished, RefInt totalCellTweening)
         {
             Sequence s = DOTween.Sequence();
-            s.AppendInterval((delayFlyFromEmission) + (float)(totalCellTweening.value++ / (float)cellCount) * totalDelayFlyBetweenCell);
+            s.AppendInterval(delayFlyFromEmission + totalCellTweening.value++ / (float)cellCount * totalDelayFlyBetweenCell);
 
             s.AppendCallback(delegate ()
             {
@@ -164,7 +164,7 @@ namespace VelvaLin.UI
                     controlFlyPoint = new Vector3(rand.Next(Math.Min(destX, startX), Math.Max(destX, startX)), rand.Next(Math.Min(destY, startY), Math.Max(destY, startY)), 0);
                 }
 
-                Tween seqFlyCell = cell.DOLocalPath(new Vector3[] { startFlyPoint, controlFlyPoint, startFlyPoint * 1.01f, localDestFlyPoint }, flyDuration, PathType.CatmullRom)
+                cell.DOLocalPath(new Vector3[] { startFlyPoint, controlFlyPoint, startFlyPoint * 1.01f, localDestFlyPoint }, flyDuration, PathType.CatmullRom)
                     .SetEase(flyEase)
                     .OnComplete(delegate ()
                     {
@@ -211,15 +211,15 @@ namespace VelvaLin.UI
                 maxCell = 1;
             }
 
-            StartCoroutine(IEnumerator());
+            StartCoroutine(EmitAndFlyCells());
 
-            IEnumerator IEnumerator()
+            IEnumerator EmitAndFlyCells()
             {
                 Vector3 localDestFlyPoint = ConvertWorldPointToLocalPointInCellContainer(canvasCameraOfDestFlyWorldPoint, destFlyWorldPoint);
                 Vector3 localEmissionPoint = ConvertWorldPointToLocalPointInCellContainer(cameraOfEmissionWorldPoint, emissionWorldPoint);
 
                 long averageValue = (totalCellValue + maxCell - 1) / maxCell;
-                long tempValue = 0;
+                long cellValue = 0;
                 long remainValue = totalCellValue;
                 int cellCount = 0;
                 RefInt totalCellTweening = new RefInt();
@@ -230,20 +230,20 @@ namespace VelvaLin.UI
                 while (remainValue > 0)
                 {
                     cellCount++;
-                    tempValue = 0;
+                    cellValue = 0;
 
                     if (remainValue >= averageValue)
                     {
-                        tempValue = averageValue;
+                        cellValue = averageValue;
 
-                        if (tempValue > remainValue)
-                            tempValue = remainValue;
+                        if (cellValue > remainValue)
+                            cellValue = remainValue;
 
-                        remainValue -= tempValue;
+                        remainValue -= cellValue;
                     }
                     else
                     {
-                        tempValue = remainValue;
+                        cellValue = remainValue;
                         remainValue = 0;
                     }
 
@@ -257,8 +257,6 @@ namespace VelvaLin.UI
                     seqEmissionCell.Append(cellRect
                         .DOLocalMove(localEmissionPoint + (Vector3)RandomEmissionOffset(), emissionDuration)
                         .SetEase(emissionEase));
-
-                    long cellValue = tempValue;
 
                     Action<long> delayOnCellFinished = delegate (long v)
                     {

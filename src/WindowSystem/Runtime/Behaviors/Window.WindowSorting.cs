@@ -240,7 +240,7 @@ namespace VelvaLin.WindowSystem
 						}
 						else if ((sortingConfig.WorldSpaceSortingOptionFlags & SortingOptionFlags.SyncBelowOrderInLayer) != 0)
 						{
-							zTarget = topCanvas.transform.position.z + sortingConfig.GetWorldSpaceZPositionOffset();;
+							zTarget = topCanvas.transform.position.z + sortingConfig.GetWorldSpaceZPositionOffset();
 						}
 						else
 						{
@@ -250,7 +250,7 @@ namespace VelvaLin.WindowSystem
 								return;
 							}
 
-							zTarget = topCanvas.transform.position.z - sortingConfig.GetWorldSpaceZPositionOffset();;
+							zTarget = topCanvas.transform.position.z - sortingConfig.GetWorldSpaceZPositionOffset();
 						}
 
 						float diff = zTarget - zOrigin;
@@ -308,7 +308,7 @@ namespace VelvaLin.WindowSystem
 					}
 					else
 					{
-						zTarget = topCanvas.transform.position.z - sortingConfig.GetWorldSpaceZPositionOffset();;
+						zTarget = topCanvas.transform.position.z - sortingConfig.GetWorldSpaceZPositionOffset();
 						
 						if (canvasOfThis.transform.position.z > zTarget)
 						{

@@ -23,7 +23,7 @@ namespace VelvaLin.UI.EmissionAndFlyEffectSystem.Demo
 
 			for (int i = 0; i < this.emissionAndFlyEffectUI.EmissionCount; i++)
 			{
-				this.emissionAndFlyEffectUI.IAddCell(
+				this.emissionAndFlyEffectUI.AddCell(
 					this.gameItemEmissionAndFlyEffectUI,
 					gameItemData,
 					(long cellValue) =>
