@@ -38,8 +38,8 @@ namespace VelvaLin.TabSystem
                 {
                     if (indexStandOnByScrollRectPos + 1 < tabView.ContainerTabs.transform.childCount)
                     {
-                        var tabHappen = tabView.GetTab(indexStandOnByScrollRectPos + 1);
-                        if (tabHappen.LockNavigation || !tabHappen.Container.gameObject.activeInHierarchy)
+                        var tabAdjacent = tabView.GetTab(indexStandOnByScrollRectPos + 1);
+                        if (tabAdjacent.LockNavigation || !tabAdjacent.Container.gameObject.activeInHierarchy)
                         {
                             OpenTabKeepCurrentVelocity(indexStandOnByScrollRectPos);
                         }
@@ -59,8 +59,8 @@ namespace VelvaLin.TabSystem
                 {
                     if (indexStandOnByScrollRectPos - 1 >= 0)
                     {
-                        var tabHappen = tabView.GetTab(indexStandOnByScrollRectPos - 1);
-                        if (tabHappen.LockNavigation || !tabHappen.Container.gameObject.activeInHierarchy)
+                        var tabAdjacent = tabView.GetTab(indexStandOnByScrollRectPos - 1);
+                        if (tabAdjacent.LockNavigation || !tabAdjacent.Container.gameObject.activeInHierarchy)
                         {
                             OpenTabKeepCurrentVelocity(indexStandOnByScrollRectPos);
                         }
