@@ -28,7 +28,7 @@ namespace LemonInvaders
             spawning = null;
         }
 
-        public void ForceDespawnSnowflake()
+        public void ForceDespawnStones()
         {
             foreach (GameObject stone in stones)
                 stone.Despawn();

@@ -87,7 +87,7 @@ namespace LemonInvaders.UI
         public void SetColorBg()
         {
             Color bgColor = new Color(0, 0, 0, 0);
-            LemonManager.instance.AddEnemySpawn();
+            LemonManager.instance.NextTimePartOfDay();
             if (LemonManager.instance.TimePartOfDay == TimePartOfDay.Night)
             {
                 bgColor = new Color(0, 0, 0, 0);
@@ -167,7 +167,7 @@ namespace LemonInvaders.UI
                 allEnemyLive[i].Despawn();
             }
             flashingStonesSpawner.StopSpawner();
-            flashingStonesSpawner.ForceDespawnSnowflake();
+            flashingStonesSpawner.ForceDespawnStones();
 
             if (PlayerPrefsData.invaderHighestWave < maxWaveNow)
                 PlayerPrefsData.invaderHighestWave += 1;
@@ -177,7 +177,7 @@ namespace LemonInvaders.UI
 
         public override void OnLose()
         {
-            flashingStonesSpawner.ForceDespawnSnowflake();
+            flashingStonesSpawner.ForceDespawnStones();
             StopAllCoroutines();
             base.OnLose();
         }
@@ -193,7 +193,7 @@ namespace LemonInvaders.UI
             {
                 player.Despawn();
             }
-            flashingStonesSpawner.ForceDespawnSnowflake();
+            flashingStonesSpawner.ForceDespawnStones();
         }
 
         public override void BackToHome()

@@ -57,13 +57,13 @@ namespace LemonTrap.UI
             if (allTrapLive == null || allTrapLive.Count == 0) return;
             var playerPos = playerMove.transform.parent.parent.parent.parent.position;
             var nearest = allTrapLive[0];
-            foreach (var trap1 in allTrapLive)
+            foreach (var trap in allTrapLive)
             {
-                if (trap1 == null) continue;
+                if (trap == null) continue;
                 if (nearest == null || Vector2.Distance(nearest.transform.position, playerPos) >=
-                    Vector2.Distance(trap1.transform.position, playerPos))
+                    Vector2.Distance(trap.transform.position, playerPos))
                 {
-                    nearest = trap1;
+                    nearest = trap;
                 }
             }
             if (nearest == null) return;

@@ -98,7 +98,7 @@ namespace Lemon
 		public void SetDieState() => SetAnimLemon(LemonAnimation.Die);
 
 		/// <summary>The dead lemon's second state: it jumps at the player with its knife.</summary>
-		public void SetState2()
+		public void SetJumpScareState()
 		{
 			SetSkinLemon(LemonSkin.Knife);
 			SetAnimLemon(LemonAnimation.JumpScare);

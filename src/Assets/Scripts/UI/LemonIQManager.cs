@@ -294,7 +294,7 @@ namespace LemonIQTest.UI
         {
             TrackingDI.IncreaseMiniGameNumberWin(MiniGameId.LemonIQTest);
             knifeButton.gameObject.SetActive(false);
-            lemonDieSpineAnim.SetState2();
+            lemonDieSpineAnim.SetJumpScareState();
             lemonSpineAnim.SetDieState();
             ScareCameraCoroutine = StartCoroutine(ScareCamera());
 

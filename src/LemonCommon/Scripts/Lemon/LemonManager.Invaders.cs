@@ -33,7 +33,7 @@ namespace Lemon
         }
 
         /// <summary>Moves on to the next part of the day (Sun, Rain, Night, then Sun again).</summary>
-        public void AddEnemySpawn()
+        public void NextTimePartOfDay()
         {
             TimePartOfDay = (TimePartOfDay)(((int)TimePartOfDay + 1) % 3);
         }
