@@ -63,8 +63,7 @@ namespace LemonInvaders
         }
         private IEnumerator SlowWaitTime()
         {
-            WaitForSeconds waitTime = new WaitForSeconds(LemonManager.instance.timePlay * 0.25f);
-            yield return waitTime;
+            yield return new WaitForSeconds(LemonManager.instance.timePlay * 0.25f);
             UI.LemonInvadersManager.Instance.EnemySpeedScale = 1f;
             usedSlow = false;
         }
@@ -125,8 +124,7 @@ namespace LemonInvaders
         }
         private IEnumerator UpgradeWaitTime()
         {
-            WaitForSeconds waitTime = new WaitForSeconds(LemonManager.instance.timePlay * 0.25f);
-            yield return waitTime;
+            yield return new WaitForSeconds(LemonManager.instance.timePlay * 0.25f);
             player.GetComponent<KnifeThrower>().IsUpgrade = false;
         }
         private void OnClick_btnFindWay()

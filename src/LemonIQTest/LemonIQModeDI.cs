@@ -47,8 +47,7 @@ namespace LemonIQTest
 
         public static bool CheckContinueGame()
         {
-            var nodeFlow = LemonIQDataNode.GetOrAddNode(continueGame_key, true);
-            return nodeFlow.value;
+            return LemonIQDataNode.GetOrAddNode(continueGame_key, true).value;
         }
 
         public static void SetContinueGame(bool value)
@@ -58,8 +57,7 @@ namespace LemonIQTest
 
         public static int GetCurrentCorrentAnswer()
         {
-            var nodeFlow = LemonIQDataNode.GetOrAddNode(iqPoint_key, 0);
-            return nodeFlow.value;
+            return LemonIQDataNode.GetOrAddNode(iqPoint_key, 0).value;
         }
 
         public static void SetCorrectAnswer(int value)
@@ -72,8 +70,7 @@ namespace LemonIQTest
         {
             get
             {
-                var nodeFlow = LemonIQDataNode.GetOrAddNode(iqCheckFirstPlay_key, true);
-                return nodeFlow.value;
+                return LemonIQDataNode.GetOrAddNode(iqCheckFirstPlay_key, true).value;
             }
             set
             {

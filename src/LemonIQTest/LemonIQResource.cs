@@ -18,8 +18,7 @@ namespace LemonIQTest
 
         public int PointsTarget()
         {
-            var difficultType = LemonIQModeDI.GetCurrentDifficult();
-            return difficultType;
+            return LemonIQModeDI.GetCurrentDifficult();
         }
 
         [System.Obsolete]

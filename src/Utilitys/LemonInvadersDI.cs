@@ -34,8 +34,7 @@ namespace LemonInvaders
 
         public static int GetCurrentDifficult()
         {
-            int currentDifficult = lemonInvadersDataNode.Get<int>(difficultData_key, 0);
-            return currentDifficult;
+            return lemonInvadersDataNode.Get<int>(difficultData_key, 0);
         }
 
         public static void UpDifficultData(bool reset = false)
@@ -52,8 +51,7 @@ namespace LemonInvaders
 
         public static int GetCurrentwave()
         {
-            int currentWave = lemonInvadersDataNode.Get<int>(waveData_key, 1);
-            return currentWave;
+            return lemonInvadersDataNode.Get<int>(waveData_key, 1);
         }
 
         public static void UpwaveData(bool reset = false)
@@ -72,8 +70,7 @@ namespace LemonInvaders
 
         public static float CurrentSpeed()
         {
-            float currentWaveSpeed = lemonInvadersDataNode.Get<float>(speedUp_key, 0);
-            return currentWaveSpeed;
+            return lemonInvadersDataNode.Get<float>(speedUp_key, 0);
         }
         public static void CurrentSpeedUp(bool reset = false)
         {
@@ -93,7 +90,7 @@ namespace LemonInvaders
         {
             if (currentWave > 0 && GetCurrentDifficult() <= 0)
             {
-                float currentSpeedWave = (float)currentWave * GameDataTable.DataTable.Data.baseSpeedDataNumerical;
+                float currentSpeedWave = currentWave * GameDataTable.DataTable.Data.baseSpeedDataNumerical;
                 Lemon.LemonResource.Instance.LemonInvadersResource.MoveBaseSpeed = currentSpeedWave;
                 LemonInvadersDI.CurrentSpeedUp(true);
                 return;
@@ -119,14 +116,12 @@ namespace LemonInvaders
                 currentDifficult = GameDataTable.DataTable.Data.difficultDatas.Count - 1;
             }
 
-            var rowData = GameDataTable.DataTable.Data.difficultDatas[currentDifficult];
-            return rowData;
+            return GameDataTable.DataTable.Data.difficultDatas[currentDifficult];
         }
 
         public static bool CheckContinueGame()
         {
-            var check = lemonInvadersDataNode.Get<bool>(continueGame_key, false);
-            return check;
+            return lemonInvadersDataNode.Get<bool>(continueGame_key, false);
         }
         public static void SetContinueGame(bool value)
         {
@@ -136,8 +131,7 @@ namespace LemonInvaders
 
         public static float BaseSpeed()
         {
-            float currentWaveSpeed = lemonInvadersDataNode.Get<float>(baseSpeedUp_key, 0);
-            return currentWaveSpeed;
+            return lemonInvadersDataNode.Get<float>(baseSpeedUp_key, 0);
         }
         public static void BaseSpeedAfterUseItemSlow(bool used = false)
         {

@@ -58,7 +58,7 @@ namespace LemonIQTest.UI
             protected set
             {
                 pointCount = value;
-                pointCountText.text = string.Concat(value, @"<size=65>/<size=90>10");
+                pointCountText.text = string.Concat(value, "<size=65>/<size=90>", pointTargets);
             }
         }
         
@@ -70,7 +70,7 @@ namespace LemonIQTest.UI
             protected set
             {
                 angryCount = value;
-                angryCountText.text = string.Concat(value, "<size=65>/<size=90>3");
+                angryCountText.text = string.Concat(value, "<size=65>/<size=90>", angryMax);
             }
         }
         
@@ -200,30 +200,26 @@ namespace LemonIQTest.UI
             object data = listRowQuestion[UnityEngine.Random.Range(0, listRowQuestion.Count)];
             switch (data)
             {
-                case LemonQuestionRow:
+                case LemonQuestionRow questionRow:
                     {
-                        var questionRow = (LemonQuestionRow)data;
                         questionUI.Setup(questionRow);
                         LemonIQSaveManager.GlobalSaveData.AddQuestionRowIDToCurrentCategory(questionRow.Id);
                         break;
                     }
-                case LemonQuestionBigImageRow:
+                case LemonQuestionBigImageRow questionRow:
                     {
-                        var questionRow = (LemonQuestionBigImageRow)data;
                         questionUI.SetupBigImage(questionRow);
                         LemonIQSaveManager.GlobalSaveData.AddQuestionRowIDToCurrentCategory(questionRow.Id);
                         break;
                     }
-                case LemonQuestionSeriesRow:
+                case LemonQuestionSeriesRow questionRow:
                     {
-                        var questionRow = (LemonQuestionSeriesRow)data;
                         questionUI.SetupSeriesQuestion(questionRow);
 
                         break;
                     }
-                case LemonQuestionTorchRow:
+                case LemonQuestionTorchRow questionRow:
                     {
-                        var questionRow = (LemonQuestionTorchRow)data;
                         questionUI.SetupTourch(questionRow);
                         LemonIQSaveManager.GlobalSaveData.AddQuestionRowIDToCurrentCategory(questionRow.Id);
                         break;
