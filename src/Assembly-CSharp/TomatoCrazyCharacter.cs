@@ -60,9 +60,7 @@ namespace TomatoCrazy {
 
 		public float MoveSpeed {
 			get {
-				float a;
-				a = default(float);
-				return a;
+				return default(float);
 			}
 			set {
 			}
@@ -118,9 +116,7 @@ namespace TomatoCrazy {
 		}
 
 		private bool ChangeAnim_If_CurrentAnimMatch(string animationNameWantChange, string animationNameToMatch, bool loop = false) {
-			bool a;
-			a = default(bool);
-			return a;
+			return default(bool);
 		}
 
 		private void PlayTakeDamageFx() {

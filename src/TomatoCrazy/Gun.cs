@@ -89,12 +89,12 @@ namespace TomatoCrazy
             if (!isTouchDownValid)
                 return;
             
-            var wolrdMousePos = ScreenPointToWorldPoint(Input.mousePosition);
+            var worldMousePos = ScreenPointToWorldPoint(Input.mousePosition);
 
-            if (wolrdMousePos.y >= 0)
-                wolrdMousePos = new Vector3(wolrdMousePos.x, 0, wolrdMousePos.z);
+            if (worldMousePos.y >= 0)
+                worldMousePos = new Vector3(worldMousePos.x, 0, worldMousePos.z);
             
-            Vector2 direction = barrel.position - wolrdMousePos;
+            Vector2 direction = barrel.position - worldMousePos;
             float angle = Vector2.Angle(direction, barrel.up);
 
             if (angle > 89.5f || angle <= 1f)
@@ -108,7 +108,7 @@ namespace TomatoCrazy
             }
             else
             {
-                bulletHolder.position = wolrdMousePos;
+                bulletHolder.position = worldMousePos;
             }
 
             bulletHolder.gameObject.SetActive(true);
@@ -149,11 +149,11 @@ namespace TomatoCrazy
 
         private void Fire()
         {
-            var wolrdMousePos = ScreenPointToWorldPoint(Input.mousePosition);
-            if (wolrdMousePos.y >= 0)
-                wolrdMousePos = new Vector3(wolrdMousePos.x, 0, wolrdMousePos.z);
+            var worldMousePos = ScreenPointToWorldPoint(Input.mousePosition);
+            if (worldMousePos.y >= 0)
+                worldMousePos = new Vector3(worldMousePos.x, 0, worldMousePos.z);
             
-            Vector3 direction = barrel.position - wolrdMousePos;
+            Vector3 direction = barrel.position - worldMousePos;
             float angle = Vector2.Angle(direction, barrel.up);
             Debug.DrawRay(barrel.position, direction, Color.red, 2);
 

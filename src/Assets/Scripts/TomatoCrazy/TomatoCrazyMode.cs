@@ -81,8 +81,7 @@ namespace TomatoCrazy
 
         private void Start()
         {
-            int maxLevel = TomatoCrazyModeDI.MAX_LEVEL;
-            currentLevel = Mathf.Clamp(currentLevel, 1, maxLevel);
+            currentLevel = Mathf.Clamp(currentLevel, 1, TomatoCrazyModeDI.MAX_LEVEL);
             tomatoCharacter.Init(currentLevel);
             gun.Init(currentLevel);
             jumpScare.Init(currentLevel);
@@ -157,11 +156,8 @@ namespace TomatoCrazy
 
             stopPlayingState.onTransitionAbleCheck.AddListener(() =>
             {
-                bool canPlay = false;
                 var progressData = progressorBossHpBar.Data as NumberProgressableData<int>;
-                canPlay = progressData.Data.currentValue <= 0;
-
-                return canPlay;
+                return progressData.Data.currentValue <= 0;
             });
 
             // Win State
@@ -415,8 +411,7 @@ namespace TomatoCrazy
         {
             var from = bossSpawnPoint.position;
             var to = CurrentCamera.transform.position;
-            Vector3 retval = from - to;
-            return retval;
+            return from - to;
         }
 
         private void UpdateTimerUI()
