@@ -31,9 +31,8 @@ namespace TomatoJigsaw
             float padding = paddingLeft + paddingRight;
             float spacingTotal = spacing * (childCount - 1);
             float totalWidth = rectTransform.rect.width;
-            float newSizeX = totalWidth - padding - spacingTotal;
             
-            return newSizeX;
+            return totalWidth - padding - spacingTotal;
         }
         private void UpdatePieceContainerSize()
         {

@@ -199,10 +199,10 @@ namespace TomatoJigsaw
 			
 			foreach (var jigsawPiece in JigsawBoard.JigsawPieces)
 			{
-				var x = jigsawPiece.transform;
+				var pieceTransform = jigsawPiece.transform;
 				
-				sequence.Append(x.DOScale(1.25f, 0.5f));
-				sequence.Append(x.DOScale(1, 0.5f));
+				sequence.Append(pieceTransform.DOScale(1.25f, 0.5f));
+				sequence.Append(pieceTransform.DOScale(1, 0.5f));
 			}
 			
 			sequence.AppendInterval(0.25f);
@@ -369,18 +369,18 @@ namespace TomatoJigsaw
 			
 			mainGraph.ChangeState(FsmStateUtils.PRE_PLAYING);
 			
-			var jsMode = Player.Level.GetCurrentModeData("tomato_jigsaw_mode");
+			var jsMode = Player.Level.GetCurrentModeData(modeName);
 
 			if (jsMode != null && jsMode.HighestLevel < currentLevel)
 			{
-				Player.Level.SetCurrentLevel("tomato_jigsaw_mode", currentLevel);
+				Player.Level.SetCurrentLevel(modeName, currentLevel);
 				Player.Level.SaveGame();
 			}
 		}
 
 		private void BackToHome()
 		{
-			Player.Level.SetCurrentLevel("tomato_jigsaw_mode", currentLevel);
+			Player.Level.SetCurrentLevel(modeName, currentLevel);
 			
 			SceneManagement
 				.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home);
