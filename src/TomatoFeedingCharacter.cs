@@ -188,8 +188,7 @@ namespace TomatoFeeding
 
         public Coroutine SpeakRequest(bool mixFood = false)
         {
-            var token = Speak("I need {_Requirement::FoodName} for dinner!!", 5, false);
-            return token;
+            return Speak("I need {_Requirement::FoodName} for dinner!!", 5, false);
         }
 
         public Coroutine SpeakNotWantFood(Food food)

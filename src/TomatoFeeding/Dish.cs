@@ -34,7 +34,7 @@ namespace TomatoFeeding
             boundsLight.SetActive(false);
         }
 
-        public void TurOffBoundsLight()
+        public void TurnOffBoundsLight()
         {
             boundsLight.SetActive(false);
         }

@@ -77,8 +77,7 @@ namespace TomatoFeeding
             if (col == null) 
                 return null;
 
-            Food food = col.GetComponent<Food>();
-            return food;
+            return col.GetComponent<Food>();
         }
 
         public void RestoreFoodPickingTransform()

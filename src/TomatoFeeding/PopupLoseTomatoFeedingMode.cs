@@ -63,8 +63,7 @@ namespace TomatoFeeding
         {
             base.OnWindowOpen(eventData);
             
-            IEnumerator coroutine = OpenTimeline();
-            StartCoroutine(coroutine);
+            StartCoroutine(OpenTimeline());
         }
         
         private IEnumerator OpenTimeline()

@@ -104,9 +104,9 @@ namespace TomatoFeeding
 
         public void CheckTutorial(MissionType _currentMissionType, float timeWait = 3)
         {
-            StartCoroutine(soCo());
+            StartCoroutine(WaitRoutine());
 
-            IEnumerator soCo()
+            IEnumerator WaitRoutine()
             {
                 yield return new WaitForSeconds(timeWait);
             }
@@ -168,9 +168,9 @@ namespace TomatoFeeding
             handClickShop.SetActive(active);
         }
 
-        public Vector3 GetCurrentWorldPosition(Vector3 positon)
+        public Vector3 GetScreenPosition(Vector3 position)
         {
-            return Camera.main.WorldToScreenPoint(positon);
+            return Camera.main.WorldToScreenPoint(position);
         }
     }
 }

@@ -31,8 +31,7 @@ namespace TomatoFeeding
 
         public Food SpawnFood()
         {
-            var food = Instantiate(foodPrefab);
-            return food;
+            return Instantiate(foodPrefab);
         }
     }
 }

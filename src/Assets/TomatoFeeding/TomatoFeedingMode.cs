@@ -212,8 +212,8 @@ namespace TomatoFeeding
                 {
                     FoodSound();
                     
-                    var qtm = (System.Action)tomatoCharacter.PlayIdleAnim + tomatoCharacter.PlayHoverAnim;
-                    qtm.Invoke();
+                    tomatoCharacter.PlayIdleAnim();
+                    tomatoCharacter.PlayHoverAnim();
                     GameInput.AddOneTapDownTicket(onMousePressed);
                 }
                 else
@@ -235,8 +235,7 @@ namespace TomatoFeeding
                     }
                     else
                     {
-                        var tmp = MousePosToWorldPos(Input.mousePosition);
-                        var foodPicked = GetFoodAtMousePosition(tmp);
+                        var foodPicked = GetFoodAtMousePosition(MousePosToWorldPos(Input.mousePosition));
                         
                         if (foodPicked != null)
                         {
@@ -324,8 +323,8 @@ namespace TomatoFeeding
                     // Trigger
                     StartTimer();
 
-                    var qtm = (System.Action)tomatoCharacter.Disgusting + tomatoCharacter.PlayIdleAnim;
-                    qtm.Invoke();
+                    tomatoCharacter.Disgusting();
+                    tomatoCharacter.PlayIdleAnim();
                     
                     StartCoroutine(ContinueAfterWrongFood());
                 }
@@ -506,16 +505,12 @@ namespace TomatoFeeding
 
         private void ButtonBack_OnClick()
         {
-            WaitToken wt = null;
+            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_0");
+            montageHandler.RunOnComplete(_ => StartGoHome());
 
-            var montageRequest = new { interId = 0 };
-
-            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_" + montageRequest.interId);
-            (wt = montageHandler).RunOnComplete(_ => ShowMissionStart());
-
-            void ShowMissionStart()
+            void StartGoHome()
             {
-                wt.Clear();
+                montageHandler.Clear();
 
                 StartGameOnButton(() => SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home));
             }
@@ -528,22 +523,13 @@ namespace TomatoFeeding
 
         private void PopupLose_ClickReplay()
         {
-            WaitToken wt = null;
-            
-            var montageRequest = new
-            {
-                interId = 12
-            };
-
-            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_" + montageRequest.interId);
-            
-            wt = montageHandler;
+            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_12");
             
             montageHandler.Done(_ => StartReplay());
 
             void StartReplay()
             {
-                wt.Clear();
+                montageHandler.Clear();
 
                 StartGameOnButton(() => jumpScare.FadeOutAsync(.5f), ReplayGame);
                 
@@ -553,22 +539,13 @@ namespace TomatoFeeding
         
         private void PopupLose_ClickHome()
         {
-            WaitToken wt = null;
-            
-            var montageRequest = new
-            {
-                interId = 12
-            };
-
-            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_" + montageRequest.interId);
-            
-            wt = montageHandler;
+            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_12");
             
             montageHandler.Done(_ => StartGoHome());
             
             void StartGoHome()
             {
-                wt.Clear();
+                montageHandler.Clear();
                 
                 StartGameOnButton(() => SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home));
                 
@@ -583,22 +560,13 @@ namespace TomatoFeeding
         
         private void PopupWin_ClickHome()
         {
-            WaitToken wt = null;
-            
-            var montageRequest = new
-            {
-                interId = 12
-            };
-
-            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_" + montageRequest.interId);
-            
-            wt = montageHandler;
+            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_12");
             
             montageHandler.Done(_ => StartGoHome());
             
             void StartGoHome()
             {
-                wt.Clear();
+                montageHandler.Clear();
                 
                 StartGameOnButton(() => SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home));
             }
@@ -758,7 +726,7 @@ namespace TomatoFeeding
         private void TurnOnLightForFoods()
         {
             dark.SetActive(false);
-            dishManager.dishQueue.Peek().TurOffBoundsLight();
+            dishManager.dishQueue.Peek().TurnOffBoundsLight();
         }
         
         private void TurnOnLightAll()
@@ -783,17 +751,12 @@ namespace TomatoFeeding
 
         private void PlayNextLevel()
         {
-            WaitToken wt = null;
-            
-            var montageRequest = new { interId = 0 };
-
-            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_" + montageRequest.interId);
-            wt = montageHandler;
+            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_0");
             montageHandler.Done(_ => StartNextPoint());
             
             void StartNextPoint()
             {
-                wt.Clear();
+                montageHandler.Clear();
                 
                 
                 var config = TomatoConfig.Load();
