@@ -55,7 +55,7 @@ namespace TomatoJigsaw
             if (piece is null) return;
             
             piece.transform.SetParent(pieceContainer);
-            piece.transform.localScale = new Vector3(0, 0, 0);
+            piece.transform.localScale = Vector3.zero;
             piece.transform.DOScale(Vector3.one, 0.3f);
             UpdatePieceContainerSize();
         }

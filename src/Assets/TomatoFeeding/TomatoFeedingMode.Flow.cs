@@ -169,7 +169,7 @@ namespace TomatoFeeding
         }
 
         /// <summary>Clears the level's foods.</summary>
-        private void ClearBalls()
+        private void ClearFoods()
         {
             foreach (var data in foodPicker.foodDatas)
             {

@@ -792,7 +792,7 @@ namespace TomatoFeeding
                 currentPoint = 0;
                 currentAngry = 0;
 
-                StartGameOnButton(ClearBalls, () =>
+                StartGameOnButton(ClearFoods, () =>
                 {
                     AudioManager.Instance.StopAllSounds();
                 

@@ -322,36 +322,36 @@ namespace TomatoJigsaw
 		{
 			FirebaseAnalytics.LogEvent("k_jigsaw_mode_replay_game");
 			
-			var watchAdsToWinToken = new WaitToken<ShowInterstitialResult>();
-			AdsManager.ShowInterstitialWithLoading(watchAdsToWinToken);
-			watchAdsToWinToken.OnComplete += (wt) => ReplayGame();
+			var interstitialToken = new WaitToken<ShowInterstitialResult>();
+			AdsManager.ShowInterstitialWithLoading(interstitialToken);
+			interstitialToken.OnComplete += (wt) => ReplayGame();
 		}
 
 		private void PopupLose_ClickHome()
 		{
 			FirebaseAnalytics.LogEvent("tomato_jigsaw_mode_exit_game");
 			
-			var watchAdsToWinToken = new WaitToken<ShowInterstitialResult>();
-			AdsManager.ShowInterstitialWithLoading(watchAdsToWinToken);
-			watchAdsToWinToken.OnComplete += (wt) => BackToHome();
+			var interstitialToken = new WaitToken<ShowInterstitialResult>();
+			AdsManager.ShowInterstitialWithLoading(interstitialToken);
+			interstitialToken.OnComplete += (wt) => BackToHome();
 		}
 
 		private void PopupWin_ClickNext()
 		{
 			FirebaseAnalytics.LogEvent("tomato_jigsaw_mode_play_next_level");
 			
-			var watchAdsToWinToken = new WaitToken<ShowInterstitialResult>();
-			AdsManager.ShowInterstitialWithLoading(watchAdsToWinToken);
-			watchAdsToWinToken.OnComplete += (wt) => PlayNextLevel();
+			var interstitialToken = new WaitToken<ShowInterstitialResult>();
+			AdsManager.ShowInterstitialWithLoading(interstitialToken);
+			interstitialToken.OnComplete += (wt) => PlayNextLevel();
 		}
 		
 		private void PopupWin_ClickHome()
 		{
 			FirebaseAnalytics.LogEvent("tomato_jigsaw_mode_exit_game");
 			
-			var watchAdsToWinToken = new WaitToken<ShowInterstitialResult>();
-			AdsManager.ShowInterstitialWithLoading(watchAdsToWinToken);
-			watchAdsToWinToken.OnComplete += (wt) => BackToHome();
+			var interstitialToken = new WaitToken<ShowInterstitialResult>();
+			AdsManager.ShowInterstitialWithLoading(interstitialToken);
+			interstitialToken.OnComplete += (wt) => BackToHome();
 		}
 		
 		private void ReplayGame()
