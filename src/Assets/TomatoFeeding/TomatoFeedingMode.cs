@@ -121,8 +121,8 @@ namespace TomatoFeeding
             mainGraph.GetState("create_request").OnStateEnter += CreateRequest_OnStateEnter;
             
             // MakeRequest_______________________________
-            mainGraph.GetState("make_request").OnStateEnter += MakeRequest_OnStateEnter;
-            mainGraph.GetState("make_request").OnStateExit += MakeRequest_OnStateExit;
+            mainGraph.GetState(STATE_NAME_make_request).OnStateEnter += MakeRequest_OnStateEnter;
+            mainGraph.GetState(STATE_NAME_make_request).OnStateExit += MakeRequest_OnStateExit;
             
             // ThrowAwayFood_____________________________
             mainGraph.GetState("throw_away_food").OnStateEnter += ThrowAwayFood_OnStateEnter;
@@ -177,7 +177,7 @@ namespace TomatoFeeding
         
             dishManager.Init(currentLevel);
 
-            mainGraph.ChangeState("make_request");
+            mainGraph.ChangeState(STATE_NAME_make_request);
         }
 
         private void MakeRequest_OnStateEnter()
@@ -302,7 +302,7 @@ namespace TomatoFeeding
                     {
                         yield return new WaitForSeconds(2.5f);
                         
-                        mainGraph.ChangeState("make_request");
+                        mainGraph.ChangeState(STATE_NAME_make_request);
                     }
                 }
             }
@@ -337,7 +337,7 @@ namespace TomatoFeeding
             {
                 yield return new WaitForSeconds(3f);
                 
-                mainGraph.ChangeState("make_request");
+                mainGraph.ChangeState(STATE_NAME_make_request);
             }
         }
 
@@ -428,7 +428,7 @@ namespace TomatoFeeding
             if (!HasTomatoCharacterAtPosition(mousePosition))
             {
                 foodPicking.transform.localPosition = Vector3.zero;
-                mainGraph.ChangeState("make_request");
+                mainGraph.ChangeState(STATE_NAME_make_request);
                 return;
             }
             
