@@ -121,8 +121,8 @@ namespace TomatoFeeding
             mainGraph.GetState("create_request").OnStateEnter += CreateRequest_OnStateEnter;
             
             // MakeRequest_______________________________
-            mainGraph.GetState("make_request").OnStateEnter += MakeRequest_OnStateEnter;
-            mainGraph.GetState("make_request").OnStateExit += MakeRequest_OnStateExit;
+            mainGraph.GetState(STATE_NAME_make_request).OnStateEnter += MakeRequest_OnStateEnter;
+            mainGraph.GetState(STATE_NAME_make_request).OnStateExit += MakeRequest_OnStateExit;
             
             // ThrowAwayFood_____________________________
             mainGraph.GetState("throw_away_food").OnStateEnter += ThrowAwayFood_OnStateEnter;
@@ -177,7 +177,7 @@ namespace TomatoFeeding
         
             dishManager.Init(currentLevel);
 
-            mainGraph.ChangeState("make_request");
+            mainGraph.ChangeState(STATE_NAME_make_request);
         }
 
         private void MakeRequest_OnStateEnter()
@@ -212,8 +212,8 @@ namespace TomatoFeeding
                 {
                     FoodSound();
                     
-                    var qtm = (System.Action)tomatoCharacter.PlayIdleAnim + tomatoCharacter.PlayHoverAnim;
-                    qtm.Invoke();
+                    tomatoCharacter.PlayIdleAnim();
+                    tomatoCharacter.PlayHoverAnim();
                     GameInput.AddOneTapDownTicket(onMousePressed);
                 }
                 else
@@ -235,8 +235,7 @@ namespace TomatoFeeding
                     }
                     else
                     {
-                        var tmp = MousePosToWorldPos(Input.mousePosition);
-                        var foodPicked = GetFoodAtMousePosition(tmp);
+                        var foodPicked = GetFoodAtMousePosition(MousePosToWorldPos(Input.mousePosition));
                         
                         if (foodPicked != null)
                         {
@@ -303,7 +302,7 @@ namespace TomatoFeeding
                     {
                         yield return new WaitForSeconds(2.5f);
                         
-                        mainGraph.ChangeState("make_request");
+                        mainGraph.ChangeState(STATE_NAME_make_request);
                     }
                 }
             }
@@ -324,8 +323,8 @@ namespace TomatoFeeding
                     // Trigger
                     StartTimer();
 
-                    var qtm = (System.Action)tomatoCharacter.Disgusting + tomatoCharacter.PlayIdleAnim;
-                    qtm.Invoke();
+                    tomatoCharacter.Disgusting();
+                    tomatoCharacter.PlayIdleAnim();
                     
                     StartCoroutine(ContinueAfterWrongFood());
                 }
@@ -338,7 +337,7 @@ namespace TomatoFeeding
             {
                 yield return new WaitForSeconds(3f);
                 
-                mainGraph.ChangeState("make_request");
+                mainGraph.ChangeState(STATE_NAME_make_request);
             }
         }
 
@@ -429,7 +428,7 @@ namespace TomatoFeeding
             if (!HasTomatoCharacterAtPosition(mousePosition))
             {
                 foodPicking.transform.localPosition = Vector3.zero;
-                mainGraph.ChangeState("make_request");
+                mainGraph.ChangeState(STATE_NAME_make_request);
                 return;
             }
             
@@ -506,16 +505,12 @@ namespace TomatoFeeding
 
         private void ButtonBack_OnClick()
         {
-            WaitToken wt = null;
+            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_0");
+            montageHandler.RunOnComplete(_ => StartGoHome());
 
-            var montageRequest = new { interId = 0 };
-
-            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_" + montageRequest.interId);
-            (wt = montageHandler).RunOnComplete(_ => ShowMissionStart());
-
-            void ShowMissionStart()
+            void StartGoHome()
             {
-                wt.Clear();
+                montageHandler.Clear();
 
                 StartGameOnButton(() => SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home));
             }
@@ -528,22 +523,13 @@ namespace TomatoFeeding
 
         private void PopupLose_ClickReplay()
         {
-            WaitToken wt = null;
-            
-            var montageRequest = new
-            {
-                interId = 12
-            };
-
-            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_" + montageRequest.interId);
-            
-            wt = montageHandler;
+            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_12");
             
             montageHandler.Done(_ => StartReplay());
 
             void StartReplay()
             {
-                wt.Clear();
+                montageHandler.Clear();
 
                 StartGameOnButton(() => jumpScare.FadeOutAsync(.5f), ReplayGame);
                 
@@ -553,22 +539,13 @@ namespace TomatoFeeding
         
         private void PopupLose_ClickHome()
         {
-            WaitToken wt = null;
-            
-            var montageRequest = new
-            {
-                interId = 12
-            };
-
-            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_" + montageRequest.interId);
-            
-            wt = montageHandler;
+            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_12");
             
             montageHandler.Done(_ => StartGoHome());
             
             void StartGoHome()
             {
-                wt.Clear();
+                montageHandler.Clear();
                 
                 StartGameOnButton(() => SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home));
                 
@@ -583,22 +560,13 @@ namespace TomatoFeeding
         
         private void PopupWin_ClickHome()
         {
-            WaitToken wt = null;
-            
-            var montageRequest = new
-            {
-                interId = 12
-            };
-
-            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_" + montageRequest.interId);
-            
-            wt = montageHandler;
+            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_12");
             
             montageHandler.Done(_ => StartGoHome());
             
             void StartGoHome()
             {
-                wt.Clear();
+                montageHandler.Clear();
                 
                 StartGameOnButton(() => SceneManagement.LoadSceneAndLoadingScreen(ConstantKey.SCENE.Home));
             }
@@ -758,7 +726,7 @@ namespace TomatoFeeding
         private void TurnOnLightForFoods()
         {
             dark.SetActive(false);
-            dishManager.dishQueue.Peek().TurOffBoundsLight();
+            dishManager.dishQueue.Peek().TurnOffBoundsLight();
         }
         
         private void TurnOnLightAll()
@@ -783,17 +751,12 @@ namespace TomatoFeeding
 
         private void PlayNextLevel()
         {
-            WaitToken wt = null;
-            
-            var montageRequest = new { interId = 0 };
-
-            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_" + montageRequest.interId);
-            wt = montageHandler;
+            var montageHandler = AdsManager.Interstitial.Show(null, nameof(TomatoFeedingMode), "inter_0");
             montageHandler.Done(_ => StartNextPoint());
             
             void StartNextPoint()
             {
-                wt.Clear();
+                montageHandler.Clear();
                 
                 
                 var config = TomatoConfig.Load();
@@ -829,7 +792,7 @@ namespace TomatoFeeding
                 currentPoint = 0;
                 currentAngry = 0;
 
-                StartGameOnButton(ClearBalls, () =>
+                StartGameOnButton(ClearFoods, () =>
                 {
                     AudioManager.Instance.StopAllSounds();
                 

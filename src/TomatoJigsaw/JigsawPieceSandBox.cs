@@ -31,9 +31,8 @@ namespace TomatoJigsaw
             float padding = paddingLeft + paddingRight;
             float spacingTotal = spacing * (childCount - 1);
             float totalWidth = rectTransform.rect.width;
-            float newSizeX = totalWidth - padding - spacingTotal;
             
-            return newSizeX;
+            return totalWidth - padding - spacingTotal;
         }
         private void UpdatePieceContainerSize()
         {
@@ -56,7 +55,7 @@ namespace TomatoJigsaw
             if (piece is null) return;
             
             piece.transform.SetParent(pieceContainer);
-            piece.transform.localScale = new Vector3(0, 0, 0);
+            piece.transform.localScale = Vector3.zero;
             piece.transform.DOScale(Vector3.one, 0.3f);
             UpdatePieceContainerSize();
         }
