@@ -207,16 +207,16 @@ public static class AnalyticsLogEventLibrary
 
 	private static void LogEvent(string eventName, ParameterObject parameter, bool setAllUserProperty = true)
 	{
-		List<ParameterObject> list = new List<ParameterObject>();
-		list.Add(parameter);
-		LogEvent(eventName, list, setAllUserProperty);
+		List<ParameterObject> listParameter = new List<ParameterObject>();
+		listParameter.Add(parameter);
+		LogEvent(eventName, listParameter, setAllUserProperty);
 	}
 
 	private static void LogEvent(string eventName, string parameterName, object parameterValue, bool setAllUserProperty = true)
 	{
-		List<ParameterObject> list = new List<ParameterObject>();
-		list.Add(new ParameterObject(parameterName, parameterValue));
-		LogEvent(eventName, list, setAllUserProperty);
+		List<ParameterObject> listParameter = new List<ParameterObject>();
+		listParameter.Add(new ParameterObject(parameterName, parameterValue));
+		LogEvent(eventName, listParameter, setAllUserProperty);
 	}
 
 	private static void LogEvent(string eventName, List<ParameterObject> listParameter, bool setAllUserProperty = true)
@@ -228,26 +228,26 @@ public static class AnalyticsLogEventLibrary
 		SuperUnityBuildSettings instance = BuildTools.GetInstance<SuperUnityBuildSettings>();
 		string gameConfigId = (string.IsNullOrEmpty(instance.gameConfig.key) ? instance.gameConfig.packageName : instance.gameConfig.key);
 		string content = eventName + ": ";
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add(ParameterName.game_config_id, gameConfigId);
-		dictionary.Add(ParameterName.so_lan_va_so_ngay_mo_game, OpenGameDI.NumberOfTimeOpenGame + "_" + OpenGameDI.NumberOfDayOpenGame);
+		Dictionary<string, object> parameters = new Dictionary<string, object>();
+		parameters.Add(ParameterName.game_config_id, gameConfigId);
+		parameters.Add(ParameterName.so_lan_va_so_ngay_mo_game, OpenGameDI.NumberOfTimeOpenGame + "_" + OpenGameDI.NumberOfDayOpenGame);
 		foreach (ParameterObject item in listParameter)
 		{
-			dictionary.Add(item.name, item.value);
+			parameters.Add(item.name, item.value);
 			content = content + "    - " + item.name + ": " + item.value;
 		}
 		Debug.Log("Analytics: " + content);
-		AnalyticsApi.instance.logEvent(eventName, dictionary);
+		AnalyticsApi.instance.logEvent(eventName, parameters);
 	}
 
 	private static void LogEvent(string eventName, Dictionary<string, object> dictParameter, bool setAllUserProperty = true)
 	{
-		List<ParameterObject> list = new List<ParameterObject>();
+		List<ParameterObject> listParameter = new List<ParameterObject>();
 		foreach (KeyValuePair<string, object> item in dictParameter)
 		{
-			list.Add(new ParameterObject(item.Key, item.Value));
+			listParameter.Add(new ParameterObject(item.Key, item.Value));
 		}
-		LogEvent(eventName, list, setAllUserProperty);
+		LogEvent(eventName, listParameter, setAllUserProperty);
 	}
 
 	public static void PlusCoin(decimal amount, string where, string reason)

@@ -52,11 +52,11 @@ namespace VelvaLin.RemoteConfigSystem.RemoteConfigServices
 			while (!fetchTask.IsCompleted)
 				yield return waitForSeconds;
 			
-			var activateStatus = FirebaseRemoteConfig.DefaultInstance.ActivateAsync();
-			while (!activateStatus.IsCompleted)
+			var activateTask = FirebaseRemoteConfig.DefaultInstance.ActivateAsync();
+			while (!activateTask.IsCompleted)
 				yield return waitForSeconds;
 			
-			if (activateStatus.IsFaulted || activateStatus.IsCanceled || !activateStatus.Result)
+			if (activateTask.IsFaulted || activateTask.IsCanceled || !activateTask.Result)
 			{
 				waitToken.SetData(false);
 				yield break;
