@@ -98,9 +98,9 @@ namespace VelvaLin.AdsSystem
 
         public static void LoadAllAdsNotReady()
         {
-            foreach (SubAdsManager current in AdsManager.GetAllSubAdsManager())
+            foreach (SubAdsManager subAdsManager in AdsManager.GetAllSubAdsManager())
             {
-                current.LoadAllPlacementNotReady();
+                subAdsManager.LoadAllPlacementNotReady();
             }
         }
 

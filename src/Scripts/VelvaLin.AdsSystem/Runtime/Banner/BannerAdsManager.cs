@@ -45,8 +45,7 @@ namespace VelvaLin.AdsSystem
             {
                 if (!BannerAdsService.IsReady(placement.placementName))
                 {
-                    AdsReadyData adsReadyData = AdsService.SearchPlacementNotReadyAndLoad(placement.placementName);
-                    PhaseEvents.OnBannerLoadPlacement(adsReadyData);
+                    PhaseEvents.OnBannerLoadPlacement(AdsService.SearchPlacementNotReadyAndLoad(placement.placementName));
                 }
             }
         }
@@ -66,8 +65,7 @@ namespace VelvaLin.AdsSystem
             int count = 0;
             foreach (var condition in listCondition)
             {
-                bool satisfied = condition.IsSatisfied();
-                if (satisfied)
+                if (condition.IsSatisfied())
                 {
                     count++;
                     continue;

@@ -141,8 +141,7 @@ namespace VelvaLin.AdsSystem
                     yield break;
                 }
                 
-                var condition = new WaitUntil(()=> ((BannerAdsManager) AdsManager).PhaseEvents.IsAnyDone());
-                yield return condition;
+                yield return new WaitUntil(()=> ((BannerAdsManager) AdsManager).PhaseEvents.IsAnyDone());
 
                 //Start show
                 ((BannerAdsManager)AdsManager).Events.OnBannerAdsShowing();

@@ -26,9 +26,8 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
 
         public override bool AddPlacement(string placementName, string placementKey)
         {
-            AdsPlacement appOpenPlacement = new AdsPlacement(placementName, placementKey);
             this.listAppOpenPlacement ??= new List<AdsPlacement>();
-            this.listAppOpenPlacement.Add(appOpenPlacement);
+            this.listAppOpenPlacement.Add(new AdsPlacement(placementName, placementKey));
             return true;
         }
 

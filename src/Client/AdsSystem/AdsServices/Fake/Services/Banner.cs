@@ -30,9 +30,8 @@ namespace VelvaLin.AdsSystem.AdsServices.Fake
 
         public override bool AddPlacement(string placementName, string placementKey)
         {
-            AdsPlacement bannerPlacement = new AdsPlacement(placementName, placementKey);
             this.listBannerPlacement ??= new List<AdsPlacement>();
-            this.listBannerPlacement.Add(bannerPlacement);
+            this.listBannerPlacement.Add(new AdsPlacement(placementName, placementKey));
             return true;
         }
 

@@ -104,12 +104,10 @@ namespace VelvaLin.AdsSystem
 
             if(placementName == AdsDefine.AllPlacementName)
             {
-                var getListIsReady = ListPlacement.Where(p =>
+                return ListPlacement.Where(p =>
                 {
                     return dictAdsCell.ContainsKey(p.placementName) && dictAdsCell[p.placementName].AdsStatus.isLoaded;
-                });
-
-                return getListIsReady.Any();
+                }).Any();
             }
             else
             {
@@ -165,12 +163,10 @@ namespace VelvaLin.AdsSystem
             {
                 if(IsAnyReady() == false) return null;
 
-                var getListIsReady = ListPlacement.Where((p) =>
+                var listIsReady = ListPlacement.Where((p) =>
                 {
                     return dictAdsCell.ContainsKey(p.placementName) && dictAdsCell[p.placementName].AdsStatus.isLoaded;
-                });
-
-                var listIsReady = getListIsReady.ToList();
+                }).ToList();
 
                 var placement = listIsReady[Random.Range(0, listIsReady.Count)];
 

@@ -45,9 +45,7 @@ namespace VelvaLin.AdsSystem
                 listAdsReady = new List<AdsReadyData>();
                 foreach (var placement in listAdsPlacement)
                 {
-                    var adsReady = placement.IsReady();
-
-                    if (adsReady)
+                    if (placement.IsReady())
                         listAdsReady.Add(placement.AdsReadyData);
                 }
             }
@@ -243,9 +241,7 @@ namespace VelvaLin.AdsSystem
         {
             foreach (var placement in listAdsPlacement)
             {
-                var adsReady = placement.IsReady();
-
-                if (adsReady)
+                if (placement.IsReady())
                     return true;
             }
 

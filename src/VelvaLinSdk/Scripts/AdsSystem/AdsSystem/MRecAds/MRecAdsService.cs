@@ -8,17 +8,14 @@ namespace VelvaLin.AdsSystem
     {
         public List<string> GetListPlacementName()
         {
-            var listName = from p in GetListPlacement() select p.PlacementName;
-            return listName.ToList();
+            return (from p in GetListPlacement() select p.PlacementName).ToList();
         }
 
         public bool IsAnyReady()
         {
             foreach (var placement in GetListPlacement())
             {
-                var adsReady = placement.IsReady();
-
-                if (adsReady)
+                if (placement.IsReady())
                     return true;
             }
 

@@ -35,8 +35,7 @@ namespace VelvaLin.AdsSystem
                 return false;
             }
 
-            var adsService = AdsManager.Instance.ServiceBase;
-            var mRecPlacement = adsService.GetNewMRecPlacement();
+            var mRecPlacement = AdsManager.Instance.ServiceBase.GetNewMRecPlacement();
             mRecPlacement.PlacementName = placementName;
             mRecPlacement.PlacementKey = placementKey;
             ListPlacement.Add(mRecPlacement);
@@ -114,8 +113,7 @@ namespace VelvaLin.AdsSystem
                     yield break;
                 }
 
-                var isReady = placement.IsReady();
-                if (!isReady)
+                if (!placement.IsReady())
                 {
                     var load = placement.Load(null);
 
@@ -169,8 +167,7 @@ namespace VelvaLin.AdsSystem
                 return;
             }
 
-            var isReady = placement.IsReady();
-            if (!isReady)
+            if (!placement.IsReady())
             {
                 return;
             }
