@@ -147,7 +147,7 @@ namespace VelvaLin.TabSystem
                     pointer.position = Input.GetTouch(i).position;
                     var raycastResults = ListPool<RaycastResult>.Get();
                     EventSystem.current.RaycastAll(pointer, raycastResults);
-                    foreach (UnityEngine.EventSystems.RaycastResult raycastResult in raycastResults)
+                    foreach (RaycastResult raycastResult in raycastResults)
                     {
                         if (raycastResult.gameObject == scrollRect.gameObject)
                         {

@@ -16,26 +16,26 @@ namespace VelvaLin.GroupButtonSystem
         }
 
         private bool m_interactableOld;
-        public ElementButton.ELState m_state;
+        public ELState m_state;
 
-        protected override void DoStateTransition(UnityEngine.UI.Selectable.SelectionState state, bool instant)
+        protected override void DoStateTransition(SelectionState state, bool instant)
         {
             base.DoStateTransition(state, instant);
             switch (state)
             {
-                case UnityEngine.UI.Selectable.SelectionState.Normal:
+                case SelectionState.Normal:
                     this.UpdateState();
                     break;
 
-                case UnityEngine.UI.Selectable.SelectionState.Highlighted:
+                case SelectionState.Highlighted:
                     this.TransitionToHighLighted();
                     break;
 
-                case UnityEngine.UI.Selectable.SelectionState.Pressed:
+                case SelectionState.Pressed:
                     this.TransitionToPressed();
                     break;
 
-                case UnityEngine.UI.Selectable.SelectionState.Disabled:
+                case SelectionState.Disabled:
                     this.TransitionToDisabled();
                     break;
             }

@@ -24,13 +24,11 @@ namespace VelvaLin.WindowSystem
 
         public static WindowEventData CloneEventData(WindowEventData eventData, Window newWindow)
         {
-            var clone = new WindowEventData()
+            return new WindowEventData()
             {
                 window = newWindow,
                 parameters = eventData.parameters
             };
-
-            return clone;
         }
     }
 

@@ -318,7 +318,7 @@ namespace VelvaLin.UI
                 GetCanvasCamera(destFlyPoint.gameObject), destFlyPoint.position, totalCellValue, defaultMaxCell, onCellFinished, onFinished);
         }
 
-        public void Play(Transform emissionPointOnCanvas, Transform destFlyPoint, long totalCellValue, TMPro.TextMeshProUGUI textValue, long fromValue,
+        public void Play(Transform emissionPointOnCanvas, Transform destFlyPoint, long totalCellValue, TextMeshProUGUI textValue, long fromValue,
             Action<long> onCellFinished = null,
             Action onFinished = null)
         {
@@ -356,7 +356,7 @@ namespace VelvaLin.UI
             });
         }
 
-        public void Play(Transform emissionPointOnCanvas, Transform destFlyPoint, long totalCellValue, TMPro.TextMeshProUGUI textValue, long fromValue)
+        public void Play(Transform emissionPointOnCanvas, Transform destFlyPoint, long totalCellValue, TextMeshProUGUI textValue, long fromValue)
         {
             long countedValue = fromValue;
             Play(emissionPointOnCanvas, destFlyPoint, totalCellValue, onCellFinished: delegate (long cellValue)
