@@ -201,8 +201,7 @@ namespace GameItemSystem
 			return VelvaLin.UtilitySystem.StringUtility.Split(unpackId).ConvertAll(GameItemTable.CreateDataInstance);
 		}
 
-		protected virtual void OnItemNodeChanged(VelvaLin.SaveGameSystem
-			.SGNode itemNode)
+		protected virtual void OnItemNodeChanged(SGNode itemNode)
 		{
 		}
 

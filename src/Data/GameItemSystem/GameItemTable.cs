@@ -55,9 +55,7 @@ namespace GameItemSystem
 
         public static GameItemData CreateDataInstanceFromJson(string json)
         {
-            GameItemData data = GameItemDataHandler.CreateDataInstanceFromJson(json);
-
-            return data;
+            return GameItemDataHandler.CreateDataInstanceFromJson(json);
         }
     }
 }

@@ -35,8 +35,7 @@ namespace GameItemSystem
         public static BigInteger Multi(BigInteger a, long multiplier, RoundType roundType = RoundType.Default) => a * multiplier;
         public static BigInteger Multi(BigInteger a, decimal multiplier, RoundType roundType = RoundType.Default)
         {
-            BigInteger denominator;
-            BigInteger numerator = ToFraction(multiplier, out denominator);
+            BigInteger numerator = ToFraction(multiplier, out BigInteger denominator);
             return DivideRounded(a * numerator, denominator, roundType);
         }
         public static BigInteger Multi(BigInteger a, BigInteger multiplier, RoundType roundType = RoundType.Default)
@@ -46,8 +45,7 @@ namespace GameItemSystem
         public static BigInteger Divide(BigInteger a, long divisor, RoundType roundType = RoundType.Default) => DivideRounded(a, divisor, roundType);
         public static BigInteger Divide(BigInteger a, decimal divisor, RoundType roundType = RoundType.Default)
         {
-            BigInteger denominator;
-            BigInteger numerator = ToFraction(divisor, out denominator);
+            BigInteger numerator = ToFraction(divisor, out BigInteger denominator);
             return DivideRounded(a * denominator, numerator, roundType);
         }
         public static BigInteger Divide(BigInteger a, BigInteger divisor, RoundType roundType = RoundType.Default)
@@ -131,8 +129,7 @@ namespace GameItemSystem
                 dividend = -dividend;
                 divisor = -divisor;
             }
-            BigInteger remainder;
-            BigInteger quotient = BigInteger.DivRem(dividend, divisor, out remainder);
+            BigInteger quotient = BigInteger.DivRem(dividend, divisor, out BigInteger remainder);
             if (remainder.IsZero)
                 return quotient;
             switch (roundType)

@@ -49,7 +49,7 @@ namespace GameItemSystem
         }
         public static long Multi(long a, BigInteger multiplier, RoundType roundType = RoundType.Default)
         {
-            return (long)Multi(a, (decimal)multiplier, roundType);
+            return Multi(a, (decimal)multiplier, roundType);
         }
         public static long Divide(long a, long divisor, RoundType roundType = RoundType.Default)
         {

@@ -203,12 +203,12 @@ namespace GameItemSystem
                 GameItemData result = Add(data.id, 1);
                 list.Add(result);
 
-                List<GameItemData> temp = AddUnpack(result);
+                List<GameItemData> unpacked = AddUnpack(result);
 
-                if(temp is null)
+                if(unpacked is null)
                     break;
 
-                list.AddRange(temp);
+                list.AddRange(unpacked);
 
 
                 break;
@@ -229,14 +229,12 @@ namespace GameItemSystem
                 return false;
             
 
-            bool result = existedNode.FindChildNode((childNode) =>
+            return existedNode.FindChildNode((childNode) =>
             {
                 GameItemData data = childNode.Get<GameItemData>();
 
                 return data.amount.IsPositive();
             }) != null;
-
-            return result;
         }
         //----------------------------------------------------------------------------------------\\
 
@@ -400,12 +398,10 @@ namespace GameItemSystem
             {
                 SGNode defaultDataNode = NonSingletonNode.GetNode(id);
 
-                long amount = checked (defaultDataNode.FindNode((childNode) => childNode
+                return checked (defaultDataNode.FindNode((childNode) => childNode
                     .Get<GameItemData>()
                     .amount
                     .AsLong()).Sum());
-
-                return amount;
             }
 
             /// <exception cref="System.OverflowException"/>
@@ -413,12 +409,10 @@ namespace GameItemSystem
             {
                 SGNode defaultDataNode = NonSingletonNode.GetNode(id);
 
-                decimal amount = checked (defaultDataNode.FindNode((childNode) => childNode
+                return checked (defaultDataNode.FindNode((childNode) => childNode
                     .Get<GameItemData>()
                     .amount
                     .AsDecimal()).Sum());
-
-                return amount;
             }
 
             public static BigInteger GetTotalAmountBigInt(string id)

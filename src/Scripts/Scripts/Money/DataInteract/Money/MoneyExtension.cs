@@ -34,9 +34,7 @@ namespace DataSystem.Money
             amount = decimal.Round(amount, 1);
 
             string formatNumber = thousandsSeparator ? "N1" : "0.0";
-            string result = StringFormat("{0}", amount.ToString(formatNumber));
-            
-            return result;
+            return StringFormat("{0}", amount.ToString(formatNumber));
         }
         
         public static string ToStringWithIcon(MoneyType moneyType, decimal amount, bool thousandsSeparator = true)
