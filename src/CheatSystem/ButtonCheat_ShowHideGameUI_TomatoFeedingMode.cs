@@ -21,8 +21,7 @@ namespace CheatSystem
 		{
 			Debug.Log($"---Click on ButtonCheat_ShowHideGameUI_TomatoFeedingMode---");
 
-			bool value = !CheatUiInGame.Instance.IsVisible;
-			CheatUiInGame.Instance.SetGameUIVisible(value);
+			CheatUiInGame.Instance.SetGameUIVisible(!CheatUiInGame.Instance.IsVisible);
 		}
 	}
 }

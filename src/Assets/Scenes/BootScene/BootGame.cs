@@ -258,8 +258,7 @@ public class BootGame : MonoBehaviour
     {
         Action<string> AddUserPropertyData = x =>
         {
-            UserPropertyData lastData;
-            SaveGameApi.Load(out lastData, x);
+            SaveGameApi.Load(out UserPropertyData lastData, x);
             if (lastData == null)
             {
                 UserPropertyData data = new UserPropertyData();

@@ -28,13 +28,13 @@ public class MainMenuManager : MonoBehaviour
 		if (OpenPopupSelectPlayer) {
 			UI.PopupSelectPlayer.Get().Window.easingTweenerOpenWindow.onCompleteAdditionAnimation = () => {
 				var canvasGroupPopupSelectPlayer = UI.PopupSelectPlayer.Get().Window.targetOpenWindow.GetComponent<CanvasGroup>();
-				var cb = canvasGroupPopupSelectPlayer.gameObject.AddComponent<UI.ComponentAnimateCanvasGroup>();
-				var trans = cb.canvasGroup.transform as RectTransform;
+				var fadeIn = canvasGroupPopupSelectPlayer.gameObject.AddComponent<UI.ComponentAnimateCanvasGroup>();
+				var trans = fadeIn.canvasGroup.transform as RectTransform;
 				trans.SetBottom(0);
-				cb.end = 1;
-				cb.duration = 1;
-				cb.delay = 5;
-				cb.canvasGroup.alpha = 0;
+				fadeIn.end = 1;
+				fadeIn.duration = 1;
+				fadeIn.delay = 5;
+				fadeIn.canvasGroup.alpha = 0;
 			};
 			UI.PopupSelectPlayer.Get().Window.OpenWindow();
 			OpenPopupSelectPlayer = false;

@@ -62,13 +62,13 @@ public class PopupSelectPlayer : PopupBase
 				var index = (int) idx;
 				var group = windowToOpen.targetCloseWindow.transform.GetChild(index);
 				windowToOpen.direction = new Vector2(-(((index % 3) == 0) ? 1 : ((index % 3) == 1 ? -0.1f : 1)), 0);
-				var cb = group.gameObject.AddComponent<UI.ComponentAnimateCanvasGroup>();
+				var fadeIn = group.gameObject.AddComponent<UI.ComponentAnimateCanvasGroup>();
 				var trans = group as RectTransform;
 				trans.SetBottom(0);
-				cb.end = 1;
-				cb.duration = 1;
-				cb.delay = 0;
-				cb.canvasGroup.alpha = 0;
+				fadeIn.end = 1;
+				fadeIn.duration = 1;
+				fadeIn.delay = 0;
+				fadeIn.canvasGroup.alpha = 0;
 				idx += intervalNum;
 				yield return MonoManager.Instance.YieldInstruction.WaitForSeconds(0.2f);
 			}
@@ -83,7 +83,6 @@ public class PopupSelectPlayer : PopupBase
 	{
 		this.window.easingTweenerCloseWindow.onCompleteAdditionAnimation = () => {
 			var windowToOpen = UI.PopupSelectLemonsMiniGame.Get().Window;
-			var windowCurrent = UI.PopupSelectPlayer.Get().Window;
 			windowToOpen.gameObject.SetActive(true);
 		
 			windowToOpen.targetOpenWindow.GetComponent<RectTransform>().DOKill();
