@@ -30,7 +30,7 @@ namespace LemonInvaders
         {
             buttonSnow.onClick.AddListener(OnClick_btnSnow);
             buttonAddKnife.onClick.AddListener(OnClick_btnAddKnife);
-            buttonUpgrade.onClick.AddListener(OnClick_btnUpgade);
+            buttonUpgrade.onClick.AddListener(OnClick_btnUpgrade);
             buttonFindWay.onClick.AddListener(OnClick_btnFindWay);
             slowTimeCountText.text = slowTime.ToString();
             upgradeTimeCountText.text = upgradeTime.ToString();
@@ -93,7 +93,7 @@ namespace LemonInvaders
 
             PoolExtensions.Spawn(knifePickControler.Prefab, player.GetComponent<KnifeThrower>().knifeFire.transform);
         }
-        private void OnClick_btnUpgade()
+        private void OnClick_btnUpgrade()
         {
             if (!player.GetComponent<KnifeThrower>().IsUpgrade)
             {

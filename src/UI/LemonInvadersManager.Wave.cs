@@ -23,7 +23,7 @@ namespace LemonInvaders.UI
             base.StartGame();
             allEnemyLive.Clear();
             enemyDieCount = 0;
-            enemyListID = EnemyLevels(currentRowData);
+            enemyLevels = EnemyLevels(currentRowData);
             knifePick.SetData();
             DoTextScale(waveText, "Wave " + currentRowData.WaveId);
         }

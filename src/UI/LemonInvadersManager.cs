@@ -27,7 +27,7 @@ namespace LemonInvaders.UI
 
         private bool textedWave;
         private int enemyDieCount;
-        private List<int> enemyListID = new List<int>();
+        private List<int> enemyLevels = new List<int>();
 
         private int maxWaveNow;
 
@@ -64,7 +64,7 @@ namespace LemonInvaders.UI
         }
         IEnumerator SpawnEnemy()
         {
-            int enemySpawnCount = enemyListID.Count;
+            int enemySpawnCount = enemyLevels.Count;
             for (int i = 0; i < enemySpawnCount; i++)
             {
                 GameObject enemy;
@@ -80,7 +80,7 @@ namespace LemonInvaders.UI
                 }
                 enemy.GetComponent<CommonController>().deathAcion = () => { allEnemyLive.Remove(enemy); OnEnemyDeath(); };
                 allEnemyLive.Add(enemy);
-                StartEnemy(enemy, enemyListID[i]);
+                StartEnemy(enemy, enemyLevels[i]);
                 yield return new WaitForSeconds(UnityEngine.Random.Range(currentRowData.TimeMin, currentRowData.TimeMax));
             }
         }
@@ -122,7 +122,7 @@ namespace LemonInvaders.UI
                 }
 
             }
-            if (enemyDieCount == enemyListID.Count)
+            if (enemyDieCount == enemyLevels.Count)
                 EnemyLiveCount();
 
         }

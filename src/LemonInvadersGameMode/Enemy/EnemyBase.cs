@@ -29,8 +29,8 @@ namespace LemonInvaders
 
         protected virtual void UpdateUIEnemy()
         {
-            bodyEnemy[(int)currentLevel - 2].SetActive(true);
-            MoveToWard.Speed = SpeedEnemy[(int)currentLevel - 2];
+            bodyEnemy[(int)currentLevel - (int)InvadersEnemyLevel.Level1].SetActive(true);
+            MoveToWard.Speed = SpeedEnemy[(int)currentLevel - (int)InvadersEnemyLevel.Level1];
         }
 
         /// <summary>The enemy (at its CurrentLevel) starts walking toward its target.</summary>
@@ -45,7 +45,7 @@ namespace LemonInvaders
         /// <summary>A hit takes damage levels off; below the first level it dies, else it shows its new level and is not hit again for 0.2 s.</summary>
         public virtual void OnHitDame(int damage = 1)
         {
-            bodyEnemy[(int)currentLevel - 2].SetActive(false);
+            bodyEnemy[(int)currentLevel - (int)InvadersEnemyLevel.Level1].SetActive(false);
             currentLevel = (InvadersEnemyLevel)Mathf.Max((int)InvadersEnemyLevel.Dead, (int)currentLevel - damage);
             if (currentLevel == InvadersEnemyLevel.Dead)
             {

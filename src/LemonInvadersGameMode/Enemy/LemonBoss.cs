@@ -20,7 +20,7 @@ namespace LemonInvaders
             base.EnemyStart();
             soundInitBoss.Play();
             healthSlider.gameObject.SetActive(true);
-            health = maxHealth[(int)CurrentLevel - 2];
+            health = maxHealth[(int)CurrentLevel - (int)InvadersEnemyLevel.Level1];
             healthSlider.maxValue = health;
             healthSlider.value = health;
         }

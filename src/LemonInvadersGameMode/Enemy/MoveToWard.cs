@@ -7,7 +7,7 @@ namespace LemonInvaders
         [SerializeField] private float speed;
         private Transform targetObj;
         [SerializeField] private EnemyBase enemyBase;
-        private Rigidbody2D rigitbody;
+        private Rigidbody2D rigidBody;
 
         public Transform TargetPositon { get => targetObj; set => targetObj = value; }
 
@@ -15,7 +15,7 @@ namespace LemonInvaders
 
         void Start()
         {
-            rigitbody = GetComponent<Rigidbody2D>();
+            rigidBody = GetComponent<Rigidbody2D>();
         }
 
         void Update()

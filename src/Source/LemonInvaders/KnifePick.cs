@@ -64,7 +64,7 @@ namespace LemonInvaders
             knifeDeathListener.Dispose();
         }
 
-        void OnWaveChage(object obj)
+        void OnWaveChange(object obj)
         {
             SetData();
         }

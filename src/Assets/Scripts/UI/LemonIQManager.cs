@@ -119,7 +119,7 @@ namespace LemonIQTest.UI
             {
                 yield return SceneTransitioner.WaitHideLoading();
                 ascBgMusic = AudioManager.PlayMusic(this.musicBG);
-                CreatListIDQuestion();
+                CreateListRowQuestion();
                 StartQuestion();
             }
         }
@@ -135,11 +135,11 @@ namespace LemonIQTest.UI
             introduceText.gameObject.SetActive(false);
             lemonPurpleSpineAnim.transform.parent.gameObject.SetActive(false);
             ascBgMusic.Play();
-            CreatListIDQuestion();
+            CreateListRowQuestion();
             StartQuestion();
         }
 
-        void CreatListIDQuestion()
+        void CreateListRowQuestion()
         {
             switch (currentCategory)
             {

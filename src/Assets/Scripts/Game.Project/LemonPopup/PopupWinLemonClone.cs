@@ -67,10 +67,10 @@ namespace Lemon
 			buttonNext.onClick.AddListener(ButtonNext_OnClick);
 			buttonHome.onClick.AddListener(ButtonHome_OnClick);
 			buttonMultiRewardByAds.onClick.AddListener(ButtonMultiRewardByAds_OnClick);
-			buttonNoThanks.onClick.AddListener(ButtonNoThanks_OnCLick);
+			buttonNoThanks.onClick.AddListener(ButtonNoThanks_OnClick);
 		}
 
-		private void ButtonNoThanks_OnCLick()
+		private void ButtonNoThanks_OnClick()
 		{
 			noThanksCheck = true;
 		}

@@ -11,14 +11,14 @@ namespace LemonTrap {
 
         private Transform targetObj;
 
-        private Rigidbody2D rigitbody;
+        private Rigidbody2D rigidBody;
 
         // Start is called before the first frame update
         void Start()
         {
             targetObj = transform;
             TargetPositon = Lemon.LemonManager.instance.playerBase.transform;
-            rigitbody = GetComponent<Rigidbody2D>();
+            rigidBody = GetComponent<Rigidbody2D>();
         }
 
         // Update is called once per frame
