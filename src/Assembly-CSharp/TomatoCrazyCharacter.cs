@@ -51,7 +51,6 @@ namespace TomatoCrazy {
 
 		private Coroutine crTakeDamageFx;
 
-		// Properties
 		public MoveWithListPoint MoveWithListPoint {
 			get {
 				return null;
@@ -66,7 +65,6 @@ namespace TomatoCrazy {
 			}
 		}
 
-		// Methods
 		/// <summary>Ready for the level: its HP is the level's boss HP, idle.</summary>
 		public void Init(int level) {
 			maxHp = TomatoCrazyLevelTable.GetById(level).BossHp;

@@ -4,7 +4,6 @@ namespace TomatoCrazy
 {
 	public class SlingshotVisual : MonoBehaviour
 	{
-		// Fields
 		[SerializeField]
 		private Transform bodyLeftAnchorPoint;
 
@@ -36,7 +35,6 @@ namespace TomatoCrazy
 
 		private Vector3 padRestPosition;
 
-		// Properties
 		public Transform Pad
 		{
 			get { return pad; }
@@ -49,7 +47,6 @@ namespace TomatoCrazy
 			set { pad.position = value; }
 		}
 
-		// Methods
 		private void Start()
 		{
 			padRestPosition = pad.localPosition;

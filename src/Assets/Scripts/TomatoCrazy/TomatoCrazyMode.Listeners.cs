@@ -20,7 +20,7 @@ namespace TomatoCrazy
             popupLose.home = PopupLose_ClickHome;
         }
 
-        private void GetTimeOut()
+        private void OnTimeOut()
         {
             mainGraph.ChangeState("Pause In Lobby");
         }

@@ -416,8 +416,8 @@ namespace TomatoCrazy
 
         private void UpdateTimerUI()
         {
-            TimeSpan timerType = TimeSpan.FromSeconds(remainingPlayingTime);
-            textPlayingTimer.text = timerType.ToString(@"mm\:ss").PadLeft(2, '0');
+            TimeSpan remainingTime = TimeSpan.FromSeconds(remainingPlayingTime);
+            textPlayingTimer.text = remainingTime.ToString(@"mm\:ss").PadLeft(2, '0');
             imagePlayingTimer.fillAmount = remainingPlayingTime / maxPlayingTime;
 
             bool hasSuggestInt = (int)remainingPlayingTime % 15 == 0;
@@ -448,7 +448,7 @@ namespace TomatoCrazy
 
             if (remainingPlayingTime <= 0)
             {
-                GetTimeOut();
+                OnTimeOut();
             }
         }
 
