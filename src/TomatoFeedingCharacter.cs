@@ -58,9 +58,9 @@ namespace TomatoFeeding
 
         public Coroutine ThrowAwayFood(Food food)
         {
-            return crThrowAwayFood = CoroutineManager.RunCoroutine(IE);
+            return crThrowAwayFood = CoroutineManager.RunCoroutine(ThrowAwayRoutine);
 
-            IEnumerator IE()
+            IEnumerator ThrowAwayRoutine()
             {
                 var youAreWrongToken = SpeakNotWantFood(food);
 
@@ -78,9 +78,9 @@ namespace TomatoFeeding
 
         public Coroutine EatFood(Food food)
         {
-            return crEatFood = CoroutineManager.RunCoroutine(IE);
+            return crEatFood = CoroutineManager.RunCoroutine(EatRoutine);
 
-            IEnumerator IE()
+            IEnumerator EatRoutine()
             {
                 ChangeAnim(ANIM_NAME_eat, false);
 
@@ -166,9 +166,9 @@ namespace TomatoFeeding
 
         private Coroutine Speak(string content, float duration, bool isAngry)
         {
-            return crSpeak = CoroutineManager.RunCoroutine(IE);
+            return crSpeak = CoroutineManager.RunCoroutine(SpeakRoutine);
 
-            IEnumerator IE()
+            IEnumerator SpeakRoutine()
             {
                 StopSpeak();
 

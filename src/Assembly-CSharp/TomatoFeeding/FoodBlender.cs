@@ -79,9 +79,9 @@ namespace TomatoFeeding
 
         public void Blend(Action<Food> onBlendCompleted)
         {
-            crBlend = StartCoroutine(IE());
+            crBlend = StartCoroutine(BlendRoutine());
 
-            IEnumerator IE()
+            IEnumerator BlendRoutine()
             {
                 lights.SetActive(true);
                 AudioManager.Instance.PlaySfx(blenderSfx);
